@@ -1,0 +1,13 @@
+using System;
+using GameDB;
+#region StructureInfo
+[Serializable]
+public struct HeroTalent
+{
+	/// <summary>
+	/// code is a long, like the other long hero codes.
+	/// </summary>
+	public long code;
+	public int lv;
+}
+#endregion

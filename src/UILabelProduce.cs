@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UILabelProduce : UILabel
+{
+    public long m_labelTextKey;
+}

@@ -1,0 +1,198 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using System.Reflection;
+
+/// <summary>
+/// 영웅 데이터 테이블
+/// </summary>
+public class heroInfoTable
+{
+    // 데이터 버퍼
+    private MemoryStream fStream;
+    private byte[] fileBytes;
+
+    // 읽기위한 사이즈 값들
+    private int readSize;
+    private int curReadSize;
+
+    // 데이터 타이틀
+    private List<dataTitle> varTitle;
+    private List<string> dataValue;
+
+    public Dictionary<long, heroInfo> dataMap = new Dictionary<long, heroInfo>();
+
+    public heroInfoTable()
+    {
+        // Starts loading "heroInfo" at construction. The map fills when SetData is called back.
+        FileManager.Get().OpenTableFileBinary("heroInfo", SetData);
+	}
+			
+	public void Add(heroInfo item)
+    {
+        // The indexer means a duplicate code overwrites the earlier row.
+        dataMap[item.code] = item;
+	}
+
+    /// <summary>
+    /// Advances the cursor, so reads must follow the file layout.
+    /// </summary>
+    public ushort GetReadShortData()
+    {
+        // Two bytes in the platform's byte order, kept as unsigned (0 to 65535). On little-endian,
+        // bytes 2C 01 give 300.
+        ushort nLength = (ushort)BitConverter.ToInt16(fileBytes, curReadSize);
+        curReadSize += sizeof(ushort);
+        return nLength;
+    }
+
+    public string GetReadStringData(int length)
+    {
+        // Decodes length bytes as UTF-8. The length is in bytes.
+        string strString = System.Text.Encoding.UTF8.GetString(fileBytes, curReadSize, length);
+        curReadSize += length;
+        return strString;
+    }
+
+    public bool IsContainKey(long id)
+    {
+        return dataMap.ContainsKey(id);
+    }
+			
+	/// <summary>
+	/// Logs a warning and returns false with data null when the id is missing.
+	/// </summary>
+	public bool GetData(long id, out heroInfo data)
+    {
+        if (!dataMap.TryGetValue(id, out data))
+        {
+            UnityEngine.Debug.LogWarning("None heroInfo data By ID" + id);
+            return false;
+        }
+        return true;
+	}
+
+    /// <summary>
+    /// Leaves dataMap null, so later lookups on this table will throw.
+    /// </summary>
+    public void ClearData()
+    {
+        if (dataMap != null)
+        {
+            dataMap.Clear();
+        }
+        dataMap = null;
+    }			
+
+    public void SetData(MemoryStream stream)
+    {
+        fStream = stream;
+        // Buffers the stream from its current position.
+        fileBytes = new byte[fStream.Length];
+        readSize = fStream.Read(fileBytes, 0, fileBytes.Length);
+        varTitle = new List<dataTitle>();		
+        dataValue = new List<string>();
+
+        // 데이터 타이틀 갯수 가져오기
+        ushort titleCount = GetReadShortData();
+
+        // 데이터 타이틀 가져오기
+        for (int i = 0; i < titleCount; i++)
+        {
+            // 데이터 이름 데이터 타입 가져오기
+            ushort dataNameSize = GetReadShortData();
+            string dataName = GetReadStringData(dataNameSize);
+            ushort dataTypeSize = GetReadShortData();
+            string dataType = GetReadStringData(dataTypeSize);
+
+            // 데이터 타이틀 데이터 저장
+            dataTitle curTitle = new dataTitle();
+            curTitle.dataName = dataName;
+            curTitle.dataType = dataType;
+            varTitle.Add(curTitle);
+        }
+
+        // 데이터 로우 갯수 가져오기
+        ushort rowCout = GetReadShortData();
+
+        // 로우 갯수만큼 데이터 저장
+        for (int i = 1; i < rowCout; i++)
+        {
+            // 다음 데이터
+            dataValue.Clear();
+            // Each row must hold titleCount values, because pairing is by index.
+            for (int j = 0; j < titleCount; j++)
+            {
+                ushort dataLenth = GetReadShortData();
+                string data = GetReadStringData(dataLenth);
+                dataValue.Add(data);
+            }
+            DataMatching(varTitle, dataValue);
+        }
+    }
+
+    /// <summary>
+    /// Builds one heroInfo from a row and stores it by code.
+    /// </summary>
+    public void DataMatching(List<dataTitle> datatitle, List<string> dataValue)
+    {
+        heroInfo curData = new heroInfo();
+        Type varType = typeof(heroInfo);
+        FieldInfo[] varInfo;
+        // Only public fields are filled.
+        varInfo = varType.GetFields(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public);
+        char typeSplit = ':';
+
+        for (int i = 0; i < datatitle.Count; i++)
+        {
+            // 클래스 내부 이름과 데이터 타이틀 이름이 같으면 데이터 값을 넣어준다.
+            for (int j = 0; j < varInfo.Length; j++)
+            {
+                // Exact, case-sensitive name match. Unmatched columns are ignored, and unmatched
+                // fields keep their defaults.
+                if (varInfo[j].Name == datatitle[i].dataName)
+                {
+                    string[] tData;
+                    // "kind" or "kind:detail". Json uses the detail to choose how to parse.
+                    tData = datatitle[i].dataType.Split(typeSplit);
+                    // Unknown kinds leave the field unchanged.
+                    switch (tData[0])
+                    {
+                        case "string":
+                            string parseStr = string.Empty;
+                            parseStr = dataValue[i];
+                            varInfo[j].SetValue(curData, parseStr);
+                            break;
+                        case "bool":
+                            bool parseBool = false;
+                            // Failure gives false.
+                            bool.TryParse(dataValue[i], out parseBool);
+                            varInfo[j].SetValue(curData, parseBool);
+                            break;
+                        case "int":
+                            int parseInt = 0;
+                            // Failure or overflow gives 0.
+                            int.TryParse(dataValue[i], out parseInt);
+                            varInfo[j].SetValue(curData, parseInt);
+                            break;
+                        case "long":
+                            long prsLong = 0;
+                            // Failure gives 0, so a bad code puts the record under key 0.
+                            long.TryParse(dataValue[i], out prsLong);
+                            varInfo[j].SetValue(curData, prsLong);
+                            break;
+                        case "Json":
+                            object setParseData;
+                            // Needs text after ':'. The result must be assignable to the field,
+                            // such as List<long> for the skill lists.
+                            StringToDataParse.Get().DivideData(tData[1], dataValue[i], out setParseData);
+                            varInfo[j].SetValue(curData, setParseData);
+                            break;
+                    }
+                }
+            }
+        }
+        Add(curData);
+    }
+}
