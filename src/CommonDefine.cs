@@ -14,6 +14,19 @@ public class CommonDefine
 		public static int Achievement = 3;
 	}
 
+	public struct LoginType
+	{
+		public const int Guest = 1;
+		public const int Facebook = 10;
+		public const int Google = 20;
+		public const int GameCenter = 30;
+	}
+
+	public struct Login
+	{
+		public const int PACKET_ID_NEW = 0;
+	}
+
 	/// <summary>
 	/// The callback runs one frame after instantiation, not at once. Callers must run this through
 	/// StartCoroutine, or nothing is created.
@@ -1053,6 +1066,8 @@ public class CommonDefine
 
 	public class UI
 	{
+		public enum ItemType { SkillStone }
+		public enum From { MainUI, DeckMode, Aibattle }
 		public static float Button_Press_Time = 0.5f;
 		/// <summary>
 		/// These three character codes follow the 1xxxxxx form that ConvertTokenToHero produces.
@@ -1524,6 +1539,8 @@ public class CommonDefine
 
 		public struct Item
 		{
+			public enum TYPE { ITEM_TYPE_WEAPON = 1, ITEM_TYPE_ARMOR = 2, ITEM_TYPE_ACCESSORY = 3, ITEM_TYPE_ACCESSORY1 = 3, ITEM_TYPE_ACCESSORY2 = 4 }
+
 			public static string GetEquipItemName(int type, int grade)
 			{
 				string itemName = string.Empty;

@@ -236,6 +236,8 @@ public class SkillPassiveInfoData
     public int m_nActiveContidionCode;
 }
 
+namespace DataInfoTableRepeats
+{
 public class SkillConditionInfoData
 {
     public int m_nCode;
@@ -307,6 +309,7 @@ public class ColorSkillInfoData
 {
     public int m_nCode;
     public int m_nColorSkill;
+}
 }
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using GEnums;
 
 /// <summary>
 /// The two lists are read in parallel, with the count at index i belonging to the item at index i,

@@ -90,6 +90,7 @@ public class Entity : GameWorldObject
         CHANGE_UNIT,
         ON_DEATH,
         ON_DEATH_IMMUNE,
+        CHANGE_STATE = STATE_CHANGE,
     };
 
     public enum STATE
@@ -181,7 +182,7 @@ public class Entity : GameWorldObject
     public List<StateEffectData> m_stateEffectDataList = new List<StateEffectData>();
     MoveComponent m_MoveComponent = null;
     public PhysicsComponent m_PhysicsComponent = null;
-    GameWorldPosition m_destPosition = null;
+    GameWorldPosition m_destPosition;
 
     /// <summary>
     /// Changed only through nCurHP, which clamps it to the buffed max HP. There is no lower bound,
@@ -239,7 +240,7 @@ public class Entity : GameWorldObject
     public bool m_isPveSkillCool = true;
     #endregion
     #region 스킬 액션 (액션별 파라미터도 같이 사용)
-    GameWorldPosition m_PositionSavedBySkill = null;
+    GameWorldPosition m_PositionSavedBySkill;
     #endregion
     #region MEZ Immune
     /// <summary>
@@ -827,7 +828,7 @@ public class Entity : GameWorldObject
     /// bOverWrite. DISABLEATTACK blocks plain ATTACK. Leaving CHANGE_UNIT needs bOverWrite.
     /// Unregistered states are ignored. Knockback respects immunity.
     /// </summary>
-    public void ChangeState(STATE _NewState, object param, bool bOverWrite = false)
+    public void ChangeState(STATE _NewState, object param = null, bool bOverWrite = false)
     {
         // 사망상태는 무조건 갈 수 없다.
         if (CurrentState._state == STATE.DEATH)
@@ -1428,7 +1429,7 @@ public class Entity : GameWorldObject
     /// <summary>
     /// bForce lets the attack order through while the entity cannot act, e.g. during a skill.
     /// </summary>
-    public void AttackTarget(int nTargetObjID, bool bForce)
+    public void AttackTarget(int nTargetObjID, bool bForce = true)
     {
         if (!CheckActionable() && !bForce)
             return;
@@ -1834,7 +1835,7 @@ public class Entity : GameWorldObject
     public int GetDefenceDataIndex(SkillActive.AttackType eAttackType)
     {
         int nIdx = -1;
-        if (eAttackType == SkillActive.AttackType.melee || 
+        if (eAttackType == SkillActive.AttackType.normal || 
             eAttackType == SkillActive.AttackType.piercing || 
             eAttackType == SkillActive.AttackType.magical)
         {

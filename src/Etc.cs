@@ -13,7 +13,7 @@ public class LockStepManager
 		GameFrameTurn=0,
 		LockStepTurn = 1,
 		WaitTurn = 2,
-
+		InterpolateTurn = GameFrameTurn,
 	}
 
 	/// <summary>
@@ -242,7 +242,7 @@ public class LockStepManager
 	/// Timed step: time accumulates scaled by m_nTimeScale (1000 on Start), and at most one frame
 	/// is released per call, with any surplus time carried forward.
 	/// </summary>
-	public LockStepState IsNextTurn(int nDeltaMilliSec, bool bTimeCheck)
+	public LockStepState IsNextTurn(int nDeltaMilliSec, bool bTimeCheck = true)
 	{
 		if(m_bActive == false)
 			return LockStepState.WaitTurn;

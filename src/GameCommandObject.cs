@@ -585,7 +585,7 @@ public class GameCommandManager
                             if(createCommand.m_eCommandType== COMMAND_TYPE.CREATE_UNIT_ORIGIN_SUMMONPOSITION)
                             {
                                 SummonPositionManager summonPosMgr = GameWorld.Get().GetGameManager().GetSummonPositonManager(createCommand.GetCommandPlayerType());
-                                SummonPosition summonPos = summonPosMgr.GetSummonPosition(createCommand.m_nObjSummonerID);
+                                SummonPositionManager.SummonPosition summonPos = summonPosMgr.GetSummonPosition(createCommand.m_nObjSummonerID);
                                 summonPos.Release();
                             }
                         }

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameDataEnum;
-using StageEnum;
 
 public class GameHealDamageManager
 {
@@ -21,6 +19,7 @@ public class GameHealDamageManager
 
 	public class GameHealDamageData
 	{
+        public enum RATE_TYPE { DAMAGE, HEAL, MANA_PLUS };
         private int m_nAmount;
         private int m_nViewdamage;
         public int m_nID = 0;
@@ -53,7 +52,7 @@ public class GameHealDamageManager
                                   bool bCheckCritical,
                                   bool bNormalAttack,
                                   bool bInCommingEffect,
-                                  long nMaxResult)
+                                  long nMaxResult = 0)
         {
             m_nID = 0;
             m_nAmount = nAmount;

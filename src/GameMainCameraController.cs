@@ -1,4 +1,3 @@
-using GameStrings;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -418,7 +418,7 @@ public abstract class GameManager  {
                     }
                     else if (dataTouch.bTouchOutSide)
                     {
-                        wpTargetPosition = GameWorld.Get().GetNearestWalkablePosition(dataTouch.posHit, ettActiveHero.Position);
+                        wpTargetPosition = GameWorld.Get().GetNearestWalkablePosition(dataTouch.posHit, ettActiveHero.Position, GameWorldMap.PATH_TYPE.FIXED);
                     }
                     else
                     {
@@ -633,7 +633,7 @@ public abstract class GameManager  {
 
                 var targetType = activeSkillSlot.GetActiveTargetType();
 
-                if (targetType == SkillInfo.ActiveTargetType.self)
+                if (targetType == SkillInfo.ActiveTargetType.none)
                 {   //	Self Targeting Skill, Immediately execute
                     GameWorld.Get().UseActiveSkill(ettActiveHero.nObjID, nIdx, ettActiveHero.nObjID, ettActiveHero.GetPlayerType());
                     ResetSkillSecondInput(ettActiveHero);
@@ -831,7 +831,7 @@ public abstract class GameManager  {
 	////////////////////////////////////////////////////////
 	public static int nSkillRangeBuffer = 30000;
 
-    public virtual void ApplyDeckBuff(SSGPlayerType ePlayerType, DECK_BUFF_TYPE eType, int nAmount, int nMod, int nDuration)
+    public virtual void ApplyDeckBuff(SSGPlayerType ePlayerType, DECK_BUFF_TYPE eType, int nAmount, int nMod, int nDuration = 0)
     {
         m_PlayerManager[(int)ePlayerType].ApplyDeckBuff(eType, nAmount, nMod, nDuration);
     }

@@ -33,6 +33,7 @@ public class GameNetworkManager : MonoBehaviour
         Room_Complete = 5,                      // 방 매칭 완료.
         Game_Play = 6,                          // 인 게임 대기 중..
         Game_Playing = 7,                       // 인 게임 중...
+        To_Lobby = 8,
     }
 
     public enum GameRelayPacketType

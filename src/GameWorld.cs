@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System.IO;
-using ai;
 
 public class GameWorld
 {
@@ -433,7 +432,7 @@ public class GameWorld
         return m_GameWorldObjectManager.GetAllGamePlayObjects ();
     }
 
-    public bool GetAutoSuitableTarget (out Entity result, Entity ettCriterion, int nMinRangeRadius, int nMaxRangeRadius, bool bAlly, ENTITY_TYPE eEntityType, GameWorldObjectManager.TargetSortType eType, object param)
+    public bool GetAutoSuitableTarget (out Entity result, Entity ettCriterion, int nMinRangeRadius, int nMaxRangeRadius, bool bAlly, ENTITY_TYPE eEntityType, GameWorldObjectManager.TargetSortType eType, object param = null)
     {
         return m_GameWorldObjectManager.GetAutoSuitableTarget (out result, ettCriterion, nMinRangeRadius, nMaxRangeRadius, bAlly, eEntityType, eType, param);
     }

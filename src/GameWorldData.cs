@@ -1,9 +1,8 @@
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
-using CommonDefine;
+using static CommonDefine;
 using System;
-using LitJson;
 
 /// <summary>
 /// Only the count, level, code and, for heroes, the parameter block and talent code go into the

@@ -17,6 +17,8 @@ public class HeroManageSystem
     public enum HERO_STATE
     {
         STANDBY = 0,		//!< 소환 가능
+        NONE = STANDBY,
+        IDEL = STANDBY,
         COOLTIME,			//!< 쿨타임
         COMMAND_WAIT,		//!< 소환 슬롯
         USING,				//!< 전장 중

@@ -1,5 +1,4 @@
 using System;
-using GameDB;
 #region StructureInfo
 [Serializable]
 public struct HeroTalent

@@ -492,7 +492,7 @@ public class InGamePlayerManager
                 }
 
                 Entity target;
-                if (!isUsedSkill && ettHero.GetSkillInformation(1).eState == SSGSkillState.READY && GameWorld.Get().GetAutoSuitableTarget(out target, ettHero, s1.minRange, s1.maxRange, false, entityType: ENTITY_TYPE.COMMON_ENTITY, searchType: GameWorldObjectManager.TargetSortType.NEAREST)) {
+                if (!isUsedSkill && ettHero.GetSkillInformation(1).eState == SSGSkillState.READY && GameWorld.Get().GetAutoSuitableTarget(out target, ettHero, s1.minRange, s1.maxRange, false, ENTITY_TYPE.COMMON_ENTITY, GameWorldObjectManager.TargetSortType.NEAREST)) {
                     if(!(isMode2(aiLevel) && heroAI[curHeroIndex] == 3 && !IsHero(target))) {
                         GameWorld.Get().UseActiveSkill(objID, 1, target.nObjID, ePlayerType);
                         isUsedSkill = true;

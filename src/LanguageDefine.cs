@@ -40,6 +40,17 @@ public struct LanguageDefine
         desc2,
         desc3,
     }
+
+    public enum TableID { MsgBox = 10000, Msg = 10001, Msg10 = 10010 }
+
+    public enum Country { KR = (int)SystemLanguage.Korean, JP = (int)SystemLanguage.Japanese }
+
+    public struct ShopTyeType
+    {
+        public const string cash = "cash";
+        public const string diamond = "diamond";
+        public const string honor = "honor";
+    }
 }
 
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using Stage;
 using Random = UnityEngine.Random;
 
 /// <summary>

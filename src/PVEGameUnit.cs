@@ -3,7 +3,7 @@ using UnityEngine;
 
 using System.Collections.Generic;
 
-using CallbackExtend;
+using static CallbackExtend;
 
 public class PVEGameUnit : MonoBehaviour
 {

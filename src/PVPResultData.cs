@@ -678,7 +678,7 @@ public class PVPResultData
         }
     }
 
-    public int GetTotalDmg(bool isMe)
+    public int GetTotalDmg(bool isMe = true)
     {
         int returnValue = 0;
         if (isMe)

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Protocol;
 using UnityEngine;
-using CommonDefine;
 
 #region legacy recv data
 

@@ -666,7 +666,7 @@ public class RecvGuildUserInfo
 
     public RecvGuildUserInfo(int code, string name, int score, int pic, int grade, int time, int member
                 , List<long> hList, List<long> h1eList, List<long> h2eList, List<long> h3eList, List<long> uList
-                , int bs, int aw, int sw, int na)
+                , int bs, int aw, int sw, int na = 0)
     {
         m_User_ID = code;
         m_User_Name = name;

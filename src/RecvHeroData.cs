@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Protocols.AI;
 
 public class RecvHeroData
 {
@@ -336,7 +335,7 @@ public class RecvHeroData
 		}
 	}
 
-	public void SetSort_Type(bool upDown, bool manager, bool explore = false)
+	public void SetSort_Type(bool upDown, bool manager = false, bool explore = false)
 	{
 		m_ListRecvHeroInfo.Sort(new Sort.Sort_Hero(Sort.Type.AttackType, upDown, manager, explore));
 
@@ -377,7 +376,7 @@ public class RecvHeroData
 		}
 	}
 
-	public void SetSort_Enchant(bool upDown, bool manager, bool explore = false)
+	public void SetSort_Enchant(bool upDown, bool manager = false, bool explore = false)
 	{
 		m_ListRecvHeroInfo.Sort(new Sort.Sort_Hero(Sort.Type.Enchant, upDown, manager, explore));
 
@@ -412,7 +411,7 @@ public class RecvHeroData
 		}
 	}
 
-	public void SetSort_Race(bool upDown, bool manager, bool explore = false)
+	public void SetSort_Race(bool upDown, bool manager = false, bool explore = false)
 	{
 		m_ListRecvHeroInfo.Sort(new Sort.Sort_Hero(Sort.Type.Race, upDown, manager, explore));
 
@@ -447,7 +446,7 @@ public class RecvHeroData
 		}
 	}
 
-	public void SetSort_Attack(bool upDown, bool manager, bool explore = false)
+	public void SetSort_Attack(bool upDown, bool manager = false, bool explore = false)
 	{
 		m_ListRecvHeroInfo.Sort(new Sort.Sort_Hero(Sort.Type.Attack, upDown, manager, explore));
 
@@ -482,7 +481,7 @@ public class RecvHeroData
 		}
 	}
 
-	public void SetSort_HP(bool upDown, bool manager, bool explore = false)
+	public void SetSort_HP(bool upDown, bool manager = false, bool explore = false)
 	{
 		m_ListRecvHeroInfo.Sort(new Sort.Sort_Hero(Sort.Type.HP, upDown, manager, explore));
 

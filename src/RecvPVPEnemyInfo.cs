@@ -46,7 +46,7 @@ public class RecvPVPEnemyInfo
     /// Fills an AI opponent locally. The rank is set to the win point, and the guild fields and
     /// seed keep their earlier values.
     /// </summary>
-    public void SetDummyAiData(string nick, int winPoint, int grade)
+    public void SetDummyAiData(string nick, int winPoint = 0, int grade = 1)
     {
         Debug.Log("Set dummy ai data " + nick + " " + winPoint);
         m_Name = nick;

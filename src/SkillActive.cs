@@ -184,7 +184,7 @@ public class SkillActive : SkillExecutable
 		// A target whose state ranks below IDLE gets no effect at all; the inline note ties this
 		// to collisions during death. A target that isn't an Entity has no state to check, so it
 		// passes.
-		if(objETarget && objETarget.GetCurrentState() < Entity.STATE.IDLE) // 죽을때 관련된 충돌 넘어감.
+		if(objETarget != null && objETarget.GetCurrentState() < Entity.STATE.IDLE) // 죽을때 관련된 충돌 넘어감.
 			return;
 		
 		int					nAmount = m_nAmount;
@@ -261,7 +261,7 @@ public class SkillActive : SkillExecutable
 				if(m_eAttackType == AttackType.casterToTarget)
 				{
 					m_effectData.LookTarget = objETarget;
-					m_effectData.SetProjectile(objETarget, nAmount);
+					m_effectData.SetProjectile(objETarget, nAmount, true);
 					objECaster.PostNotification(Entity.ENTITY_EVENT.EFFECT_OCCURE, m_effectData);
 				}
 				else if(m_eAttackType == AttackType.targetToCaster)

@@ -127,7 +127,7 @@ public class SkillCondition
     static public bool CheckCondition(long SkillConditionCode, GameWorldObject   objCaster
         , GameWorldObject   objTarget
         , GameWorldObject   objSelf
-        , object[] listParam)
+        , object[] listParam = null)
     {
         // Return value
         bool ret = false;

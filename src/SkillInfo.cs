@@ -148,6 +148,7 @@ public class SkillInfo
         talent,
         deckBuff,
     }
+    public struct Type { public const ActionType command = ActionType.attack; }
 
     public enum ActiveType
     {
@@ -205,6 +206,7 @@ public class SkillInfo
         WAIT_ACTION_END,
         DONE,
         STOP,
+        IDLE = STANDBY,
     }
 
     public SKILL_INFO_STATE eState { get; private set; }

@@ -1629,7 +1629,7 @@ public class SkillOnEvent
         List<SkillExecutable> list = new List<SkillExecutable>();
         for (int i = 0; i < m_listExecuteSkill.Count; ++i)
         {
-            if (m_listExecuteSkill[i].GetSkillType() == SkillExecutable.eType.ePassive)
+            if (m_listExecuteSkill[i].GetSkillType() == SkillExecutable.Type.Passive)
                 list.Add(m_listExecuteSkill[i]);
         }
 
@@ -1851,8 +1851,8 @@ public class SkillOnEvent
     /// </summary>
     readonly long m_lAreaCriterionParam = 0;        // OnEvent 에 필요한 거리등의 데이타
 
-    readonly strint_arrlong m_skillDataSkillInfo = null;
-    readonly d_strlong_arrlong m_skillDataCont = null;
+    readonly strint_arrlong m_skillDataSkillInfo;
+    readonly d_strlong_arrlong m_skillDataCont;
     public readonly SkillInfo m_skillInfo = null;
     readonly SkillContinuous m_skillContinuous = null;
 

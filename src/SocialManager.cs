@@ -1,9 +1,6 @@
 using System.Collections.Generic;
-using BestHTTP;
-using BestHTTP.SocketIO;
 using System;
 using UnityEngine;
-using GEnums;
 
 #region StructureInfo
 

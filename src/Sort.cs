@@ -594,7 +594,7 @@ public class Sort
         bool is_sort_down;
         int is_sort_type;
 
-        public Sort_Crest(int sort_type, bool sort_down)
+        public Sort_Crest(int sort_type, bool sort_down = false)
         {
             is_sort_type    = sort_type;
             is_sort_down    = sort_down;
@@ -757,7 +757,7 @@ public class Sort
         
         RecvHeroInfo heroInfo;
 
-        public Sort_Equip(int sort_type, bool sort_down, RecvHeroInfo targetHero)
+        public Sort_Equip(int sort_type, bool sort_down, RecvHeroInfo targetHero = null)
         {
             is_sort_type    = sort_type;
             is_sort_down    = sort_down;

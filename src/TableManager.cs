@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-using SimpleJSON;
 
 /// <summary>
 /// Holds every game data table in one instance that survives scene changes. Other code reads the

@@ -6,6 +6,8 @@ using System.Collections.Generic;
 
 public static class UI
 {
+    public struct toastType { public const int AD_TYPE_NO = 21000; }
+
     public class UI_EffectInfo
     {
         public string name;

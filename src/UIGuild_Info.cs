@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Sort;
+using static Sort;
 
 // 길드 정보
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Stage;
 using UnityEngine.SceneManagement;
 
 /// <summary>

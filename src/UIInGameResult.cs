@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
-using CodeStage.AntiCheat.ObscuredTypes;
 
 using System;
 using System.Text;

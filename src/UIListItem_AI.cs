@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using CodeStage.AntiCheat.Storage;
 
 /// <summary>
 /// One row of the computer-opponent stage list; it shows difficulty, the heroes used, remaining

@@ -1,35 +1,11 @@
-using AssetBundles;
-using clientUnit;
-using resTable;
-using SimpleDataStructures;
 using System;
 using System.Diagnostics;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Networking;
 using UnityEngine.UI;
-using ServerCommon;
 using System.Linq.Expressions;
-using CodeStage.AntiCheat.ObscuredTypes;
-using EasyMobile;
 using Debug = UnityEngine.Debug;
-using BackEnd;
-using Spine.Unity;
-using UnityFx.Async;
-using Shared.Formula.Constants;
-using Shared.Job;
-using Shared.Gender;
-using Shared.GameEvent;
-using Shared.GameEvent.Shop;
-using Shared.GameEvent.Hero;
-using Shared.Character;
-using Shared.Formula;
-using Shared.Color;
-using ServerFormula;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
-using Firebase.Messaging;
-using CodeStage.AntiCheat.ObscuredTypes.Converters;
 
 //--------------------------------------------------------------------
 // 메인 스트립트

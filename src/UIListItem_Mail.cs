@@ -1,7 +1,5 @@
 using UnityEngine;
 using System;
-using Stove.SSG;
-using Stove.Data;
 
 /// <summary>
 /// A reusable scroll-view cell: UpdateData rebinds it to a different mail whenever it scrolls, so

@@ -24,7 +24,7 @@ public class UIListItem_PVPRanking : UIReuseScrollViewCell
     public UISprite                 m_Sprite_GuildIcon;
     public UILabel                  m_Label_GuildName;
 
-    PVPRankInfo                     m_Info = null;
+    PVPRankInfo                     m_Info;
 
     // ===========================================================
     // Function

@@ -11,7 +11,7 @@ public class RewardItemInfo
     public int          piece;
     public bool         complete;
 
-    public RewardItemInfo(int itemRewardType, long itemCode, int itemPiece, bool rewardComplete)
+    public RewardItemInfo(int itemRewardType, long itemCode, int itemPiece = 0, bool rewardComplete = false)
     {
         rewardType = itemRewardType;
         code = itemCode;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CommonDefine;
 
 /// <summary>
 /// Top bar of the main screen. SetData reads the user data into the labels and sprites, and Update

@@ -80,10 +80,10 @@ public class UIPVPBattleSearch_Hero : MonoBehaviour
     /// <summary>
     /// y is computed but never used. The tween runs from its set from value to its set to value.
     /// </summary>
-    public void SetMoveIn(float delayTime, bool left)
+    public void SetMoveIn(float delayTime, bool isPlayer)
 	{
 		float y = 650.0f;
-		if(left == true)
+		if(isPlayer == true)
 			y = -650.0f;
 
 		m_TweenPosition.delay = delayTime;
@@ -91,10 +91,10 @@ public class UIPVPBattleSearch_Hero : MonoBehaviour
         m_TweenPosition.Play(true);
     }
 
-    public void SetMoveOut(float delayTime, bool left)
+    public void SetMoveOut(float delayTime, bool isPlayer)
 	{
 		float y = 650.0f;
-		if(left == true)
+		if(isPlayer == true)
 			y = -650.0f;
 
 		m_TweenPosition.delay = delayTime;

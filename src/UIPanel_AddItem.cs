@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using SimpleJson;
 
 /// <summary>
 /// Test panel for granting items, equipment, heroes, units, resources and mission events to the

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using SimpleJson;
-using DG.Tweening;
 
 /// <summary>
 /// AI battle mode screen. It shows a random backdrop, a countdown to the end time, stop rewards,

@@ -1,4 +1,3 @@
-using DB;
 using System;
 using System.Linq;
 using UnityEngine;

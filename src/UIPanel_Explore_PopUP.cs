@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using DG.Tweening;
 
 /// <summary> ui panel - explore popup </summary>
 

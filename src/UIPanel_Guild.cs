@@ -196,7 +196,7 @@ public class UIPanel_Guild : UI_Panel
 		}
 	}
 
-	public void RefreshJoinList(bool search)
+	public void RefreshJoinList(bool search = false)
 	{
 		m_Guild_Join.RefreshData(search);
 	}

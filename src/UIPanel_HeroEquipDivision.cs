@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
-using TitanSimulator;
-using Sort;
+using static Sort;
 
 
 /// <summary>

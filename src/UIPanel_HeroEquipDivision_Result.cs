@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using TitanSimulator;
 /// <summary>
 /// Reveals breakdown results one item at a time, then shows the buttons.
 /// </summary>

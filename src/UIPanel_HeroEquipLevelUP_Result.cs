@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using CustomUnityEvent;
 
 public class UIPanel_HeroEquipLevelUP_Result : UI_Panel
 {

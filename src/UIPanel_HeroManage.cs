@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using Item = CommonDefine.UI.Item;
 
 public class UIPanel_HeroManage : UI_Panel
 {

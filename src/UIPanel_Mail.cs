@@ -4,7 +4,6 @@ using System;			// Serializable
 using System.Collections.Generic;
 
 #region ETC
-using Stores;
 #endregion ETC
 
 /// <summary>

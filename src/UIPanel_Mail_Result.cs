@@ -2,7 +2,6 @@ using UnityEngine;
 using System;			// Serializable
 
 #region ETC
-using Stores;
 #endregion ETC
 
 /// <summary>

@@ -1,6 +1,4 @@
 using UnityEngine;
-using CommonDefine;
-using InGameDefine;
 
 /// <summary>
 /// Notice for a newly opened AI battle mode.

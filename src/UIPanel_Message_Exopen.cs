@@ -1,6 +1,4 @@
 using UnityEngine;
-using CommonDefine;
-using InGameDefine;
 
 /// <summary>
 /// Notice for completed expansion; closing opens the new world map chapter.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CommonDefine;
 
 /// <summary>
 /// Idle gold panel: shows fill toward the gold cap and offers collection or an ad bonus.

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using CommonDefine;
+using static CommonDefine;
 
 /// <summary>
 /// Mission reward popup showing gold, elixir and at most one item, each scaling in one after

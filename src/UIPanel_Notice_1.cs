@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.IO;
-using Stores;
-using Stores.CSV;
 using System.Collections.Generic;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Stats;
 
 /// <summary>
 /// Story-mode act screen for one chapter: shows which acts are open or cleared, act names and

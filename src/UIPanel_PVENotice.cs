@@ -1,5 +1,4 @@
 using UnityEngine;
-using Stats;
 
 /// <summary>
 /// Notice panel that fades in on registration.

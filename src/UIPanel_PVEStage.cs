@@ -51,12 +51,12 @@ public class UIPanel_PVEStage : UI_Panel
             StartCoroutine(CommonDefine.CreateObject(m_DeckInfo_Prefabs, m_Trans_DeckManager, (asset) =>
             {
                 m_DeckInfo = asset.GetComponent<UI_DeckInfo>();
-                m_DeckInfo.SetDeckInfo(IsFixMode: true);
+                m_DeckInfo.SetDeckInfo();
                 UI.CloseIndicator();
             }));
         }
         else
-            m_DeckInfo.RefreshDeckInfo();
+            m_DeckInfo.RefreshDeckInfo(false);
     }
     //------------------------------------------------------------------------------
     void SetData()

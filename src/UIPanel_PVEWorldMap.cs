@@ -1,12 +1,7 @@
 using UnityEngine;
 using System.Collections;
-using Define;
-using Event;
-using Table;
-using Protocol;
 using System;
 using System.Collections.Generic;
-using Models;
 
 public class UIPanel_PVEWorldMap : UI_Panel
 {

@@ -1,8 +1,7 @@
 using UnityEngine;
 using UnityEngine.Events;
 //====================================================
-using CommonDefine;
-using LanguageDefine;
+using static LanguageDefine;
 
 
 //====================================================

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using CommonDefine;
 //====================================================
 public class UIPanel_SelectServer : UI_Panel
 {

@@ -1,8 +1,4 @@
 using UnityEngine;
-using AssetBundles;
-using CommonDefine;
-using JsonDefine;
-using PublicDefine;
 
 using UnityEngine.Events;
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using AssetBundles;
-using CommonDefine;
-using JsonDefine;
+using static CommonDefine;
 
 using UnityEngine.Events;
 

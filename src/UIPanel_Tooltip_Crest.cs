@@ -1,7 +1,4 @@
 using UnityEngine;
-using AssetBundles;
-using CommonDefine;
-using JsonDefine;
 
 using UnityEngine.Events;
 

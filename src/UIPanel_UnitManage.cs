@@ -421,7 +421,7 @@ public class UIPanel_UnitManage : UI_Panel
 
         // m_SelectUnit is dereferenced here before the null check below, so an empty unit list
         // (GetListRecvUnitInfo(0) returning null) reaches this call with no selected unit.
-        UI_CharacterManager.Instance.OpenInventoryHero(m_SelectUnit.GetData_ModelCodeName(), m_SelectUnit.GetData_ModelInvenScale());
+        UI_CharacterManager.Instance.OpenInventoryHero(m_SelectUnit.GetData_ModelCodeName(), m_SelectUnit.GetData_ModelInvenScale(), false);
 
         if (m_SelectUnit != null)
         {

@@ -60,7 +60,7 @@ public class UIShop_Gacha : MonoBehaviour
 
                 item = new ItemInfo();
                 item.c = 1;
-                item.t = (long)CommonDefine.UI.ItemType.SkillStone;
+                item.t = (int)CommonDefine.UI.ItemType.SkillStone;
                 iteminfoList.Add(item);
 
                 panel.SetData(iteminfoList);
@@ -84,7 +84,7 @@ public class UIShop_Gacha : MonoBehaviour
 
                     item = new ItemInfo();
                     item.c = 1;
-                    item.t = (long)CommonDefine.UI.ItemType.SkillStone;
+                    item.t = (int)CommonDefine.UI.ItemType.SkillStone;
                     iteminfoList.Add(item);
                 }
                 panel.SetData(iteminfoList);

@@ -12,7 +12,7 @@ public class UITemp : MonoBehaviour
 	void Start () 
 	{
 		m_GNM = GameNetworkManager.Get();
-		if( GameWorldInterface.Get().m_eMultiType == GameWorldInterface.eMultiGameType.Single_Play )
+		if( GameWorldInterface.Get().m_eMultiType == ZALRANEXNetworkGamePlayType.Single )
 		{
 			if( 0 == string.Compare(gameObject.name, "winBtn") || 0 == string.Compare(gameObject.name, "defeatBtn") )
 			{

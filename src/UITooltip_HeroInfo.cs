@@ -382,7 +382,7 @@ public class UITooltip_HeroInfo : MonoBehaviour {
     /// record leaves the panel unchanged. use is passed to the hero icon and viewArrowButton shows
     /// the browse arrows.
     /// </summary>
-    public void SetData(RecvHeroInfo heroInfo, bool use, bool viewArrowButton)
+    public void SetData(RecvHeroInfo heroInfo, bool use = false, bool viewArrowButton = false)
     {
         if (heroInfo == null)
         {

@@ -58,7 +58,7 @@ public class UITooltip_UnitInfo : MonoBehaviour
     /// Stores the unit and ownership flag before redrawing, since the private SetData reads both
     /// fields.
     /// </summary>
-    public void SetData(RecvUnitInfo unitInfo, bool use, bool viewArrowButton)
+    public void SetData(RecvUnitInfo unitInfo, bool use = false, bool viewArrowButton = false)
     {
         m_UnitInfo = unitInfo;
         m_UseState = use;

@@ -154,18 +154,18 @@ public class UI_CharacterManager : MonoBehaviour {
         // are set.
         if (GlobalUserData.Get().aiBattle)
         {
-            UIPanel_Aibattle panel = UI.SetVisiblePanel<UIPanel_Aibattle>(true);
+            UI.SetVisiblePanel<UIPanel_Aibattle>(true);
             WebPacketManager.Instance.Send_Packet_AiBattle();
             GlobalUserData.Get().aiBattle = false;
         }
         else if (GlobalUserData.Get().bReplayEnd)
         {
-            UIPanel_PVPBattleLobby panel = UI.SetVisiblePanel<UIPanel_PVPBattleLobby>(true);
+            UI.SetVisiblePanel<UIPanel_PVPBattleLobby>(true);
             GlobalUserData.Get().bReplayEnd = false;
         }
         else
         {
-            UIPanel_MainUI panel = UI.SetVisiblePanel<UIPanel_MainUI>(true);
+            UI.SetVisiblePanel<UIPanel_MainUI>(true);
         }
     }
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System;
 
-using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
 /// Deck panel that shows one deck's heroes, units and crests, with paging between the player's

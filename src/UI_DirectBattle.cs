@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
 /// 메인씬에서 다이렉트 배틀 버튼을 보여주는 클래스입니다. 

@@ -1162,7 +1162,7 @@ public class UnitController : InGameResourceFactoryItem
                 m_objShadow.SetActive(true);
             }
 
-            if (ettEntity.eSummonType == Entity.SUMMON_TYPE.DEPLOY)
+            if (ettEntity.eSummonType == ENTITY_SUMMON_TYPE.Normal)
             {
                 if (m_effectCntSummonIng != null)
                 {
@@ -1218,7 +1218,7 @@ public class UnitController : InGameResourceFactoryItem
         {
         case Entity.STATE.DEPLOY:
             {
-                if (ettEntity.eSummonType == Entity.SUMMON_TYPE.DEPLOY)
+                if (ettEntity.eSummonType == ENTITY_SUMMON_TYPE.Normal)
                 {
                     if (GameWorld.Get().m_eGameMode == SSGGameMode.GameAdventure)
                     {

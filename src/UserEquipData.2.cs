@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GameDB;
 
 /// <summary>
 /// The misspelled name m_nEnchance may be looked up by name elsewhere, so renaming it is unsafe.

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GameDB;
 
 /// <summary>
 /// The single-letter fields are server JSON keys. Their names are fixed by the wire format.

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using GEnums;
-using GameDB;
 
 #region StructureInfo
 /// <summary>

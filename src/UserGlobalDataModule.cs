@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using BestHTTP.SocketIO;
 
 /// <summary>
 /// Reply structs are filled by JSON field name. rs and sys appear in nearly every reply and are

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GameDB;
 
 /// <summary>
 /// c is a long, while most other codes are ints, so narrowing it would truncate large values.

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using GEnums;
-using UniRx;
 
 /// <summary>
 /// Sent over the matching channel, so it has no rs or sys header, unlike the HTTP replies.

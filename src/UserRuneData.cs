@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GameDB;
 
 [Serializable]
 public struct RuneInfo
@@ -22,7 +21,7 @@ public struct ReduceMat
     public int m_nCount;
 }
 
-public struct RuneMakingMat
+public struct RuneMakingMatInfo
 {
     public int m_nItemID;
     public int m_nCount;

@@ -536,7 +536,7 @@ public partial class WebPacketManager : MonoBehaviour
             UI.GetPanel<UIPanel_HeroManage>(panel =>
             {
                 // Unlike the other panel callbacks here, this one has no null check on the panel.
-                panel.SetHeroInfo(refreshHero);
+                panel.SetHeroInfo(refreshHero, true);
             });
 
             UI.SetVisiblePanel<UIPanel_Gacha_Result>(true, (panel) =>

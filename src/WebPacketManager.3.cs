@@ -199,7 +199,7 @@ public partial class WebPacketManager : MonoBehaviour
             DataManager.Instance.m_ViewNotiInfo.SetCondHelp(currentNotice);
 
             // 리스트 재설정
-            UI.SetVisiblePanel<UIPanel_Mission>(visible: true, (panel) =>
+            UI.SetVisiblePanel<UIPanel_Mission>(true, (panel) =>
             {
                 if (panel != null)
                     panel.ReceiveMissionComplete();

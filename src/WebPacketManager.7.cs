@@ -3,8 +3,6 @@ using UnityEngine;
 
 public partial class WebPacketManager : MonoBehaviour
 {
-    public static WebPacketManager Instance = null;
-
     void Awake()
     {
         Instance = this;

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using UnityEngine.Advertisements;
 using UnityEngine.Purchasing;
 using UnityEngine.Purchasing.Extension;
-using Firebase.Messaging;
 
 public partial class WebPacketManager : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Stores;
 
 public partial class WebPacketManager : MonoBehaviour{
     /// <summary>

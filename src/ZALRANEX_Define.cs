@@ -132,7 +132,7 @@ public struct StageReward
 /// Item record with two int fields. The short names are the serialized keys.
 /// </summary>
 [System.Serializable]
-public struct ItemInfo
+public struct ZALRANEXItemInfo
 {
 	public int ip;
 	public int iq;
@@ -209,7 +209,7 @@ public struct SpecialStageInfo
 /// Serialized monster placement. Field names must match the incoming keys.
 /// </summary>
 [System.Serializable]
-public struct AddMonsterInfo
+public struct ZALRANEXAddMonsterInfo
 {
 	public int tx; //tx нғҖмқј мң„м№ҳ
 	public int ty; //ty нғҖмқј мң„м№ҳ
@@ -320,6 +320,8 @@ public struct dataTitle
     public string dataType;
 }
 
+namespace Handler
+{
 /// <summary>
 /// Event ids follow declaration order, so inserting a member shifts every later id. MAX counts the
 /// real members and must stay last.
@@ -428,6 +430,7 @@ public enum WORLD_EVENT_TYPE
 
     MAX
 };
+}
 
 public struct d_strlong_arrlong
 {
@@ -509,13 +512,19 @@ public enum ZALRANEXPlayerType
     Player2,
     Player3,
     Player4,
-    PlayerTypeMax
+    PlayerTypeMax,
+    A = Player1,
+    Count = 2
 }
 
 public enum ZALRANEXGameMode
 {
     GamePVE,
     GamePVP,
+    GameAdventure,
+    GameBossStage,
+    GameDevelopCollectData,
+    GameDevelopLAB,
     GameMax
 }
 

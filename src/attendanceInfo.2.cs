@@ -8,7 +8,7 @@ using System.Text;
 /// One record per row of the attendanceInfo table. Each field is filled only when a column has
 /// exactly the same name, case included, so renaming a field silently leaves it at its default.
 /// </summary>
-public class attendanceInfo
+public class attendanceDayInfo
 {
     /// <summary>
     /// This is the dictionary key. A later row with the same code replaces the earlier one.

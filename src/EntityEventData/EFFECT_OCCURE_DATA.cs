@@ -9,7 +9,7 @@ namespace EntityEventData
 	/// </summary>
 	public struct EFFECT_OCCURE_DATA
 	{
-		public EFFECT_OCCURE_DATA( long[] listEffectIDs, Entity lookTarget )
+		public EFFECT_OCCURE_DATA( long[] listEffectIDs, Entity lookTarget = null )
 		{
 			this.listEffectTypes = new EFFECT_TYPE[ listEffectIDs.Length ];
 			this.soundCode = new long[ listEffectIDs.Length ];
@@ -102,6 +102,7 @@ namespace EntityEventData
         public enum TYPE
 		{
 			NORMAL,
+			CASTER_BONE = NORMAL,
 			POSITION,
 			PROJECTILE_CASTER_TO_TARGET,
 			PROJECTILE_CASTER_TO_POINT,

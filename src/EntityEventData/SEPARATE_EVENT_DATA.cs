@@ -16,6 +16,7 @@ namespace EntityEventData
             BACK_DASH_OUT,      //  лҲ„к°Җ ліҙлӮҙлҠ”м§Җ
             DASH_IN,            //  мғҒлҢҖ нҒҙлқјмқҙм–ёнҠём—җ л§Ңл“Өм–ҙмЈјм–ҙм•ј н•ЁлӢ№мӢңм—җ л°ӣмқҖ.
             KNOCK_BACK,
+            FORCE_ATTACK = DASH_OUT,
         };
 
         public EVENT_TYPE

@@ -1,0 +1,9 @@
+public class CHotTimeData
+{
+    public enum PVPHOTTIME_INFO
+    {
+        NORMAL = 0,
+        HONOR = 1,
+        POINT = 2,
+    }
+}

@@ -1,0 +1,10 @@
+public enum ChatType
+{
+    JOIN = 2,
+    OUT,
+    KICK,
+    MASTER_CHANGE,
+    VICEMASTER_CHANGE_1,
+    VICEMASTER_CHANGE_2,
+    VICEMASTER_CHANGE_3,
+}

@@ -1,0 +1,8 @@
+public class Constants
+{
+    public enum VungleType
+    {
+        Play,
+        Play2,
+    }
+}

@@ -1,0 +1,7 @@
+public class ETCDefine
+{
+    public static class Invalide
+    {
+        public const int Integer = -1;
+    }
+}

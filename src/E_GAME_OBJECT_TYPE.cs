@@ -1,0 +1,5 @@
+public enum E_GAME_OBJECT_TYPE
+{
+    CHARACTER,
+    RESOURCE,
+}

@@ -1,0 +1,6 @@
+namespace GameStrings
+{
+    public enum Type
+    {
+    }
+}

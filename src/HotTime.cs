@@ -1,0 +1,7 @@
+public class HotTime
+{
+    public enum HotStat
+    {
+        Open = 1,
+    }
+}

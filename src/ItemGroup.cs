@@ -1,0 +1,5 @@
+public enum ItemGroup
+{
+    Soul = 2,
+    Hero = 6,
+}

@@ -1,0 +1,7 @@
+public class ItemKind
+{
+    public enum ItemCode
+    {
+        HERO_CUP = 10,
+    }
+}

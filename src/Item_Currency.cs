@@ -1,0 +1,4 @@
+public static class Item_Currency
+{
+    public const int cash = 103;
+}

@@ -1,0 +1,8 @@
+public class MatchTypeDefine
+{
+    public enum PLAYER_TYPE
+    {
+        PLAYER,
+        ENEMY,
+    }
+}

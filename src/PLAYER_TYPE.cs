@@ -1,0 +1,4 @@
+public static class PLAYER_TYPE
+{
+    public const SSGPlayerType player1 = SSGPlayerType.Player1;
+}

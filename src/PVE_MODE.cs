@@ -1,0 +1,4 @@
+public static class PVE_MODE
+{
+    public const SSGGameMode NORMAL = SSGGameMode.GamePVE;
+}

@@ -1,0 +1,4 @@
+public static class PveResult
+{
+    public const PVESTEPENDSTATE Victory = PVESTEPENDSTATE.STATE_WIN;
+}

@@ -1,0 +1,4 @@
+public static class SSGMultiType
+{
+    public const SSGNetworkGamePlayType SINGLE = SSGNetworkGamePlayType.Single;
+}

@@ -1,0 +1,8 @@
+public class TutorialDefine
+{
+    public enum oneTimeTalk
+    {
+        Upgrade = 113,
+        Upgrading = 117,
+    }
+}

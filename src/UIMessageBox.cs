@@ -1,0 +1,7 @@
+public class UIMessageBox
+{
+    public enum MessageBoxType
+    {
+        Type_Ok = 10000,
+    }
+}

@@ -1,0 +1,8 @@
+public class WebFeeDefine
+{
+    public enum FeeType
+    {
+        Diamond = 103,
+        Honor = 104,
+    }
+}

@@ -1,0 +1,4 @@
+public static class eDailyPlayCode
+{
+    public const int None = -1;
+}

@@ -1,0 +1,5 @@
+public enum eWorldGuildJoinState
+{
+    YES = 3,
+    NO = 4,
+}

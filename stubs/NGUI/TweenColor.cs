@@ -1,0 +1,30 @@
+// Stand-in for NGUI's TweenColor: tweens the colour of the widget on its object.
+using UnityEngine;
+
+public class TweenColor : UITweener
+{
+    public Color from = Color.white;
+    public Color to = Color.white;
+
+    private UIWidget mWidget;
+
+    public Color value
+    {
+        get
+        {
+            if (mWidget == null) mWidget = GetComponent<UIWidget>();
+            return mWidget != null ? mWidget.color : Color.white;
+        }
+        set
+        {
+            if (mWidget == null) mWidget = GetComponent<UIWidget>();
+            if (mWidget != null) mWidget.color = value;
+        }
+    }
+
+    protected override void OnUpdate(float factor, bool isFinished)
+    {
+        value = new Color(from.r + (to.r - from.r) * factor, from.g + (to.g - from.g) * factor,
+            from.b + (to.b - from.b) * factor, from.a + (to.a - from.a) * factor);
+    }
+}

@@ -1,0 +1,18 @@
+// Stand-in for NGUI's UIRoot: the root of the UI with its virtual screen height.
+using UnityEngine;
+
+public class UIRoot : MonoBehaviour
+{
+    public int manualHeight = 720;
+
+    public float pixelSizeAdjustment
+    {
+        get { return Screen.height > 0 ? (float)manualHeight / Screen.height : 1f; }
+    }
+
+    public static float GetPixelSizeAdjustment(GameObject go)
+    {
+        UIRoot root = NGUITools.FindInParents<UIRoot>(go);
+        return root != null ? root.pixelSizeAdjustment : 1f;
+    }
+}
