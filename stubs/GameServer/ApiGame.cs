@@ -1,11 +1,11 @@
 // Stand-in for the game server's account and user APIs: game/*, user/*, debug/usermod, item/*, inven/*, rtable/rune.
-using Newtonsoft.Json.Linq;
-
 namespace GameServer;
 
 public partial class Server
 {
     public string Coupon = "WELCOME";
+    public string Alert;
+    readonly int started = Now();
 
     void RegisterGame()
     {
@@ -29,11 +29,16 @@ public partial class Server
         apis["game/notice"] = r => new { notice = new { img = "", str = "" } };
         apis["game/newenter"] = r => new { status = r.P.tutorial };
         apis["game/enter"] = r => null;
-        apis["game/getall"] = r => new
+        apis["game/getall"] = r =>
         {
-            user = r.P.user, grow = r.P.grow, decks = r.P.decks, heroes = r.P.heroes, units = r.P.units, unitupg = r.P.unitupg,
-            cs = r.P.cs, acs = r.P.acs, ss = r.P.ss, cls = r.P.cls, equips = r.P.equips, items = r.P.items,
-            ht = new object[0], notice = new object[0], alertmission = 0
+            var p = r.P;
+            Collect(p);
+            return new
+            {
+                user = p.user, grow = p.grow, decks = p.decks, heroes = p.heroes, units = p.units, unitupg = UnitUpgs(p.unitupg),
+                cs = p.cs, acs = p.acs, ss = p.ss, cls = p.cls, equips = p.equips, items = p.items,
+                ht = new object[0], notice = new object[0], alertmission = 0
+            };
         };
         apis["game/lobby"] = Lobby;
         apis["game/tutorial"] = r =>
@@ -70,7 +75,9 @@ public partial class Server
                 r.P.ptypes.Add(ptype);
             return new { connect = 1 };
         };
-        apis["game/alertnotice"] = r => new { aid = 0, end = 0, ans = new object[0] };
+        apis["game/alertnotice"] = r => Alert == null
+            ? new { aid = 0, end = 0, ans = new object[0] }
+            : new { aid = 1, end = started + 86400, ans = new object[] { new { mkr = Alert, mjp = Alert, men = Alert, sec = 10, wait = 0, ord = 1, cnt = 1 } } };
         apis["game/usecoupon"] = r =>
         {
             var coupon = r.Str("coupon");
@@ -83,6 +90,7 @@ public partial class Server
         apis["user/get"] = r =>
         {
             var p = r.Id != null && int.TryParse(r.Id, out var uid) ? byUid.GetValueOrDefault(uid) ?? throw new ApiError(ErrNotFound, "user") : r.P;
+            Collect(p);
             return new { user = p.user, grow = p.grow, alertmission = 0 };
         };
         apis["user/setname"] = r =>
@@ -180,6 +188,4 @@ public partial class Server
         for (int i = 0; i + 1 < reward.Count; i += 2)
             Give(p, (int)reward[i], (int)reward[i + 1], g);
     }
-
-    static JObject J(object o) => JObject.FromObject(o);
 }

@@ -4,7 +4,7 @@ namespace GameServer;
 public partial class Server
 {
     const int Member = 0, SubMaster = 1, Master = 2;
-    const int LogChat = 0, LogJoin = 1, LogOut = 2, LogKick = 3, LogMaster = 4, LogSubUp = 5, LogSubDown = 6, LogSubReturn = 7;
+    const int LogChat = 1, LogJoin = 2, LogOut = 3, LogKick = 4, LogMaster = 5, LogSubUp = 6, LogSubDown = 7, LogSubReturn = 8;
     public int GuildCost = 1000;
 
     void RegisterGuild()

@@ -143,7 +143,7 @@ public partial class Server
             return OkAlt(new { removed = ids, newitems = g.rewards, items = g.items });
         };
 
-        apis["unit/get"] = r => new { units = r.P.units, unitupg = r.P.unitupg };
+        apis["unit/get"] = r => new { units = r.P.units, unitupg = UnitUpgs(r.P.unitupg) };
         apis["unit/add"] = r =>
         {
             var code = (int)r.Long("code");
@@ -166,7 +166,7 @@ public partial class Server
             Pay(p, new[] { (101, (int)Tables.Long(row, "upgGold")), (102, (int)Tables.Long(row, "upgElixir")) });
             var upg = new UnitUpgrade { c = code, n = next, r = Now() + (int)Tables.Long(row, "upgTime") };
             p.unitupg.Add(upg);
-            return new { unitupg = upg, user = Prop(p) };
+            return new { unitupg = UnitUpgs(new[] { upg })[0], user = Prop(p) };
         };
         apis["unit/completeupgrade"] = r =>
         {
@@ -247,6 +247,8 @@ public partial class Server
                 throw new ApiError(ErrNotFound, (heroes ? "hero " : "unit ") + c);
         return codes;
     }
+
+    static List<UnitUpgrade> UnitUpgs(IEnumerable<UnitUpgrade> list) => list.Select(u => new UnitUpgrade { c = u.c, n = u.n, r = Math.Max(0, u.r - Now()) }).ToList();
 
     int NextUnit(int code)
     {

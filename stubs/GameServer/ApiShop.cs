@@ -78,8 +78,10 @@ public partial class Server
         {
             var p = r.P;
             Collect(p);
-            if (r.Int("growtype") == 2) { p.user.elx += p.grow.elx; p.grow.elx = 0; }
-            else { p.user.gold += p.grow.gold; p.grow.gold = 0; }
+            p.user.gold += p.grow.gold;
+            p.user.elx += p.grow.elx;
+            p.grow.gold = 0;
+            p.grow.elx = 0;
             return new { grow = p.grow, user = Prop(p) };
         };
     }

@@ -72,7 +72,7 @@ public partial class Server
             throw new ApiError(ErrStamina, "stamina");
         p.user.st -= stamina;
         p.stageCode = code;
-        p.stageSeq = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+        p.stageSeq++;
         var steps = Tables.Longs(row, "step").Select(s =>
         {
             var step = Tables.Row("stepInfo", s);

@@ -119,7 +119,7 @@ public partial class Server
 
     public static string Json(JToken t) => t.ToString(Formatting.None);
 
-    public JObject Sys() => new() { ["st"] = Now(), ["at"] = 0, ["an"] = 0, ["sq"] = 0 };
+    public JObject Sys() => new() { ["st"] = Now(), ["at"] = Alert == null ? 0 : 1, ["an"] = Alert == null ? 0 : 1, ["sq"] = 0 };
 
     public JObject Ok(object fields, bool alt = false)
     {

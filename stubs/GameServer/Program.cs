@@ -8,7 +8,7 @@ public static class Program
     public static void Main(string[] args)
     {
         int port = 8000, tcpPort = 0;
-        string start = null, tables = null, storeKey = null;
+        string start = null, tables = null, storeKey = null, alert = null;
         bool quiet = false;
         double aiWait = 10;
         for (int i = 0; i < args.Length; i++)
@@ -21,10 +21,11 @@ public static class Program
                 case "--tables": tables = args[++i]; break;
                 case "--quiet": quiet = true; break;
                 case "--store-key": storeKey = args[++i]; break;
+                case "--alert": alert = args[++i]; break;
                 case "--ai-wait": aiWait = double.Parse(args[++i], System.Globalization.CultureInfo.InvariantCulture); break;
             }
         }
-        var server = new Server(start, tables) { Quiet = quiet, AiWait = aiWait };
+        var server = new Server(start, tables) { Quiet = quiet, AiWait = aiWait, Alert = alert };
         if (storeKey != null)
         {
             server.StoreKey = System.Security.Cryptography.RSA.Create();

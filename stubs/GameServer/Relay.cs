@@ -9,9 +9,9 @@ namespace GameServer;
 public static class Pk
 {
     public const ushort Ping = 1, Register = 100, RegisterOK = 101, Complete = 102, Cancel = 103, CancelOK = 104, OtherCancel = 105,
-        Enter = 106, EnterOK = 107, Ready = 108, GameStart = 109, RelayReady = 110, RelayCommand = 111, GameOver = 112, GameOverOK = 113,
-        GameOtherOut = 114, RelayPing = 115, RelayPingOK = 116, ReEnter = 117, DataCheck = 118, ReEnterOK = 119, OtherConnect = 120,
-        DataCheckOK = 121, TurnReq = 122, TurnRes = 123, TurnRangeReq = 124, TurnRangeRes = 125, Pass = 126, AlertNotice = 127, Error = 10000;
+        Enter = 106, EnterOK = 107, Ready = 108, GameStart = 109, GameOtherOut = 110, GameOver = 111, GameOverOK = 112, RelayReady = 113,
+        RelayCommand = 114, RelayPing = 115, RelayPingOK = 116, ReEnter = 117, DataCheck = 118, ReEnterOK = 119, OtherConnect = 120,
+        DataCheckOK = 121, AlertNotice = 122, TurnReq = 123, TurnRes = 124, TurnRangeReq = 125, TurnRangeRes = 126, Pass = 127, Error = 10000;
 }
 
 public class Conn

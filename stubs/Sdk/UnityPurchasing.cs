@@ -89,33 +89,25 @@ namespace UnityEngine.Purchasing
 
     public class ProductDefinition
     {
-        public ProductDefinition(string id, string storeSpecificId, ProductType type)
+        public ProductDefinition(string id, string storeSpecificId)
         {
             this.id = id;
             this.storeSpecificId = storeSpecificId;
-            this.type = type;
         }
 
         public string id { get; }
         public string storeSpecificId { get; }
-        public ProductType type { get; }
     }
 
     public class ProductMetadata
     {
-        public ProductMetadata(string priceString, string title, string description, string currencyCode, decimal localizedPrice)
+        public ProductMetadata(string priceString, decimal localizedPrice)
         {
             localizedPriceString = priceString;
-            localizedTitle = title;
-            localizedDescription = description;
-            isoCurrencyCode = currencyCode;
             this.localizedPrice = localizedPrice;
         }
 
         public string localizedPriceString { get; }
-        public string localizedTitle { get; }
-        public string localizedDescription { get; }
-        public string isoCurrencyCode { get; }
         public decimal localizedPrice { get; }
     }
 
@@ -141,11 +133,6 @@ namespace UnityEngine.Purchasing
         internal ProductCollection(List<Product> products)
         {
             this.products = products;
-        }
-
-        public Product[] all
-        {
-            get { return products.ToArray(); }
         }
 
         public Product WithID(string id)
@@ -219,7 +206,7 @@ namespace UnityEngine.Purchasing
         public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
         {
             string storeId = storeIDs == null ? id : storeIDs.StoreId(GooglePlay.Name, id);
-            products.Add(new ProductDefinition(id, storeId, type));
+            products.Add(new ProductDefinition(id, storeId));
             return this;
         }
     }
@@ -256,7 +243,7 @@ namespace UnityEngine.Purchasing
                 List<Product> list = new List<Product>();
                 foreach (ProductDefinition definition in definitions)
                 {
-                    list.Add(new Product(definition, new ProductMetadata("$0.01", "Fake title for " + definition.id, "Fake description", "USD", 0.01m)));
+                    list.Add(new Product(definition, new ProductMetadata("$0.01", 0.01m)));
                 }
                 products = new ProductCollection(list);
             }

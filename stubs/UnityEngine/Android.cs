@@ -7,10 +7,7 @@ namespace UnityEngine
     {
         public AndroidJavaObject(string className, params object[] args)
         {
-            this.className = className;
         }
-
-        public string className { get; }
 
         public void Call(string methodName, params object[] args)
         {

@@ -44,11 +44,6 @@ namespace UnityEngine
             m_Name = shortNameHash;
         }
 
-        public int shortNameHash
-        {
-            get { return m_Name; }
-        }
-
         public bool IsName(string name)
         {
             return Animator.StringToHash(name) == m_Name;
@@ -62,7 +57,6 @@ namespace UnityEngine
         private int currentState;
 
         public RuntimeAnimatorController runtimeAnimatorController = new RuntimeAnimatorController();
-        public float speed = 1f;
 
         public static int StringToHash(string name)
         {
@@ -107,21 +101,9 @@ namespace UnityEngine
             floats[name] = value;
         }
 
-        public float GetFloat(string name)
-        {
-            float value;
-            return floats.TryGetValue(name, out value) ? value : 0f;
-        }
-
         public void SetInteger(string name, int value)
         {
             integers[name] = value;
-        }
-
-        public int GetInteger(string name)
-        {
-            int value;
-            return integers.TryGetValue(name, out value) ? value : 0;
         }
 
         public void Update(float deltaTime)

@@ -14,7 +14,6 @@ namespace UnityEngine
 
         public AudioClip clip;
         public bool loop;
-        public bool mute;
 
         public float volume
         {

@@ -23,27 +23,12 @@ namespace UnityEngine
             Write(LogType.Log, message == null ? "Null" : message.ToString(), null);
         }
 
-        public static void Log(object message, Object context)
-        {
-            Write(LogType.Log, message == null ? "Null" : message.ToString(), null);
-        }
-
         public static void LogWarning(object message)
         {
             Write(LogType.Warning, message == null ? "Null" : message.ToString(), null);
         }
 
-        public static void LogWarning(object message, Object context)
-        {
-            Write(LogType.Warning, message == null ? "Null" : message.ToString(), null);
-        }
-
         public static void LogError(object message)
-        {
-            Write(LogType.Error, message == null ? "Null" : message.ToString(), null);
-        }
-
-        public static void LogError(object message, Object context)
         {
             Write(LogType.Error, message == null ? "Null" : message.ToString(), null);
         }

@@ -100,7 +100,7 @@ namespace UnityEngine
 
         internal static void RemoveRef<T>(List<T> list, T item) => list.RemoveAll(x => ReferenceEquals(x, item));
 
-        internal static IEnumerable<GameObject> LiveObjects() => liveObjects.ToArray().Where(go => !go.destroyed);
+        public static IEnumerable<GameObject> LiveObjects() => liveObjects.ToArray().Where(go => !go.destroyed);
 
         static bool Runs(MonoBehaviour mb) => !mb.destroyed && mb.awoken && mb.enabled && mb.gameObject.activeInHierarchy;
 

@@ -5,45 +5,32 @@ namespace UnityEngine
 {
     public static class Random
     {
-        public struct State
-        {
-            internal uint s0;
-            internal uint s1;
-            internal uint s2;
-            internal uint s3;
-        }
+        private static uint s0;
+        private static uint s1;
+        private static uint s2;
+        private static uint s3;
 
-        private static State current = Seed(Environment.TickCount);
-
-        public static State state
+        static Random()
         {
-            get { return current; }
-            set { current = value; }
+            InitState(Environment.TickCount);
         }
 
         public static void InitState(int seed)
         {
-            current = Seed(seed);
-        }
-
-        private static State Seed(int seed)
-        {
-            State s;
-            s.s0 = (uint)seed;
-            s.s1 = s.s0 * 1812433253u + 1u;
-            s.s2 = s.s1 * 1812433253u + 1u;
-            s.s3 = s.s2 * 1812433253u + 1u;
-            return s;
+            s0 = (uint)seed;
+            s1 = s0 * 1812433253u + 1u;
+            s2 = s1 * 1812433253u + 1u;
+            s3 = s2 * 1812433253u + 1u;
         }
 
         private static uint NextUInt()
         {
-            uint t = current.s0 ^ (current.s0 << 11);
-            current.s0 = current.s1;
-            current.s1 = current.s2;
-            current.s2 = current.s3;
-            current.s3 = current.s3 ^ (current.s3 >> 19) ^ t ^ (t >> 8);
-            return current.s3;
+            uint t = s0 ^ (s0 << 11);
+            s0 = s1;
+            s1 = s2;
+            s2 = s3;
+            s3 = s3 ^ (s3 >> 19) ^ t ^ (t >> 8);
+            return s3;
         }
 
         public static float value
@@ -80,18 +67,5 @@ namespace UnityEngine
             }
         }
 
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                Vector2 point;
-                do
-                {
-                    point = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
-                }
-                while (point.sqrMagnitude > 1f);
-                return point;
-            }
-        }
     }
 }

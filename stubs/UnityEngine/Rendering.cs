@@ -353,7 +353,6 @@ namespace UnityEngine
     public class LightmapData
     {
         public Texture2D lightmapColor;
-        public Texture2D lightmapDir;
     }
 
     public static class LightmapSettings
@@ -376,7 +375,6 @@ namespace UnityEngine
         private bool m_InstancedMaterial;
 
         public bool enabled = true;
-        public int sortingOrder;
         public int lightmapIndex = -1;
         public Vector4 lightmapScaleOffset = new Vector4(1f, 1f, 0f, 0f);
 
@@ -446,11 +444,6 @@ namespace UnityEngine
         {
             positions[index] = position;
         }
-
-        public Vector3 GetPosition(int index)
-        {
-            return positions[index];
-        }
     }
 
     public class TrailRenderer : Renderer
@@ -472,11 +465,6 @@ namespace UnityEngine
         public bool isPlaying
         {
             get { return playing && !paused && Elapsed() < duration; }
-        }
-
-        public bool isPaused
-        {
-            get { return paused; }
         }
 
         private float Elapsed()

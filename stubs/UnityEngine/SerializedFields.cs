@@ -32,6 +32,9 @@ namespace UnityEngine
             t.IsClass && !t.IsAbstract && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t)
             && t.IsDefined(typeof(SerializableAttribute), false) && !(t.Namespace ?? "").StartsWith("System");
 
+        static bool IsSerializableStruct(Type t) =>
+            t.IsValueType && !t.IsPrimitive && !t.IsEnum && t.IsDefined(typeof(SerializableAttribute), false) && !(t.Namespace ?? "").StartsWith("System");
+
         static bool IsList(Type t) => t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
 
         internal static bool IsSerializableType(Type t)
@@ -92,8 +95,15 @@ namespace UnityEngine
         {
             foreach (FieldInfo f in Fields(target.GetType()))
             {
-                if (!IsSerializedField(f) || f.GetValue(target) != null) continue;
                 Type t = f.FieldType;
+                if (IsSerializedField(f) && IsSerializableStruct(t) && depth < MaxDepth)
+                {
+                    object boxed = f.GetValue(target);
+                    FillDefaults(boxed, depth + 1);
+                    f.SetValue(target, boxed);
+                    continue;
+                }
+                if (!IsSerializedField(f) || f.GetValue(target) != null) continue;
                 if (t == typeof(string)) f.SetValue(target, "");
                 else if (t.IsArray && IsSerializableType(t)) f.SetValue(target, Array.CreateInstance(t.GetElementType(), 0));
                 else if (IsList(t) && IsSerializableType(t)) f.SetValue(target, Activator.CreateInstance(t));

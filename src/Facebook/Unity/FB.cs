@@ -1,4 +1,4 @@
-// Stand-in for the Facebook SDK's FB and AccessToken, kept beside the SDK's own interfaces above, which they answer with: one local user signs in at once; the Graph API knows only that user's "/me" profile.
+// Stand-in for the Facebook SDK's FB and AccessToken, kept in src beside the SDK's own types (Advertisements.cs) that they use: one local user signs in at once; the Graph API knows only that user's "/me" profile.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

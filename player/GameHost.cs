@@ -1,0 +1,98 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+// Does the engine's part for the player and the tests: boots the game, runs frames, and stands in for the screen and touch.
+public static class GameHost
+{
+    public static void Boot(string serverUrl)
+    {
+        EngineHost.SceneLoader = Scenes.Build;
+        // UI panel prefabs carry NGUI's UIPanel beside their UI_Panel.
+        EngineHost.PrefabSetup = (path, go) => { if (go.GetComponent<UI_Panel>() != null && go.GetComponent<UIPanel>() == null) go.AddComponent<UIPanel>(); };
+        var boot = new GameObject("GameFramework");
+        boot.AddComponent<GameFramework>();
+
+        // What the boot scene's inspector holds: this machine's server, no patching, no asset bundles.
+        DataManager.Instance.m_Server_List.servers.Add(new Server_Info { name = "local", game = serverUrl, cdn = serverUrl });
+        ResourceManager.Get().m_UseAssetBundle = false;
+        ResourceManager.Get().m_UseTablePatch = false;
+        ResourceManager.Get().m_UseLanguagePatch = false;
+
+        SceneManager.LoadScene("SceneLogin");
+        Frames(2);
+    }
+
+    public static void Frames(int count)
+    {
+        for (int i = 0; i < count; i++)
+        {
+            EngineHost.Frame();
+            Thread.Sleep(2);
+        }
+    }
+
+    // Runs frames until the condition holds or the time (real seconds) runs out; says whether it held.
+    public static bool RunUntil(Func<bool> condition, float seconds = 20f)
+    {
+        var end = DateTime.UtcNow.AddSeconds(seconds);
+        while (DateTime.UtcNow < end)
+        {
+            if (condition()) return true;
+            Frames(1);
+        }
+        return condition();
+    }
+
+    public static IEnumerable<GameObject> Objects() => EngineHost.LiveObjects();
+
+    public static T Find<T>() where T : Component => Objects().SelectMany(go => go.GetComponents<T>()).FirstOrDefault(c => c.gameObject.activeInHierarchy);
+
+    // A tap on a button whose onClick calls target.method(args).
+    public static object Tap(string target, string method, params string[] args)
+    {
+        Component component = FindTarget(target, method) ?? throw new ArgumentException("nothing named " + target + " with " + method + " is on the screen");
+        MethodInfo info = component.GetType().GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
+            .Where(m => m.Name == method && m.GetParameters().Length >= args.Length && m.GetParameters().Skip(args.Length).All(p => p.HasDefaultValue))
+            .OrderBy(m => m.GetParameters().Length).First();
+        object[] values = info.GetParameters().Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray();
+        return info.Invoke(component, values);
+    }
+
+    static Component FindTarget(string target, string method)
+    {
+        var candidates = Objects().SelectMany(go => go.GetComponents<Component>())
+            .Where(c => c != null && (c.GetType().Name == target || c.gameObject.name == target))
+            .Where(c => c.GetType().GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).Any(m => m.Name == method))
+            .ToList();
+        return candidates.FirstOrDefault(c => c.gameObject.activeInHierarchy) ?? candidates.FirstOrDefault();
+    }
+
+    static object Convert(string value, Type type)
+    {
+        if (type == typeof(string)) return value;
+        if (type.IsEnum) return Enum.Parse(type, value, true);
+        if (type == typeof(GameObject)) return Objects().First(go => go.name == value);
+        return System.Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
+    }
+
+    // The visible panels and the text on their labels.
+    public static string Show()
+    {
+        var sb = new StringBuilder();
+        sb.AppendLine("scene: " + SceneManager.GetActiveScene().name);
+        foreach (UI_Panel panel in Objects().SelectMany(go => go.GetComponents<UI_Panel>()).Where(p => p.gameObject.activeInHierarchy))
+        {
+            sb.AppendLine("[" + panel.GetType().Name + "]");
+            foreach (UILabel label in panel.GetComponentsInChildren<UILabel>())
+                if (!string.IsNullOrEmpty(label.text))
+                    sb.AppendLine("  " + label.gameObject.name + ": " + label.text.Replace("\n", " / "));
+        }
+        return sb.ToString();
+    }
+}

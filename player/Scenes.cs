@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+// The scenes as the editor would save them: each scene's root objects, the components they carry and their scene settings.
+public static class Scenes
+{
+    static readonly Dictionary<string, (string name, string[] components)[]> Table = new Dictionary<string, (string, string[])[]>
+    {
+        ["SceneLogin"] = new[] { ("UI Root", new[] { "UIRoot" }), ("Patcher", new[] { "Patcher" }), ("LoadingManager", new[] { "LoadingManager" }) },
+        ["SceneLoading"] = new[] { ("UI Root", new[] { "UIRoot" }), ("LoadingScene", new[] { "LoadingScene" }) },
+        ["SceneMainMenu"] = new[] { ("UI Root", new[] { "UIRoot" }), ("UI_CharacterManager", new[] { "UI_CharacterManager" }) },
+        ["ScenePVE"] = new[] { ("Main Camera", new[] { "Camera" }), ("ProduceCamera", new[] { "Camera" }), ("UI Root", new[] { "UIRoot" }),
+            ("GameWorldInterface", new[] { "GameWorldInterface" }), ("EffectSystem", new[] { "GameEffectSystem" }), ("CinemaManager", new[] { "CinemaEvent" }),
+            ("UI_Effect_victory", new string[0]), ("UI_Effect_Defeated", new string[0]),
+            ("PVEGame", new[] { "PVEGame", "PVEStage", "PVEMapManager", "PVEGameUnit", "PVEBossManager" }), ("PVEUIManager", new[] { "PVEUIManager" }) },
+        ["SceneGamePlay"] = new[] { ("Main Camera", new[] { "Camera" }), ("UI Root", new[] { "UIRoot" }), ("GameWorldInterface", new[] { "GameWorldInterface" }),
+            ("EffectSystem", new[] { "GameEffectSystem" }), ("UIInGame", new[] { "UIInGame" }), ("InGameInputManager", new[] { "InGameInputManager" }) },
+        ["SceneGameReplay"] = new[] { ("Main Camera", new[] { "Camera" }), ("UI Root", new[] { "UIRoot" }), ("GameWorldInterface", new[] { "GameWorldInterface" }),
+            ("EffectSystem", new[] { "GameEffectSystem" }), ("UIInGame", new[] { "UIInGame" }), ("UIInGameReplayControl", new[] { "UIInGameReplayControl" }) },
+    };
+
+    // Scene settings the editor holds, applied before the objects wake.
+    static readonly Dictionary<string, Action<GameObject>> Settings = new Dictionary<string, Action<GameObject>>
+    {
+    };
+
+    public static void Build(string scene)
+    {
+        if (!Table.TryGetValue(scene, out var roots))
+            throw new ArgumentException("no such scene: " + scene);
+        var made = new List<GameObject>();
+        foreach (var (name, components) in roots)
+        {
+            var go = new GameObject(name);
+            go.SetActive(false);
+            foreach (string typeName in components)
+            {
+                Type type = FindType(typeName);
+                var c = go.AddComponent(type);
+                EngineHost.FillSerializedFields(c);
+            }
+            if (Settings.TryGetValue(scene + "/" + name, out var set))
+                set(go);
+            made.Add(go);
+        }
+        foreach (var go in made)
+            go.SetActive(true);
+    }
+
+    public static Type FindType(string name)
+    {
+        return typeof(GameFramework).Assembly.GetType(name) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + name) ?? typeof(UIRoot).Assembly.GetType(name)
+            ?? throw new ArgumentException("no such type: " + name);
+    }
+}
