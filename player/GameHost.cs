@@ -14,7 +14,11 @@ public static class GameHost
     {
         EngineHost.SceneLoader = Scenes.Build;
         // UI panel prefabs carry NGUI's UIPanel beside their UI_Panel.
-        EngineHost.PrefabSetup = (path, go) => { if (go.GetComponent<UI_Panel>() != null && go.GetComponent<UIPanel>() == null) go.AddComponent<UIPanel>(); };
+        EngineHost.PrefabSetup = (path, go) =>
+        {
+            if (go.GetComponent<UI_Panel>() != null && go.GetComponent<UIPanel>() == null) go.AddComponent<UIPanel>();
+            PrefabShapes.Apply(go);
+        };
         var boot = new GameObject("GameFramework");
         boot.AddComponent<GameFramework>();
 

@@ -20,11 +20,6 @@ public static class Scenes
             ("EffectSystem", new[] { "GameEffectSystem" }), ("UIInGame", new[] { "UIInGame" }), ("UIInGameReplayControl", new[] { "UIInGameReplayControl" }) },
     };
 
-    // Scene settings the editor holds, applied before the objects wake.
-    static readonly Dictionary<string, Action<GameObject>> Settings = new Dictionary<string, Action<GameObject>>
-    {
-    };
-
     public static void Build(string scene)
     {
         if (!Table.TryGetValue(scene, out var roots))
@@ -40,8 +35,7 @@ public static class Scenes
                 var c = go.AddComponent(type);
                 EngineHost.FillSerializedFields(c);
             }
-            if (Settings.TryGetValue(scene + "/" + name, out var set))
-                set(go);
+            PrefabShapes.Apply(go);
             made.Add(go);
         }
         foreach (var go in made)

@@ -1,0 +1,72 @@
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test boots the game in-process as the player does, against its own server stand-in on a free local port.
+public abstract class GameTest : IDisposable
+{
+    protected readonly GameServer.Server Server;
+    protected readonly string Url;
+
+    static GameTest()
+    {
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId));
+        UnityEngine.Debug.logEnabled = false;
+    }
+
+    protected GameTest(string startFile = null)
+    {
+        EngineHost.Reset();
+        PlayerPrefs.DeleteAll();
+        int port = FreePort();
+        Server = new GameServer.Server(startFile) { Quiet = true };
+        Server.Start(port, FreePort());
+        Url = "http://127.0.0.1:" + port + "/";
+    }
+
+    public virtual void Dispose()
+    {
+        EngineHost.Reset();
+        Server.Stop();
+    }
+
+    static int FreePort()
+    {
+        var l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        int port = ((IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        return port;
+    }
+
+    protected static void Until(Func<bool> condition, float seconds = 30f, string what = "the condition")
+    {
+        Assert.True(GameHost.RunUntil(condition, seconds), "timed out waiting for " + what + "\n" + GameHost.Show() + string.Join("\n", EngineHost.Errors));
+    }
+
+    protected static T Panel<T>() where T : Component => GameHost.Find<T>();
+
+    protected static void Tap(string target, string method, params string[] args) => GameHost.Tap(target, method, args);
+
+    // Boot to the login screen, the terms accepted.
+    protected void ToLogin()
+    {
+        GameHost.Boot(Url);
+        Until(() => Panel<UIPanel_Policy>() != null || Panel<UIPanel_Login>() != null, what: "the terms or the login screen");
+        if (Panel<UIPanel_Policy>() != null)
+            Tap("UIPanel_Policy", "OnButton_PopupOK");
+        Until(() => Panel<UIPanel_Login>() != null, what: "the login screen");
+    }
+
+    // Boot, log in as a guest and wait for the lobby.
+    protected void ToLobby()
+    {
+        ToLogin();
+        Tap("UIPanel_Login", "OnButton_ConnectGuest");
+        Until(() => Panel<UIPanel_MainUI>() != null, 60f, "the lobby");
+        GameHost.Frames(30);
+    }
+}
