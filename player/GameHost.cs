@@ -21,6 +21,7 @@ public static class GameHost
         };
         var boot = new GameObject("GameFramework");
         boot.AddComponent<GameFramework>();
+        PrefabShapes.Apply(boot);
 
         // What the boot scene's inspector holds: this machine's server, no patching, no asset bundles.
         DataManager.Instance.m_Server_List.servers.Add(new Server_Info { name = "local", game = serverUrl, cdn = serverUrl });
@@ -68,13 +69,16 @@ public static class GameHost
         return info.Invoke(component, values);
     }
 
+    // "Name#2" picks the second visible one of several (list cells).
     static Component FindTarget(string target, string method)
     {
+        int nth = target.Contains('#') ? int.Parse(target[(target.IndexOf('#') + 1)..]) : 1;
+        target = target.Split('#')[0];
         var candidates = Objects().SelectMany(go => go.GetComponents<Component>())
             .Where(c => c != null && (c.GetType().Name == target || c.gameObject.name == target))
             .Where(c => c.GetType().GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).Any(m => m.Name == method))
             .ToList();
-        return candidates.FirstOrDefault(c => c.gameObject.activeInHierarchy) ?? candidates.FirstOrDefault();
+        return candidates.Where(c => c.gameObject.activeInHierarchy).Skip(nth - 1).FirstOrDefault() ?? (nth == 1 ? candidates.FirstOrDefault() : null);
     }
 
     static object Convert(string value, Type type)
@@ -82,6 +86,7 @@ public static class GameHost
         if (type == typeof(string)) return value;
         if (type.IsEnum) return Enum.Parse(type, value, true);
         if (type == typeof(GameObject)) return Objects().First(go => go.name == value);
+        if (type == typeof(Transform)) return Objects().First(go => go.name == value).transform;
         return System.Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
     }
 

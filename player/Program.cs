@@ -33,6 +33,9 @@ public static class Program
                         GameHost.Tap(words[1], words[2], words.Skip(3).ToArray());
                         GameHost.Frames(60);
                         break;
+                    case "tool":
+                        Console.Write(Tools.Run(words.Length > 1 ? words[1] : "", words.Skip(2).ToArray()));
+                        break;
                     default:
                         Console.WriteLine("commands: tap <panel or object> <method> [args] | show | frames <n> | quit");
                         break;

@@ -9,13 +9,14 @@ public static class Scenes
     {
         ["SceneLogin"] = new[] { ("UI Root", new[] { "UIRoot" }), ("Patcher", new[] { "Patcher" }), ("LoadingManager", new[] { "LoadingManager" }) },
         ["SceneLoading"] = new[] { ("UI Root", new[] { "UIRoot" }), ("LoadingScene", new[] { "LoadingScene" }) },
-        ["SceneMainMenu"] = new[] { ("UI Root", new[] { "UIRoot" }), ("UI_CharacterManager", new[] { "UI_CharacterManager" }) },
-        ["ScenePVE"] = new[] { ("Main Camera", new[] { "Camera" }), ("ProduceCamera", new[] { "Camera" }), ("UI Root", new[] { "UIRoot" }),
+        ["SceneMainMenu"] = new[] { ("UI Root", new[] { "UIRoot" }), ("UI_CharacterManager", new[] { "UI_CharacterManager" }), ("TutorialUi", new[] { "TutorialUi" }), ("AlertNotice", new[] { "AlertNotice" }) },
+        ["ScenePVE"] = new[] { ("Main Camera", new[] { "Camera" }), ("ProduceCamera", new[] { "Camera", "PVEProduceCamera" }), ("UI Root", new[] { "UIRoot" }), ("Ground", new[] { "BoxCollider" }),
             ("GameWorldInterface", new[] { "GameWorldInterface" }), ("EffectSystem", new[] { "GameEffectSystem" }), ("CinemaManager", new[] { "CinemaEvent" }),
             ("UI_Effect_victory", new string[0]), ("UI_Effect_Defeated", new string[0]),
-            ("PVEGame", new[] { "PVEGame", "PVEStage", "PVEMapManager", "PVEGameUnit", "PVEBossManager" }), ("PVEUIManager", new[] { "PVEUIManager" }) },
+            ("PVEGame", new[] { "PVEGame", "PVEStage", "PVEMapManager", "PVEGameUnit" }), ("PVEUIManager", new[] { "PVEUIManager" }) },
         ["SceneGamePlay"] = new[] { ("Main Camera", new[] { "Camera" }), ("UI Root", new[] { "UIRoot" }), ("GameWorldInterface", new[] { "GameWorldInterface" }),
-            ("EffectSystem", new[] { "GameEffectSystem" }), ("UIInGame", new[] { "UIInGame" }), ("InGameInputManager", new[] { "InGameInputManager" }) },
+            ("EffectSystem", new[] { "GameEffectSystem" }), ("UIInGame", new[] { "UIInGame" }), ("InGameInputManager", new[] { "InGameInputManager" }),
+            ("UIInGameCoreObjectGage", new[] { "UIInGameCoreObjectGage" }), ("UIInGameMessage", new[] { "UIInGameMessage" }), ("UIInGameResult", new[] { "UIInGameResult" }), ("UIInGameControlBox", new[] { "UIInGameControlBox" }) },
         ["SceneGameReplay"] = new[] { ("Main Camera", new[] { "Camera" }), ("UI Root", new[] { "UIRoot" }), ("GameWorldInterface", new[] { "GameWorldInterface" }),
             ("EffectSystem", new[] { "GameEffectSystem" }), ("UIInGame", new[] { "UIInGame" }), ("UIInGameReplayControl", new[] { "UIInGameReplayControl" }) },
     };

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 // Shapes of the start path's scenes and prefabs.
@@ -8,5 +9,32 @@ public static partial class PrefabShapes
         Child("LoadingSceneDescription", "Label_Name", "UILabel"),
         Child("LoadingSceneDescription", "Label_Text", "UILabel"),
         Values("LoadingScene", c => ((LoadingScene)c).m_longCharacterCode = new long[] { 1001, 1002, 1003 }),
+        // The lobby's nine hints (gold full, free gacha, world map, mission, supply, hero, unit, guild, AI battle), each fading in by a TweenAlpha.
+        Values("UIPanel_MainUI", c => ((UIPanel_MainUI)c).m_ConditionalHelp_Obj = Enumerable.Range(0, 9).Select(i =>
+        {
+            var hint = new GameObject("ConditionalHelp" + i);
+            hint.transform.SetParent(c.transform, false);
+            var fade = new GameObject("Tween");
+            fade.transform.SetParent(hint.transform, false);
+            EngineHost.FillSerializedFields(fade.AddComponent<TweenAlpha>());
+            return hint;
+        }).ToArray()),
+        // The lobby's scrolling server notice fades its box in and out.
+        Child("AlertNotice", "box", "TweenAlpha"),
+        // The message box prefab is saved inactive: it wakes when first shown, under UI Root, where its Awake reads its parent.
+        Values("UIPanel_Message", c => { if (c.transform.parent == null) c.gameObject.SetActive(false); }),
+        // The boot scene's sound manager holds its two sources.
+        Values("SoundManager", c =>
+        {
+            AudioSource Source(string name)
+            {
+                var go = new GameObject(name);
+                go.transform.SetParent(c.transform, false);
+                return go.AddComponent<AudioSource>();
+            }
+            var sound = (SoundManager)c;
+            sound.m_BGMSource ??= Source("BGM");
+            sound.m_EffectSource ??= Source("Effect");
+        }),
     };
 }

@@ -74,8 +74,8 @@ public class AnimationEventTool : MonoBehaviour
             TableManager.Get().m_ObjectResourceTable.GetData(codeID, out objectRscClass);
             if (objectRscClass != null)
             {
-                // LoadPrefabs returns null unless the bundle callback runs synchronously, and the
-                // next lines would then throw.
+                // In bundle mode LoadPrefabs returns null unless the bundle callback runs
+                // synchronously, and the next lines would then throw.
                 GameObject go = LoadPrefabs(objectRscClass.objectCodeName, true);
                 
                 modelCodeName = objectRscClass.objectCodeName;
@@ -148,8 +148,8 @@ public class AnimationEventTool : MonoBehaviour
 
 
     /// <summary>
-    /// Returns whatever gob holds once LoadGameObject returns; it is only set if the callback has
-    /// run by then.
+    /// Without asset bundles the prefab is loaded from Resources at once. In bundle mode it returns
+    /// whatever gob holds once LoadGameObject returns; it is only set if the callback has run by then.
     /// </summary>
     public GameObject LoadPrefabs(string name, bool useObjectRes = false)
     {
@@ -158,6 +158,8 @@ public class AnimationEventTool : MonoBehaviour
         {
             format = "MapObject/";
         }
+        if (!ResourceManager.Get().m_UseAssetBundle)
+            return GameObject.Instantiate(Resources.Load(format + name) as GameObject);
         GameObject gob = null;
         AssetBundleManager.LoadGameObject(format,name , (objResource) =>
         {

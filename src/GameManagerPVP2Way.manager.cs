@@ -202,14 +202,14 @@ public class GameManagerPVP2Way : GameManager
 			gage.AutoSwap();
 
 			// 플레이어 1
-			ettObj = GameWorld.Get().CreateMapObject(-enemyTower.x, -enemyTower.y, SSGPlayerType.Player1, nCodeObject0);
+			ettObj = GameWorld.Get().CreateMapObject(-enemyTower.x, -enemyTower.y, SSGPlayerType.Player1, nCodeObject0, true);
 			ettObj.GateNum = 0;
 			if (gage != null)
 			{
 				gage.SetEntityLink(ettObj);
 			}
 
-			ettObj = GameWorld.Get().CreateMapObject(-enemyTower.x, enemyTower.y, SSGPlayerType.Player1, nCodeObject0);
+			ettObj = GameWorld.Get().CreateMapObject(-enemyTower.x, enemyTower.y, SSGPlayerType.Player1, nCodeObject0, true);
 			ettObj.GateNum = 1;
 			if (gage != null)
 			{
@@ -217,14 +217,14 @@ public class GameManagerPVP2Way : GameManager
 			}
 
 			// 플레이어 2
-			ettObj = GameWorld.Get().CreateMapObject(enemyTower.x, -enemyTower.y, SSGPlayerType.Player2, nCodeObject1);
+			ettObj = GameWorld.Get().CreateMapObject(enemyTower.x, -enemyTower.y, SSGPlayerType.Player2, nCodeObject1, true);
 			ettObj.GateNum = 0;
 			if (gage != null)
 			{
 				gage.SetEntityLink(ettObj);
 			}
 
-			ettObj = GameWorld.Get().CreateMapObject(enemyTower.x, enemyTower.y, SSGPlayerType.Player2, nCodeObject1);
+			ettObj = GameWorld.Get().CreateMapObject(enemyTower.x, enemyTower.y, SSGPlayerType.Player2, nCodeObject1, true);
 			ettObj.GateNum = 1;
 			if (gage != null)
 			{

@@ -25,7 +25,7 @@ public class GameNetworkDebug : MonoBehaviour
 
     private bool bOn;
 
-    string m_URL = "http://192.168.0.222/upload.php";
+    string m_URL => System.IO.Path.Combine(DataManager.Instance.m_Server_List.servers[DataManager.Instance.m_Select_Server].cdn, "upload.php");
 
 
     private DebugPanel panelCommon;

@@ -231,7 +231,7 @@ public class GameWorldInterface : MonoBehaviour
         else if (m_eGameMode == ZALRANEXGameMode.GamePVE)
         {
             stageInfo stageinfo;
-            if (TableManager.Get().m_StageInfoTable.GetData(DataManager.Instance.m_RecvStageData.m_Stage_Info.m_nCode, out stageinfo))
+            if (TableManager.Get().m_StageInfoTable.GetData(DataManager.Instance.m_RecvStageData.m_Stage_Info?.m_nCode ?? DataManager.Instance.m_RecvStageData.m_Special_Stage_Info.m_nCode, out stageinfo))
             {
                 m_GameWorldData = new GameWorldData(stageinfo.deckHero[0], stageinfo.deckUnit.ToArray(), DataManager.Instance.m_RecvUserData.m_strUserName);
             }
@@ -984,7 +984,7 @@ public class GameWorldInterface : MonoBehaviour
         }
         else
         {
-            lStageCode = DataManager.Instance.m_RecvStageData.m_Stage_Info.m_nCode;
+            lStageCode = DataManager.Instance.m_RecvStageData.m_Stage_Info?.m_nCode ?? DataManager.Instance.m_RecvStageData.m_Special_Stage_Info.m_nCode;
         }
 
         if (TableManager.Get().m_StageInfoTable.GetData(lStageCode, out stageinfo))

@@ -35,6 +35,7 @@ public class LoadingManager : MonoBehaviour
 
     void Start()
     {
+        LocalizationManager.Instance.Restart();
         ShowInputLogin(false);
         Patcher.m_Instance.CheckServerStart();
     }

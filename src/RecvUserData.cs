@@ -25,7 +25,7 @@ public class RecvUserData
 
     public string m_ID { get; private set; }
     public int m_nUserID { get; private set; }
-    public string m_strUserName { get; private set; }
+    public string m_strUserName { get; private set; } = string.Empty;
     public int m_nLevel { get; private set; }
     public int m_nExp { get; private set; }
     public int m_nGold { get; private set; }
@@ -190,7 +190,7 @@ public class RecvUserData
     /// </summary>
     public void SetTutorialData(int step)
     {
-        m_nUsedDeck = 0;
+        m_nUsedDeck = 1;
     }
 
     public void SetAlertMission(int count)
@@ -292,7 +292,7 @@ public class RecvUserData
         if (m_ListShopBuy.Contains(code))
             return true;
 
-        return CheckLimitItemCount(code) >= limit;
+        return limit > 0 && CheckLimitItemCount(code) >= limit;
     }
 
     public int CheckLimitItemCount(long code)

@@ -125,7 +125,7 @@ public class UIPanel_Explore : UI_Panel
 		}
 		else
 		{
-			myDeck = new RecvDeckInfo();
+			myDeck = new RecvDeckInfo(true);
 		}
 		SetData_Hero(true);
 		Reset_Sort();

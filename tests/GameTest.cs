@@ -21,6 +21,8 @@ public abstract class GameTest : IDisposable
     {
         EngineHost.Reset();
         PlayerPrefs.DeleteAll();
+        // As a new process would: no message boxes queued by an earlier test.
+        ((System.Collections.IList)typeof(UI).GetField("m_MessageBox_List", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
         int port = FreePort();
         Server = new GameServer.Server(startFile) { Quiet = true };
         Server.Start(port, FreePort());

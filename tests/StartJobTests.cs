@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 1-4 and 6: start, terms, server choice, log in, lobby.
+// Jobs 1-4, 6 and 7: start, terms, server choice, log in, lobby, notices; and the wrong steps that end in src's message boxes.
 public class StartJobTests : GameTest
 {
     [Fact]
@@ -19,5 +19,159 @@ public class StartJobTests : GameTest
         ToLobby();
         Assert.Equal("SceneMainMenu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         Assert.Equal(10000, DataManager.Instance.m_RecvUserData.m_nGold);
+    }
+
+    [Fact]
+    public void Terms_Accepted_AreSkippedOnTheNextStart()
+    {
+        GameHost.Boot(Url);
+        Until(() => Panel<UIPanel_Policy>() != null, what: "the terms");
+        Until(() => Panel<UIListItem_Policy>() != null, what: "the terms list");
+        Assert.Equal("1. Terms of Service", Panel<UIListItem_Policy>().m_Label_Policy.text);
+        Tap("UIPanel_Policy", "OnButton_Select");
+        Tap("UIPanel_Policy", "OnButton_PopupOK");
+        Until(() => Panel<UIPanel_Login>() != null, what: "the login screen");
+        Assert.True(OptionManager.Policy);
+
+        EngineHost.Reset();
+        GameHost.Boot(Url);
+        Until(() => Panel<UIPanel_Login>() != null, what: "the login screen on the next start");
+        Assert.Null(Panel<UIPanel_Policy>());
+    }
+
+    [Fact]
+    public void ChooseServer_ListsTheServers_AndAsksTheChosenOneForItsMetaInfo()
+    {
+        var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        free.Start();
+        int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+        free.Stop();
+        var other = new GameServer.Server { Quiet = true };
+        other.Start(port, 0);
+        try
+        {
+            ToLogin();
+            DataManager.Instance.m_Server_List.servers.Add(new Server_Info { name = "second", game = "http://127.0.0.1:" + port + "/", cdn = "" });
+            Tap("UIPanel_Login", "OnButton_ConnectTest");
+            Tap("UILogin", "OnClick_Server");
+            Until(() => Panel<UIListItem_Server>() != null, what: "the server list");
+            Assert.Equal(new[] { "local", "versus", "second" }, Panel<UIPanel_SelectServer>().GetComponentsInChildren<UIListItem_Server>().Select(c => c.m_Label_ServerName.text));
+
+            Tap("UIListItem_Server#3", "OnButton_Server");
+            Until(() => DataManager.Instance.m_RecvMetaInfo.m_cdn == "http://127.0.0.1:" + port, what: "the second server's meta info");
+            Assert.Equal(2, DataManager.Instance.m_Select_Server);
+            Until(() => Panel<UIPanel_Login>() != null, what: "the login screen again");
+        }
+        finally
+        {
+            other.Stop();
+        }
+    }
+
+    [Fact]
+    public void TestIdLogin_GivesAKnownPlayerItsOwnDataBack()
+    {
+        ToLogin();
+        Tap("UIPanel_Login", "OnButton_ConnectTest");
+        Panel<UILogin>().UIInputID.value = "tester";
+        Tap("UILogin", "OnClidk_CompleteLogin");
+        Until(() => Panel<UIPanel_MainUI>() != null, 60f, "the lobby");
+        int uid = DataManager.Instance.m_RecvUserData.m_nUserID;
+        Assert.Equal("tester", Server.PlayerByUid(uid).pid);
+        Server.PlayerByUid(uid).user.gold = 1234;
+
+        EngineHost.Reset();
+        ToLogin();
+        Tap("UIPanel_Login", "OnButton_ConnectTest");
+        GameHost.Frames(2);
+        Assert.Equal("tester", Panel<UILogin>().UIInputID.value);
+        Tap("UILogin", "OnClidk_CompleteLogin");
+        Until(() => Panel<UIPanel_MainUI>() != null, 60f, "the lobby again");
+        Assert.Equal(uid, DataManager.Instance.m_RecvUserData.m_nUserID);
+        Assert.Equal(1234, DataManager.Instance.m_RecvUserData.m_nGold);
+    }
+
+    [Theory]
+    [InlineData("OnButton_ConnectGoolge", CommonDefine.LoginType.Google)]
+    [InlineData("OnButton_ConnectFacebook", CommonDefine.LoginType.Facebook)]
+    public void SocialLogin_SignsInThroughTheProvider_AndMakesThatAccount(string button, int ptype)
+    {
+        ToLogin();
+        Tap("UIPanel_Login", button);
+        Until(() => Panel<UIPanel_MainUI>() != null, 60f, "the lobby");
+        Assert.Equal(ptype, Server.PlayerByUid(DataManager.Instance.m_RecvUserData.m_nUserID).ptype);
+    }
+
+    [Fact]
+    public void NoServer_ShowsSrcsMessageBox()
+    {
+        Server.Stop();
+        GameHost.Boot(Url);
+        Until(() => Panel<UIPanel_Message>() != null, what: "the message box");
+        Assert.Null(Panel<UIPanel_Login>());
+    }
+
+    [Fact]
+    public void Maintenance_ShowsTheServersText_AndOKQuits()
+    {
+        Server.Maintenance = "Back at noon";
+        OptionManager.Language = (int)SystemLanguage.English;
+        GameHost.Boot(Url);
+        Until(() => Panel<UIPanel_SelectServer>() != null, what: "the maintenance box");
+        Assert.Equal("Back at noon", Panel<UIPanel_SelectServer>().m_Label_Message.text);
+        Tap("UIPanel_SelectServer", "OnButton_Message_Yes");
+        Assert.True(EngineHost.QuitRequested);
+        Assert.Null(Panel<UIPanel_Login>());
+    }
+
+    [Fact]
+    public void UnknownApi_ShowsTheErrorAsAToast()
+    {
+        ToLobby();
+        WebServerCommon.Get().SendPacket("game/nosuch", "{}", null, null, false);
+        Until(() => Panel<UIPanel_ToastNotice>() != null, what: "the toast");
+        Assert.Contains(Panel<UIPanel_ToastNotice>().GetComponentsInChildren<UILabel>(), label => label.text == "The request is not known to the server.");
+    }
+}
+
+// Jobs 6 and 7: the lobby, its fan-out and the server's notices.
+public class LobbyJobTests : GameTest
+{
+    [Fact]
+    public void Lobby_ShowsThePlayer_AndFetchesItsMail()
+    {
+        ToLobby();
+        var main = Panel<UIPanel_MainUI>();
+        Assert.Equal("Player1", main.m_TopBar.m_Label_Name.text);
+        Assert.Equal("10,000", main.m_TopBar.m_Label_Gold.text);
+        Assert.Equal("500", main.m_TopBar.m_Label_Cash.text);
+        Assert.Equal("5,000", main.m_TopBar.m_Label_Elixir.text);
+        Assert.Equal(new[] { "Swift Aria", "Stalwart Bran", "Gentle Celia" }, main.m_Label_HeroName.Select(label => label.text));
+        var player = Server.PlayerByUid(DataManager.Instance.m_RecvUserData.m_nUserID);
+        Until(() => DataManager.Instance.m_RecvMailData.m_Mail_List.Count == player.mailbox.Count, what: "the mailbox");
+        Assert.NotEmpty(player.mailbox);
+        Assert.Empty(EngineHost.Errors.OfType<System.NullReferenceException>());
+    }
+
+    [Fact]
+    public void ServerAlert_ScrollsInTheLobby()
+    {
+        Server.Alert = "Maintenance at noon";
+        OptionManager.Language = (int)SystemLanguage.English;
+        ToLobby();
+        Until(() => AlertNotice.Get().label.text == "Maintenance at noon", what: "the alert notice");
+        Until(() => AlertNotice.Get().box.activeSelf, what: "the alert box");
+    }
+
+    [Fact]
+    public void Notices_PopUpAfterTheLobby_AndReopenFromTheNoticeButton()
+    {
+        ToLobby();
+        Until(() => Panel<UIPanel_Notice_1>() != null, what: "the notice board");
+        Assert.Equal("Daily check-in", Panel<UIPanel_Notice_1>().m_Label_Attendance.text);
+        Tap("UIPanel_Notice_1", "OnButton_Close");
+        Until(() => Panel<UIPanel_Notice_1>() == null, what: "the notice board to close");
+        Tap("UIPanel_MainUI", "OnButton_Notice");
+        Until(() => Panel<UIPanel_Notice_1>() != null, what: "the notice board again");
     }
 }

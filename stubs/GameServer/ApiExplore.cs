@@ -4,6 +4,7 @@ namespace GameServer;
 public partial class Server
 {
     public int SupplyTime = 3600;
+    public int? ExploreTime;
 
     void RegisterExplore()
     {
@@ -17,7 +18,7 @@ public partial class Server
                 throw new ApiError(ErrState, "chapter");
             if (heroes.Count == 0 || heroes.Any(h => p.heroes.All(x => x.c != h) || p.explores.Any(e => e.hrs.Contains(h))))
                 throw new ApiError(ErrState, "heroes");
-            var e = new ExploreInfo { ch = ch, hrs = heroes, st = Now(), et = Now() + (int)Tables.Long(Tables.Row("chapterInfo", ch), "exploreTime") };
+            var e = new ExploreInfo { ch = ch, hrs = heroes, st = Now(), et = Now() + (ExploreTime ?? (int)Tables.Long(Tables.Row("chapterInfo", ch), "exploreTime")) };
             p.explores.Add(e);
             return new { explore = e };
         };

@@ -5,11 +5,16 @@ public partial class Server
 {
     public string Coupon = "WELCOME";
     public string Alert;
+    public string Maintenance;
     readonly int started = Now();
 
     void RegisterGame()
     {
-        apis["game/metainfo"] = r => new { resver = 1, status = 0, message = "", json = new { kr = "", jp = "", en = "" }, url = "", cdn = "http://" + r.Host, purity = 0 };
+        apis["game/metainfo"] = r => new
+        {
+            resver = 1, status = Maintenance == null ? 0 : 10, message = Maintenance ?? "", json = new { kr = Maintenance ?? "", jp = Maintenance ?? "", en = Maintenance ?? "" },
+            url = "", cdn = "http://" + r.Host, purity = 0
+        };
         apis["game/newlogin"] = r =>
         {
             var ptype = r.Int("ptype");
@@ -37,7 +42,7 @@ public partial class Server
             {
                 user = p.user, grow = p.grow, decks = p.decks, heroes = p.heroes, units = p.units, unitupg = UnitUpgs(p.unitupg),
                 cs = p.cs, acs = p.acs, ss = p.ss, cls = p.cls, equips = p.equips, items = p.items,
-                ht = new object[0], notice = new object[0], alertmission = 0
+                ht = new object[0], notice = AttendanceNotices(), alertmission = 0
             };
         };
         apis["game/lobby"] = Lobby;
@@ -84,7 +89,7 @@ public partial class Server
             if (coupon != Coupon || r.P.coupons.Contains(coupon))
                 throw new ApiError(ErrCoupon, "coupon");
             r.P.coupons.Add(coupon);
-            r.P.user.dia += 100;
+            r.P.mailbox.Add(new MailInfo { i = r.P.nextMail++, c = 1, r = { new ItemInfo { c = 103, t = 100 } } });
             return new { couponcode = 1 };
         };
         apis["user/get"] = r =>
@@ -184,8 +189,10 @@ public partial class Server
     {
         var row = Tables.Rows("attendanceRewardInfo").FirstOrDefault(x => Tables.Long(x, "baseEventCode") == code && Tables.Long(x, "order") == day);
         var reward = Tables.Longs(row, "reward");
-        var g = new Grant();
+        var mail = new MailInfo { i = p.nextMail++, c = AttendanceMail, p = "[\"" + code + "\",\"" + day + "\"]" };
         for (int i = 0; i + 1 < reward.Count; i += 2)
-            Give(p, (int)reward[i], (int)reward[i + 1], g);
+            mail.r.Add(new ItemInfo { c = (int)reward[i], t = (int)reward[i + 1] });
+        if (mail.r.Count > 0)
+            p.mailbox.Add(mail);
     }
 }

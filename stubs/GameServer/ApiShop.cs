@@ -9,7 +9,7 @@ public partial class Server
 {
     public RSA StoreKey;
     readonly HashSet<string> usedOrders = new();
-    static readonly string[] ShopTables = { "sShopInfo", "hShopInfo", "fShopInfo", "cShopInfo", "dShopInfo" };
+    static readonly string[] ShopTables = { "sShopInfo", "hShopInfo", "cShopInfo", "dShopInfo" };
 
     void RegisterShop()
     {
@@ -20,8 +20,7 @@ public partial class Server
             var code = r.Long("scode");
             var row = ShopRow(code) ?? throw new ApiError(ErrNotFound, "goods " + code);
             CheckLimit(p, code, row);
-            var price = (int)Tables.Long(row, "price");
-            Pay(p, r.Fees().Select(f => (f.t, price > 0 ? price : f.v)));
+            Pay(p, new[] { (PayType(row.GetValueOrDefault("paymentType")), (int)Tables.Long(row, "price")) });
             RecordBuy(p, code, row);
             var g = GiveGoods(p, code, row);
             return new { limitbuy = p.limitbuy, limit = p.limit, dailydue = new object[0], items = g.items, user = Prop(p) };
@@ -42,9 +41,9 @@ public partial class Server
         {
             var p = r.P;
             var code = r.Long("gacode");
-            var row = Tables.Row("gachaInfo", code);
+            var row = Tables.Row("gachaInfo", code) ?? throw new ApiError(ErrNotFound, "gacha " + code);
             var fees = r.Fees();
-            if (fees.Count == 0)
+            if (row.GetValueOrDefault("paymentTpe") == "free")
             {
                 var limit = Math.Max(Tables.Int(row, "limit"), 1);
                 if (p.freegacha.cl > Now() || p.freegacha.ct >= limit)
@@ -52,8 +51,10 @@ public partial class Server
                 p.freegacha.ct++;
                 p.freegacha.cl = Now() + (int)Tables.Longs(row, "cooldown").FirstOrDefault();
             }
+            else if (fees.Count == 0)
+                throw new ApiError(ErrBadRequest, "no fee");
             else
-                Pay(p, fees.Select(f => (f.t, Tables.Long(row, "price") > 0 ? (int)Tables.Long(row, "price") : f.v)));
+                Pay(p, fees.Select(f => (f.t, f.t == PayType(row.GetValueOrDefault("paymentTpe"), true) ? (int)Tables.Long(row, "price") : f.v)));
             Count(p, "gacha");
             var g = Draw(p, code);
             return new { rewards = g.rewards, user = Prop(p), items = g.items, equips = g.equips, freegacha = p.freegacha };
@@ -66,9 +67,9 @@ public partial class Server
             Collect(p);
             switch (type)
             {
-                case 1: p.adv.vc++; p.user.gold += Math.Max(p.grow.ggn, 100); break;
-                case 2: p.adv.vc1++; Give(p, 103, 10, g); break;
-                case 3: p.adv.vc2++; Give(p, 103, 10, g); break;
+                case 1: p.adv.vc++; Give(p, 101, p.grow.gold * (1000 + Tables.Int(Tables.Row("commonInfo", 901), "param")) / 1000, g); p.grow.gold = 0; break;
+                case 2: p.adv.vc1++; Give(p, 101, Tables.Int(Tables.Row("commonInfo", 903), "param"), g); break;
+                case 3: p.adv.vc2++; Give(p, 101, Tables.Int(Tables.Row("commonInfo", 903), "param"), g); break;
                 default: throw new ApiError(ErrBadRequest, "adtype");
             }
             Count(p, "ads");
@@ -111,6 +112,15 @@ public partial class Server
         p.grow.elx = Math.Min(p.grow.elx + hours * p.grow.egn, Math.Max(p.grow.emx, p.grow.elx));
     }
 
+    static int PayType(string paymentType, bool cashIsDiamond = false) => paymentType switch
+    {
+        "gold" => 101,
+        "diamond" => 103,
+        "cash" when cashIsDiamond => 103,
+        "honor" => 104,
+        _ => throw new ApiError(ErrBadRequest, "paid with " + paymentType),
+    };
+
     Dictionary<string, string> ShopRow(long code) => ShopTables.Select(t => Tables.Row(t, code)).FirstOrDefault(x => x != null);
 
     static void CheckLimit(Player p, long code, Dictionary<string, string> row)
@@ -148,7 +158,7 @@ public partial class Server
             throw new ApiError(ErrPurchase, "receipts cannot be verified");
         try
         {
-            var payload = JObject.Parse((string)JObject.Parse(receipt)["Payload"]);
+            var payload = JObject.Parse(receipt);
             var json = (string)payload["json"];
             var signature = Convert.FromBase64String((string)payload["signature"]);
             if (!StoreKey.VerifyData(Encoding.UTF8.GetBytes(json), signature, HashAlgorithmName.SHA1, RSASignaturePadding.Pkcs1))

@@ -6,6 +6,7 @@ namespace GameServer;
 public partial class Server
 {
     public int SeasonEnd = Now() + 28 * 86400;
+    const int AttendanceMail = 2;
     static readonly string[] MissionTables = { "", "dailyMissionInfo", "seasonMissionInfo", "achievementMissionInfo" };
     static readonly string[] MissionKeys = { "", "day", "sea", "ach" };
 
@@ -56,6 +57,7 @@ public partial class Server
             if (p.growDone.Contains(code) || p.missions.GetValueOrDefault((row.GetValueOrDefault("type") ?? "")) < Tables.Long(row, "conditionValue"))
                 throw new ApiError(ErrState, "mission not done");
             p.growDone.Add(code);
+            Count(p, "growMission");
             var g = new Grant();
             var reward = Tables.Longs(row, "rewardItem");
             for (int i = 0; i + 1 < reward.Count; i += 2)
@@ -117,10 +119,19 @@ public partial class Server
             ml = grp.Select(x => new GrowMission
             {
                 code = Tables.Int(x, "code"),
-                count = p.missions.GetValueOrDefault(x.GetValueOrDefault("type") ?? ""),
+                count = (int)Math.Min(p.missions.GetValueOrDefault(x.GetValueOrDefault("type") ?? ""), Tables.Long(x, "conditionValue")),
                 reward = p.growDone.Contains(Tables.Int(x, "code")) ? 1 : 0
             }).ToList()
         }).ToList();
+
+    List<object> AttendanceNotices() =>
+        Tables.Rows("attendanceInfo").Select(x => (object)new
+        {
+            c = Tables.Int(x, "code"), t = "attendance", m = 0, o = 0, i = "", url = "", s = 0, a = Tables.Int(x, "code"), ltc = 0,
+            l = Tables.Int(x, "langCode1"), l2 = 0, tag = ""
+        }).ToList();
+
+    public Player PlayerByUid(int uid) => byUid.GetValueOrDefault(uid);
 
     List<Player> Ranking() => byUid.Values.OrderByDescending(p => p.pvp.wp).ThenBy(p => p.user.uid).ToList();
 

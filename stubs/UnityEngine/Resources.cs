@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        static readonly string[] extensions = { ".bytes", ".txt", ".json", ".csv", "" };
+        static readonly string[] extensions = { ".bytes", ".txt", ".xml", ".json", ".csv", "" };
 
         internal static readonly Dictionary<string, GameObject> templates = new Dictionary<string, GameObject>();
         static Dictionary<string, Type> behaviourTypes;

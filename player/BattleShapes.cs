@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+// Shapes of the PVP/AI battle scene (SceneGamePlay), its replay scene and their panels.
+public static partial class PrefabShapes
+{
+    // Prefabs that InGameResourceFactory pools carry its item: units and map objects a UnitController, effects a
+    // GameEffectController, the battle UI's hp bar, floating texts and mana text their own scripts.
+    static Dictionary<string, Type> battlePooled;
+
+    static Dictionary<string, Type> BattlePooled => battlePooled ??= Names(GameUnitEnum.Get(), typeof(UnitController))
+        .Concat(Names(GameMapObjectEnum.Get(), typeof(UnitController))).Concat(Names(GameEffectEnum.Get(), typeof(GameEffectController)))
+        .Concat(Enum.GetNames(typeof(UIInGame).GetNestedType("PREFABS", BindingFlags.NonPublic)).Where(n => n != "Max")
+            .Select(n => (n, n == "UI_InGame_HpBar" ? typeof(UIHpBarControl) : n == "UI_InGame_Heal_Plus" ? typeof(UIInGameManaPlus) : typeof(UIDamageText))))
+        .Append(("UI_InGame_Card_Unit", typeof(UIDeckCardDrag)))
+        .GroupBy(e => e.Item1).ToDictionary(g => g.Key, g => g.First().Item2);
+
+    // Named children a pooled prefab's script finds in its Awake, made before the script is added.
+    static readonly Dictionary<Type, (string path, string[] components)[]> PooledChildren = new()
+    {
+        [typeof(UIHpBarControl)] = new[] { "Group_Hero_Me", "Group_Unit_Me", "Group_Hero_enemy", "Group_Unit_enemy", "Group_Boss" }
+            .SelectMany(g => new[] { (g + "/Sprite_Hp", new[] { "UISprite" }), (g + "/Sprite_Num", new[] { "UISprite" }), (g + "/Sprite_Hp_Gray", new[] { "UISprite" }),
+                (g + "/Sprite_Target_Effect", new[] { "TweenAlpha", "TweenScale" }) }).ToArray(),
+        [typeof(UIDeckCardDrag)] = new[] { ("Sprite_Click_Effect", new[] { "TweenScale", "TweenAlpha" }), ("Sprite_Unit_Character", new[] { "UISprite" }),
+            ("Sprite_Type_Class", new[] { "UISprite" }), ("Sprite_Death", new[] { "UISprite" }), ("Sprite_Cost", new[] { "UISprite" }), ("Sprite_Cost_None", new[] { "UISprite" }),
+            ("Sprite_Unit_Cost", new[] { "UISprite" }), ("Sprite_CoolTime/Sprite_Gauge", new[] { "UISprite" }), ("Sprite_CoolTime/Label_Time", new[] { "UILabel" }) },
+        [typeof(UIDamageText)] = new[] { ("", new[] { "TweenPosition", "TweenAlpha", "TweenScale", "UILabel" }), ("AddBG", new string[0]) },
+    };
+
+    // Makes named children ("path:Component,Component"), in order, under the owner.
+    static void Kids(Component owner, params string[] specs)
+    {
+        foreach (string spec in specs)
+        {
+            string[] parts = spec.Split(':');
+            GameObject child = Ensure(owner.transform, parts[0]);
+            foreach (string name in parts[1].Split(',', StringSplitOptions.RemoveEmptyEntries))
+                if (child.GetComponent(Scenes.FindType(name)) == null) EngineHost.FillSerializedFields(child.AddComponent(Scenes.FindType(name)));
+        }
+    }
+
+    static void AddPooled(GameObject go, Type type)
+    {
+        foreach (var (path, components) in PooledChildren.GetValueOrDefault(type, new (string, string[])[0]))
+        {
+            GameObject child = path == "" ? go : Ensure(go.transform, path);
+            foreach (string name in components)
+                if (child.GetComponent(Scenes.FindType(name)) == null) EngineHost.FillSerializedFields(child.AddComponent(Scenes.FindType(name)));
+        }
+        EngineHost.FillSerializedFields(go.AddComponent(type));
+    }
+
+    // Fills an array field's empty slots with blank children carrying the element's component.
+    static void FillSlots(Component owner, string field)
+    {
+        var array = (Array)owner.GetType().GetField(field).GetValue(owner);
+        Type element = array.GetType().GetElementType();
+        for (int i = 0; i < array.Length; i++)
+            if (array.GetValue(i) == null)
+            {
+                Component c = Ensure(owner.transform, field + i).AddComponent(element);
+                EngineHost.FillSerializedFields(c);
+                array.SetValue(c, i);
+            }
+    }
+
+    static IEnumerable<(string, Type)> Names(InGameResourceEnum e, Type type) => e.m_ResourceInfo.Values.Select(p => (p.Substring(p.LastIndexOf('/') + 1), type));
+
+    static readonly Shape[] BattleScene =
+    {
+        Child("GameWorldInterface", "MainCamera0", "Camera"),
+        Child("GameWorldInterface", "MainCamera1", "Camera"),
+        Child("GameWorldInterface", "tutoCamera", "Camera"),
+        Child("UIInGame", "objMyHeroDead/Label", "UILabel"),
+        Child("UIInGame", "objEnemyHeroDead/Label", "UILabel"),
+        Child("UIInGame", "objSystemNotify/Label", "UILabel"),
+        Child("UIInGame", "objSystemNotify", "TweenScale", "TweenAlpha"),
+        Values("UIPVPBattleSearch_Hero", EngineHost.FillSerializedFields),
+        // The battle's control box: mana gauge, unit cards, hero skill buttons and hero deploy buttons.
+        Values("UIInGameManaGaugeBar", c => Kids(c, new[] { "Label_Cost:UILabel", "Sprite_Gauge:UISprite", "Sprite_Gauge/Sprite_Gauge_Live:UISprite", "Group_Bar_Small:UIGrid" }
+            .Concat(Enumerable.Range(1, 40).Select(i => "Group_Bar_Small/Sprite_Bar_" + i + ":")).ToArray())),
+        Values("UIInGameUnitDeckControll", c => Kids(c, "Group_Unit_Scroll/Parent_Scroll_UnitList:")),
+        Values("UISkillIconManager", c =>
+        {
+            foreach (string b in new[] { "Button_Hero_Skill_1", "Button_Hero_Skill_2", "Button_Hero_Skill_3" })
+                Kids(c, b + "/Sprite_Hero_Gauge:UISprite", b + "/Sprite_Rink_Skill:", b + "/Sprite_Click_Effect:TweenScale,TweenAlpha", b + "/Mask/Sprite_Button_Effect:TweenPosition",
+                    b + "/Mask/Sprite_Hero_Character:UISprite", b + "/Mask/Sprite_Hero_CharacterBG:UISprite", b + ":UISkillIcon");
+        }),
+        Values("UIHeroIconMainManager", c =>
+        {
+            foreach (string b in new[] { "Button_Hero_Frame_1", "Button_Hero_Frame_2", "Button_Hero_Frame_3" })
+                Kids(c, b + "/Sprite_Hero_Character:UISprite", b + "/Sprite_Hero_Character_Bg:UISprite", b + "/Sprite_Hero_Bg:UISprite", b + "/Sprite_Death:UISprite",
+                    b + "/Group_Type/Sprite_Type_Class_1:UISprite", b + ":UIHeroIconMain");
+        }),
+        Values("UIInGameCoreObjectGage", c =>
+        {
+            FillSlots(c, "GateGageSprite");
+            FillSlots(c, "GateGageHitEffect");
+            foreach (UIInGameHpHitEffect hit in ((UIInGameCoreObjectGage)c).GateGageHitEffect)
+                foreach (Type t in new[] { typeof(TweenAlpha), typeof(TweenScale) })
+                    if (hit.GetComponent(t) == null) hit.gameObject.AddComponent(t);
+            if (c.GetComponent<TweenAlpha>() == null) c.gameObject.AddComponent<TweenAlpha>();
+        }),
+        Values("UIPanel_PVPBattleSearchGameScene", c => { if (c.GetComponent<TweenAlpha>() == null) c.gameObject.AddComponent<TweenAlpha>(); }),
+        // The battle maps (Resources "Map/Map_<name>") have walkable ground over the whole 80 x 45 grid.
+        Values("Transform", c =>
+        {
+            if (c.transform.parent == null && c.gameObject.name.StartsWith("Map_") && c.transform.Find("Ground") == null)
+            {
+                var ground = new GameObject("Ground") { layer = LayerMask.NameToLayer("Walkable") };
+                ground.AddComponent<BoxCollider>().size = new Vector3(80, 1, 45);
+                ground.transform.SetParent(c.transform, false);
+            }
+            if (c.transform.parent == null && c.GetComponent<InGameResourceFactoryItem>() == null && BattlePooled.TryGetValue(c.gameObject.name, out Type type))
+                AddPooled(c.gameObject, type);
+        }),
+    };
+}

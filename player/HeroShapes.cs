@@ -1,0 +1,72 @@
+using System.Linq;
+using UnityEngine;
+
+// Shapes of the hero, equipment, unit and deck panels and their list cells.
+public static partial class PrefabShapes
+{
+    static T[] Many<T>(Component owner, string name, int count) where T : Component =>
+        Enumerable.Range(0, count).Select(i =>
+        {
+            var go = new GameObject(name + i);
+            go.transform.SetParent(owner.transform, false);
+            return typeof(T) == typeof(Transform) ? (T)(Component)go.transform : go.AddComponent<T>();
+        }).ToArray();
+
+    static GameObject[] Objects(Component owner, string name, int count) => Many<Transform>(owner, name, count).Select(t => t.gameObject).ToArray();
+
+    // Cells nested deeper than the placeholder fill reaches get their own fields filled.
+    static Shape Filled(string owner) => Values(owner, c => EngineHost.FillSerializedFields(c));
+
+    // A panel prefab saved inactive: its Awake and OnEnable run when it is first shown, after it is marked visible.
+    static Shape Inactive(string owner) => Values(owner, c => c.gameObject.SetActive(false));
+
+    // A prefab held in a field whose own parts have shapes: the component is added and the shapes applied to it.
+    static Shape Nested(string owner, string path, string component) => Values(owner, c =>
+    {
+        Transform child = c.transform.Find(path);
+        if (child.GetComponent(component) != null) return;
+        EngineHost.FillSerializedFields(child.gameObject.AddComponent(Scenes.FindType(component)));
+        Apply(child.gameObject);
+    });
+
+    static readonly Shape[] Hero =
+    {
+        Inactive("UIPanel_HeroEnchant"),
+        Inactive("UIPanel_HeroOmnipotence_Change"),
+        Filled("UITooltip_HeroItemIcon"),
+        Filled("UITooltip_UnitIcon"),
+        Values("UIListItem_Hero", c => ((UIListItem_Hero)c).m_Object_Limit = Objects(c, "m_Object_Limit", 4)),
+        Child("UITooltip_HeroInfo", "m_Button_Enchant", "UISprite", "UIButtonScale"),
+        Values("UIPanel_Tooltip_Item", c => ((UIPanel_Tooltip_Item)c).m_Label_HeroStatus = Many<UILabel>(c, "m_Label_HeroStatus", 7)),
+        Child("UIPanel_Tooltip_Item", "m_Button_Enchant", "UIButtonScale"),
+        Child("UIPanel_Tooltip_Item", "m_Button_Equip", "UIButtonScale"),
+        Child("UIPanel_Tooltip_Item", "m_Button_Unequip", "UIButtonScale"),
+        Child("UISlot_HeroEquip", "m_Prefab_HeroEquip", "UISlotItem_HeroEquip"),
+        Child("UIPanel_HeroEquipLevelUP", "m_Prefab_HeroEquip", "UISlotItem_HeroEquip"),
+        Child("UIPanel_HeroEquipLevelUP_Result", "m_Prefab_HeroEquip", "UISlotItem_HeroEquip"),
+        Child("UIPanel_HeroEquipDivision", "m_Prefab_HeroEquip", "UISlotItem_HeroEquip"),
+        Values("UIPanel_HeroEquipDivision", c =>
+        {
+            var panel = (UIPanel_HeroEquipDivision)c;
+            panel.m_Group_Use = Objects(c, "m_Group_Use", 10);
+            panel.m_Button_Minus = Objects(c, "m_Button_Minus", 10);
+            panel.m_Transform_SlotItem = Many<Transform>(c, "m_Transform_SlotItem", 10);
+        }),
+        Child("UISlot_HeroTemper", "m_Prefab_HeroTemper", "UISlotItem_HeroTemper"),
+        Child("UISlot_Item", "m_Prefab_Item", "UISlotItem_Item"),
+        Child("UISlot_UnitUpgradeMaterial", "m_Prefab_Unit_UpgradeMaterial", "UISlotItem_UnitUpgradeMaterial"),
+        Values("UISlot_HeroEquip", c =>
+        {
+            var slot = (UISlot_HeroEquip)c;
+            slot.m_Object_Enchant_PointBG = Objects(c, "m_Object_Enchant_PointBG", 20);
+            slot.m_Object_Enchant_Point = Objects(c, "m_Object_Enchant_Point", 20);
+        }),
+        Nested("UIPanel_DeckMode", "m_DeckInfo_Prefabs", "UI_DeckInfo"),
+        Child("UISlot_DeckHero", "m_SlotItem_DeckHero", "UISlotItem_DeckHero"),
+        Child("UISlot_DeckUnit", "m_SlotItem_DeckUnit", "UISlotItem_DeckUnit"),
+        Child("UISlot_DeckCrest", "m_SlotItem_DeckCrest", "UISlotItem_DeckCrest"),
+        Child("UIPanel_DeckMode", "m_Object_HeroGrid", "UIReuseGrid"),
+        Child("UIPanel_DeckMode", "m_Object_UnitGrid", "UIReuseGrid"),
+        Child("UIPanel_DeckMode", "m_Object_CrestGrid", "UIReuseGrid"),
+    };
+}

@@ -1,0 +1,176 @@
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+// Jobs 22-24: guild, explore, supply.
+public class GuildExploreSupplyJobTests : GameTest
+{
+    // A player past every tutorial step (177), with a fourth hero that is not in the battle deck and so may go exploring.
+    public GuildExploreSupplyJobTests() : base(StartWithSpareHero()) { }
+
+    static string StartWithSpareHero()
+    {
+        var start = JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "start.json")));
+        start["tutorial"] = 177;
+        ((JArray)start["heroes"]).Add(new JObject { ["c"] = 1004100 });
+        var file = Path.Combine(Path.GetTempPath(), "start-spare-hero-" + Environment.ProcessId + ".json");
+        File.WriteAllText(file, start.ToString());
+        return file;
+    }
+
+    JObject Call(string api, string sid, object body = null)
+    {
+        var json = body == null ? new JObject() : JObject.FromObject(body);
+        json["sid"] = sid;
+        return JObject.Parse(Server.Handle("/" + api, json.ToString(), ""));
+    }
+
+    static T Visible<T>(System.Func<T, bool> which) where T : Component =>
+        GameHost.Objects().SelectMany(go => go.GetComponents<T>()).FirstOrDefault(c => c.gameObject.activeInHierarchy && which(c));
+
+    [Fact]
+    public void Guild_MasterMakesIt_AcceptsAnother_BothSeeMembersAndChat()
+    {
+        var other = (string)Call("game/newlogin", null, new { ptype = 0, pid = "other" })["sid"];
+        ToLobby();
+        Tap("UIPanel_MainUI", "OnButton_Guild");
+        Until(() => Panel<UIPanel_Guild>() != null, what: "the guild panel");
+        Tap("UIPanel_Guild", "OnButton_Tab_2");
+        Tap("m_Input_Name", "set_value", "Knights");
+        Tap("UIGuild_Make", "OnButton_CheckManual");
+        int gold = DataManager.Instance.m_RecvUserData.m_nGold;
+        Tap("UIGuild_Make", "OnButton_GuildMake");
+        Until(() => DataManager.Instance.m_RecvUserData.m_Guild_ID != 0, what: "the new guild");
+        Assert.Equal(gold - 1000, DataManager.Instance.m_RecvUserData.m_nGold);
+
+        var guid = DataManager.Instance.m_RecvUserData.m_Guild_ID;
+        Call("guild/request", other, new { guid, request = 1 });
+        Tap("UIPanel_Guild", "OnButton_Tab_3");
+        Until(() => Visible<UIListItem_GuildUser>(u => u.m_Label_Name.text == "Player1") != null, what: "the join request");
+        Visible<UIListItem_GuildUser>(u => u.m_Label_Name.text == "Player1").OnButton_JoinRequest_YES();
+        Until(() => DataManager.Instance.m_RecvGuildData.m_ListGuildJoinRequest.Count == 0, what: "the request answered");
+        Tap("UIPanel_Guild", "OnButton_Tab_1");
+        Until(() => DataManager.Instance.m_RecvGuildData.m_ListGuildMember.Count == 2, what: "the new member");
+        Assert.NotNull(Visible<UIListItem_GuildUser>(u => u.m_Label_Name.text == "Player1"));
+
+        Tap("UIPanel_Guild", "OnButton_Tab_2");
+        Tap("m_Input_Chat", "set_value", "hello");
+        Tap("UIGuild_Chat", "OnButton_Chat");
+        Until(() => Visible<UILabel>(l => l.text.Contains("hello")) != null, what: "the chat line");
+
+        var seen = Call("guild/get", other);
+        Assert.Equal("Knights", (string)seen["ginfo"]["na"]);
+        Assert.Equal(2, ((JArray)seen["gmlist"]).Count);
+        Assert.Contains(Call("guild/log", other, new { guid, chat = "" })["glogs"], l => (string)l["p"] == "hello");
+    }
+
+    [Fact]
+    public void Guild_MasterChangesTheNotice_OthersSeeIt()
+    {
+        var other = (string)Call("game/newlogin", null, new { ptype = 0, pid = "other" })["sid"];
+        ToLobby();
+        Tap("UIPanel_MainUI", "OnButton_Guild");
+        Until(() => Panel<UIPanel_Guild>() != null, what: "the guild panel");
+        Tap("UIPanel_Guild", "OnButton_Tab_2");
+        Tap("m_Input_Name", "set_value", "Knights");
+        Tap("UIGuild_Make", "OnButton_GuildMake");
+        Until(() => DataManager.Instance.m_RecvUserData.m_Guild_ID != 0, what: "the new guild");
+
+        Tap("UIPanel_Guild", "OnButton_Tab_3");
+        Tap("m_Input_Notice_Master", "set_value", "Be kind");
+        Tap("UIGuild_Info", "OnButton_ChangeNotice_Master");
+        Until(() => DataManager.Instance.m_RecvGuildData.m_GuildInfo.m_GuildNotice == "Be kind", what: "the new notice");
+        Assert.Equal("Be kind", (string)Call("guild/info", other, new { guid = DataManager.Instance.m_RecvUserData.m_Guild_ID })["ginfo"]["nt"]);
+    }
+
+    [Fact]
+    public void Explore_SendAHero_CompleteWhenTimeIsUp_GivesGold()
+    {
+        Server.ExploreTime = 0;
+        ToLobby();
+        Tap("UIPanel_MainUI", "OnButton_WorldMap");
+        Until(() => Panel<UIPanel_PVEWorldMap>() != null, what: "the world map");
+        Tap("UIPanel_PVEWorldMap", "OnButton_Explore_Nor", "1");
+        Until(() => Visible<UIListItem_Hero>(h => true) != null, what: "the explore panel's heroes");
+        foreach (var hero in GameHost.Objects().SelectMany(go => go.GetComponents<UIListItem_Hero>()).Where(h => h.gameObject.activeInHierarchy).ToList())
+            hero.OnButton_InsertHero();
+        Assert.Equal(new[] { 1004100 }, Panel<UIPanel_Explore>().myDeck.GetHeroList());
+        Tap("UIPanel_Explore", "OnButton_Explore");
+        Until(() => DataManager.Instance.m_RecvExploreInfo.explores.Any(e => e.ch == 1 && e.hrs.Count == 1), what: "the hero sent");
+
+        int gold = DataManager.Instance.m_RecvUserData.m_nGold;
+        Tap("UIPanel_PVEWorldMap", "OnButton_Explore_End", "1");
+        Until(() => Panel<UIPanel_Explore_PopUP>() != null, what: "the explore result");
+        Tap("UIPanel_Explore_PopUP", "OnButton_Complete");
+        Until(() => Panel<UIPanel_Gacha_Result>() != null, what: "the explore rewards");
+        Assert.Equal(gold + 100, DataManager.Instance.m_RecvUserData.m_nGold);
+        Assert.Empty(DataManager.Instance.m_RecvExploreInfo.explores.First(e => e.ch == 1).hrs);
+    }
+
+    [Fact]
+    public void Explore_Cancel_BringsTheHeroBack_WithoutReward()
+    {
+        ToLobby();
+        Tap("UIPanel_MainUI", "OnButton_WorldMap");
+        Until(() => Panel<UIPanel_PVEWorldMap>() != null, what: "the world map");
+        Tap("UIPanel_PVEWorldMap", "OnButton_Explore_Nor", "1");
+        Until(() => Visible<UIListItem_Hero>(h => true) != null, what: "the explore panel's heroes");
+        foreach (var hero in GameHost.Objects().SelectMany(go => go.GetComponents<UIListItem_Hero>()).Where(h => h.gameObject.activeInHierarchy).ToList())
+            hero.OnButton_InsertHero();
+        Tap("UIPanel_Explore", "OnButton_Explore");
+        Until(() => DataManager.Instance.m_RecvExploreInfo.explores.Any(e => e.ch == 1 && e.hrs.Count == 1), what: "the hero sent");
+        int gold = DataManager.Instance.m_RecvUserData.m_nGold;
+
+        Tap("UIPanel_PVEWorldMap", "OnButton_Explore_Ing", "1");
+        Until(() => Panel<UIPanel_Explore_PopUP>() != null, what: "the exploring view");
+        Tap("UIPanel_Explore_PopUP", "OnButton_Cancel");
+        Until(() => Panel<UIPanel_Message>() != null, what: "the cancel question");
+        Tap("UIPanel_Message", "OnButton_OK");
+        Until(() => DataManager.Instance.m_RecvExploreInfo.explores.First(e => e.ch == 1).hrs.Count == 0, what: "the explore cancelled");
+        Assert.Equal(gold, DataManager.Instance.m_RecvUserData.m_nGold);
+        Assert.Null(Panel<UIPanel_Gacha_Result>());
+    }
+
+    [Fact]
+    public void Supply_Request_CompleteWhenTimeIsUp_GivesTheDraw()
+    {
+        Server.SupplyTime = 0;
+        ToLobby();
+        Tap("UIPanel_MainUI", "OnButton_Rune");
+        Until(() => Panel<UIPanel_Supply>() != null, what: "the supply panel");
+        Tap("UIPanel_Supply", "OnButton_Normal");
+        Until(() => Visible<UIListItem_Supply>(c => true) != null && DataManager.Instance.m_RecvSupplyData.GetItemListCount() == 2, what: "the supply slots");
+        int gold = DataManager.Instance.m_RecvUserData.m_nGold;
+
+        Tap("UIListItem_Supply", "OnButton_SupplyRequest");
+        Until(() => Panel<UIPanel_Message_UseGold>() != null, what: "the gold question");
+        Tap("UIPanel_Message_UseGold", "OnButton_OK");
+        Until(() => DataManager.Instance.m_RecvSupplyData.GetSupplyItemInfo(0).m_ItemID != 0, what: "the supply requested");
+        Assert.Equal(gold - 1000, DataManager.Instance.m_RecvUserData.m_nGold);
+
+        Tap("UIListItem_Supply", "OnButton_SupplyEnd");
+        Until(() => Panel<UIPanel_Gacha_Result>() != null, what: "the supply's rewards");
+        Assert.Equal(0, DataManager.Instance.m_RecvSupplyData.GetSupplyItemInfo(0).m_ItemID);
+    }
+
+    [Fact]
+    public void Supply_NotDoneYet_CannotBeCollected()
+    {
+        ToLobby();
+        Tap("UIPanel_MainUI", "OnButton_Rune");
+        Until(() => Panel<UIPanel_Supply>() != null, what: "the supply panel");
+        Tap("UIPanel_Supply", "OnButton_Normal");
+        Until(() => Visible<UIListItem_Supply>(c => true) != null && DataManager.Instance.m_RecvSupplyData.GetItemListCount() == 2, what: "the supply slots");
+        Tap("UIListItem_Supply", "OnButton_SupplyRequest");
+        Until(() => Panel<UIPanel_Message_UseGold>() != null, what: "the gold question");
+        Tap("UIPanel_Message_UseGold", "OnButton_OK");
+        Until(() => DataManager.Instance.m_RecvSupplyData.GetSupplyItemInfo(0).m_ItemID != 0, what: "the supply requested");
+        int item = DataManager.Instance.m_RecvSupplyData.GetSupplyItemInfo(0).m_ItemID;
+
+        Tap("UIListItem_Supply", "OnButton_SupplyEnd");
+        Until(() => Panel<UIPanel_Message>() != null, what: "the refusal");
+        Assert.Null(Panel<UIPanel_Gacha_Result>());
+        Assert.Equal(item, DataManager.Instance.m_RecvSupplyData.GetSupplyItemInfo(0).m_ItemID);
+    }
+}

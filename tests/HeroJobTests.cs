@@ -1,0 +1,267 @@
+using System.Reflection;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+// Jobs 12-15: heroes, equipment, units and decks, from the lobby's buttons.
+public abstract class HeroJobBase : GameTest
+{
+    // A player past the tutorial, with tokens, equipment and resources for these screens.
+    protected HeroJobBase(int gold) : base(StartFile(gold)) { }
+
+    static string StartFile(int gold)
+    {
+        var start = JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "start.json")));
+        start["tutorial"] = 177;
+        start["user"]["gold"] = gold;
+        start["items"] = JArray.Parse("[{\"c\":6004100,\"t\":25}]");
+        start["heroes"] = JArray.Parse("[{\"c\":1001},{\"c\":1002},{\"c\":1003},{\"c\":1002100}]");
+        start["units"] = JArray.Parse("[2001, 2002, 2003, 2004, 2001101]");
+        start["equips"] = JArray.Parse("[{\"c\":5001,\"b\":100},{\"c\":5001,\"b\":100},{\"c\":5001,\"b\":100},{\"c\":5002,\"b\":100}]");
+        var file = Path.Combine(Path.GetTempPath(), "hero-jobs-start-" + Environment.ProcessId + ".json");
+        File.WriteAllText(file, start.ToString());
+        return file;
+    }
+
+    // A tap on one cell of a list: the cell whose data matches.
+    protected static void TapCell<T>(Func<T, bool> which, string method) where T : Component
+    {
+        T cell = null;
+        Until(() => (cell = GameHost.Objects().SelectMany(go => go.GetComponents<T>()).FirstOrDefault(c => c.gameObject.activeInHierarchy && which(c))) != null, what: "the " + typeof(T).Name + " cell");
+        cell.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, Type.EmptyTypes).Invoke(cell, null);
+        GameHost.Frames(30);
+    }
+
+    protected static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+
+    protected static DataManager DM => DataManager.Instance;
+
+    protected static int Items(long code) => DM.m_RecvItemData.GetItemInfo_Token(code)?.m_nCount ?? 0;
+
+    protected static void OpenHeroManage()
+    {
+        Tap("UIPanel_MainUI", "OnButton_Hero");
+        Until(() => Panel<UIPanel_HeroManage>()?.m_Label_Hero_Name.text.Length > 0, what: "hero management");
+    }
+
+    protected static RecvEquipInfo Equip(long id) => DM.m_RecvEquipData.GetRecvEquipInfo_EquipID(id);
+
+    protected static void TapEquip(long id) => TapCell<UIListItem_Equip>(c => Field<RecvEquipInfo>(c, "m_RecvEquipInfo")?.m_nEquipID == id, "OnButton_Click");
+
+    protected static RecvUnitInfo Unit(long code) => DM.m_RecvUnitData.GetRecvUnitInfo(code);
+
+    // The server's own view of the player, asked with the client's session.
+    protected JObject ServerState(string api) => JObject.Parse(Server.Handle("/" + api, "{\"sid\":\"" + DM.m_RecvLoginData.m_strSessionID + "\"}", "127.0.0.1"));
+}
+
+public class HeroJobTests : HeroJobBase
+{
+    public HeroJobTests() : base(10000) { }
+
+    [Fact]
+    public void Heroes_MakeFromTokens_ThenEnchant()
+    {
+        ToLobby();
+        OpenHeroManage();
+
+        TapCell<UIListItem_Hero>(c => Field<RecvHeroInfo>(c, "m_HeroInfo")?.m_nCode == 1004100, "OnButton_InsertHero");
+        Tap("UITooltip_HeroInfo", "OnButton_HeroMake");
+        Until(() => Panel<UIPanel_Gacha_Result>() != null, what: "the made hero");
+        Assert.NotNull(DM.m_RecvHeroData.GetRecvHeroInfo(1004100));
+        Assert.Equal(15, Items(6004100));
+
+        Tap("UIPanel_Gacha_Result", "ViewItemSkip");
+        Tap("UIPanel_Gacha_Result", "ViewItemSkip");
+        OpenHeroManage();
+        TapCell<UIListItem_Hero>(c => Field<RecvHeroInfo>(c, "m_HeroInfo")?.m_nCode == 1004100, "OnButton_InsertHero");
+        Tap("UIPanel_HeroManage", "OnButton_Enchant");
+        Until(() => Panel<UIPanel_HeroEnchant>()?.m_Label_NeedGold.text == "1,000", what: "the enchant panel");
+        int gold = DM.m_RecvUserData.m_nGold;
+        Tap("UIPanel_HeroEnchant", "OnButton_Enchant");
+        Until(() => DM.m_RecvHeroData.GetRecvHeroInfo(1004101) != null, what: "the enchanted hero");
+        Assert.Equal(5, Items(6004100));
+        Assert.Equal(gold - 1000, DM.m_RecvUserData.m_nGold);
+        Until(() => Panel<UIPanel_Gacha_Result>() != null, what: "the enchant result");
+    }
+
+    [Fact]
+    public void Heroes_ExchangeATokenForEssence()
+    {
+        ToLobby();
+        OpenHeroManage();
+        Tap("UIPanel_HeroManage", "OnButton_Enchant");
+        Until(() => Panel<UIPanel_HeroEnchant>() != null, what: "the enchant panel");
+        Tap("UIPanel_HeroEnchant", "OnButton_TokenExchange");
+        TapCell<UIListItem_HeroToken>(c => Field<UIListItem_HeroTokenCellData>(c, "m_Item")?.m_HeroToken?.m_nCode == 6004100, "OnButton_EssenceExchange");
+        Until(() => Panel<UIPanel_HeroEnchant_Message>() != null, what: "the exchange question");
+        Tap("UIPanel_HeroEnchant_Message", "OnButton_EssenceExchange");
+        Until(() => Items(6004100) == 24, what: "a token exchanged");
+        Assert.Equal(100, DM.m_RecvUserData.m_Essence);
+        Until(() => Panel<UIPanel_Message>() != null, what: "the essence message");
+    }
+
+    [Fact]
+    public void Heroes_SetATalent()
+    {
+        ToLobby();
+        OpenHeroManage();
+        Tap("UIPanel_HeroManage", "OnButton_Defense");
+        var detail = Panel<UIPanel_HeroManage>().m_DetailInfo;
+        TapCell<UITooltip_DetailInfo>(c => c == detail, "OnButton_ChangeBuff");
+        Until(() => Panel<UIPanel_ChangeTemper>() != null, what: "the talent panel");
+        Tap("UIPanel_ChangeTemper", "OnButton_Temper_1");
+        Tap("UIPanel_ChangeTemper", "OnButton_ChangeTemper");
+        Until(() => Panel<UIPanel_ChangeTemper>() == null, what: "the talent set and the panel closed");
+        Assert.Equal(4000004, (long)ServerState("hero/get")["heroes"].First(h => (long)h["c"] == 1001)["t"]);
+    }
+
+    [Fact]
+    public void Equipment_EquipUnequipLevelUpAndSell()
+    {
+        ToLobby();
+        OpenHeroManage();
+        Tap("UIPanel_HeroManage", "OnButton_Accessory");
+        TapEquip(1);
+        Until(() => Panel<UIPanel_Tooltip_Item>() != null, what: "the item tooltip");
+        Tap("UIPanel_Tooltip_Item", "OnButton_Equip");
+        Until(() => Equip(1).m_nEquipHeroCode == 1001, what: "the sword on the hero");
+        Assert.Equal(1, DM.m_RecvHeroData.GetRecvHeroInfo(1001).GetEquip(0).m_nEquipID);
+
+        TapEquip(1);
+        Tap("UIPanel_Tooltip_Item", "OnButton_Unequip");
+        Until(() => Equip(1).m_nEquipHeroCode == 0, what: "the sword off the hero");
+
+        TapEquip(1);
+        Tap("UIPanel_Tooltip_Item", "OnButton_Upgrade");
+        Until(() => Panel<UIPanel_HeroEquipLevelUP>() != null, what: "the level-up panel");
+        TapEquip(2);
+        TapEquip(3);
+        int gold = DM.m_RecvUserData.m_nGold, elixir = DM.m_RecvUserData.m_nElixir;
+        Tap("UIPanel_HeroEquipLevelUP", "OnButton_Upgrade");
+        Until(() => Equip(1).m_nLevel == 1, what: "the sword at level 1");
+        Assert.Null(Equip(2));
+        Assert.Equal(gold - 200, DM.m_RecvUserData.m_nGold);
+        Until(() => Panel<UIPanel_HeroEquipLevelUP_Result>() != null, what: "the level-up result");
+
+        Tap("UIPanel_HeroEquipLevelUP_Result", "OnButton_Close");
+        Tap("UIPanel_HeroEquipLevelUP", "OnButton_Close");
+        Until(() => Panel<UIPanel_HeroManage>() != null, what: "hero management");
+        Tap("UIPanel_HeroManage", "OnButton_Accessory");
+        TapEquip(4);
+        Tap("UIPanel_Tooltip_Item", "OnButton_Devision");
+        Until(() => Panel<UIPanel_HeroEquipDivision>() != null, what: "the division panel");
+        Tap("UIPanel_HeroEquipDivision", "OnButton_Division");
+        Until(() => Panel<UIPanel_Message>() != null, what: "the confirmation");
+        Tap("UIPanel_Message", "OnButton_OK");
+        Until(() => Equip(4) == null, what: "the armour sold");
+        Assert.Equal(gold - 200 + 100, DM.m_RecvUserData.m_nGold);
+        Assert.Equal(elixir - 100 + 10, DM.m_RecvUserData.m_nElixir);
+    }
+
+    [Fact]
+    public void Equipment_EnhanceWithASameItem()
+    {
+        ToLobby();
+        OpenHeroManage();
+        Tap("UIPanel_HeroManage", "OnButton_Accessory");
+        TapEquip(1);
+        Tap("UIPanel_Tooltip_Item", "OnButton_Enchant");
+        Until(() => Panel<UIPanel_HeroEquipEnchant>() != null, what: "the enhance panel");
+        TapEquip(2);
+        Tap("UIPanel_HeroEquipEnchant", "OnButton_Limit");
+        Until(() => Panel<UIPanel_Message_UseGold>() != null, what: "the enhance confirmation");
+        Tap("UIPanel_Message_UseGold", "OnButton_OK");
+        Until(() => Equip(2) == null, what: "the material used up");
+        Assert.Equal(110, Equip(1).m_nBaseStat);
+        Until(() => Panel<UIPanel_HeroEquipEnchant_Result>() != null, what: "the enhance result");
+    }
+
+    [Fact]
+    public void Units_StartUpgrade_ThenFinishForDiamonds()
+    {
+        ToLobby();
+        Tap("UIPanel_MainUI", "OnButton_Unit");
+        TapCell<UIListItem_Unit>(c => Field<RecvUnitInfo>(c, "m_UnitInfo")?.m_nCode == 2001101, "OnButton_InsertUnit");
+        Tap("UIPanel_UnitManage", "OnButton_Upgrade");
+        Until(() => Panel<UIPanel_UnitUpgrade>() != null, what: "the upgrade panel");
+        Tap("UIPanel_UnitUpgrade", "OnButton_Upgrade");
+        Until(() => Panel<UIPanel_Message_UseGold>() != null, what: "the gold confirmation");
+        int gold = DM.m_RecvUserData.m_nGold, dias = DM.m_RecvUserData.m_nCash;
+        Tap("UIPanel_Message_UseGold", "OnButton_OK");
+        Until(() => DM.m_RecvUnitData.GetListRecvUpgradeUnitInfoCount() == 1, what: "the upgrade timer");
+        Assert.Equal(gold - 500, DM.m_RecvUserData.m_nGold);
+
+        Tap("UIPanel_UnitUpgrade", "OnButton_JustComplete");
+        Until(() => Panel<UIPanel_Message_UseGold>() != null, what: "the diamond confirmation");
+        Tap("UIPanel_Message_UseGold", "OnButton_OK");
+        Until(() => Unit(2001102) != null, what: "the upgraded unit");
+        Assert.Null(Unit(2001101));
+        Assert.True(DM.m_RecvUserData.m_nCash < dias);
+        Assert.Equal(0, DM.m_RecvUnitData.GetListRecvUpgradeUnitInfoCount());
+        Until(() => Panel<UIPanel_Gacha_Result>() != null, what: "the upgrade result");
+    }
+
+    [Fact]
+    public void Decks_SwapAHero_SaveAndUse()
+    {
+        ToLobby();
+        Tap("UIPanel_MainUI", "OnButton_Deck");
+        TapCell<UISlotItem_DeckHero>(c => Field<RecvHeroInfo>(c, "m_HeroData")?.m_nCode == 1003, "OnButton_SlotPutHero");
+        TapCell<UIListItem_Hero>(c => Field<RecvHeroInfo>(c, "m_HeroInfo")?.m_nCode == 1002100, "OnButton_InsertHero");
+        Assert.Equal(new long[] { 1001, 1002, 1002100 }, DM.m_RecvDeckData.GetListRecvDeckInfo(0).m_ListHeroTableID);
+        Tap("UIPanel_DeckMode", "OnButton_Save");
+        Until(() => Panel<UIPanel_DeckMode>() == null, what: "the deck saved and the panel closed");
+        Assert.Equal("[1001,1002,1002100]", ServerState("deck/get")["decks"][0]["hs"].ToString(Newtonsoft.Json.Formatting.None));
+        Assert.Equal(1, DM.m_RecvUserData.m_nUsedDeck);
+    }
+
+    [Fact]
+    public void Decks_AddADeckForItsFee_AndRenameIt()
+    {
+        ToLobby();
+        Tap("UIPanel_MainUI", "OnButton_Deck");
+        Until(() => Panel<UIPanel_DeckMode>() != null && Field<UI_DeckInfo>(Panel<UIPanel_DeckMode>(), "m_DeckInfo") != null, what: "the deck page");
+        var page = Field<UI_DeckInfo>(Panel<UIPanel_DeckMode>(), "m_DeckInfo");
+        TapCell<UI_DeckInfo>(c => c == page, "OnButton_Deck_Next");
+        Until(() => Panel<UIPanel_Message_UseGold>() != null, what: "the deck fee");
+        int gold = DM.m_RecvUserData.m_nGold;
+        Tap("UIPanel_Message_UseGold", "OnButton_OK");
+        Until(() => DM.m_RecvDeckData.GetListRecvDeckInfoCount() == 2, what: "the second deck");
+        Assert.True(DM.m_RecvUserData.m_nGold < gold);
+        Assert.Equal(DM.m_RecvUserData.m_nGold, (int)ServerState("user/get")["user"]["gold"]);
+        Assert.Equal(2, DM.m_RecvUserData.m_nUsedDeck);
+
+        TapCell<UI_DeckInfo>(c => c == page, "OnButton_Deck_Next");
+        Until(() => page.GetDeckIndex() == 1, what: "the second deck's page");
+        page.m_Input_DeckName.value = "Alpha";
+        TapCell<UI_DeckInfo>(c => c == page, "SetDeckEdit_Name");
+        Until(() => (string)ServerState("deck/get")["decks"][1]["name"] == "Alpha", what: "the renamed deck");
+        Until(() => Panel<UIPanel_Message>() != null, what: "the rename message");
+        Assert.Equal("Alpha", DM.m_RecvDeckData.GetListRecvDeckInfo(1).m_DeckName);
+    }
+}
+
+// A player short of gold: the client refuses before anything is sent.
+public class HeroRefusalTests : HeroJobBase
+{
+    public HeroRefusalTests() : base(100) { }
+
+    [Fact]
+    public void UnitUpgrade_WithoutTheGold_IsRefusedAndChangesNothing()
+    {
+        ToLobby();
+        Tap("UIPanel_MainUI", "OnButton_Unit");
+        TapCell<UIListItem_Unit>(c => Field<RecvUnitInfo>(c, "m_UnitInfo")?.m_nCode == 2001101, "OnButton_InsertUnit");
+        Tap("UIPanel_UnitManage", "OnButton_Upgrade");
+        Until(() => Panel<UIPanel_UnitUpgrade>() != null, what: "the upgrade panel");
+        Tap("UIPanel_UnitUpgrade", "OnButton_Upgrade");
+        Until(() => Panel<UIPanel_Message_UseGold>() != null, what: "the gold confirmation");
+        Tap("UIPanel_Message_UseGold", "OnButton_OK");
+        Until(() => Panel<UIPanel_ToastNotice>() != null, what: "the not-enough-gold notice");
+        Assert.Contains(LocalizationManager.Instance.GetTextValue(20045), GameHost.Show());
+        GameHost.Frames(30);
+        Assert.Equal(0, DM.m_RecvUnitData.GetListRecvUpgradeUnitInfoCount());
+        Assert.Equal(0, ((JArray)ServerState("unit/get")["unitupg"]).Count);
+        Assert.Equal(DM.m_RecvUserData.m_nGold, (int)ServerState("user/get")["user"]["gold"]);
+    }
+}

@@ -1,0 +1,88 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Jobs 8 and 26: PVE world map, act, stage battle with the in-battle UI, result and rewards.
+public class PveJobTests : GameTest
+{
+    GameServer.Player Me => Server.PlayerByUid(DataManager.Instance.m_RecvUserData.m_nUserID);
+
+    static PVEInGameUI Hud => GameHost.Find<PVEInGameUI>();
+
+    // From the lobby through the world map and the act panel into the chosen act's battle, the first unit deployed.
+    void EnterBattle(string act)
+    {
+        Tap("UIPanel_MainUI", "OnButton_WorldMap");
+        Until(() => Panel<UIPanel_PVEWorldMap>() != null, what: "the world map");
+        GameHost.Frames(30);
+        Tap("UIPanel_PVEWorldMap", "OnButton_OpenAct", "1");
+        Until(() => Panel<UIPanel_PVEAct>() != null, what: "the act panel");
+        Tap("UIPanel_PVEAct", act);
+        Tap("UIPanel_PVEAct", "OnButton_BattleStart");
+        DeployInBattle();
+    }
+
+    static void DeployInBattle()
+    {
+        Until(() => PVEGame.Get() != null && PVEGame.Get().STEPACTION == StepAction.PVEPLAY && Panel<PVEButtonUnitItem>() != null, 60f, "the battle");
+        Tap("PVEButtonUnitItem", "OnClickUnit");
+    }
+
+    [Fact]
+    public void StageWon_SendsTheWin_GivesTheRewards_AndReturnsToTheLobby()
+    {
+        ToLobby();
+        EnterBattle("OnButton_Act1");
+        Assert.Equal(25, Me.user.st);
+
+        Until(() => Hud != null && Hud._result_Victory.activeSelf, 60f, "the victory");
+        Assert.Equal(PVESTEPENDSTATE.STATE_WIN, PVEGame.Get().pveResultValue);
+        Assert.Equal(100, DataManager.Instance.m_RecvStageData.m_Stage_Reward.rg);
+        Assert.Equal(112, DataManager.Instance.m_RecvStageData.m_Stage_Reward.next.s);
+        Assert.Equal(10100, DataManager.Instance.m_RecvUserData.m_nGold);
+        Assert.Contains(111, Me.cls);
+        Assert.Contains(112, Me.ss);
+
+        Tap("PVEInGameUI", "ClickResultNext");
+        Until(() => SceneManager.GetActiveScene().name == "SceneMainMenu" && Panel<UIPanel_MainUI>() != null, 60f, "the lobby");
+        Until(() => DataManager.Instance.m_RecvStageData.m_List_ClearStage.Contains(111), what: "the cleared stage");
+        Assert.Equal("10,100", Panel<UIPanel_MainUI>().GetComponentsInChildren<UILabel>().First(l => l.gameObject.name == "m_Label_Gold").text);
+    }
+
+    [Fact]
+    public void StageLost_WhenTheHeroDies_ReportsNothing_AndGivesNothing()
+    {
+        ToLobby();
+        Me.acs.Add(12);
+        Me.ss.Add(121);
+        EnterBattle("OnButton_Act2");
+
+        Until(() => Hud != null && Hud._result_Defeat.activeSelf, 60f, "the defeat");
+        Assert.Equal(PVESTEPENDSTATE.STATE_DEPEAT, PVEGame.Get().pveResultValue);
+        Assert.False(PVEGameUnit.Get().HeroLive);
+        GameHost.Frames(60);
+        Assert.Equal(121, Me.stageCode);
+        Assert.DoesNotContain(121, Me.cls);
+        Assert.Equal(10000, Me.user.gold);
+        Assert.Equal(25, Me.user.st);
+
+        Tap("PVEInGameUI", "ClickResultCamp");
+        Until(() => SceneManager.GetActiveScene().name == "SceneMainMenu" && Panel<UIPanel_MainUI>() != null, 60f, "the lobby");
+        Assert.Equal(10000, DataManager.Instance.m_RecvUserData.m_nGold);
+    }
+
+    [Fact]
+    public void SpecialStageWon_SendsTheSpecialExit_AndGivesTheStageGold()
+    {
+        ToLobby();
+        Tap("UIPanel_MainUI", "OnButton_SpecialStage");
+        DeployInBattle();
+
+        Until(() => Hud != null && Hud._result_Victory.activeSelf, 60f, "the victory");
+        Assert.Equal(100, DataManager.Instance.m_RecvStageData.m_Special_Stage_Reward.rg);
+        Assert.Equal(10100, DataManager.Instance.m_RecvUserData.m_nGold);
+        Assert.Equal(0, Me.stageCode);
+        Assert.Equal(10100, Me.user.gold);
+    }
+}
