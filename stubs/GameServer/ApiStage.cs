@@ -19,44 +19,68 @@ public partial class Server
             var rewards = ExitStage(r, new Grant());
             return new { rewards, user = new { lv = r.P.user.lv, exp = r.P.user.exp, gold = r.P.user.gold } };
         };
-        apis["smode/get"] = r => new { smode = r.P.smode, smbuff = new { rt = r.P.smode.rt, bf = r.P.smbuff } };
+        apis["smode/get"] = r =>
+        {
+            SmodeStages(r.P);
+            return new { smode = r.P.smode, smbuff = new { rt = r.P.smode.rt, bf = r.P.smbuff } };
+        };
         apis["smode/enter"] = r =>
         {
-            var row = Tables.Row("sModeStageInfo", r.Int("code"));
-            var fee = (int)Tables.Long(row, "admissionFee1");
-            if (fee > 0)
-                Pay(r.P, new[] { (101, fee) });
-            r.P.stageCode = r.Int("code");
-            return new { result = 1, user = Prop(r.P) };
+            var p = r.P;
+            var code = r.Int("code");
+            var i = SmodeStages(p).IndexOf(code);
+            if (i < 0 || p.smode.sc[i] > p.smode.sr[i])
+                return new { result = 0, user = Prop(p) };
+            var row = Tables.Row("sModeStageInfo", code);
+            Pay(p, new[] { (101, (int)Tables.Long(row, "admissionFee" + Math.Min(p.smode.sr[i] + 1, 3))) });
+            p.stageCode = code;
+            return new { result = 1, user = Prop(p) };
         };
         apis["smode/exit"] = r =>
         {
             var p = r.P;
             var code = r.Int("code");
             var g = new Grant();
-            if (r.Int("exit") == 1 && p.stageCode == code)
+            var i = SmodeStages(p).IndexOf(code);
+            if (r.Int("exit") == 1 && p.stageCode == code && i >= 0)
             {
-                if (!p.smode.sc.Contains(code))
-                    p.smode.sc.Add(code);
-                foreach (var h in r.Longs("usehero"))
-                    if (!p.smode.uh.Contains((int)h))
-                        p.smode.uh.Add((int)h);
+                p.smode.sc[i]++;
+                while (p.smode.uh.Count < i * 3 + 3)
+                    p.smode.uh.Add(0);
+                var used = r.Longs("usehero");
+                for (int k = 0; k < 3; k++)
+                    p.smode.uh[i * 3 + k] = k < used.Count ? (int)used[k] : 0;
                 var row = Tables.Row("sModeStageInfo", code);
                 var set = Tables.Longs(row, "rewardSet");
                 if (set.Count > 0)
-                    Give(p, (int)Pick(set, Tables.Longs(row, "rewardSetRatio")), 1, g);
+                    foreach (var (c, n) in Tables.Pairs(Tables.Row("sModeRewardInfo", Pick(set, Tables.Longs(row, "rewardSetRatio"))), "reward"))
+                        Give(p, c, n, g);
             }
             p.stageCode = 0;
-            return new { rewards = g.rewards.Select(i => i.c).ToList(), user = Prop(p), equips = g.equips, items = g.items, smode = p.smode };
+            return new { rewards = g.rewards.SelectMany(x => new[] { x.c, x.t }).ToList(), user = Prop(p), equips = g.equips, items = g.items, smode = p.smode };
         };
         apis["smode/reset"] = r =>
         {
+            var i = SmodeStages(r.P).IndexOf(r.Int("code"));
+            if (i < 0 || r.P.smode.sc[i] <= r.P.smode.sr[i])
+                throw new ApiError(ErrState, "nothing to reset");
             Pay(r.P, r.Fees());
-            r.P.smode.sc.Clear();
-            r.P.smode.uh.Clear();
-            r.P.smode.sr.Add(r.Int("code"));
+            r.P.smode.sr[i]++;
             return new { user = Prop(r.P), smode = r.P.smode };
         };
+    }
+
+    // The AI battle's stages of the current mode, in table order; the player's clear and reset counts keep one entry per stage.
+    List<int> SmodeStages(Player p)
+    {
+        if (p.smode.ct == 0)
+            p.smode.ct = (int)(Tables.Rows("sModeInfo").Select(x => Tables.Long(x, "code")).FirstOrDefault());
+        var stages = Tables.Rows("sModeStageInfo").Where(x => Tables.Long(x, "deckCategoryCode") == p.smode.ct).Select(x => (int)Tables.Long(x, "code")).ToList();
+        while (p.smode.sc.Count < stages.Count)
+            p.smode.sc.Add(0);
+        while (p.smode.sr.Count < stages.Count)
+            p.smode.sr.Add(0);
+        return stages;
     }
 
     object EnterStage(Request r, bool special)
