@@ -42,6 +42,21 @@ public static class GameHost
         }
     }
 
+    // Runs frames as a user waits: while the busy indicator shows, and then a little more.
+    public static void Settle()
+    {
+        Frames(60);
+        RunUntil(() => Find<UIPanel_Indicator>() == null, 15f);
+        Frames(30);
+    }
+
+    // As the application ends: OnApplicationQuit to every object (an open relay connection closes).
+    public static void Quit()
+    {
+        foreach (GameObject go in Objects().ToArray())
+            go.SendMessage("OnApplicationQuit");
+    }
+
     // Runs frames until the condition holds or the time (real seconds) runs out; says whether it held.
     public static bool RunUntil(Func<bool> condition, float seconds = 20f)
     {

@@ -10,8 +10,9 @@ public static class Program
         int at = Array.IndexOf(args, "--server");
         string server = at >= 0 && at + 1 < args.Length ? args[at + 1] : "http://127.0.0.1:8000/";
         GameHost.Boot(server);
-        GameHost.Frames(120);
-        Console.WriteLine("commands: tap <panel or object> <method> [args] | show | frames <n> | quit");
+        // The start is over when the terms, the login screen or a message (no server, maintenance) shows.
+        GameHost.RunUntil(() => GameHost.Find<UIPanel_Policy>() != null || GameHost.Find<UIPanel_Login>() != null || GameHost.Find<UIPanel_Message>() != null, 30f);
+        Console.WriteLine("commands: tap <panel or object> <method> [args] | show | frames <n> | tool <Name> [args] | quit");
         string line;
         while ((line = Console.ReadLine()) != null)
         {
@@ -22,6 +23,7 @@ public static class Program
                 switch (words[0])
                 {
                     case "quit":
+                        GameHost.Quit();
                         return 0;
                     case "show":
                         Console.Write(GameHost.Show());
@@ -31,13 +33,13 @@ public static class Program
                         break;
                     case "tap" when words.Length >= 3:
                         GameHost.Tap(words[1], words[2], words.Skip(3).ToArray());
-                        GameHost.Frames(60);
+                        GameHost.Settle();
                         break;
                     case "tool":
                         Console.Write(Tools.Run(words.Length > 1 ? words[1] : "", words.Skip(2).ToArray()));
                         break;
                     default:
-                        Console.WriteLine("commands: tap <panel or object> <method> [args] | show | frames <n> | quit");
+                        Console.WriteLine("commands: tap <panel or object> <method> [args] | show | frames <n> | tool <Name> [args] | quit");
                         break;
                 }
             }
@@ -45,8 +47,9 @@ public static class Program
             {
                 Console.WriteLine("error: " + (e.InnerException ?? e).Message);
             }
-            if (EngineHost.QuitRequested) return 0;
+            if (EngineHost.QuitRequested) break;
         }
+        GameHost.Quit();
         return 0;
     }
 }
