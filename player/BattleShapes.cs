@@ -53,11 +53,17 @@ public static partial class PrefabShapes
         EngineHost.FillSerializedFields(go.AddComponent(type));
     }
 
-    // Fills an array field's empty slots with blank children carrying the element's component.
-    static void FillSlots(Component owner, string field)
+    // Fills an array field's empty slots (grown to length if given) with blank children carrying the element's component.
+    static void FillSlots(Component owner, string field, int length = 0)
     {
         var array = (Array)owner.GetType().GetField(field).GetValue(owner);
         Type element = array.GetType().GetElementType();
+        if (array.Length < length)
+        {
+            var grown = Array.CreateInstance(element, length);
+            Array.Copy(array, grown, array.Length);
+            owner.GetType().GetField(field).SetValue(owner, array = grown);
+        }
         for (int i = 0; i < array.Length; i++)
             if (array.GetValue(i) == null)
             {
@@ -82,7 +88,7 @@ public static partial class PrefabShapes
         // The battle's control box: mana gauge, unit cards, hero skill buttons and hero deploy buttons.
         Values("UIInGameManaGaugeBar", c => Kids(c, new[] { "Label_Cost:UILabel", "Sprite_Gauge:UISprite", "Sprite_Gauge/Sprite_Gauge_Live:UISprite", "Group_Bar_Small:UIGrid" }
             .Concat(Enumerable.Range(1, 40).Select(i => "Group_Bar_Small/Sprite_Bar_" + i + ":")).ToArray())),
-        Values("UIInGameUnitDeckControll", c => Kids(c, "Group_Unit_Scroll/Parent_Scroll_UnitList:")),
+        Values("UIInGameUnitDeckControll", c => Kids(c, "Group_Unit_Scroll/Parent_Scroll_UnitList:UIGrid")),
         Values("UISkillIconManager", c =>
         {
             foreach (string b in new[] { "Button_Hero_Skill_1", "Button_Hero_Skill_2", "Button_Hero_Skill_3" })
@@ -103,6 +109,25 @@ public static partial class PrefabShapes
                 foreach (Type t in new[] { typeof(TweenAlpha), typeof(TweenScale) })
                     if (hit.GetComponent(t) == null) hit.gameObject.AddComponent(t);
             if (c.GetComponent<TweenAlpha>() == null) c.gameObject.AddComponent<TweenAlpha>();
+        }),
+        // The result's today-bonus popup is its own scene object (it loads its reward tables in its Start, before the result hides it).
+        Values("UIInGameResult", c =>
+        {
+            var result = (UIInGameResult)c;
+            var bonus = EngineHost.LiveObjects().Select(go => go.GetComponent<UIInGameResultTodayBonus>()).FirstOrDefault(b => b != null && b.transform.parent == null);
+            if (bonus == null || c.transform.parent != null) return;
+            UnityEngine.Object.DestroyImmediate(result.objTodayBonus.gameObject);
+            UnityEngine.Object.DestroyImmediate(bonus.m_gameResult.gameObject);
+            result.objTodayBonus = bonus;
+            bonus.m_gameResult = result;
+        }),
+        Child("UIPanel_Today_Bonus_Info", "", "UIPanel"),
+        // A history entry has four enchant pips per hero.
+        Values("UIListItem_Score", c =>
+        {
+            foreach (string side in new[] { "User", "Enemy" })
+                for (int i = 1; i <= 3; i++)
+                    FillSlots(c, "m_Sprite_" + side + "Hero_" + i + "_Enchant", 4);
         }),
         Values("UIPanel_PVPBattleSearchGameScene", c => { if (c.GetComponent<TweenAlpha>() == null) c.gameObject.AddComponent<TweenAlpha>(); }),
         // The battle maps (Resources "Map/Map_<name>") have walkable ground over the whole 80 x 45 grid.

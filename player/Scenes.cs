@@ -16,7 +16,7 @@ public static class Scenes
             ("PVEGame", new[] { "PVEGame", "PVEStage", "PVEMapManager", "PVEGameUnit" }), ("PVEUIManager", new[] { "PVEUIManager" }) },
         ["SceneGamePlay"] = new[] { ("Main Camera", new[] { "Camera" }), ("UI Root", new[] { "UIRoot" }), ("GameWorldInterface", new[] { "GameWorldInterface" }),
             ("EffectSystem", new[] { "GameEffectSystem" }), ("UIInGame", new[] { "UIInGame" }), ("InGameInputManager", new[] { "InGameInputManager" }),
-            ("UIInGameCoreObjectGage", new[] { "UIInGameCoreObjectGage" }), ("UIInGameMessage", new[] { "UIInGameMessage" }), ("UIInGameResult", new[] { "UIInGameResult" }), ("UIInGameControlBox", new[] { "UIInGameControlBox" }) },
+            ("UIInGameCoreObjectGage", new[] { "UIInGameCoreObjectGage" }), ("UIInGameMessage", new[] { "UIInGameMessage" }), ("UI_InGame_TodayBonus", new[] { "UIInGameResultTodayBonus" }), ("UIInGameResult", new[] { "UIInGameResult" }), ("UIInGameControlBox", new[] { "UIInGameControlBox" }), ("TutorialUi", new[] { "TutorialUi" }) },
         ["SceneGameReplay"] = new[] { ("Main Camera", new[] { "Camera" }), ("UI Root", new[] { "UIRoot" }), ("GameWorldInterface", new[] { "GameWorldInterface" }),
             ("EffectSystem", new[] { "GameEffectSystem" }), ("UIInGame", new[] { "UIInGame" }), ("UIInGameReplayControl", new[] { "UIInGameReplayControl" }) },
     };

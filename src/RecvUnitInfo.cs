@@ -94,8 +94,7 @@ public class RecvUnitInfo
 
     /// <summary>
     /// If the code's upgrade level is above staR, it is swapped for the unit with the same base
-    /// code at level staR; if none exists the code stays. Assumes the code exists, since a missing
-    /// row leaves info null.
+    /// code at level staR; if none exists the code stays. An empty slot (code 0) stays empty.
     /// </summary>
     public RecvUnitInfo(long code, int count, int staR)
     {
@@ -106,7 +105,7 @@ public class RecvUnitInfo
 
         tbl.TryGetValue( m_nCode, out info );
 
-        if( info.upgraded > staR )
+        if( info != null && info.upgraded > staR )
         {
             foreach( var kv in tbl )
             {

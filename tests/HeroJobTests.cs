@@ -18,6 +18,7 @@ public abstract class HeroJobBase : GameTest
         start["heroes"] = JArray.Parse("[{\"c\":1001},{\"c\":1002},{\"c\":1003},{\"c\":1002100}]");
         start["units"] = JArray.Parse("[2001, 2002, 2003, 2004, 2001101]");
         start["equips"] = JArray.Parse("[{\"c\":5001,\"b\":100},{\"c\":5001,\"b\":100},{\"c\":5001,\"b\":100},{\"c\":5002,\"b\":100}]");
+        start["decks"][0]["rt"] = 7;
         var file = Path.Combine(Path.GetTempPath(), "hero-jobs-start-" + Environment.ProcessId + ".json");
         File.WriteAllText(file, start.ToString());
         return file;
@@ -113,6 +114,31 @@ public class HeroJobTests : HeroJobBase
         Tap("UIPanel_ChangeTemper", "OnButton_ChangeTemper");
         Until(() => Panel<UIPanel_ChangeTemper>() == null, what: "the talent set and the panel closed");
         Assert.Equal(4000004, (long)ServerState("hero/get")["heroes"].First(h => (long)h["c"] == 1001)["t"]);
+    }
+
+    [Fact]
+    public void Heroes_UpgradeATalentFromTheTemperPanel()
+    {
+        ToLobby();
+        OpenHeroManage();
+        Tap("UIPanel_HeroManage", "OnButton_Temper");
+        Until(() => Panel<UIPanel_HeroTemper>()?.GetTargetHeroInfo()?.m_nCode == 1001, what: "the temper panel");
+        Assert.Equal("0/0", Panel<UIPanel_HeroTemper>().m_Label_TierPoint_1.text);
+
+        // src fills no talent into the tiers (UISlot_HeroTemper.SetData_TemperInfo has no caller): the hero's first talent is put in tier 1 as that caller would.
+        var tier = Panel<UIPanel_HeroTemper>().m_Slot_Attack_Tier_1;
+        Assert.True(TableManager.Get().m_TalentSetInfoTable.dataMap.TryGetValue(1001, out var set));
+        Assert.True(TableManager.Get().m_TalentInfoTable.GetData(set.talent[0], out var talent));
+        tier.SetData_TemperInfo(talent, 1);
+        TapCell<UISlotItem_HeroTemper>(c => Field<talentInfo>(c, "m_TalentInfo") == talent, "OnButton_Click");
+        Until(() => Panel<UIPanel_HeroTemper_Upgrade>() != null, what: "the upgrade panel");
+        var upgrade = Panel<UIPanel_HeroTemper_Upgrade>();
+        Assert.Equal("1P", upgrade.m_Label_TP.text);
+        Assert.Equal("Lv.1 : Attack +5%.", upgrade.m_Label_After.text);
+
+        Tap("UIPanel_HeroTemper_Upgrade", "OnButton_Upgrade");
+        Until(() => GameHost.Show().Contains("The talent was upgraded."), what: "the upgrade message");
+        Assert.Equal(4200001, (long)ServerState("hero/get")["heroes"].First(h => (long)h["c"] == 1001)["t"]);
     }
 
     [Fact]
@@ -238,6 +264,39 @@ public class HeroJobTests : HeroJobBase
         Until(() => (string)ServerState("deck/get")["decks"][1]["name"] == "Alpha", what: "the renamed deck");
         Until(() => Panel<UIPanel_Message>() != null, what: "the rename message");
         Assert.Equal("Alpha", DM.m_RecvDeckData.GetListRecvDeckInfo(1).m_DeckName);
+    }
+
+    [Fact]
+    public void Decks_CrestTab_AndSavingTheCrest()
+    {
+        ToLobby();
+        Tap("UIPanel_MainUI", "OnButton_Deck");
+        Until(() => Panel<UIPanel_DeckMode>() != null && Field<UI_DeckInfo>(Panel<UIPanel_DeckMode>(), "m_DeckInfo") != null, what: "the deck page");
+        Tap("UIPanel_DeckMode", "OnButton_Crest");
+        Assert.True(Panel<UIPanel_DeckMode>().m_Object_CrestGrid.activeSelf);
+        // The lobby chain skips rtable/get, so the crest list stays empty.
+        Assert.Equal(0, DM.m_RecvCrestData.GetListRecvCrestInfoCount());
+
+        // What the deck slot's put-crest button calls: the deck's crest goes to the server at once (src always sends rtid 0).
+        Panel<UIPanel_DeckMode>().SetDeckEdit_SlotPut_Crest(null);
+        Until(() => (long)ServerState("deck/get")["decks"][0]["rt"] == 0, what: "the crest saved");
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void Decks_InsertingACrest_IsRefusedAndSendsNothing()
+    {
+        ToLobby();
+        Tap("UIPanel_MainUI", "OnButton_Deck");
+        Until(() => Panel<UIPanel_DeckMode>() != null && Field<UI_DeckInfo>(Panel<UIPanel_DeckMode>(), "m_DeckInfo") != null, what: "the deck page");
+        Tap("UIPanel_DeckMode", "OnButton_Crest");
+
+        // What a crest cell's insert button calls: src has no crest that can go in a deck and says so.
+        Assert.False(Panel<UIPanel_DeckMode>().SetDeckEdit_SlotInsert_Crest(new RecvCrestInfo()));
+        Until(() => Panel<UIPanel_Message>() != null, what: "the refusal");
+        Assert.Contains(LocalizationManager.Instance.GetTextValue(20022), GameHost.Show());
+        GameHost.Frames(30);
+        Assert.Equal(7, (long)ServerState("deck/get")["decks"][0]["rt"]);
     }
 }
 

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -16,12 +17,33 @@ public class PvpJobTests : GameTest
         Until(() => Panel<UIPanel_PVPBattleLobby>() != null && DataManager.Instance.m_RecvPvpServer.m_Port == Server.TcpPort, what: "the PVP lobby with pvp/lobby's match server");
     }
 
-    [Fact]
-    public void PvpFind_MatchesTheServersAi_AndPlaysLockstepTurnsInTheBattleScene()
+    static GameManager.GameState State => GameWorld.Get().GetGameManager().eGameState;
+
+    static bool Over => State is GameManager.GameState.PVP_GAMEOVER_WIN or GameManager.GameState.PVP_GAMEOVER_LOSE;
+
+    // The first matches of a new player are guide matches against the server's AI; the seed fixes the AI's picks.
+    void FindAiMatch()
     {
         Server.AiWait = 0.5;
         ToPvpLobby();
+        UnityEngine.Random.InitState(5);
         Tap("UIPanel_PVPBattleLobby", "OnButton_Find");
+    }
+
+    // The result screen's close button, once its delay has run.
+    void CloseResult()
+    {
+        var result = Panel<UIInGameResult>();
+        var active = typeof(UIInGameResult).GetField("bEndBtnActive", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        Until(() => (bool)active.GetValue(result), what: "the result's close button");
+        Tap("UIInGameResult", "GameEndBtnHandler");
+        Until(() => Panel<UIPanel_MainUI>() != null, what: "the lobby after the result");
+    }
+
+    [Fact]
+    public void PvpFind_MatchesTheServersAi_AndPlaysLockstepTurnsInTheBattleScene_ToTheResult()
+    {
+        FindAiMatch();
         Until(() => Panel<UIPanel_PVPBattleMatching>() != null, what: "the matching panel after RegisterOK");
         Until(() => SceneManager.GetActiveScene().name == "SceneGamePlay", what: "the battle scene after Complete");
         Until(() => GameWorld.Get()?.GetGameManager()?.eGameState == GameManager.GameState.PLAY && GameWorld.Get().nCurrentLockStepTurn > 10, what: "lockstep turns");
@@ -35,6 +57,55 @@ public class PvpJobTests : GameTest
         Tap("Button_Hero_Frame_1", "OnClickHeroDepolyBtnHandler");
         Until(() => GameWorld.Get().GetGameManager().CheckHeroInField(ZALRANEXPlayerType.Player1), what: "the deployed hero, its command run on a lockstep turn");
         Assert.Equal(1001, GameWorld.Get().GetGameManager().GetCurrentHeroByPlayerType(ZALRANEXPlayerType.Player1).lEntityCode);
+
+        // Time runs out on a tie, so sudden death: the AI's units bring down a tower of ours, which ends the game.
+        Until(() => Over, 60f, "the game over");
+        Assert.Equal(GameManager.GameState.PVP_GAMEOVER_LOSE, State);
+        Assert.Equal(1, Towers(ZALRANEXPlayerType.Player1));
+        Until(() => DataManager.Instance.m_GameResultData.m_PVP_Result, what: "GameOverOK");
+        var pvp = Server.PlayerByUid(DataManager.Instance.m_RecvUserData.m_nUserID).pvp;
+        Assert.Equal((1, 1), (pvp.pc, pvp.wsl));
+        Assert.Equal(pvp.hnr, DataManager.Instance.m_RecvPvpInfo.m_nHonor);
+
+        Tap("UIInGameResult", "OnButton_Detail");
+        Until(() => Panel<UIPanel_DetailResult>() != null, what: "the detailed result");
+        Assert.Equal(DataManager.Instance.m_RecvUserData.m_strUserName, Panel<UIPanel_DetailResult>().m_Label_PlayerID.text);
+        CloseResult();
+        Tap("UIPanel_MainUI", "OnButton_Battle");
+        Until(() => Panel<UIPanel_PVPBattleLobby>() != null, what: "the PVP lobby");
+        GameHost.Frames(10);
+        Assert.Equal(1, DataManager.Instance.m_RecvPvpInfo.m_nSeasonLose);
+        Assert.Equal(pvp.hnr.ToString(), Panel<UIPanel_PVPBattleLobby>().m_Label_HonorPoint.text);
+        Assert.Empty(EngineHost.Errors.Where(e => e.StackTrace?.Contains("GameWorld") == true || e.StackTrace?.Contains("Result") == true));
+    }
+
+    [Fact]
+    public void PvpGame_IsSavedAsAReplay_ThatTheHistoryListsAndPlaysToTheSameEnd()
+    {
+        FindAiMatch();
+        Until(() => GameWorld.Get()?.GetGameManager() != null && Over, 60f, "the game over");
+        int endTime = GameWorld.Get().GetGamePlayProcessTime();
+        long[] hp = GameWorld.Get().GetGamePlayObjectsByPlayerType(ZALRANEXPlayerType.Player2).OfType<Entity>().Select(e => e.nCurHP).ToArray();
+        string file = DataManager.Instance.m_RecvUserData.m_strUserName + "_" + GlobalUserData.Get().lPVPGameID + "_";
+        Assert.Single(Directory.GetFiles(Path.Combine(Application.persistentDataPath, "Replay"), file + "*.bytes"));
+        CloseResult();
+
+        Tap("UIPanel_MainUI", "OnButton_Battle");
+        Until(() => Panel<UIPanel_PVPBattleLobby>() != null, what: "the PVP lobby");
+        Tap("UIPanel_PVPBattleLobby", "OnButton_PVPResult");
+        Until(() => Panel<UIListItem_Score>() != null, what: "the battle history's entry");
+        Assert.Single(GameHost.Objects().Where(go => go.activeInHierarchy && go.GetComponent<UIListItem_Score>() != null));
+        Tap("UIListItem_Score", "OnButton_Replay");
+        Until(() => SceneManager.GetActiveScene().name == "SceneGameReplay" && GameWorld.Get()?.GetGameManager()?.eGameState == GameManager.GameState.PLAY, what: "the replay");
+        Tap("UIInGameReplayControl", "PlaySpeedBtnHandler");
+        Tap("UIInGameReplayControl", "PlaySpeedBtnHandler");
+        Assert.Equal(4f, Time.timeScale);
+        Until(() => Over, 60f, "the replay's game over");
+
+        Assert.True(GameWorld.Get().m_bReplay);
+        Assert.Equal(GameManager.GameState.PVP_GAMEOVER_LOSE, State);
+        Assert.Equal(endTime, GameWorld.Get().GetGamePlayProcessTime());
+        Assert.Equal(hp, GameWorld.Get().GetGamePlayObjectsByPlayerType(ZALRANEXPlayerType.Player2).OfType<Entity>().Select(e => e.nCurHP));
         Assert.Empty(EngineHost.Errors.Where(e => e.StackTrace?.Contains("GameWorld") == true));
     }
 

@@ -237,7 +237,12 @@ public partial class Server
             d.name = r.Str("name");
             return new { deck = d, user = Prop(r.P) };
         };
-        apis["deck/setrtid"] = r => new { deck = Deck(r.P, r.Int("deckid")), user = Prop(r.P) };
+        apis["deck/setrtid"] = r =>
+        {
+            var d = Deck(r.P, r.Int("deckid"));
+            d.rt = r.Long("rtid");
+            return new { deck = d, user = Prop(r.P) };
+        };
     }
 
     static List<long> Owned(Player p, List<long> codes, bool heroes)

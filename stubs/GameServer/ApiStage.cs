@@ -52,9 +52,9 @@ public partial class Server
                     p.smode.uh[i * 3 + k] = k < used.Count ? (int)used[k] : 0;
                 var row = Tables.Row("sModeStageInfo", code);
                 var set = Tables.Longs(row, "rewardSet");
-                if (set.Count > 0)
-                    foreach (var (c, n) in Tables.Pairs(Tables.Row("sModeRewardInfo", Pick(set, Tables.Longs(row, "rewardSetRatio"))), "reward"))
-                        Give(p, c, n, g);
+                var reward = set.Count > 0 ? Tables.Longs(Tables.Row("sModeRewardInfo", Pick(set, Tables.Longs(row, "rewardSetRatio"))), "reward") : new List<long>();
+                for (int k = 0; k + 1 < reward.Count; k += 2)
+                    Give(p, (int)reward[k], (int)reward[k + 1], g);
             }
             p.stageCode = 0;
             return new { rewards = g.rewards.SelectMany(x => new[] { x.c, x.t }).ToList(), user = Prop(p), equips = g.equips, items = g.items, smode = p.smode };

@@ -3,7 +3,7 @@ namespace GameServer;
 
 public class UserInfo { public string id = ""; public int uid; public string name = ""; public int lv = 1; public int exp; public int gold; public int elx; public int dia; public int st; public int stmax; public int sttk; public int pic; public int deck = 1; public int hnr; public int grd; public int wp; public int ess; public int na; }
 public class GrowInfo { public int gdr; public int gold; public int ggn; public int gup; public int gmx; public int elx; public int egn; public int eup; public int emx; }
-public class DeckInfo { public int did; public string name = ""; public List<long> hs = new(); public List<long> us = new(); }
+public class DeckInfo { public int did; public string name = ""; public List<long> hs = new(); public List<long> us = new(); public long rt; }
 public class HeroInfo { public long c; public int e1; public int e2; public int e3; public int e4; public int t; }
 public class EquipInfo { public int q; public int c; public int b; public int a; public int e; public int bd; }
 public class ItemInfo { public int c; public int t; }

@@ -293,9 +293,11 @@ public partial class Server
     {
         var room = conn.Room;
         var seat = room?.SeatOf(conn);
-        if (seat == null || seat.Over || !bySid.TryGetValue(sid, out var p))
+        // A guide match against the AI is played offline and reported over a fresh connection without a room.
+        if (seat?.Over == true || !bySid.TryGetValue(sid, out var p))
             return;
-        seat.Over = true;
+        if (seat != null)
+            seat.Over = true;
         var v = p.pvp;
         v.owp = v.wp;
         v.ogr = v.grd;
@@ -331,7 +333,7 @@ public partial class Server
         p.user.grd = v.grd;
         var json = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(v));
         conn.Send(Pk.GameOverOK, BitConverter.GetBytes(json.Length), json);
-        if (room.Seats.All(s => s.Over || s.Conn == null))
+        if (room != null && room.Seats.All(s => s.Over || s.Conn == null))
             foreach (var s in room.Seats)
                 roomBySid.Remove(s.Sid);
     }
