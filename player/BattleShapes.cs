@@ -77,6 +77,8 @@ public static partial class PrefabShapes
 
     static readonly Shape[] BattleScene =
     {
+        // The replay scene's world interface plays a saved game.
+        Values("GameWorldInterface", c => ((GameWorldInterface)c).ReplayMode |= UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "SceneGameReplay"),
         Child("GameWorldInterface", "MainCamera0", "Camera"),
         Child("GameWorldInterface", "MainCamera1", "Camera"),
         Child("GameWorldInterface", "tutoCamera", "Camera"),

@@ -18,7 +18,8 @@ public static class Scenes
             ("EffectSystem", new[] { "GameEffectSystem" }), ("UIInGame", new[] { "UIInGame" }), ("InGameInputManager", new[] { "InGameInputManager" }),
             ("UIInGameCoreObjectGage", new[] { "UIInGameCoreObjectGage" }), ("UIInGameMessage", new[] { "UIInGameMessage" }), ("UI_InGame_TodayBonus", new[] { "UIInGameResultTodayBonus" }), ("UIInGameResult", new[] { "UIInGameResult" }), ("UIInGameControlBox", new[] { "UIInGameControlBox" }), ("TutorialUi", new[] { "TutorialUi" }) },
         ["SceneGameReplay"] = new[] { ("Main Camera", new[] { "Camera" }), ("UI Root", new[] { "UIRoot" }), ("GameWorldInterface", new[] { "GameWorldInterface" }),
-            ("EffectSystem", new[] { "GameEffectSystem" }), ("UIInGame", new[] { "UIInGame" }), ("UIInGameReplayControl", new[] { "UIInGameReplayControl" }) },
+            ("EffectSystem", new[] { "GameEffectSystem" }), ("UIInGame", new[] { "UIInGame" }), ("UIInGameReplayControl", new[] { "UIInGameReplayControl" }),
+            ("UIInGameCoreObjectGage", new[] { "UIInGameCoreObjectGage" }), ("UIInGameMessage", new[] { "UIInGameMessage" }), ("UI_InGame_TodayBonus", new[] { "UIInGameResultTodayBonus" }), ("UIInGameResult", new[] { "UIInGameResult" }) },
     };
 
     public static void Build(string scene)

@@ -20,6 +20,11 @@ public abstract class GameTest : IDisposable
     protected GameTest(string startFile = null)
     {
         EngineHost.Reset();
+        // A fresh install: no saved files (replays, receipts, patched tables) and no settings.
+        foreach (string dir in Directory.GetDirectories(Application.persistentDataPath))
+            Directory.Delete(dir, true);
+        foreach (string file in Directory.GetFiles(Application.persistentDataPath))
+            File.Delete(file);
         PlayerPrefs.DeleteAll();
         // As a new process would: no message boxes queued by an earlier test.
         ((System.Collections.IList)typeof(UI).GetField("m_MessageBox_List", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();

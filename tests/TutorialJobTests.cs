@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 // Job 5: a new player's tutorial, hero choice and name, to the lobby.
@@ -16,12 +17,24 @@ public class TutorialJobTests : GameTest
     [Fact]
     public void NewPlayer_PlaysTheTutorial_NamesHimself_AndReachesTheLobby()
     {
-        // This player has seen the opening story (UIPanel_MainUI.PlayCutscene), which plays before the tutorial.
-        OptionManager.CUT_Produce = 1;
         ToLogin();
         Tap("UIPanel_Login", "OnButton_ConnectGuest");
-        Until(() => Panel<UIPanel_CharacterSelect>() != null, 60f, "the hero choice");
-        Until(() => DataManager.Instance.m_RecvUserData.m_nTutorialStep == 7, what: "the step recorded");
+        // The opening story (UIPanel_MainUI.PlayCutscene) plays its three cutscenes to the end.
+        UIPanel_MainUI lobby = null;
+        Until(() => (lobby = GameHost.Objects().Select(go => go.GetComponent<UIPanel_MainUI>()).FirstOrDefault(p => p != null)) != null, 60f, "the lobby");
+        Until(() => lobby.m_producePlayIndex == 3 && lobby.m_allProduceDataList == null, what: "the end of the opening story");
+        Assert.Equal(1, OptionManager.CUT_Produce);
+
+        // The tutorial battle: a single game against the tutorial AI (aiDeckInfo 9990094), whose script records step 7.
+        Until(() => SceneManager.GetActiveScene().name == "SceneGamePlay" && GameWorld.Get()?.m_WorldData != null, what: "the tutorial battle");
+        Assert.Equal(ZALRANEXNetworkGamePlayType.Single, GameWorldInterface.Get().m_eMultiType);
+        Assert.Equal(9990094, GameWorld.Get().m_WorldData.m_listDeckData[1].m_lAICode);
+        Until(() => GameWorld.Get().GetGameManager().eGameState == GameManager.GameState.PVP_GAMEOVER_LOSE, 60f, "the end of the battle");
+        Assert.Equal(7, DataManager.Instance.m_RecvUserData.m_nTutorialStep);
+        GameHost.Frames(300);
+        Tap("UIInGameResult", "GameEndBtnHandler");
+        Until(() => Panel<UIPanel_CharacterSelect>() != null, what: "the hero choice back in the lobby");
+        Assert.Equal(8, TutorialManager.Get().GetNowTutoIndex());
 
         Tap("UIPanel_CharacterSelect", "OnButton_Select_2");
         Tap("UIPanel_CharacterSelect", "OnButton_SelectHero");
@@ -33,5 +46,16 @@ public class TutorialJobTests : GameTest
         Assert.Equal(100, DataManager.Instance.m_RecvUserData.m_nTutorialStep);
         Assert.False(TutorialManager.Get().isPlay());
         Assert.Contains(DataManager.Instance.m_RecvHeroData.m_ListRecvHeroInfo, h => h.m_nCode == CommonDefine.UI.SelectCharterCode[1]);
+    }
+
+    [Fact]
+    public void TermsDetail_ShowsThePrivacyText()
+    {
+        GameHost.Boot(Url);
+        Until(() => Panel<UIPanel_Policy>() != null, what: "the terms");
+        Tap("UIPanel_Policy", "OnButton_DetailView");
+        Until(() => Panel<UIPanel_Withdraw>() != null, what: "the terms' text");
+        Assert.Equal("Privacy Notice", Panel<UIPanel_Withdraw>().m_Label_Title.text);
+        Assert.Contains("stored on the game server", Panel<UIPanel_Withdraw>().label.text);
     }
 }
