@@ -83,7 +83,8 @@ public class PvpJobTests : GameTest
     public void PvpGame_IsSavedAsAReplay_ThatTheHistoryListsAndPlaysToTheSameEnd()
     {
         FindAiMatch();
-        Until(() => GameWorld.Get()?.GetGameManager() != null && Over, 60f, "the game over");
+        Until(() => SceneManager.GetActiveScene().name == "SceneGamePlay" && GameWorld.Get()?.GetGameManager()?.eGameState == GameManager.GameState.PLAY, what: "the battle");
+        Until(() => Over, 60f, "the game over");
         int endTime = GameWorld.Get().GetGamePlayProcessTime();
         long[] hp = GameWorld.Get().GetGamePlayObjectsByPlayerType(ZALRANEXPlayerType.Player2).OfType<Entity>().Select(e => e.nCurHP).ToArray();
         string file = DataManager.Instance.m_RecvUserData.m_strUserName + "_" + GlobalUserData.Get().lPVPGameID + "_";
