@@ -79,6 +79,12 @@ public static partial class PrefabShapes
     {
         // The replay scene's world interface plays a saved game.
         Values("GameWorldInterface", c => ((GameWorldInterface)c).ReplayMode |= UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "SceneGameReplay"),
+        // The battle scene's world interface is a network game; the tutorial, the guide matches and the AI battle make it single.
+        Values("GameWorldInterface", c =>
+        {
+            if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "SceneGamePlay")
+                ((GameWorldInterface)c).m_eMultiType = ZALRANEXNetworkGamePlayType.Multi;
+        }),
         Child("GameWorldInterface", "MainCamera0", "Camera"),
         Child("GameWorldInterface", "MainCamera1", "Camera"),
         Child("GameWorldInterface", "tutoCamera", "Camera"),

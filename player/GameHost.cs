@@ -110,7 +110,10 @@ public static class GameHost
     {
         var sb = new StringBuilder();
         sb.AppendLine("scene: " + SceneManager.GetActiveScene().name);
-        foreach (UI_Panel panel in Objects().SelectMany(go => go.GetComponents<UI_Panel>()).Where(p => p.gameObject.activeInHierarchy))
+        if (Find<GameWorldInterface>() != null && GameWorld.Get()?.GetGameManager() != null)
+            sb.AppendLine("battle: " + GameWorld.Get().GetGameManager().eGameState);
+        // The panels, and the battle's result screen.
+        foreach (MonoBehaviour panel in Objects().SelectMany(go => go.GetComponents<UI_Panel>().Cast<MonoBehaviour>().Concat(go.GetComponents<UIInGameResult>())).Where(p => p.gameObject.activeInHierarchy))
         {
             sb.AppendLine("[" + panel.GetType().Name + "]");
             foreach (UILabel label in panel.GetComponentsInChildren<UILabel>())

@@ -9,7 +9,8 @@ public static class Scenes
     {
         ["SceneLogin"] = new[] { ("UI Root", new[] { "UIRoot" }), ("Patcher", new[] { "Patcher" }), ("LoadingManager", new[] { "LoadingManager" }) },
         ["SceneLoading"] = new[] { ("UI Root", new[] { "UIRoot" }), ("LoadingScene", new[] { "LoadingScene" }) },
-        ["SceneMainMenu"] = new[] { ("UI Root", new[] { "UIRoot" }), ("UI_CharacterManager", new[] { "UI_CharacterManager" }), ("TutorialUi", new[] { "TutorialUi" }), ("AlertNotice", new[] { "AlertNotice" }) },
+        ["SceneMainMenu"] = new[] { ("UI Root", new[] { "UIRoot" }), ("UI_CharacterManager", new[] { "UI_CharacterManager" }), ("TutorialUi", new[] { "TutorialUi" }), ("AlertNotice", new[] { "AlertNotice" }),
+            ("UI_DirectBattle", new[] { "UI_DirectBattle" }) },
         ["ScenePVE"] = new[] { ("Main Camera", new[] { "Camera" }), ("ProduceCamera", new[] { "Camera", "PVEProduceCamera" }), ("UI Root", new[] { "UIRoot" }), ("Ground", new[] { "BoxCollider" }),
             ("GameWorldInterface", new[] { "GameWorldInterface" }), ("EffectSystem", new[] { "GameEffectSystem" }), ("CinemaManager", new[] { "CinemaEvent" }),
             ("UI_Effect_victory", new string[0]), ("UI_Effect_Defeated", new string[0]),

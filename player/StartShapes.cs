@@ -21,6 +21,15 @@ public static partial class PrefabShapes
         }).ToArray()),
         // The lobby's scrolling server notice fades its box in and out.
         Child("AlertNotice", "box", "TweenAlpha"),
+        // The lobby scene holds the PVP lobby panel, hidden, under its UI Root: the direct battle's RegisterOK finds it there by name.
+        Values("UIRoot", c =>
+        {
+            if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != "SceneMainMenu" || c.transform.Find("UIPanel_PVPBattleLobby") != null)
+                return;
+            var lobby = (GameObject)Object.Instantiate(Resources.Load("UI/OutGame/UIPanel_PVPBattleLobby"), c.transform);
+            lobby.name = "UIPanel_PVPBattleLobby";
+            lobby.SetActive(false);
+        }),
         // The message box prefab is saved inactive: it wakes when first shown, under UI Root, where its Awake reads its parent.
         Values("UIPanel_Message", c => { if (c.transform.parent == null) c.gameObject.SetActive(false); }),
         // The boot scene's sound manager holds its two sources.

@@ -122,7 +122,8 @@ namespace UnityEngine
                 if (m_DeviceUniqueIdentifier == null)
                 {
                     string machineId = File.Exists("/etc/machine-id") ? File.ReadAllText("/etc/machine-id").Trim() : Environment.MachineName;
-                    byte[] hash = SHA1.HashData(Encoding.UTF8.GetBytes(machineId));
+                    // Each install (its own persistent data folder) stands for its own device.
+                    byte[] hash = SHA1.HashData(Encoding.UTF8.GetBytes(machineId + "|" + Application.persistentDataPath));
                     m_DeviceUniqueIdentifier = Convert.ToHexString(hash).ToLowerInvariant();
                 }
                 return m_DeviceUniqueIdentifier;
