@@ -110,6 +110,26 @@ public class PvpJobTests : GameTest
         Assert.Empty(EngineHost.Errors.Where(e => e.StackTrace?.Contains("GameWorld") == true));
     }
 
+    // Past the three guide matches the server's AI match is a network game against the AI deck of the player's grade.
+    [Fact]
+    public void PvpAiMatch_AfterTheGuideMatches_IsANetworkGame_WithTheGradesAiDeck()
+    {
+        Server.AiWait = 0.5;
+        ToLobby();
+        Server.PlayerByUid(DataManager.Instance.m_RecvUserData.m_nUserID).pvp.wlw = 3;
+        Tap("UIPanel_MainUI", "OnButton_Battle");
+        Until(() => Panel<UIPanel_PVPBattleLobby>() != null && DataManager.Instance.m_RecvPvpInfo.m_nAccrueWin == 3, what: "the PVP lobby with three wins");
+        UnityEngine.Random.InitState(5);
+        Tap("UIPanel_PVPBattleLobby", "OnButton_Find");
+        Until(() => SceneManager.GetActiveScene().name == "SceneGamePlay" && GameWorld.Get()?.GetGameManager()?.eGameState == GameManager.GameState.PLAY, what: "the battle");
+
+        TableManager.Get().m_PVPInfoTable.GetData(1, out pvpInfo grade);
+        Assert.Contains(GlobalUserData.Get().aiCode, grade.AIDeck);
+        Assert.Equal(ZALRANEXNetworkGamePlayType.Multi, GameWorldInterface.Get().m_eMultiType);
+        Until(() => Over, 90f, "the game over");
+        Until(() => DataManager.Instance.m_GameResultData.m_PVP_Result, what: "GameOverOK");
+    }
+
     [Fact]
     public void PvpSearchCancel_SendsCancel_AndTheLobbyGetsItsStartButtonBack()
     {
