@@ -113,7 +113,7 @@ public static class GameHost
         if (Find<GameWorldInterface>() != null && GameWorld.Get()?.GetGameManager() != null)
             sb.AppendLine("battle: " + GameWorld.Get().GetGameManager().eGameState);
         // The panels, and the battle's result screen.
-        foreach (MonoBehaviour panel in Objects().SelectMany(go => go.GetComponents<UI_Panel>().Cast<MonoBehaviour>().Concat(go.GetComponents<UIInGameResult>())).Where(p => p.gameObject.activeInHierarchy))
+        foreach (MonoBehaviour panel in Objects().SelectMany(go => go.GetComponents<UI_Panel>().Cast<MonoBehaviour>().Concat(go.GetComponents<UIInGameResult>().Where(r => r.m_Group_Result.activeInHierarchy))).Where(p => p.gameObject.activeInHierarchy))
         {
             sb.AppendLine("[" + panel.GetType().Name + "]");
             foreach (UILabel label in panel.GetComponentsInChildren<UILabel>())
