@@ -140,6 +140,8 @@ public class GuildExploreSupplyJobTests : GameTest
         Tap("UIPanel_MainUI", "OnButton_Rune");
         Until(() => Panel<UIPanel_Supply>() != null, what: "the supply panel");
         Tap("UIPanel_Supply", "OnButton_Normal");
+        // As a player waits for the panel: its own supply/get, sent once it has faded in, comes back before the request goes, so it can't overwrite the request's reply.
+        GameHost.Settle();
         Until(() => Visible<UIListItem_Supply>(c => true) != null && DataManager.Instance.m_RecvSupplyData.GetItemListCount() == 2, what: "the supply slots");
         int gold = DataManager.Instance.m_RecvUserData.m_nGold;
 
@@ -161,6 +163,8 @@ public class GuildExploreSupplyJobTests : GameTest
         Tap("UIPanel_MainUI", "OnButton_Rune");
         Until(() => Panel<UIPanel_Supply>() != null, what: "the supply panel");
         Tap("UIPanel_Supply", "OnButton_Normal");
+        // As a player waits for the panel: its own supply/get, sent once it has faded in, comes back before the request goes, so it can't overwrite the request's reply.
+        GameHost.Settle();
         Until(() => Visible<UIListItem_Supply>(c => true) != null && DataManager.Instance.m_RecvSupplyData.GetItemListCount() == 2, what: "the supply slots");
         Tap("UIListItem_Supply", "OnButton_SupplyRequest");
         Until(() => Panel<UIPanel_Message_UseGold>() != null, what: "the gold question");
