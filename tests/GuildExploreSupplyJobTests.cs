@@ -132,10 +132,9 @@ public class GuildExploreSupplyJobTests : GameTest
         Assert.Null(Panel<UIPanel_Gacha_Result>());
     }
 
-    [Fact]
-    public void Supply_Request_CompleteWhenTimeIsUp_GivesTheDraw()
+    // Lobby → supply → its two normal slots.
+    void ToSupplySlots()
     {
-        Server.SupplyTime = 0;
         ToLobby();
         Tap("UIPanel_MainUI", "OnButton_Rune");
         Until(() => Panel<UIPanel_Supply>() != null, what: "the supply panel");
@@ -143,6 +142,13 @@ public class GuildExploreSupplyJobTests : GameTest
         // As a player waits for the panel: its own supply/get, sent once it has faded in, comes back before the request goes, so it can't overwrite the request's reply.
         GameHost.Settle();
         Until(() => Visible<UIListItem_Supply>(c => true) != null && DataManager.Instance.m_RecvSupplyData.GetItemListCount() == 2, what: "the supply slots");
+    }
+
+    [Fact]
+    public void Supply_Request_CompleteWhenTimeIsUp_GivesTheDraw()
+    {
+        Server.SupplyTime = 0;
+        ToSupplySlots();
         int gold = DataManager.Instance.m_RecvUserData.m_nGold;
 
         Tap("UIListItem_Supply", "OnButton_SupplyRequest");
@@ -159,13 +165,7 @@ public class GuildExploreSupplyJobTests : GameTest
     [Fact]
     public void Supply_NotDoneYet_CannotBeCollected()
     {
-        ToLobby();
-        Tap("UIPanel_MainUI", "OnButton_Rune");
-        Until(() => Panel<UIPanel_Supply>() != null, what: "the supply panel");
-        Tap("UIPanel_Supply", "OnButton_Normal");
-        // As a player waits for the panel: its own supply/get, sent once it has faded in, comes back before the request goes, so it can't overwrite the request's reply.
-        GameHost.Settle();
-        Until(() => Visible<UIListItem_Supply>(c => true) != null && DataManager.Instance.m_RecvSupplyData.GetItemListCount() == 2, what: "the supply slots");
+        ToSupplySlots();
         Tap("UIListItem_Supply", "OnButton_SupplyRequest");
         Until(() => Panel<UIPanel_Message_UseGold>() != null, what: "the gold question");
         Tap("UIPanel_Message_UseGold", "OnButton_OK");

@@ -10,11 +10,14 @@ public class PvpJobTests : GameTest
     static int Towers(ZALRANEXPlayerType side) =>
         GameWorld.Get().GetGamePlayObjectsByPlayerType(side).OfType<Entity>().Count(e => e.eEntityType == ENTITY_TYPE.STRUCTURE_TOWER);
 
-    void ToPvpLobby()
+    // accruedWins: the player's wins so far (pvp.wlw), which decide whether the server's AI match is a guide match.
+    void ToPvpLobby(int accruedWins = 0)
     {
         ToLobby();
+        Server.PlayerByUid(DataManager.Instance.m_RecvUserData.m_nUserID).pvp.wlw = accruedWins;
         Tap("UIPanel_MainUI", "OnButton_Battle");
-        Until(() => Panel<UIPanel_PVPBattleLobby>() != null && DataManager.Instance.m_RecvPvpServer.m_Port == Server.TcpPort, what: "the PVP lobby with pvp/lobby's match server");
+        Until(() => Panel<UIPanel_PVPBattleLobby>() != null && DataManager.Instance.m_RecvPvpServer.m_Port == Server.TcpPort && DataManager.Instance.m_RecvPvpInfo.m_nAccrueWin == accruedWins,
+            what: "the PVP lobby with pvp/lobby's match server and wins");
     }
 
     static GameManager.GameState State => GameWorld.Get().GetGameManager().eGameState;
@@ -22,10 +25,10 @@ public class PvpJobTests : GameTest
     static bool Over => State is GameManager.GameState.PVP_GAMEOVER_WIN or GameManager.GameState.PVP_GAMEOVER_LOSE;
 
     // The first matches of a new player are guide matches against the server's AI; the seed fixes the AI's picks.
-    void FindAiMatch()
+    void FindAiMatch(int accruedWins = 0)
     {
         Server.AiWait = 0.5;
-        ToPvpLobby();
+        ToPvpLobby(accruedWins);
         UnityEngine.Random.InitState(5);
         Tap("UIPanel_PVPBattleLobby", "OnButton_Find");
     }
@@ -114,13 +117,7 @@ public class PvpJobTests : GameTest
     [Fact]
     public void PvpAiMatch_AfterTheGuideMatches_IsANetworkGame_WithTheGradesAiDeck()
     {
-        Server.AiWait = 0.5;
-        ToLobby();
-        Server.PlayerByUid(DataManager.Instance.m_RecvUserData.m_nUserID).pvp.wlw = 3;
-        Tap("UIPanel_MainUI", "OnButton_Battle");
-        Until(() => Panel<UIPanel_PVPBattleLobby>() != null && DataManager.Instance.m_RecvPvpInfo.m_nAccrueWin == 3, what: "the PVP lobby with three wins");
-        UnityEngine.Random.InitState(5);
-        Tap("UIPanel_PVPBattleLobby", "OnButton_Find");
+        FindAiMatch(3);
         Until(() => SceneManager.GetActiveScene().name == "SceneGamePlay" && GameWorld.Get()?.GetGameManager()?.eGameState == GameManager.GameState.PLAY, what: "the battle");
 
         TableManager.Get().m_PVPInfoTable.GetData(1, out pvpInfo grade);

@@ -10,8 +10,9 @@ public class TwoPlayerPvpTests : GameTest
     sealed class PlayerProcess : IDisposable
     {
         readonly Process process;
-        readonly StringBuilder output = new();
-        int shows, read;
+        readonly object gate = new();
+        StringBuilder reading;
+        int shows, screens;
         public string Screen = "";
 
         public PlayerProcess(string url, string dataDir)
@@ -27,38 +28,43 @@ public class TwoPlayerPvpTests : GameTest
             // Its own install: its own saved files and so its own device (guest account).
             info.Environment["UNITY_PERSISTENT_DATA_PATH"] = dataDir;
             process = Process.Start(info);
-            process.OutputDataReceived += (_, e) => { lock (output) output.AppendLine(e.Data); };
+            process.OutputDataReceived += (_, e) => OnLine(e.Data);
             process.ErrorDataReceived += (_, e) => { };
             process.BeginOutputReadLine();
             process.BeginErrorReadLine();
         }
 
+        // A screen starts at `show`'s scene line and ends at the command line the player prints for the `help` sent after it.
+        void OnLine(string line)
+        {
+            if (line == null) return;
+            lock (gate)
+            {
+                if (line.StartsWith("scene: "))
+                    reading = new StringBuilder();
+                else if (line.StartsWith("commands: ") && reading != null)
+                {
+                    Screen = reading.ToString();
+                    reading = null;
+                    screens++;
+                    return;
+                }
+                reading?.AppendLine(line);
+            }
+        }
+
         public void Send(string line) => process.StandardInput.WriteLine(line);
 
-        // Runs a few frames and asks for the screen; Ready when it has come back.
+        // Runs a few frames and asks for the screen; Ready when the whole of it has come back.
         public void Round()
         {
             Send("frames 15");
             Send("show");
-            shows++;
+            Send("help");
+            lock (gate) shows++;
         }
 
-        public bool Ready
-        {
-            get
-            {
-                lock (output)
-                {
-                    string text = output.ToString();
-                    int at = text.LastIndexOf("scene: ");
-                    int count = 0;
-                    for (int i = text.IndexOf("scene: "); i >= 0; i = text.IndexOf("scene: ", i + 1)) count++;
-                    if (count < shows) return false;
-                    Screen = text[at..];
-                    return true;
-                }
-            }
-        }
+        public bool Ready { get { lock (gate) return screens >= shows; } }
 
         public void Dispose()
         {
