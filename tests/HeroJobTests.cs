@@ -294,7 +294,7 @@ public class HeroJobTests : HeroJobBase
         // What a crest cell's insert button calls: src has no crest that can go in a deck and says so.
         Assert.False(Panel<UIPanel_DeckMode>().SetDeckEdit_SlotInsert_Crest(new RecvCrestInfo()));
         Until(() => Panel<UIPanel_Message>() != null, what: "the refusal");
-        Assert.Contains(LocalizationManager.Instance.GetTextValue(20022), GameHost.Show());
+        Assert.Contains("There is no crest that can strengthen this deck.", GameHost.Show());
         GameHost.Frames(30);
         Assert.Equal(7, (long)ServerState("deck/get")["decks"][0]["rt"]);
     }
@@ -317,7 +317,7 @@ public class HeroRefusalTests : HeroJobBase
         Until(() => Panel<UIPanel_Message_UseGold>() != null, what: "the gold confirmation");
         Tap("UIPanel_Message_UseGold", "OnButton_OK");
         Until(() => Panel<UIPanel_ToastNotice>() != null, what: "the not-enough-gold notice");
-        Assert.Contains(LocalizationManager.Instance.GetTextValue(20045), GameHost.Show());
+        Assert.Contains("You do not have enough gold.", GameHost.Show());
         GameHost.Frames(30);
         Assert.Equal(0, DM.m_RecvUnitData.GetListRecvUpgradeUnitInfoCount());
         Assert.Equal(0, ((JArray)ServerState("unit/get")["unitupg"]).Count);

@@ -85,7 +85,7 @@ public class SettingsJobTests : GameTest
         Panel<UIPanel_Coupon>().m_input.value = "WELCOME";
         Tap("UIPanel_Coupon", "OnButton_Use");
 
-        Until(() => MessageText() == LocalizationManager.Instance.GetTextValue(880), what: "the coupon message");
+        Until(() => MessageText() == "The coupon was used.", what: "the coupon message");
         Assert.Contains(Me.mailbox, m => m.r.Any(it => it.c == 103 && it.t == 100));
         Assert.Contains("WELCOME", Me.coupons);
     }
@@ -102,7 +102,7 @@ public class SettingsJobTests : GameTest
         Panel<UIPanel_Coupon>().m_input.value = "NOPE";
         Tap("UIPanel_Coupon", "OnButton_Use");
 
-        Until(() => Panel<UIPanel_ToastNotice>()?.m_Label_Message.text == LocalizationManager.Instance.GetTextValue(105, LanguageDefine.Type.Error, LanguageDefine.StringType.name), what: "the refusal");
+        Until(() => Panel<UIPanel_ToastNotice>()?.m_Label_Message.text == "That coupon cannot be used.", what: "the refusal");
         Assert.Equal(dia, Me.user.dia);
         Assert.Empty(Me.coupons);
     }
@@ -136,6 +136,7 @@ public class SettingsJobTests : GameTest
         Until(() => SceneManager.GetActiveScene().name == "SceneLogin" && Panel<UIPanel_Login>() != null, what: "the login screen");
         Assert.Equal((int)SystemLanguage.Korean, OptionManager.Language);
         Assert.Equal("알림", LocalizationManager.Instance.GetTextValue(10000, LanguageDefine.Type.Login, LanguageDefine.StringType.name));
+        Assert.Equal("아리아", LocalizationManager.Instance.GetTextValue(1001100, LanguageDefine.Type.Hero, LanguageDefine.StringType.name));
     }
 
     [Fact]
@@ -145,7 +146,7 @@ public class SettingsJobTests : GameTest
         OpenSettings();
         Tap("UIPanel_Setting", "OnButton_Help");
         Until(() => Panel<UIPanel_Help>() != null, what: "the help");
-        Until(() => Panel<UIPanel_Help>().m_Desc_Parent.GetComponentsInChildren<UILabel>().Any(l => l.text == LocalizationManager.Instance.GetTextValue(9811002, LanguageDefine.Type.Help)), what: "the help topics");
+        Until(() => Panel<UIPanel_Help>().m_Desc_Parent.GetComponentsInChildren<UILabel>().Any(l => l.text == "Tap your hero to use its skill when the skill gauge is full."), what: "the help topics");
         Assert.Contains(Panel<UIPanel_Help>().m_Grid_Text.GetComponentsInChildren<UILabel>(), l => l.text == "Basics");
     }
 
@@ -169,7 +170,7 @@ public class SettingsJobTests : GameTest
         Until(() => Panel<UIPanel_Account>() != null, what: "the account choice");
 
         Tap("UIPanel_Account", "OnButton_Other");
-        Until(() => MessageText() == LocalizationManager.Instance.GetTextValue(20092), what: "the log out notice");
+        Until(() => MessageText() == "You will go back to the title screen.", what: "the log out notice");
         Tap("UIPanel_Message", "OnButton_OK");
         Until(() => SceneManager.GetActiveScene().name == "SceneLogin" && Panel<UIPanel_Login>() != null, what: "the login screen");
         Assert.NotEqual(string.Empty, OptionManager.Account_Google);
@@ -189,7 +190,7 @@ public class SettingsJobTests : GameTest
         Panel<UIPanel_SetUserName>().m_Input_Name.value = "Bad Name";
         Tap("UIPanel_SetUserName", "OnButton_Change");
 
-        Until(() => Panel<UIPanel_ToastNotice>()?.m_Label_Message.text == LocalizationManager.Instance.GetTextValue(20402), what: "the refusal");
+        Until(() => Panel<UIPanel_ToastNotice>()?.m_Label_Message.text == "Names cannot be empty or contain spaces.", what: "the refusal");
         GameHost.Frames(10);
         Assert.Equal(name, Me.user.name);
         Assert.Equal(name, DataManager.Instance.m_RecvUserData.m_strUserName);

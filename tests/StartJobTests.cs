@@ -10,7 +10,7 @@ public class StartJobTests : GameTest
         GameHost.Boot(Url);
         Until(() => Panel<UIPanel_Policy>() != null, what: "the terms");
         Assert.True(TableManager.Get().m_HeroInfoTable.dataMap.Count > 0);
-        Assert.False(string.IsNullOrEmpty(LocalizationManager.Instance.GetTextValue(9950000, LanguageDefine.Type.Term, LanguageDefine.StringType.name)));
+        Assert.Equal("1. Terms of Service", LocalizationManager.Instance.GetTextValue(9950000, LanguageDefine.Type.Term, LanguageDefine.StringType.name));
     }
 
     [Fact]
