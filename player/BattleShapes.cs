@@ -137,6 +137,30 @@ public static partial class PrefabShapes
                 for (int i = 1; i <= 3; i++)
                     FillSlots(c, "m_Sprite_" + side + "Hero_" + i + "_Enchant", 4);
         }),
+        // The detailed result: four enchant pips per hero, a framed slot per deck unit (the table's count) on each side, and its graphs' bars:
+        // six for the heroes, one per unit of both sides; four hero pages.
+        Values("UIPanel_DetailResult", c =>
+        {
+            foreach (string side in new[] { "Player", "Enemy" })
+                for (int i = 1; i <= 3; i++)
+                    FillSlots(c, "m_" + side + "_Hero" + i + "_Limit", 4);
+            int units = Math.Max(5, CommonDefine.CommonInfo.GetDeckUnitSlotCount());
+            Lengthen(c, units, "m_Player_Unit_Level", "m_Enemy_Unit_Level", "m_Player_Unit_Icon", "m_Enemy_Unit_Icon", "m_Sprite_PlayerUnit_Icon_u", "m_Sprite_EnemyUnit_Icon_u",
+                "m_Player_Unit_Frame", "m_Enemy_Unit_Frame", "m_Player_Unit_Frame_u", "m_Enemy_Unit_Frame_u");
+            foreach (string frames in new[] { "m_Player_Unit_Frame", "m_Enemy_Unit_Frame", "m_Player_Unit_Frame_u", "m_Enemy_Unit_Frame_u" })
+                foreach (GameObject frame in (GameObject[])c.GetType().GetField(frames).GetValue(c))
+                    if (frame.GetComponent<UISprite>() == null) frame.AddComponent<UISprite>();
+            Lengthen(c, units * 2, "m_Label_Num_u", "m_Sprite_Graph_u", "m_TweenHeight_Unit", "m_Graph_u0");
+            Lengthen(c, 6, "m_Label_Num", "m_Sprite_Graph", "m_TweenHeight_Hero", "m_Graph_h0");
+            Lengthen(c, 4, "m_Hero_Page_Select");
+        }),
+        // The emoticons: the player's own menu (icon, face flag) and the rival's copy, each with its four faces.
+        Child("UIInGameEmoticon", "Flag", "TweenScale"),
+        Child("UIInGameEmoticon", "SingleFace/Single_Face1", "TweenAlpha", "TweenRotation", "TweenPosition", "TweenScale"),
+        Child("UIInGameEmoticon", "SingleFace/Single_Face2", "TweenAlpha", "TweenRotation", "TweenPosition", "TweenScale"),
+        Child("UIInGameEmoticon", "SingleFace/Single_Face3", "TweenAlpha", "TweenRotation", "TweenPosition", "TweenScale"),
+        Child("UIInGameEmoticon", "SingleFace/Single_Face4", "TweenAlpha", "TweenRotation", "TweenPosition", "TweenScale"),
+        Values("UIInGameEmoticon", c => ((UIInGameEmoticon)c).m_bEnemy = c.gameObject.name == "UIInGameEmoticon_Enemy"),
         Values("UIPanel_PVPBattleSearchGameScene", c => { if (c.GetComponent<TweenAlpha>() == null) c.gameObject.AddComponent<TweenAlpha>(); }),
         // The battle maps (Resources "Map/Map_<name>") have walkable ground over the whole 80 x 45 grid.
         Values("Transform", c =>

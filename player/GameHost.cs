@@ -10,7 +10,7 @@ using UnityEngine.SceneManagement;
 // Does the engine's part for the player and the tests: boots the game, runs frames, and stands in for the screen and touch.
 public static class GameHost
 {
-    public static void Boot(string serverUrl)
+    public static void Boot(params string[] serverUrls)
     {
         EngineHost.SceneLoader = Scenes.Build;
         // UI panel prefabs carry NGUI's UIPanel beside their UI_Panel.
@@ -23,8 +23,9 @@ public static class GameHost
         boot.AddComponent<GameFramework>();
         PrefabShapes.Apply(boot);
 
-        // What the boot scene's inspector holds: this machine's server, no patching, no asset bundles.
-        DataManager.Instance.m_Server_List.servers.Add(new Server_Info { name = "local", game = serverUrl, cdn = serverUrl });
+        // What the boot scene's inspector holds: this machine's servers ("local", "local2" ...), no patching, no asset bundles.
+        for (int i = 0; i < serverUrls.Length; i++)
+            DataManager.Instance.m_Server_List.servers.Add(new Server_Info { name = i == 0 ? "local" : "local" + (i + 1), game = serverUrls[i], cdn = serverUrls[i] });
         ResourceManager.Get().m_UseAssetBundle = false;
         ResourceManager.Get().m_UseTablePatch = false;
         ResourceManager.Get().m_UseLanguagePatch = false;
@@ -38,8 +39,32 @@ public static class GameHost
         for (int i = 0; i < count; i++)
         {
             EngineHost.Frame();
+            Watch();
             Thread.Sleep(2);
         }
+    }
+
+    // What passes before a user looks again: a pop-up's text as it opens (a toast closes after 1.5 s, a tap runs longer) and each page the game opens.
+    public static Action<string> Passing;
+    static readonly string[] popups = new string[2];
+    static int urlsSeen;
+
+    static void Watch()
+    {
+        Popup(0, UI.GetPanel<UIPanel_ToastNotice>()?.m_Label_Message);
+        Toast errorToast = ErrorReciever.Get() != null ? ErrorReciever.Get().GetComponentInChildren<Toast>() : null;
+        Popup(1, errorToast != null ? errorToast.label : null);
+        urlsSeen = Math.Min(urlsSeen, EngineHost.OpenedUrls.Count);
+        while (urlsSeen < EngineHost.OpenedUrls.Count)
+            Passing?.Invoke("opened: " + EngineHost.OpenedUrls[urlsSeen++]);
+    }
+
+    static void Popup(int which, UILabel label)
+    {
+        string text = label != null && label.gameObject.activeInHierarchy ? label.text : null;
+        if (!string.IsNullOrEmpty(text) && text != popups[which])
+            Passing?.Invoke("popup: " + text);
+        popups[which] = text;
     }
 
     // Runs frames as a user waits: while the busy indicator shows, and then a little more.
@@ -76,6 +101,7 @@ public static class GameHost
     // A tap on a button whose onClick calls target.method(args).
     public static object Tap(string target, string method, params string[] args)
     {
+        if (method == "set_value") args = new[] { string.Join(" ", args) };
         Component component = FindTarget(target, method) ?? throw new ArgumentException("nothing named " + target + " with " + method + " is on the screen");
         MethodInfo info = component.GetType().GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
             .Where(m => m.Name == method && m.GetParameters().Length >= args.Length && m.GetParameters().Skip(args.Length).All(p => p.HasDefaultValue))
@@ -112,14 +138,26 @@ public static class GameHost
         sb.AppendLine("scene: " + SceneManager.GetActiveScene().name);
         if (Find<GameWorldInterface>() != null && GameWorld.Get()?.GetGameManager() != null)
             sb.AppendLine("battle: " + GameWorld.Get().GetGameManager().eGameState);
-        // The panels, and the battle's result screen.
-        foreach (MonoBehaviour panel in Objects().SelectMany(go => go.GetComponents<UI_Panel>().Cast<MonoBehaviour>().Concat(go.GetComponents<UIInGameResult>().Where(r => r.m_Group_Result.activeInHierarchy))).Where(p => p.gameObject.activeInHierarchy))
+        // The panels, the battle's result screen and clock, the PVE battle screen with its result group and pause panel, and the lobby's server notice while its box shows.
+        var sections = Objects().SelectMany(go => go.GetComponents<UI_Panel>().Cast<MonoBehaviour>().Concat(go.GetComponents<UIInGameResult>().Where(r => r.m_Group_Result.activeInHierarchy))
+                .Concat(go.GetComponents<UIInGameTimer>()).Concat(go.GetComponents<PVEInGameUI>()).Concat(go.GetComponents<PVEPause>()).Concat(go.GetComponents<AlertNotice>().Where(a => a.box.activeInHierarchy)))
+            .SelectMany(p => p is PVEInGameUI pve ? new[] { (p.GetType().Name, p.transform), ("Group_Victory", pve._result_Victory.transform), ("Group_Defeat", pve._result_Defeat.transform) } : new[] { (p.GetType().Name, p.transform) })
+            .Where(s => s.Item2.gameObject.activeInHierarchy).ToList();
+        var roots = sections.Select(s => s.Item2).ToHashSet();
+        foreach (var (name, root) in sections)
         {
-            sb.AppendLine("[" + panel.GetType().Name + "]");
-            foreach (UILabel label in panel.GetComponentsInChildren<UILabel>())
-                if (!string.IsNullOrEmpty(label.text))
+            sb.AppendLine("[" + name + "]");
+            foreach (UILabel label in root.GetComponentsInChildren<UILabel>())
+                if (!string.IsNullOrEmpty(label.text) && Section(label.transform, roots) == root)
                     sb.AppendLine("  " + label.gameObject.name + ": " + label.text.Replace("\n", " / "));
         }
         return sb.ToString();
+    }
+
+    // The nearest section a label is in: its labels are listed there only.
+    static Transform Section(Transform t, HashSet<Transform> roots)
+    {
+        while (!roots.Contains(t)) t = t.parent;
+        return t;
     }
 }

@@ -20,13 +20,12 @@ public static partial class PrefabShapes
     // A panel prefab saved inactive: its Awake and OnEnable run when it is first shown, after it is marked visible.
     static Shape Inactive(string owner) => Values(owner, c => c.gameObject.SetActive(false));
 
-    // A prefab held in a field whose own parts have shapes: the component is added and the shapes applied to it.
-    static Shape Nested(string owner, string path, string component) => Values(owner, c =>
+    // A prefab held in a field is loaded, not placed: only its copies are on the screen (its own parts are shaped as it loads).
+    static Shape Template(string owner, string field, string path) => Values(owner, c =>
     {
-        Transform child = c.transform.Find(path);
-        if (child.GetComponent(component) != null) return;
-        EngineHost.FillSerializedFields(child.gameObject.AddComponent(Scenes.FindType(component)));
-        Apply(child.gameObject);
+        var f = c.GetType().GetField(field);
+        Object.DestroyImmediate((GameObject)f.GetValue(c));
+        f.SetValue(c, Resources.Load<GameObject>(path));
     });
 
     static readonly Shape[] Hero =
@@ -35,7 +34,10 @@ public static partial class PrefabShapes
         Inactive("UIPanel_HeroOmnipotence_Change"),
         Filled("UITooltip_HeroItemIcon"),
         Filled("UITooltip_UnitIcon"),
+        Filled("UITooltip_HeroSkillIcon"),
+        Child("UIPanel_HeroOmnipotence_Change", "m_Prefab_HeroToken", "UISlotItem_HeroToken"),
         Values("UIListItem_Hero", c => ((UIListItem_Hero)c).m_Object_Limit = Objects(c, "m_Object_Limit", 4)),
+        Values("UISlotItem_DeckHero", c => ((UISlotItem_DeckHero)c).m_Object_Limit = Objects(c, "m_Object_Limit", 4)),
         Child("UITooltip_HeroInfo", "m_Button_Enchant", "UISprite", "UIButtonScale"),
         Values("UIPanel_Tooltip_Item", c => ((UIPanel_Tooltip_Item)c).m_Label_HeroStatus = Many<UILabel>(c, "m_Label_HeroStatus", 7)),
         Child("UIPanel_Tooltip_Item", "m_Button_Enchant", "UIButtonScale"),
@@ -61,7 +63,7 @@ public static partial class PrefabShapes
             slot.m_Object_Enchant_PointBG = Objects(c, "m_Object_Enchant_PointBG", 20);
             slot.m_Object_Enchant_Point = Objects(c, "m_Object_Enchant_Point", 20);
         }),
-        Nested("UIPanel_DeckMode", "m_DeckInfo_Prefabs", "UI_DeckInfo"),
+        Template("UIPanel_DeckMode", "m_DeckInfo_Prefabs", "UI/OutGame/UI_DeckInfo"),
         Child("UISlot_DeckHero", "m_SlotItem_DeckHero", "UISlotItem_DeckHero"),
         Child("UISlot_DeckUnit", "m_SlotItem_DeckUnit", "UISlotItem_DeckUnit"),
         Child("UISlot_DeckCrest", "m_SlotItem_DeckCrest", "UISlotItem_DeckCrest"),

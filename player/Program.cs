@@ -2,16 +2,17 @@ using System;
 using System.Linq;
 using UnityEngine;
 
-// The start: `dotnet run --project player -- --server http://127.0.0.1:8000/`, then typed lines stand in for the screen and touch.
+// The start: `dotnet run --project player -- --server http://127.0.0.1:8000/` (`--server` again for each further server to choose from), then typed lines stand in for the screen and touch.
 public static class Program
 {
     public static int Main(string[] args)
     {
-        int at = Array.IndexOf(args, "--server");
-        string server = at >= 0 && at + 1 < args.Length ? args[at + 1] : "http://127.0.0.1:8000/";
-        GameHost.Boot(server);
-        // The start is over when the terms, the login screen or a message (no server, maintenance) shows.
+        string[] servers = args.Select((a, i) => a == "--server" && i + 1 < args.Length ? args[i + 1] : null).Where(s => s != null).ToArray();
+        GameHost.Passing = Console.WriteLine;
+        GameHost.Boot(servers.Length > 0 ? servers : new[] { "http://127.0.0.1:8000/" });
+        // The start is over when the terms, the login screen or a message (no server, maintenance) shows, and has filled in.
         GameHost.RunUntil(() => GameHost.Find<UIPanel_Policy>() != null || GameHost.Find<UIPanel_Login>() != null || GameHost.Find<UIPanel_Message>() != null, 30f);
+        GameHost.Settle();
         Console.WriteLine("commands: tap <panel or object> <method> [args] | show | frames <n> | tool <Name> [args] | quit");
         string line;
         while ((line = Console.ReadLine()) != null)

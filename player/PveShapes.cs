@@ -54,6 +54,8 @@ public static partial class PrefabShapes
 
     static readonly Shape[] Pve =
     {
+        // Three expedition hero slots per chapter.
+        Values("UIPanel_PVEWorldMap", c => Lengthen(c, ((UIPanel_PVEWorldMap)c).m_Texture_CloseMap.Length * 3, "m_Object_Hero", "m_Sprite_Hero")),
         Values("UIPanel_PVEAct", c => Lengthen(c, 5, "m_Label_ActNames", "m_Object_Act_Open", "m_Object_Act_Close", "m_Object_Clear", "m_Transform_Pos", "m_Group_Act")),
         Values("Transform", c =>
         {

@@ -6,7 +6,7 @@ public static partial class PrefabShapes
     static readonly Shape[] Settings =
     {
         Values("UIPanel_Coupon", c => ((UIPanel_Coupon)c).m_couponLabel.transform.SetParent(((UIPanel_Coupon)c).m_input.transform, false)),
-        Child("UIPanel_PVPRanking_Info", "m_DeckInfo_Prefabs", "UI_DeckInfo"),
+        Template("UIPanel_PVPRanking_Info", "m_DeckInfo_Prefabs", "UI/OutGame/UI_DeckInfo"),
         Child("UIPanel_Help", "m_Button/Label", "UILabel"),
         Child("UIPanel_Help", "m_Text/Label", "UILabel"),
         Child("UIPanel_Help", "m_Text", "UIEventTrigger"),

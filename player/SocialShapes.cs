@@ -38,6 +38,25 @@ public static partial class PrefabShapes
         }),
         Values("UIPanel_PVPRanking", c => ((UIPanel_PVPRanking)c).m_Prefabs_Ranking = Resources.Load<GameObject>("UI/OutGame/UIListItem_PVPRanking")),
         Values("UIPanel_PVPRanking_Info", c => SocialChildren<UILabel>(((UIPanel_PVPRanking_Info)c).m_Button_Edit.transform, "Label", 1)),
+        // The clan panel's tab labels sit on their buttons and its views in their tab groups; in the info tab, the clan's info and the master's settings in their own groups.
+        Values("UIPanel_Guild", c =>
+        {
+            var p = (UIPanel_Guild)c;
+            UIGuild_Info info = p.m_Guild_Info;
+            foreach (var (view, group) in new[] { (p.m_Guild_Join.transform, p.m_Group_Join), (p.m_Guild_Make.transform, p.m_Group_GuildMake), (p.m_Guild_Chat.transform, p.m_Group_Chat),
+                (info.transform, p.m_Group_Info), (p.m_Group_GuildInfo.transform, info.gameObject), (p.m_Group_GuildSetting.transform, info.gameObject) })
+                view.SetParent(group.transform, false);
+            for (int i = 0; i < p.m_Label_Tab.Length; i++)
+            {
+                p.m_Label_Tab[i].transform.SetParent(p.m_Button_Tab[i].transform, false);
+                p.m_Label_Tab_Select[i].transform.SetParent(p.m_Button_Tab_Select[i].transform, false);
+            }
+            foreach (Component part in new Component[] { info.m_Sprite_Icon_Info, info.m_Label_JoinState_Info, info.m_Label_Notice_Info, info.m_Object_Right_Info.transform })
+                part.transform.SetParent(p.m_Group_GuildInfo.transform, false);
+            foreach (Component part in new Component[] { info.m_Sprite_Icon_Master, info.m_Object_Auto_Master.transform, info.m_Object_Manual_Master.transform, info.m_Label_Info_Master,
+                info.m_Label_Notice_Master, info.m_Input_Info_Master, info.m_Input_Notice_Master })
+                part.transform.SetParent(p.m_Group_GuildSetting.transform, false);
+        }),
         Values("UIPanel_Explore", c => EngineHost.FillSerializedFields(((UIPanel_Explore)c).m_Object_HeroGrid.AddComponent<UIReuseGrid>())),
         Values("UISlot_DeckHero", c =>
         {

@@ -294,7 +294,7 @@ public class HeroJobTests : HeroJobBase
         // What a crest cell's insert button calls: src has no crest that can go in a deck and says so.
         Assert.False(Panel<UIPanel_DeckMode>().SetDeckEdit_SlotInsert_Crest(new RecvCrestInfo()));
         Until(() => Panel<UIPanel_Message>() != null, what: "the refusal");
-        Assert.Contains(LocalizationManager.Instance.GetTextValue(20022), GameHost.Show());
+        Assert.Equal("There is no crest that can strengthen this deck.", Panel<UIPanel_Message>().m_Label_Message.text);
         GameHost.Frames(30);
         Assert.Equal(7, (long)ServerState("deck/get")["decks"][0]["rt"]);
     }

@@ -102,7 +102,7 @@ public class SettingsJobTests : GameTest
         Panel<UIPanel_Coupon>().m_input.value = "NOPE";
         Tap("UIPanel_Coupon", "OnButton_Use");
 
-        Until(() => Panel<UIPanel_ToastNotice>()?.m_Label_Message.text == LocalizationManager.Instance.GetTextValue(105, LanguageDefine.Type.Error, LanguageDefine.StringType.name), what: "the refusal");
+        Until(() => Panel<UIPanel_ToastNotice>()?.m_Label_Message.text == "That coupon cannot be used.", what: "the refusal");
         Assert.Equal(dia, Me.user.dia);
         Assert.Empty(Me.coupons);
     }
@@ -189,7 +189,7 @@ public class SettingsJobTests : GameTest
         Panel<UIPanel_SetUserName>().m_Input_Name.value = "Bad Name";
         Tap("UIPanel_SetUserName", "OnButton_Change");
 
-        Until(() => Panel<UIPanel_ToastNotice>()?.m_Label_Message.text == LocalizationManager.Instance.GetTextValue(20402), what: "the refusal");
+        Until(() => Panel<UIPanel_ToastNotice>()?.m_Label_Message.text == "Names cannot be empty or contain spaces.", what: "the refusal");
         GameHost.Frames(10);
         Assert.Equal(name, Me.user.name);
         Assert.Equal(name, DataManager.Instance.m_RecvUserData.m_strUserName);
