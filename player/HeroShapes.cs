@@ -24,8 +24,9 @@ public static partial class PrefabShapes
     static Shape Template(string owner, string field, string path) => Values(owner, c =>
     {
         var f = c.GetType().GetField(field);
-        Object.DestroyImmediate((GameObject)f.GetValue(c));
-        f.SetValue(c, Resources.Load<GameObject>(path));
+        var prefab = Resources.Load<GameObject>(path);
+        if (f.GetValue(c) is GameObject placeholder && placeholder != prefab) Object.DestroyImmediate(placeholder);
+        f.SetValue(c, prefab);
     });
 
     static readonly Shape[] Hero =
