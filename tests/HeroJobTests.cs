@@ -111,9 +111,13 @@ public class HeroJobTests : HeroJobBase
         TapCell<UITooltip_DetailInfo>(c => c == detail, "OnButton_ChangeBuff");
         Until(() => Panel<UIPanel_ChangeTemper>() != null, what: "the talent panel");
         Tap("UIPanel_ChangeTemper", "OnButton_Temper_1");
+        int gold = DM.m_RecvUserData.m_nGold, elixir = DM.m_RecvUserData.m_nElixir;
         Tap("UIPanel_ChangeTemper", "OnButton_ChangeTemper");
         Until(() => Panel<UIPanel_ChangeTemper>() == null, what: "the talent set and the panel closed");
         Assert.Equal(4000004, (long)ServerState("hero/get")["heroes"].First(h => (long)h["c"] == 1001)["t"]);
+        // commonInfo 31 and 32: the talent's gold and elixir.
+        var user = ServerState("user/get")["user"];
+        Assert.Equal((gold - 1000, elixir - 100), ((int)user["gold"], (int)user["elx"]));
     }
 
     [Fact]
@@ -196,9 +200,11 @@ public class HeroJobTests : HeroJobBase
         TapEquip(2);
         Tap("UIPanel_HeroEquipEnchant", "OnButton_Limit");
         Until(() => Panel<UIPanel_Message_UseGold>() != null, what: "the enhance confirmation");
+        int gold = DM.m_RecvUserData.m_nGold;
         Tap("UIPanel_Message_UseGold", "OnButton_OK");
         Until(() => Equip(2) == null, what: "the material used up");
         Assert.Equal(110, Equip(1).m_nBaseStat);
+        Assert.Equal(gold - 1000, DM.m_RecvUserData.m_nGold);
         Until(() => Panel<UIPanel_HeroEquipEnchant_Result>() != null, what: "the enhance result");
     }
 
@@ -238,7 +244,13 @@ public class HeroJobTests : HeroJobBase
         Tap("UIPanel_DeckMode", "OnButton_Save");
         Until(() => Panel<UIPanel_DeckMode>() == null, what: "the deck saved and the panel closed");
         Assert.Equal("[1001,1002,1002100]", ServerState("deck/get")["decks"][0]["hs"].ToString(Newtonsoft.Json.Formatting.None));
+        Assert.StartsWith("[2001,1,2002,1,2003,1,2004,1,", ServerState("deck/get")["decks"][0]["us"].ToString(Newtonsoft.Json.Formatting.None));
         Assert.Equal(1, DM.m_RecvUserData.m_nUsedDeck);
+
+        // A save with a unit the player lacks is refused whole: the heroes stay.
+        var sid = DM.m_RecvLoginData.m_strSessionID;
+        Assert.Throws<GameServer.ApiError>(() => Server.Handle("/deck/setdeck", "{\"sid\":\"" + sid + "\",\"deckid\":1,\"heroes\":[1001,1002,1003],\"units\":[2099,1]}", "127.0.0.1"));
+        Assert.Equal("[1001,1002,1002100]", ServerState("deck/get")["decks"][0]["hs"].ToString(Newtonsoft.Json.Formatting.None));
     }
 
     [Fact]
@@ -253,7 +265,8 @@ public class HeroJobTests : HeroJobBase
         int gold = DM.m_RecvUserData.m_nGold;
         Tap("UIPanel_Message_UseGold", "OnButton_OK");
         Until(() => DM.m_RecvDeckData.GetListRecvDeckInfoCount() == 2, what: "the second deck");
-        Assert.True(DM.m_RecvUserData.m_nGold < gold);
+        // The price the client asked: its commonInfo row for the first page's index - 1.
+        Assert.Equal(gold - CommonDefine.CommonInfo.GetDeckAddNeedGold(-1), DM.m_RecvUserData.m_nGold);
         Assert.Equal(DM.m_RecvUserData.m_nGold, (int)ServerState("user/get")["user"]["gold"]);
         Assert.Equal(2, DM.m_RecvUserData.m_nUsedDeck);
 

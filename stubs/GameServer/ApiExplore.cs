@@ -18,7 +18,10 @@ public partial class Server
                 throw new ApiError(ErrState, "chapter");
             if (heroes.Count == 0 || heroes.Any(h => p.heroes.All(x => x.c != h) || p.explores.Any(e => e.hrs.Contains(h))))
                 throw new ApiError(ErrState, "heroes");
-            var e = new ExploreInfo { ch = ch, hrs = heroes, st = Now(), et = Now() + (ExploreTime ?? (int)Tables.Long(Tables.Row("chapterInfo", ch), "exploreTime")) };
+            // UIPanel_Explore's time: the chapter's exploreTime divided by the team's power, where that is at least 1.
+            var power = heroes.Sum(h => HeroPower(p, p.heroes.First(x => x.c == h)));
+            var time = Tables.Long(Tables.Row("chapterInfo", ch), "exploreTime");
+            var e = new ExploreInfo { ch = ch, hrs = heroes, st = Now(), et = Now() + (ExploreTime ?? (int)(power >= 1 ? time / power : time)) };
             p.explores.Add(e);
             return new { explore = e };
         };
@@ -52,10 +55,14 @@ public partial class Server
             var slot = SupplyOf(p, r.Int("slot"));
             if (slot.r != 0)
                 throw new ApiError(ErrState, "slot busy");
-            Pay(p, r.Fees());
+            // The prices UIPanel_Supply (hero slot: ticket 202, makingInfo 3 and 4) and UIListItem_Supply (makingInfo 1) show.
+            var fees = slot.t == 1 ? new[] { (202, 1), (101, Param("makingInfo", 3, 10000)), (102, Param("makingInfo", 4, 10000)) } : new[] { (101, Param("makingInfo", 1, 1000)) };
+            Pay(p, fees);
             var codes = Tables.Codes("gachaInfo");
             slot.r = codes.Count == 0 ? 1 : (int)codes[random.Next(codes.Count)];
-            slot.d = Now() + SupplyTime;
+            // RecvSupplyInfo times the slot by the duration of its reward's row in heroListInfo (hero slot) or normalListInfo.
+            var list = Tables.Rows(slot.t == 1 ? "heroListInfo" : "normalListInfo").FirstOrDefault(x => Tables.Long(x, "reward") == slot.r);
+            slot.d = Now() + (list == null ? SupplyTime : Tables.Int(list, "duration"));
             return new { slot = Slots(new[] { slot }), items = p.items, user = Prop(p) };
         };
         apis["supply/extend"] = r =>
@@ -64,7 +71,8 @@ public partial class Server
             var s = r.Int("slot");
             if (s <= 0 || p.slots.Any(x => x.s == s))
                 throw new ApiError(ErrState, "slot exists");
-            Pay(p, r.Fees());
+            // UIListItem_Supply's price for a new slot: makingInfo 14 for slot 3, else 9.
+            Pay(p, new[] { (103, Param("makingInfo", s == 3 ? 14 : 9, 50)) });
             var slot = new SupplySlot { s = s };
             p.slots.Add(slot);
             return new { slot = Slots(new[] { slot }), user = Prop(p) };
@@ -75,12 +83,13 @@ public partial class Server
             var slot = SupplyOf(p, r.Int("slot"));
             if (slot.r == 0)
                 throw new ApiError(ErrState, "slot empty");
-            var fees = r.Fees();
+            var ticket = Param("makingInfo", slot.t == 1 ? 7 : 6, slot.t == 1 ? 10 : 1);
             if (slot.d > Now())
             {
-                if (fees.Count == 0)
+                // Finishing early costs makingInfo 6 (7 for the hero slot) fast tickets (203).
+                if (r.Fees().Count == 0)
                     throw new ApiError(ErrState, "supply not done");
-                Pay(p, fees);
+                Pay(p, new[] { (203, ticket) });
             }
             var g = slot.t == 0 ? Draw(p, slot.r) : new Grant();
             var heroes = Tables.Codes("heroInfo").Where(c => p.heroes.All(h => h.c != c)).ToList();
@@ -89,7 +98,9 @@ public partial class Server
             slot.r = 0;
             slot.d = 0;
             Count(p, "supply");
-            return new { slot = Slots(new[] { slot }), items = g.items, equips = g.equips, hero = g.hero ?? new HeroInfo() };
+            // The items whose counts changed: those gained and the fast ticket spent, each with its new total.
+            var items = g.items.Union(p.items.Where(i => i.c == 203 && r.Fees().Count > 0)).ToList();
+            return new { slot = Slots(new[] { slot }), items, equips = g.equips, hero = g.hero ?? new HeroInfo() };
         };
     }
 
@@ -99,6 +110,15 @@ public partial class Server
         if (chapters.Count == 0)
             chapters = p.cs.OrderBy(c => c).ToList();
         return chapters.Select(c => p.explores.FirstOrDefault(e => e.ch == c) ?? new ExploreInfo { ch = c }).ToList();
+    }
+
+    // RecvHeroInfo.GetHeroPower: 1.15 to the hero's enhanced, times 1 plus each worn equip's grade coefficient times (1 + 0.2 level).
+    double HeroPower(Player p, HeroInfo h)
+    {
+        float[] coeffs = { 0.18f, 0.25f, 0.3f, 0.35f };
+        var equips = new[] { h.e1, h.e2, h.e3, h.e4 }.Select(q => p.equips.FirstOrDefault(e => e.q == q)).Where(e => e != null);
+        var grades = equips.Select(e => (e, grade: Tables.Int(Tables.Row("equipInfo", e.c), "grade"))).Where(x => x.grade >= 1 && x.grade <= 4);
+        return Math.Pow(1.15, Tables.Int(Tables.Row("heroInfo", h.c), "enhanced")) * (1 + grades.Sum(x => coeffs[x.grade - 1] * (1 + 0.2 * x.e.a)));
     }
 
     static ExploreInfo Exploring(Player p, int ch) => p.explores.FirstOrDefault(e => e.ch == ch) ?? throw new ApiError(ErrNotFound, "explore");

@@ -42,7 +42,7 @@ public partial class Server
             {
                 user = p.user, grow = p.grow, decks = p.decks, heroes = p.heroes, units = p.units, unitupg = UnitUpgs(p.unitupg),
                 cs = p.cs, acs = p.acs, ss = p.ss, cls = p.cls, equips = p.equips, items = p.items,
-                ht = new object[0], notice = AttendanceNotices(), alertmission = 0
+                ht = new object[0], notice = Notices(p), alertmission = 0
             };
         };
         apis["game/lobby"] = Lobby;
@@ -156,7 +156,7 @@ public partial class Server
 
     static object Sumup(Player p) => new
     {
-        uid = p.user.uid, la = p.user.lv, nn = p.user.name, gd = p.user.gold, gc = p.user.dia, hc = p.heroes.Count, pc = p.user.pic,
+        uid = p.user.uid, la = p.seen, nn = p.user.name, gd = p.pvp.grd - 1, gc = p.pvp.wlw + p.pvp.wll, hc = p.heroes.Count, pc = p.user.pic,
         na = p.user.na, sc = p.pvp.wp, hs = p.heroes.Select(h => (int)h.c).ToList()
     };
 

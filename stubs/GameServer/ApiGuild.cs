@@ -4,8 +4,8 @@ namespace GameServer;
 public partial class Server
 {
     const int Member = 0, SubMaster = 1, Master = 2;
-    const int LogChat = 1, LogJoin = 2, LogOut = 3, LogKick = 4, LogMaster = 5, LogSubUp = 6, LogSubDown = 7, LogSubReturn = 8;
-    public int GuildCost = 1000;
+    // The log types UIListItem_GuildChat shows (ChatType): 5 "became a guild officer", 6 "became the guild master", 7 notice, 8 settings.
+    const int LogChat = 1, LogJoin = 2, LogOut = 3, LogKick = 4, LogSubUp = 5, LogMaster = 6, LogNotice = 7, LogSettings = 8;
 
     void RegisterGuild()
     {
@@ -34,7 +34,6 @@ public partial class Server
                 throw new ApiError(ErrState, "in a guild");
             if (name == "" || guilds.Values.Any(g => g.info.na == name))
                 throw new ApiError(ErrName, "guild name");
-            Pay(p, new[] { (101, GuildCost) });
             var guild = new Guild { info = { na = name, jt = r.Int("jointype"), em = r.Int("emblem"), it = r.Str("intro"), nt = r.Str("notice"), gi = nextGuild++ } };
             guilds[guild.info.gi] = guild;
             Join(guild, p, Master);
@@ -85,7 +84,8 @@ public partial class Server
                 Log(g, LogChat, r.Str("chat"), p.user.uid);
             return new { glogs = g.logs };
         };
-        apis["guild/master"] = r => GuildAction(r, Master);
+        // The client sends the sub-master's settings, accepts and rejects here too (UIGuild_Info, UIListItem_GuildUser).
+        apis["guild/master"] = r => GuildAction(r, SubMaster);
         apis["guild/submaster"] = r => GuildAction(r, SubMaster);
     }
 
@@ -102,7 +102,7 @@ public partial class Server
     GuildMember MemberOf(Guild g, int uid)
     {
         var p = byUid[uid];
-        return new GuildMember { ggd = g.grades.GetValueOrDefault(uid), lst = Now(), nam = p.user.name, pic = p.user.pic, nan = p.user.na, grd = p.pvp.grd, scr = p.pvp.wp, uid = uid };
+        return new GuildMember { ggd = g.grades.GetValueOrDefault(uid), lst = p.seen, nam = p.user.name, pic = p.user.pic, nan = p.user.na, grd = p.pvp.grd, scr = p.pvp.wp, uid = uid };
     }
 
     void Join(Guild g, Player p, int grade)
@@ -149,8 +149,8 @@ public partial class Server
         var guid = -1;
         switch (action)
         {
-            case 1: g.info.it = r.Str("param_s"); ginfo = g.info; break;
-            case 2: g.info.jt = target; ginfo = g.info; break;
+            case 1: g.info.it = r.Str("param_s"); ginfo = g.info; Log(g, LogSettings, p.user.name, p.user.uid); break;
+            case 2: g.info.jt = target; ginfo = g.info; Log(g, LogSettings, p.user.name, p.user.uid); break;
             case 3:
             case 4:
                 if (!g.requests.Contains(target))
@@ -168,15 +168,15 @@ public partial class Server
                 }
                 ginfo = g.info;
                 break;
-            case 11: g.info.em = target; ginfo = g.info; break;
-            case 12: g.info.nt = r.Str("param_s"); ginfo = g.info; break;
+            case 11: g.info.em = target; ginfo = g.info; Log(g, LogSettings, p.user.name, p.user.uid); break;
+            case 12: g.info.nt = r.Str("param_s"); ginfo = g.info; Log(g, LogNotice, p.user.name, p.user.uid); break;
             case 13:
                 foreach (var uid in g.grades.Keys.ToList())
                     byUid[uid].guid = 0;
                 guilds.Remove(g.info.gi);
                 guid = 0;
                 break;
-            case 14: SetGrade(g, target, Member, LogSubDown); gmember = MemberOf(g, target); break;
+            case 14: SetGrade(g, target, Member, 0); gmember = MemberOf(g, target); break;
             case 15:
                 SetGrade(g, target, Master, LogMaster);
                 g.grades[p.user.uid] = Member;
@@ -193,7 +193,6 @@ public partial class Server
             case 17: SetGrade(g, target, SubMaster, LogSubUp); gmember = MemberOf(g, target); break;
             case 21:
                 g.grades[p.user.uid] = Member;
-                Log(g, LogSubReturn, p.user.name, p.user.uid);
                 gmember = MemberOf(g, p.user.uid);
                 break;
             case 0:
@@ -213,6 +212,8 @@ public partial class Server
         if (!g.grades.ContainsKey(uid))
             throw new ApiError(ErrNotFound, "member");
         g.grades[uid] = grade;
-        Log(g, log, byUid[uid].user.name, uid);
+        // A sub-master's demotion has no log type the chat shows.
+        if (log != 0)
+            Log(g, log, byUid[uid].user.name, uid);
     }
 }

@@ -35,8 +35,16 @@ public partial class Server
         apis["hero/settalent"] = r =>
         {
             var hero = Hero(r.P, r.Long("code"));
-            hero.t = (int)r.Long("tcode");
-            return new { hero };
+            var tcode = r.Long("tcode");
+            var row = Tables.Row("heroInfo", hero.c);
+            // A passive skill of the hero (UIPanel_ChangeTemper, for commonInfo 31 gold and 32 elixir) or a talent of its
+            // talentSetInfo row (UIPanel_HeroTemper_Upgrade, paid in talent points).
+            if (Tables.Longs(row, "passiveSkill").Contains(tcode))
+                Pay(r.P, new[] { (101, Param("commonInfo", 31, 500)), (102, Param("commonInfo", 32, 500)) });
+            else if (!Tables.Longs(Tables.Row("talentSetInfo", Tables.Long(row, "baseHeroCode")), "talent").Contains(tcode))
+                throw new ApiError(ErrBadRequest, "talent " + tcode);
+            hero.t = (int)tcode;
+            return new { hero, user = Prop(r.P) };
         };
         apis["hero/upgrade"] = r =>
         {
@@ -94,8 +102,11 @@ public partial class Server
             var mats = r.Longs("mateqids");
             if (mats.Contains(e.q))
                 throw new ApiError(ErrBadRequest, "self as material");
-            var gain = CheckEquips(p, mats).Sum(m => (int)Math.Max(Tables.Long(Tables.Row("equipInfo", m.c), "exp"), 1) + m.e);
-            Pay(p, r.Fees());
+            var used = CheckEquips(p, mats);
+            var gain = used.Sum(m => (int)Math.Max(Tables.Long(Tables.Row("equipInfo", m.c), "exp"), 1) + m.e);
+            // The price UIPanel_HeroEquipLevelUP shows: per material, (exp + its exp / 2) times equipCommonInfo 3 (gold) and 4 (elixir).
+            var exps = used.Select(m => Tables.Long(Tables.Row("equipInfo", m.c), "exp") + m.e / 2).ToList();
+            Pay(p, new[] { (101, exps.Sum(x => (int)(Param("equipCommonInfo", 3, 100) * x))), (102, exps.Sum(x => (int)(Param("equipCommonInfo", 4, 50) * x))) });
             RemoveEquips(p, mats);
             e.e += gain * Math.Max(r.Int("hottime"), 1);
             var table = Tables.Row("equipInfo", e.c)?.GetValueOrDefault("expTable") ?? "";
@@ -117,6 +128,8 @@ public partial class Server
             var mats = r.Longs("mateqids");
             if (mats.Contains(e.q))
                 throw new ApiError(ErrBadRequest, "self as material");
+            // UIPanel_HeroEquipEnchant confirms a fixed 1000 gold.
+            Pay(p, new[] { (101, 1000) });
             RemoveEquips(p, mats);
             e.b += 10 * mats.Count;
             return OkAlt(new { equip = new[] { e }, removed = mats, items = new object[0], user = Prop(p) });
@@ -158,9 +171,7 @@ public partial class Server
             if (!p.units.Contains(code) || p.unitupg.Any(u => u.c == code))
                 throw new ApiError(ErrState, "unit");
             var row = Tables.Row("unitInfo", code);
-            var next = (int)r.Long("next");
-            if (next == 0)
-                next = NextUnit(code);
+            var next = NextUnit(code);
             if (next == 0)
                 throw new ApiError(ErrState, "no next unit");
             Pay(p, new[] { (101, (int)Tables.Long(row, "upgGold")), (102, (int)Tables.Long(row, "upgElixir")) });
@@ -178,12 +189,15 @@ public partial class Server
             var next = upg?.n ?? NextUnit(code);
             if (next == 0)
                 throw new ApiError(ErrState, "no next unit");
-            var fees = r.Fees();
             if (r.Body["fee"] != null)
             {
+                // The diamond finish UIPanel_UnitUpgrade shows: upgInstDia, scaled by the time left of upgTime.
+                var row = Tables.Row("unitInfo", code);
+                var time = Tables.Long(row, "upgTime");
+                var left = upg == null ? time : upg.r - Now();
+                var fees = new List<(int, int)> { (103, time <= 0 || left <= 0 ? 0 : (int)Math.Ceiling(Tables.Long(row, "upgInstDia") * (double)left / time)) };
                 if (upg == null)
                 {
-                    var row = Tables.Row("unitInfo", code);
                     fees.Add((101, (int)Tables.Long(row, "upgGold")));
                     fees.Add((102, (int)Tables.Long(row, "upgElixir")));
                 }
@@ -195,7 +209,7 @@ public partial class Server
             p.unitupg.Remove(upg);
             p.units[p.units.IndexOf(code)] = next;
             foreach (var d in p.decks)
-                for (int i = 0; i < d.us.Count; i++)
+                for (int i = 0; i < d.us.Count; i += 2)
                     if (d.us[i] == code)
                         d.us[i] = next;
             return new { oldunit = (long)code, newunit = (long)next, decks = p.decks, user = Prop(p) };
@@ -207,15 +221,17 @@ public partial class Server
             var d = Deck(r.P, r.Int("deckid"));
             if (r.Str("name") != "")
                 d.name = r.Str("name");
-            d.hs = Owned(r.P, r.Longs("heroes"), true);
+            var hs = Owned(r.P, r.Longs("heroes"), true);
             d.us = Owned(r.P, r.Longs("units"), false);
+            d.hs = hs;
             return new { deck = d, user = Prop(r.P) };
         };
         apis["deck/add"] = r =>
         {
             var p = r.P;
-            Pay(p, r.Fees());
+            // The price UI_DeckInfo shows for the page after the last deck: commonInfo 53 + (that page's index - 1).
             var d = new DeckInfo { did = p.decks.Count == 0 ? 1 : p.decks.Max(x => x.did) + 1, name = r.Str("name"), hs = Owned(p, r.Longs("heroes"), true), us = Owned(p, r.Longs("units"), false) };
+            Pay(p, new[] { (101, Param("commonInfo", 53 + p.decks.Count - 2, 1000)) });
             p.decks.Add(d);
             return new { deck = d, user = Prop(p) };
         };
@@ -245,9 +261,10 @@ public partial class Server
         };
     }
 
+    // Heroes are plain codes; units are code/count pairs, so only each pair's code is a unit.
     static List<long> Owned(Player p, List<long> codes, bool heroes)
     {
-        foreach (var c in codes)
+        foreach (var c in codes.Where((_, i) => heroes || i % 2 == 0))
             if (c != 0 && (heroes ? p.heroes.All(h => h.c != c) : !p.units.Contains((int)c)))
                 throw new ApiError(ErrNotFound, (heroes ? "hero " : "unit ") + c);
         return codes;

@@ -42,7 +42,6 @@ public partial class Server
             var p = r.P;
             var code = r.Long("gacode");
             var row = Tables.Row("gachaInfo", code) ?? throw new ApiError(ErrNotFound, "gacha " + code);
-            var fees = r.Fees();
             if (row.GetValueOrDefault("paymentTpe") == "free")
             {
                 var limit = Math.Max(Tables.Int(row, "limit"), 1);
@@ -51,10 +50,8 @@ public partial class Server
                 p.freegacha.ct++;
                 p.freegacha.cl = Now() + (int)Tables.Longs(row, "cooldown").FirstOrDefault();
             }
-            else if (fees.Count == 0)
-                throw new ApiError(ErrBadRequest, "no fee");
             else
-                Pay(p, fees.Select(f => (f.t, f.t == PayType(row.GetValueOrDefault("paymentTpe"), true) ? (int)Tables.Long(row, "price") : f.v)));
+                Pay(p, new[] { (PayType(row.GetValueOrDefault("paymentTpe"), true), (int)Tables.Long(row, "price")) });
             Count(p, "gacha");
             var g = Draw(p, code);
             return new { rewards = g.rewards, user = Prop(p), items = g.items, equips = g.equips, freegacha = p.freegacha };
@@ -65,11 +62,14 @@ public partial class Server
             var type = r.Int("adtype");
             var g = new Grant();
             Collect(p);
+            // The next ad of each kind waits commonInfo 904 (the lobby's) or 905 (mission and mail) seconds.
+            if (Now() < type switch { 1 => p.adv.nt, 2 => p.adv.nt1, _ => p.adv.nt2 })
+                throw new ApiError(ErrState, "ad not ready");
             switch (type)
             {
-                case 1: p.adv.vc++; Give(p, 101, p.grow.gold * (1000 + Tables.Int(Tables.Row("commonInfo", 901), "param")) / 1000, g); p.grow.gold = 0; break;
-                case 2: p.adv.vc1++; Give(p, 101, Tables.Int(Tables.Row("commonInfo", 903), "param"), g); break;
-                case 3: p.adv.vc2++; Give(p, 101, Tables.Int(Tables.Row("commonInfo", 903), "param"), g); break;
+                case 1: p.adv.vc++; p.adv.nt = Now() + Param("commonInfo", 904, 0); Give(p, 101, p.grow.gold * (1000 + Tables.Int(Tables.Row("commonInfo", 901), "param")) / 1000, g); p.grow.gold = 0; break;
+                case 2: p.adv.vc1++; p.adv.nt1 = Now() + Param("commonInfo", 905, 0); Give(p, 101, Tables.Int(Tables.Row("commonInfo", 903), "param"), g); break;
+                case 3: p.adv.vc2++; p.adv.nt2 = Now() + Param("commonInfo", 905, 0); Give(p, 101, Tables.Int(Tables.Row("commonInfo", 903), "param"), g); break;
                 default: throw new ApiError(ErrBadRequest, "adtype");
             }
             Count(p, "ads");
@@ -79,10 +79,17 @@ public partial class Server
         {
             var p = r.P;
             Collect(p);
-            p.user.gold += p.grow.gold;
-            p.user.elx += p.grow.elx;
-            p.grow.gold = 0;
-            p.grow.elx = 0;
+            // growtype 1 (InGameDefine.enum_GrowUpResource.Gold) collects the gold, any other the elixir.
+            if (r.Int("growtype") == 1)
+            {
+                p.user.gold += p.grow.gold;
+                p.grow.gold = 0;
+            }
+            else
+            {
+                p.user.elx += p.grow.elx;
+                p.grow.elx = 0;
+            }
             return new { grow = p.grow, user = Prop(p) };
         };
     }

@@ -27,7 +27,9 @@ public partial class Server
         apis["mission/get"] = r => MissionReply(r.P, new Grant(), "");
         apis["mission/addevent"] = r =>
         {
-            Count(r.P, r.Int("atype").ToString(), r.Int("add"));
+            // atype is an achievementType code; missions count by that row's type name.
+            var type = Tables.Row("achievementType", r.Int("atype"))?.GetValueOrDefault("type") ?? throw new ApiError(ErrNotFound, "atype");
+            Count(r.P, type, r.Int("add"));
             return new { result = true };
         };
         apis["mission/reward"] = r =>
@@ -124,12 +126,20 @@ public partial class Server
             }).ToList()
         }).ToList();
 
-    List<object> AttendanceNotices() =>
-        Tables.Rows("attendanceInfo").Select(x => (object)new
+    // The notice board (UIPanel_Notice_1): the start file's notices, each attendance event, and a package notice for each
+    // package shop row in its sale period; ltc is the tab's title text, l the page's text, s the package's shop tab.
+    List<NoticeInfo> Notices(Player p) =>
+        p.notices.Concat(Tables.Rows("attendanceInfo").Select(x => new NoticeInfo
         {
-            c = Tables.Int(x, "code"), t = "attendance", m = 0, o = 0, i = "", url = "", s = 0, a = Tables.Int(x, "code"), ltc = 0,
-            l = Tables.Int(x, "langCode1"), l2 = 0, tag = ""
-        }).ToList();
+            c = Tables.Int(x, "code"), t = "attendance", m = 0, a = Tables.Int(x, "code"), ltc = Tables.Int(x, "langCode1"), l = Tables.Int(x, "langCode2")
+        })).Concat(Tables.Rows("sShopInfo").Where(x => Tables.Int(x, "hide") == 0 && OnSale(x)).Select(x => new NoticeInfo
+        {
+            c = Tables.Int(x, "code"), t = "package", o = 10, s = Tables.Int(x, "categoryInfo"), ltc = Tables.Int(x, "categoryInfo"), l = Tables.Int(x, "code")
+        })).ToList();
+
+    static bool OnSale(Dictionary<string, string> row) =>
+        !(DateTime.TryParse(row.GetValueOrDefault("durStart"), out var start) && DateTime.UtcNow < start)
+        && !(DateTime.TryParse(row.GetValueOrDefault("durEnd"), out var end) && DateTime.UtcNow > end);
 
     public Player PlayerByUid(int uid) => byUid.GetValueOrDefault(uid);
 

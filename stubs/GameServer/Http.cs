@@ -109,7 +109,7 @@ public partial class Server
         var req = new Request { Body = json, Id = id, Host = host };
         var sid = (string)json["sid"];
         if (!string.IsNullOrEmpty(sid) && bySid.TryGetValue(sid, out var p))
-            req.P = p;
+            (req.P = p).seen = Now();
         else if (!NoSession.Contains(key))
             throw new ApiError(ErrSession, "no session");
         var result = api(req);

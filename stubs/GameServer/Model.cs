@@ -16,6 +16,7 @@ public class AdsView { public int nt; public int vc; public int nt1; public int 
 public class FreeGacha { public int ct; public int cl; }
 public class LimitShop { public int c; public int b; }
 public class Smode { public int ct; public List<int> sc = new(); public List<int> sr = new(); public List<int> uh = new(); public int rt; }
+public class NoticeInfo { public int c; public string t = ""; public int m = -1; public int o; public string i = ""; public string url = ""; public int s; public int a; public int ltc; public int l; public int l2; public string tag = ""; }
 public class GrowMission { public int code; public int count; public int reward; }
 public class GrowMissionInfo { public int group; public List<GrowMission> ml = new(); }
 
@@ -82,4 +83,7 @@ public class Player
     public int stageCode;
     public string lastAttendDay = "";
     public List<string> coupons = new();
+    public List<NoticeInfo> notices = new();
+    public int seen;
+    public string pvpDay = "";
 }

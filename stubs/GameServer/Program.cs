@@ -113,6 +113,7 @@ public partial class Server
         if (p.sid != "")
             bySid.Remove(p.sid);
         p.sid = Guid.NewGuid().ToString("N");
+        p.seen = Now();
         bySid[p.sid] = p;
         return p.sid;
     }
@@ -184,6 +185,9 @@ public partial class Server
     HeroInfo Hero(Player p, long code) => p.heroes.FirstOrDefault(h => h.c == code) ?? throw new ApiError(ErrNotFound, "hero " + code);
     EquipInfo Equip(Player p, long id) => p.equips.FirstOrDefault(e => e.q == id) ?? throw new ApiError(ErrNotFound, "equip " + id);
     DeckInfo Deck(Player p, int id) => p.decks.FirstOrDefault(d => d.did == id) ?? throw new ApiError(ErrNotFound, "deck " + id);
+
+    // A code/param table's value (commonInfo, makingInfo, equipCommonInfo), or the client's own default where the row is missing.
+    int Param(string table, int code, int def) => Tables.Row(table, code) is { } row ? Tables.Int(row, "param") : def;
 
     static object Prop(Player p) => new { gold = p.user.gold, elx = p.user.elx, dia = p.user.dia, hnr = p.user.hnr, ess = p.user.ess };
 

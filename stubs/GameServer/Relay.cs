@@ -57,6 +57,7 @@ public class Seat
     public int Travel;
     public int LastReady;
     public int LastCommand;
+    public int EnemyWp, EnemyGrade;
 }
 
 public class Room
@@ -168,7 +169,7 @@ public partial class Server
                 OnReady(conn, BitConverter.ToInt32(p, 4));
                 break;
             case Pk.GameOver:
-                OnGameOver(conn, BitConverter.ToInt32(p, 4), Encoding.UTF8.GetString(p, 16, p.Length - 40));
+                OnGameOver(conn, BitConverter.ToInt32(p, 4), Encoding.UTF8.GetString(p, 16, p.Length - 40), BitConverter.ToInt32(p, 8), BitConverter.ToInt32(p, p.Length - 24));
                 break;
             default:
                 Forward(conn, id, p);
@@ -218,6 +219,8 @@ public partial class Server
     {
         var side = room.Seats.IndexOf(me);
         var o = other == null ? null : bySid.GetValueOrDefault(other.Sid);
+        me.EnemyWp = o?.pvp.wp ?? 0;
+        me.EnemyGrade = o?.pvp.grd ?? 0;
         var deck = o?.decks.FirstOrDefault(d => d.did == other.Deck) ?? o?.decks.FirstOrDefault() ?? new DeckInfo();
         var guild = o == null ? null : guilds.GetValueOrDefault(o.guid);
         object Eq(int q)
@@ -289,7 +292,7 @@ public partial class Server
             s.Conn?.Send(Pk.GameStart, BitConverter.GetBytes(Environment.TickCount), BitConverter.GetBytes(avg));
     }
 
-    void OnGameOver(Conn conn, int result, string sid)
+    void OnGameOver(Conn conn, int result, string sid, int heroKills, int towers)
     {
         var room = conn.Room;
         var seat = room?.SeatOf(conn);
@@ -299,29 +302,65 @@ public partial class Server
         if (seat != null)
             seat.Over = true;
         var v = p.pvp;
+        var today = DateTime.UtcNow.ToString("yyyyMMdd");
+        if (p.pvpDay != today)
+        {
+            p.pvpDay = today;
+            v.hd = v.dhs = v.dts = v.daw = v.pc = v.wc = 0;
+        }
         v.owp = v.wp;
         v.ogr = v.grd;
         v.ohr = v.hnr;
         var row = Tables.Row("pvpInfo", v.grd);
+        // The enemy's points as its own game over changes them (against the server's AI the client makes up its own).
+        var enemyRow = Tables.Row("pvpInfo", seat?.EnemyGrade ?? 0);
+        v.oow = seat?.EnemyWp ?? 0;
+        v.onw = result == 1 ? Math.Max(0, v.oow - (enemyRow == null ? 5 : Tables.Int(enemyRow, "loseHp"))) : result == 0 ? v.oow + (enemyRow == null ? 10 : Tables.Int(enemyRow, "winHp")) : v.oow;
+        v.ogd = Grade(v.onw);
+        var honor = 0;
+        v.rwg = v.prw = v.dhg = v.dtg = 0;
         if (result == 1)
         {
             v.wp += row == null ? 10 : Tables.Int(row, "winHp");
-            v.hnr += row == null ? 10 : Tables.Int(row, "honorWin");
+            honor = row == null ? 10 : Tables.Int(row, "honorWin");
             v.wsw++;
             v.wlw++;
             v.cw++;
             v.pc++;
             v.wc++;
+            v.rwg = Tables.Int(Tables.Rows("rewardInfo").FirstOrDefault(x => Tables.Long(x, "winCount") == v.wc), "gold");
         }
         else if (result == 0)
         {
             v.wp = Math.Max(0, v.wp - (row == null ? 5 : Tables.Int(row, "loseHp")));
-            v.hnr += row == null ? 0 : Tables.Int(row, "honorLose");
+            honor = row == null ? 0 : Tables.Int(row, "honorLose");
             v.wsl++;
             v.wll++;
             v.cw = 0;
             v.pc++;
         }
+        // The day's honor is capped at pvpInfo HonorMax; hero kills and destroyed towers pay KillHeroGold and DestroyTowerGold
+        // (one entry per kill, the last repeated) up to the day's goldMax each; the day's win and play counts pay rewardInfo
+        // and playRewardInfo, whose golds summed are the day's most.
+        v.drm = (int)(row == null ? 1000 : Tables.Long(row, "HonorMax"));
+        honor = Math.Clamp(honor, 0, Math.Max(0, v.drm - v.hd));
+        v.hnr += honor;
+        v.hd = v.drs = v.hd + honor;
+        v.dhm = v.dtm = Tables.Int(row, "goldMax");
+        int Gold(string col, int count)
+        {
+            var golds = Tables.Longs(row, col);
+            return golds.Count == 0 ? 0 : Enumerable.Range(0, Math.Max(count, 0)).Sum(i => (int)golds[Math.Min(i, golds.Count - 1)]);
+        }
+        v.dhg = Math.Clamp(Gold("KillHeroGold", heroKills), 0, Math.Max(0, v.dhm - v.dhs));
+        v.dhs += v.dhg;
+        v.dtg = Math.Clamp(Gold("DestroyTowerGold", towers), 0, Math.Max(0, v.dtm - v.dts));
+        v.dts += v.dtg;
+        if (result is 0 or 1)
+            v.prw = Tables.Int(Tables.Rows("playRewardInfo").FirstOrDefault(x => Tables.Long(x, "playCount") == v.pc), "gold");
+        v.dx = Tables.Rows("rewardInfo").Sum(x => Tables.Int(x, "gold")) + Tables.Rows("playRewardInfo").Sum(x => Tables.Int(x, "gold"));
+        v.daw += v.rwg + v.prw;
+        p.user.gold += v.rwg + v.prw + v.dhg + v.dtg;
         Count(p, "pvpPlay");
         if (result == 1)
             Count(p, "pvpWin");
