@@ -14,6 +14,7 @@ public class GuildExploreSupplyJobTests : GameTest
         var start = JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "start.json")));
         start["tutorial"] = 177;
         ((JArray)start["heroes"]).Add(new JObject { ["c"] = 1004100 });
+        start["items"] = JArray.Parse("[{\"c\":202,\"t\":0},{\"c\":203,\"t\":3}]");
         var file = Path.Combine(Path.GetTempPath(), "start-spare-hero-" + Environment.ProcessId + ".json");
         File.WriteAllText(file, start.ToString());
         return file;
@@ -42,7 +43,8 @@ public class GuildExploreSupplyJobTests : GameTest
         int gold = DataManager.Instance.m_RecvUserData.m_nGold;
         Tap("UIGuild_Make", "OnButton_GuildMake");
         Until(() => DataManager.Instance.m_RecvUserData.m_Guild_ID != 0, what: "the new guild");
-        Assert.Equal(gold - 1000, DataManager.Instance.m_RecvUserData.m_nGold);
+        // The client shows and checks no price for a guild.
+        Assert.Equal(gold, DataManager.Instance.m_RecvUserData.m_nGold);
 
         var guid = DataManager.Instance.m_RecvUserData.m_Guild_ID;
         Call("guild/request", other, new { guid, request = 1 });
@@ -121,6 +123,9 @@ public class GuildExploreSupplyJobTests : GameTest
         Tap("UIPanel_Explore", "OnButton_Explore");
         Until(() => DataManager.Instance.m_RecvExploreInfo.explores.Any(e => e.ch == 1 && e.hrs.Count == 1), what: "the hero sent");
         int gold = DataManager.Instance.m_RecvUserData.m_nGold;
+        // The time the panel showed: the chapter's exploreTime divided by the team's power.
+        var sent = DataManager.Instance.m_RecvExploreInfo.explores.First(e => e.ch == 1);
+        Assert.InRange(sent.et - sent.st - 3600 / DataManager.Instance.m_RecvHeroData.GetRecvHeroInfo(1004100).GetHeroPower(), -1, 1);
 
         Tap("UIPanel_PVEWorldMap", "OnButton_Explore_Ing", "1");
         Until(() => Panel<UIPanel_Explore_PopUP>() != null, what: "the exploring view");
@@ -176,5 +181,13 @@ public class GuildExploreSupplyJobTests : GameTest
         Until(() => Panel<UIPanel_Message>() != null, what: "the refusal");
         Assert.Null(Panel<UIPanel_Gacha_Result>());
         Assert.Equal(item, DataManager.Instance.m_RecvSupplyData.GetSupplyItemInfo(0).m_ItemID);
+
+        // Finished early for one fast ticket (makingInfo 6's default), which the count shows spent.
+        Tap("UIPanel_Message", "OnButton_OK");
+        Tap("UIListItem_Supply", "OnButton_SupplyIng");
+        Until(() => Panel<UIPanel_Message_UseGold>() != null, what: "the ticket question");
+        Tap("UIPanel_Message_UseGold", "OnButton_OK");
+        Until(() => Panel<UIPanel_Gacha_Result>() != null, what: "the supply's rewards");
+        Assert.Equal(2, DataManager.Instance.m_RecvItemData.GetItemInfo(203).m_nCount);
     }
 }
