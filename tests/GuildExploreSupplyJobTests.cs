@@ -65,6 +65,16 @@ public class GuildExploreSupplyJobTests : GameTest
         Assert.Equal("Knights", (string)seen["ginfo"]["na"]);
         Assert.Equal(2, ((JArray)seen["gmlist"]).Count);
         Assert.Contains(Call("guild/log", other, new { guid, chat = "" })["glogs"], l => (string)l["p"] == "hello");
+
+        // The master makes the other a sub-master, who then answers a join request through guild/master, as the client sends it.
+        Call("guild/master", DataManager.Instance.m_RecvLoginData.m_strSessionID, new { guid, action = 17, param_n = (int)Call("user/get", other)["user"]["uid"] });
+        var third = (string)Call("game/newlogin", null, new { ptype = 0, pid = "third" })["sid"];
+        Call("guild/request", third, new { guid, request = 1 });
+        Call("guild/master", other, new { guid, action = 3, param_n = (int)Call("user/get", third)["user"]["uid"] });
+        Assert.Equal(3, ((JArray)Call("guild/get", other)["gmlist"]).Count);
+        Tap("UIPanel_Guild", "OnButton_Tab_1");
+        Tap("UIPanel_Guild", "OnButton_Tab_2");
+        Until(() => Visible<UILabel>(l => l.text == "Player1 became a guild officer.") != null, what: "the promotion in the chat");
     }
 
     [Fact]

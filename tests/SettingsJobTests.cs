@@ -167,6 +167,7 @@ public class SettingsJobTests : GameTest
         Until(() => Panel<UIPanel_Message>() != null, what: "the link question");
         Tap("UIPanel_Message", "OnButton_OK");
         Until(() => Panel<UIPanel_Account>() != null, what: "the account choice");
+        Assert.Equal("Bronze 3", Panel<UIPanel_Account>().m_Label_Class_Current.text);
 
         Tap("UIPanel_Account", "OnButton_Other");
         Until(() => MessageText() == LocalizationManager.Instance.GetTextValue(20092), what: "the log out notice");

@@ -169,8 +169,13 @@ public class LobbyJobTests : GameTest
         ToLobby();
         Until(() => Panel<UIPanel_Notice_1>() != null, what: "the notice board");
         Assert.Equal("Daily check-in", Panel<UIPanel_Notice_1>().m_Label_Attendance.text);
-        Tap("UIPanel_Notice_1", "OnButton_Close");
-        Until(() => Panel<UIPanel_Notice_1>() == null, what: "the notice board to close");
+        // The start file's notice and a package notice follow the attendance, each under its title.
+        Assert.Equal(new[] { "Daily check-in", "Notice" }, Panel<UIPanel_Notice_1>().m_Group_Text_bt.Take(2).Select(l => l.text));
+        Tap("UIPanel_Notice_1", "OnButton_Group2");
+        Assert.Equal("\nWelcome, commander!", Panel<UIPanel_Notice_1>().m_Label_TextEvent.text);
+        Tap("UIPanel_Notice_1", "OnButton_Group3");
+        Tap("UIPanel_Notice_1", "OnButton_Buy");
+        Until(() => Panel<UIPanel_Shop>() != null && Panel<UIPanel_Notice_1>() == null, what: "the shop from the package notice");
         Tap("UIPanel_MainUI", "OnButton_Notice");
         Until(() => Panel<UIPanel_Notice_1>() != null, what: "the notice board again");
     }

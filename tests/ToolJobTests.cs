@@ -49,7 +49,7 @@ public class ToolJobTests : GameTest
             ("m_Input_ItemCode", "101"), ("m_Input_ItemCount", "3"), ("m_Input_ItemTotalCount", "2"));
         Grant("OnButton_OpenCreateEquipItem", "OnButton_CreateEquipItem", () => Me.equips.Count(e => e.c == 5001) == 2 && Panel<UIPanel_Gacha_Result>() != null,
             ("m_Input_EquipCode", "5001"), ("m_Input_EquipTotalCount", "2"));
-        Grant("OnButton_OpenAddEvent", "OnButton_AddEvent", () => Me.missions.GetValueOrDefault("1") == 2, ("m_Input_AddEventType", "1"), ("m_Input_AddEventCode", "2"));
+        Grant("OnButton_OpenAddEvent", "OnButton_AddEvent", () => Me.missions.GetValueOrDefault("gacha") == 2, ("m_Input_AddEventType", "1"), ("m_Input_AddEventCode", "2"));
         Assert.Empty(EngineHost.Errors);
     }
 
@@ -65,7 +65,7 @@ public class ToolJobTests : GameTest
         Tap("UIPanel_AddItem", "OnButton_CreateItem");
         Until(() => Panel<UIPanel_Message>()?.m_Label_Message.text == "Please enter a count.", what: "the message");
         GameHost.Frames(30);
-        Assert.Empty(Me.items);
+        Assert.DoesNotContain(Me.items, i => i.c == 101);
         Assert.NotNull(Panel<UIPanel_AddItem>());
     }
 

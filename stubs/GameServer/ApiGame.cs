@@ -156,7 +156,7 @@ public partial class Server
 
     static object Sumup(Player p) => new
     {
-        uid = p.user.uid, la = p.seen, nn = p.user.name, gd = p.pvp.grd - 1, gc = p.pvp.wlw + p.pvp.wll, hc = p.heroes.Count, pc = p.user.pic,
+        uid = p.user.uid, la = p.seen, nn = p.user.name, gd = p.pvp.grd, gc = p.pvp.wlw + p.pvp.wll, hc = p.heroes.Count, pc = p.user.pic,
         na = p.user.na, sc = p.pvp.wp, hs = p.heroes.Select(h => (int)h.c).ToList()
     };
 

@@ -131,7 +131,7 @@ public partial class Server
     List<NoticeInfo> Notices(Player p) =>
         p.notices.Concat(Tables.Rows("attendanceInfo").Select(x => new NoticeInfo
         {
-            c = Tables.Int(x, "code"), t = "attendance", m = 0, a = Tables.Int(x, "code"), ltc = Tables.Int(x, "langCode1"), l = Tables.Int(x, "langCode2")
+            c = Tables.Int(x, "code"), t = "attendance", m = 0, a = Tables.Int(x, "code"), ltc = Tables.Int(x, "langCode1"), l = Tables.Int(x, "langCode1")
         })).Concat(Tables.Rows("sShopInfo").Where(x => Tables.Int(x, "hide") == 0 && OnSale(x)).Select(x => new NoticeInfo
         {
             c = Tables.Int(x, "code"), t = "package", o = 10, s = Tables.Int(x, "categoryInfo"), ltc = Tables.Int(x, "categoryInfo"), l = Tables.Int(x, "code")
