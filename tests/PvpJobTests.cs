@@ -69,6 +69,8 @@ public class PvpJobTests : GameTest
         var pvp = Server.PlayerByUid(DataManager.Instance.m_RecvUserData.m_nUserID).pvp;
         Assert.Equal((1, 1), (pvp.pc, pvp.wsl));
         Assert.Equal(pvp.hnr, DataManager.Instance.m_RecvPvpInfo.m_nHonor);
+        // pvpInfo grade 1: a loss's 5 honor toward the day's HonorMax, goldMax for kills and towers; playRewardInfo's first play pays 50.
+        Assert.Equal((5, 1000, 1000, 50), (pvp.hd, pvp.drm, pvp.dhm, pvp.prw));
 
         Tap("UIInGameResult", "OnButton_Detail");
         Until(() => Panel<UIPanel_DetailResult>() != null, what: "the detailed result");
@@ -79,6 +81,7 @@ public class PvpJobTests : GameTest
         GameHost.Frames(10);
         Assert.Equal(1, DataManager.Instance.m_RecvPvpInfo.m_nSeasonLose);
         Assert.Equal(pvp.hnr.ToString(), Panel<UIPanel_PVPBattleLobby>().m_Label_HonorPoint.text);
+        Assert.Equal("5 / [-]1000[-]", Panel<UIPanel_PVPBattleLobby>().m_Label_DailyPoint.text);
         Assert.Empty(EngineHost.Errors.Where(e => e.StackTrace?.Contains("GameWorld") == true || e.StackTrace?.Contains("Result") == true));
     }
 

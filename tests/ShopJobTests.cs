@@ -195,6 +195,9 @@ public class ShopJobTests : GameTest
         Assert.Equal(10300, Me.user.gold);
         Assert.Equal(1, Me.adv.vc);
         Assert.Equal(0, Me.grow.gold);
+        // The next one waits commonInfo 904's 300 seconds.
+        Assert.InRange(Me.adv.nt - GameServer.Server.Now(), 299, 300);
+        Assert.False(DataManager.Instance.m_RecvUserData.CheckMain_AdsTime());
     }
 
     [Fact]
