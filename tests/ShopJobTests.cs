@@ -118,7 +118,7 @@ public class ShopJobTests : GameTest
 
         Until(() => Panel<UIPanel_Gacha_Result>() != null && Panel<UIPanel_Gacha_Result>().m_Grid.GetComponentsInChildren<UIListItem_Item>().Any(), what: "the gacha result");
         Assert.Equal(1, DataManager.Instance.m_RecvUserData.m_nFreeGachaCount);
-        var drawn = Assert.Single(Me.items);
+        var drawn = Assert.Single(Me.items, i => i.t > 0);
         Assert.Contains(DataManager.Instance.m_RecvItemData.m_List_HeroToken, t => t.m_nCode == drawn.c && t.m_nCount == drawn.t);
     }
 
@@ -195,6 +195,9 @@ public class ShopJobTests : GameTest
         Assert.Equal(10300, Me.user.gold);
         Assert.Equal(1, Me.adv.vc);
         Assert.Equal(0, Me.grow.gold);
+        // The next one waits commonInfo 904's 300 seconds.
+        Assert.InRange(Me.adv.nt - GameServer.Server.Now(), 299, 300);
+        Assert.False(DataManager.Instance.m_RecvUserData.CheckMain_AdsTime());
     }
 
     [Fact]
