@@ -2816,7 +2816,7 @@ public class UIPanel_MainUI : UI_Panel
             UI.OpenToastNotice(20050);
             return;
         }
-        WebPacketManager.Instance.Send_Packet_GetGrow(1);
+        WebPacketManager.Instance.Send_Packet_GetGrow(2);
     }
 
     public void OnButton_HotTimeIcon()
