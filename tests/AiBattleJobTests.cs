@@ -80,7 +80,7 @@ public class AiBattleJobTests : GameTest
         Assert.Equal(10400, Me.user.gold);
         Assert.Equal(510, Me.user.dia);
         Assert.Equal(new[] { 1, 0 }, Me.smode.sc);
-        Assert.Equal(new[] { 1001, 1002, 1003 }, Me.smode.uh);
+        Assert.Equal(new[] { 1001100, 1002200, 1003100 }, Me.smode.uh);
 
         Until(() => Panel<UIInGameResult>() != null && EndButtonReady(Panel<UIInGameResult>()), what: "the result screen's end button");
         Tap("UIInGameResult", "GameEndBtnHandler");
@@ -105,6 +105,6 @@ public class AiBattleJobTests : GameTest
         Tap("UIInGameResult", "OnButton_Retry");
         Until(() => SceneManager.GetActiveScene().name == "SceneMainMenu" && Panel<UIPanel_DeckMode_AI>()?.myDeck != null, what: "the AI battle's deck panel reopened in the lobby");
         Assert.Equal(9150101, Panel<UIPanel_DeckMode_AI>().selected_code);
-        Assert.Equal(new long[] { 1001, 1002, 1003 }, Panel<UIPanel_DeckMode_AI>().myDeck.m_ListHeroTableID);
+        Assert.Equal(new long[] { 1001100, 1002200, 1003100 }, Panel<UIPanel_DeckMode_AI>().myDeck.m_ListHeroTableID);
     }
 }

@@ -15,8 +15,8 @@ public abstract class HeroJobBase : GameTest
         start["tutorial"] = 177;
         start["user"]["gold"] = gold;
         start["items"] = JArray.Parse("[{\"c\":6004100,\"t\":25}]");
-        start["heroes"] = JArray.Parse("[{\"c\":1001},{\"c\":1002},{\"c\":1003},{\"c\":1002100}]");
-        start["units"] = JArray.Parse("[2001, 2002, 2003, 2004, 2001101]");
+        start["heroes"] = JArray.Parse("[{\"c\":1001100},{\"c\":1002200},{\"c\":1003100},{\"c\":1002100}]");
+        start["units"] = JArray.Parse("[2001001, 2002001, 2003001, 2004001, 2001101]");
         start["equips"] = JArray.Parse("[{\"c\":5001,\"b\":100},{\"c\":5001,\"b\":100},{\"c\":5001,\"b\":100},{\"c\":5002,\"b\":100}]");
         start["decks"][0]["rt"] = 7;
         var file = Path.Combine(Path.GetTempPath(), "hero-jobs-start-" + Environment.ProcessId + ".json");
@@ -110,10 +110,10 @@ public class HeroJobTests : HeroJobBase
         var detail = Panel<UIPanel_HeroManage>().m_DetailInfo;
         TapCell<UITooltip_DetailInfo>(c => c == detail, "OnButton_ChangeBuff");
         Until(() => Panel<UIPanel_ChangeTemper>() != null, what: "the talent panel");
-        Tap("UIPanel_ChangeTemper", "OnButton_Temper_1");
+        Tap("UIPanel_ChangeTemper", "OnButton_Temper_2");
         Tap("UIPanel_ChangeTemper", "OnButton_ChangeTemper");
         Until(() => Panel<UIPanel_ChangeTemper>() == null, what: "the talent set and the panel closed");
-        Assert.Equal(4000004, (long)ServerState("hero/get")["heroes"].First(h => (long)h["c"] == 1001)["t"]);
+        Assert.Equal(4000037, (long)ServerState("hero/get")["heroes"].First(h => (long)h["c"] == 1001100)["t"]);
     }
 
     [Fact]
@@ -122,12 +122,12 @@ public class HeroJobTests : HeroJobBase
         ToLobby();
         OpenHeroManage();
         Tap("UIPanel_HeroManage", "OnButton_Temper");
-        Until(() => Panel<UIPanel_HeroTemper>()?.GetTargetHeroInfo()?.m_nCode == 1001, what: "the temper panel");
+        Until(() => Panel<UIPanel_HeroTemper>()?.GetTargetHeroInfo()?.m_nCode == 1001100, what: "the temper panel");
         Assert.Equal("0/0", Panel<UIPanel_HeroTemper>().m_Label_TierPoint_1.text);
 
         // src fills no talent into the tiers (UISlot_HeroTemper.SetData_TemperInfo has no caller): the hero's first talent is put in tier 1 as that caller would.
         var tier = Panel<UIPanel_HeroTemper>().m_Slot_Attack_Tier_1;
-        Assert.True(TableManager.Get().m_TalentSetInfoTable.dataMap.TryGetValue(1001, out var set));
+        Assert.True(TableManager.Get().m_TalentSetInfoTable.dataMap.TryGetValue(1001100, out var set));
         Assert.True(TableManager.Get().m_TalentInfoTable.GetData(set.talent[0], out var talent));
         tier.SetData_TemperInfo(talent, 1);
         TapCell<UISlotItem_HeroTemper>(c => Field<talentInfo>(c, "m_TalentInfo") == talent, "OnButton_Click");
@@ -138,7 +138,7 @@ public class HeroJobTests : HeroJobBase
 
         Tap("UIPanel_HeroTemper_Upgrade", "OnButton_Upgrade");
         Until(() => GameHost.Show().Contains("The talent was upgraded."), what: "the upgrade message");
-        Assert.Equal(4200001, (long)ServerState("hero/get")["heroes"].First(h => (long)h["c"] == 1001)["t"]);
+        Assert.Equal(4200001, (long)ServerState("hero/get")["heroes"].First(h => (long)h["c"] == 1001100)["t"]);
     }
 
     [Fact]
@@ -150,8 +150,8 @@ public class HeroJobTests : HeroJobBase
         TapEquip(1);
         Until(() => Panel<UIPanel_Tooltip_Item>() != null, what: "the item tooltip");
         Tap("UIPanel_Tooltip_Item", "OnButton_Equip");
-        Until(() => Equip(1).m_nEquipHeroCode == 1001, what: "the sword on the hero");
-        Assert.Equal(1, DM.m_RecvHeroData.GetRecvHeroInfo(1001).GetEquip(0).m_nEquipID);
+        Until(() => Equip(1).m_nEquipHeroCode == 1001100, what: "the sword on the hero");
+        Assert.Equal(1, DM.m_RecvHeroData.GetRecvHeroInfo(1001100).GetEquip(0).m_nEquipID);
 
         TapEquip(1);
         Tap("UIPanel_Tooltip_Item", "OnButton_Unequip");
@@ -207,7 +207,7 @@ public class HeroJobTests : HeroJobBase
     {
         ToLobby();
         Tap("UIPanel_MainUI", "OnButton_Unit");
-        TapCell<UIListItem_Unit>(c => Field<RecvUnitInfo>(c, "m_UnitInfo")?.m_nCode == 2001101, "OnButton_InsertUnit");
+        TapCell<UIListItem_Unit>(c => Field<RecvUnitInfo>(c, "m_UnitInfo")?.m_nCode == 2001001, "OnButton_InsertUnit");
         Tap("UIPanel_UnitManage", "OnButton_Upgrade");
         Until(() => Panel<UIPanel_UnitUpgrade>() != null, what: "the upgrade panel");
         Tap("UIPanel_UnitUpgrade", "OnButton_Upgrade");
@@ -220,8 +220,9 @@ public class HeroJobTests : HeroJobBase
         Tap("UIPanel_UnitUpgrade", "OnButton_JustComplete");
         Until(() => Panel<UIPanel_Message_UseGold>() != null, what: "the diamond confirmation");
         Tap("UIPanel_Message_UseGold", "OnButton_OK");
-        Until(() => Unit(2001102) != null, what: "the upgraded unit");
-        Assert.Null(Unit(2001101));
+        Until(() => Unit(2001002) != null, what: "the Footman at level 2");
+        Assert.Null(Unit(2001001));
+        Assert.Equal(2001001, Unit(2001002).m_TableData.baseUnitCode);
         Assert.True(DM.m_RecvUserData.m_nCash < dias);
         Assert.Equal(0, DM.m_RecvUnitData.GetListRecvUpgradeUnitInfoCount());
         Until(() => Panel<UIPanel_Gacha_Result>() != null, what: "the upgrade result");
@@ -232,12 +233,12 @@ public class HeroJobTests : HeroJobBase
     {
         ToLobby();
         Tap("UIPanel_MainUI", "OnButton_Deck");
-        TapCell<UISlotItem_DeckHero>(c => Field<RecvHeroInfo>(c, "m_HeroData")?.m_nCode == 1003, "OnButton_SlotPutHero");
+        TapCell<UISlotItem_DeckHero>(c => Field<RecvHeroInfo>(c, "m_HeroData")?.m_nCode == 1003100, "OnButton_SlotPutHero");
         TapCell<UIListItem_Hero>(c => Field<RecvHeroInfo>(c, "m_HeroInfo")?.m_nCode == 1002100, "OnButton_InsertHero");
-        Assert.Equal(new long[] { 1001, 1002, 1002100 }, DM.m_RecvDeckData.GetListRecvDeckInfo(0).m_ListHeroTableID);
+        Assert.Equal(new long[] { 1001100, 1002200, 1002100 }, DM.m_RecvDeckData.GetListRecvDeckInfo(0).m_ListHeroTableID);
         Tap("UIPanel_DeckMode", "OnButton_Save");
         Until(() => Panel<UIPanel_DeckMode>() == null, what: "the deck saved and the panel closed");
-        Assert.Equal("[1001,1002,1002100]", ServerState("deck/get")["decks"][0]["hs"].ToString(Newtonsoft.Json.Formatting.None));
+        Assert.Equal("[1001100,1002200,1002100]", ServerState("deck/get")["decks"][0]["hs"].ToString(Newtonsoft.Json.Formatting.None));
         Assert.Equal(1, DM.m_RecvUserData.m_nUsedDeck);
     }
 

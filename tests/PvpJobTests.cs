@@ -53,13 +53,13 @@ public class PvpJobTests : GameTest
 
         Assert.True(GlobalUserData.Get().dAI);
         Assert.Equal(9990091, GlobalUserData.Get().aiCode);
-        Assert.Equal(new long[] { 1001, 1002, 1003 }, DataManager.Instance.m_PVP_Enemy_DeckData.m_List_Heroes.Select(h => (long)h.m_nCode));
+        Assert.Equal(new long[] { 1001100, 1002200, 1003100 }, DataManager.Instance.m_PVP_Enemy_DeckData.m_List_Heroes.Select(h => (long)h.m_nCode));
         Assert.Equal(2, Towers(ZALRANEXPlayerType.Player1));
         Assert.Equal(2, Towers(ZALRANEXPlayerType.Player2));
 
         Tap("Button_Hero_Frame_1", "OnClickHeroDepolyBtnHandler");
         Until(() => GameWorld.Get().GetGameManager().CheckHeroInField(ZALRANEXPlayerType.Player1), what: "the deployed hero, its command run on a lockstep turn");
-        Assert.Equal(1001, GameWorld.Get().GetGameManager().GetCurrentHeroByPlayerType(ZALRANEXPlayerType.Player1).lEntityCode);
+        Assert.Equal(1001100, GameWorld.Get().GetGameManager().GetCurrentHeroByPlayerType(ZALRANEXPlayerType.Player1).lEntityCode);
 
         // Time runs out on a tie, so sudden death: the AI's units bring down a tower of ours, which ends the game.
         Until(() => Over, 60f, "the game over");
