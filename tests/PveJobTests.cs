@@ -39,15 +39,37 @@ public class PveJobTests : GameTest
         Until(() => Hud != null && Hud._result_Victory.activeSelf, 60f, "the victory");
         Assert.Equal(PVESTEPENDSTATE.STATE_WIN, PVEGame.Get().pveResultValue);
         Assert.Equal(100, DataManager.Instance.m_RecvStageData.m_Stage_Reward.rg);
-        Assert.Equal(112, DataManager.Instance.m_RecvStageData.m_Stage_Reward.next.s);
+        Assert.Equal(121, DataManager.Instance.m_RecvStageData.m_Stage_Reward.next.s);
         Assert.Equal(10100, DataManager.Instance.m_RecvUserData.m_nGold);
         Assert.Contains(111, Me.cls);
-        Assert.Contains(112, Me.ss);
+        Assert.Contains(121, Me.ss);
+        var pve = GameWorld.Get().GetPveInfo();
+        Assert.Equal(1, pve.DoStep);
+        Assert.Equal(3001004, pve.GetBossCode());
 
         Tap("PVEInGameUI", "ClickResultNext");
         Until(() => SceneManager.GetActiveScene().name == "SceneMainMenu" && Panel<UIPanel_MainUI>() != null, 60f, "the lobby");
         Until(() => DataManager.Instance.m_RecvStageData.m_List_ClearStage.Contains(111), what: "the cleared stage");
         Assert.Equal("10,100", Panel<UIPanel_MainUI>().GetComponentsInChildren<UILabel>().First(l => l.gameObject.name == "m_Label_Gold").text);
+
+        // The opened stage is the first of the next act, which that act's button enters.
+        EnterBattle("OnButton_Act2");
+        Assert.Equal(121, Me.stageCode);
+    }
+
+    [Fact]
+    public void HeroSkill_TapCastsIt_AndHitsTheEnemiesAround()
+    {
+        ToLobby();
+        EnterBattle("OnButton_Act1");
+        var hero = GameWorld.Get().GetGameManager().GetUserCurrentHero();
+        long Enemies() => GameWorld.Get().GetGamePlayObjectsByPlayerType(ZALRANEXPlayerType.Player2).OfType<Entity>().Sum(e => e.nCurHP);
+        Until(() => GameWorld.Get().GetGameManager().eGameState == GameManager.GameState.PLAY, what: "the play");
+        long before = Enemies();
+        Tap("Button_Hero_Skill_1", "OnReleaseSkillIcon");
+        Until(() => hero.GetSkillInformation(0).eState == ActiveSkillSlot.SKILL_SLOT_STATE.COOL_TIME, what: "the skill cast and cooling down");
+        // The goblins stand 5000 away, out of the hero's reach: only the skill's strike within 6000 can have hurt them.
+        Assert.True(Enemies() < before);
     }
 
     [Fact]
