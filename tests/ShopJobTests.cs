@@ -190,9 +190,10 @@ public class ShopJobTests : GameTest
         Until(() => Panel<UIPanel_Message_IAA>() != null, what: "the grown gold panel");
         Tap("UIPanel_Message_IAA", "OnButton_ViewAds");
 
-        Until(() => MessageShows("You received 300 gold."), what: "the ad reward");
-        Assert.Equal(10300, DataManager.Instance.m_RecvUserData.m_nGold);
-        Assert.Equal(10300, Me.user.gold);
+        // The ad boosts the grown 300 gold by commonInfo 901's 500 per mille.
+        Until(() => MessageShows("You received 450 gold."), what: "the ad reward");
+        Assert.Equal(10450, DataManager.Instance.m_RecvUserData.m_nGold);
+        Assert.Equal(10450, Me.user.gold);
         Assert.Equal(1, Me.adv.vc);
         Assert.Equal(0, Me.grow.gold);
     }
