@@ -173,7 +173,8 @@ public class GuildExploreSupplyJobTests : GameTest
         int item = DataManager.Instance.m_RecvSupplyData.GetSupplyItemInfo(0).m_ItemID;
 
         Tap("UIListItem_Supply", "OnButton_SupplyEnd");
-        Until(() => Panel<UIPanel_Message>() != null, what: "the refusal");
+        Until(() => Panel<UIPanel_ToastNotice>() != null, what: "the refusal");
+        Assert.NotNull(Panel<UIPanel_Supply>());
         Assert.Null(Panel<UIPanel_Gacha_Result>());
         Assert.Equal(item, DataManager.Instance.m_RecvSupplyData.GetSupplyItemInfo(0).m_ItemID);
     }

@@ -92,8 +92,10 @@ public class MailMissionJobTests : GameTest
         int gold = DataManager.Instance.m_RecvUserData.m_nGold;
 
         cell.OnButton_MissionComplete();
-        Until(() => Panel<UIPanel_Message>() != null, what: "the refusal");
-        Assert.Equal("This is not allowed right now.", Panel<UIPanel_Message>().m_Label_Message.text);
+        // errorInfo 103's process is guide: a toast, the user stays on the missions.
+        Until(() => Panel<UIPanel_ToastNotice>() != null, what: "the refusal");
+        Assert.Contains("This is not allowed right now.", GameHost.Show());
+        Assert.NotNull(Panel<UIPanel_Mission>());
         Assert.Equal(gold, DataManager.Instance.m_RecvUserData.m_nGold);
         Assert.Empty(DataManager.Instance.m_RecvMissionData.m_Daily_Mission_Complete);
     }
