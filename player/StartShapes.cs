@@ -8,7 +8,7 @@ public static partial class PrefabShapes
     {
         Child("LoadingSceneDescription", "Label_Name", "UILabel"),
         Child("LoadingSceneDescription", "Label_Text", "UILabel"),
-        Values("LoadingScene", c => ((LoadingScene)c).m_longCharacterCode = new long[] { 1001, 1002, 1003 }),
+        Values("LoadingScene", c => ((LoadingScene)c).m_longCharacterCode = new long[] { 1001100, 1002200, 1003100 }),
         // The lobby's nine hints (gold full, free gacha, world map, mission, supply, hero, unit, guild, AI battle), each fading in by a TweenAlpha.
         Values("UIPanel_MainUI", c => ((UIPanel_MainUI)c).m_ConditionalHelp_Obj = Enumerable.Range(0, 9).Select(i =>
         {
