@@ -231,30 +231,12 @@ public class GameNetworkDebug : MonoBehaviour
     
     public void SaveReplay()
     {
-        string strReplayName;
-
-        if (GameWorld.Get()._singleTestMode == true)
-        {
-            strReplayName = "SingleTest_" + System.DateTime.Now.ToString("MM_dd_hh_mm_ss") + ".bytes";
-            
-        }
-        else
-        {
-            // The replay file name comes from the user name and local time in a 12-hour format
-            // without AM/PM, so two saves twelve hours apart in the same second share a name.
-            strReplayName = DataManager.Instance.m_RecvUserData.m_strUserName + "_" + System.DateTime.Now.ToString("MM_dd_hh_mm_ss") + ".bytes";
-
-        }
-       
-
-
-        GameWorldInterface.Get().SaveReplayData();
+        // The upload reads the file under the name and folder SaveReplayData wrote it to.
+        string strReplayName = GameWorldInterface.Get().SaveReplayData();
 
         panelCommon.AddString("SaveComplete!!!");
 
-        // The uploaded path is built here independently of SaveReplayData, so it only uploads if
-        // that call wrote a file with this same name under _strBaseDataPath.
-        UploadFile(FileManager._strBaseDataPath + strReplayName, m_URL);
+        UploadFile(FileManager._strReplayDataPath + strReplayName, m_URL);
 
     }
 

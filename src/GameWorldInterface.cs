@@ -1322,7 +1322,7 @@ public class GameWorldInterface : MonoBehaviour
     #region REPLAY
     public string SaveFileName;
 
-    public void SaveReplayData()
+    public string SaveReplayData()
     {
         byte[] zipData;
 
@@ -1357,6 +1357,7 @@ public class GameWorldInterface : MonoBehaviour
         {
             bw.Write(zipData);
         });
+        return strFileName;
     }
 
     public void LoadGame(string strFileName)

@@ -370,6 +370,10 @@ public class PVPResultSaveData
         isSD = true;
     }
 
+    // A record read back from the history runs no constructor: it sets the slot count it was written with.
+    [System.Runtime.Serialization.OnDeserialized]
+    void OnDeserialized(System.Runtime.Serialization.StreamingContext context) { unitSlot = uDmg.Length / 2; }
+
     /// <summary>
     /// Default of 5 also matches the value used when there is no GameWorld or in single test mode.
     /// </summary>

@@ -1247,6 +1247,8 @@ public class UIPanel_DetailResult : UI_Panel
         m_Label_EnemyID_ai.text = string.Empty;
         m_ResultData = null;
         m_SaveData = data;
+        // Opened from the history in the lobby (no GameWorld, so 5 from OnAwake): the record's own slot count.
+        unitSlot = data.uDmg.Length / 2;
 
         m_BackGround.SetActive(true);
         m_OutSide.SetActive(true);

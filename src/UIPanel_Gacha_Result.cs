@@ -20,6 +20,7 @@ public class UIPanel_Gacha_Result : UI_Panel
     private bool m_bFreeGacha = false;
     private bool m_bSkip = false;
     private int m_Step = 0;
+    private RecvHeroInfo m_MadeHero = null;
 
     protected override void OnAwake()
     {
@@ -121,6 +122,7 @@ public class UIPanel_Gacha_Result : UI_Panel
         Begin(false, false);
         AddHero(hero);
         Show();
+        m_MadeHero = DataManager.Instance.m_RecvHeroData.GetRecvHeroInfo(hero.c);
     }
 
     public void SetEnchantHeroInfo(RecvHeroInfo heroInfo)
@@ -149,6 +151,10 @@ public class UIPanel_Gacha_Result : UI_Panel
         else
         {
             SetVisible(false);
+            // A made hero's result stands in for hero management, which the make hid: it comes back on
+            // that hero, as UIPanel_HeroEnchant.OnButton_Close brings it back.
+            if (m_MadeHero != null)
+                UI.SetVisiblePanel<UIPanel_HeroManage>(true, panel => { panel.SetReload(true); panel.SetHeroInfo(m_MadeHero, false, false); });
         }
     }
 
@@ -166,6 +172,7 @@ public class UIPanel_Gacha_Result : UI_Panel
         m_bFreeGacha = freeGacha;
         m_bSkip = false;
         m_Step = 0;
+        m_MadeHero = null;
         m_Group_Button.SetActive(false);
     }
 

@@ -73,7 +73,8 @@ public class HeroJobTests : HeroJobBase
 
         Tap("UIPanel_Gacha_Result", "ViewItemSkip");
         Tap("UIPanel_Gacha_Result", "ViewItemSkip");
-        OpenHeroManage();
+        // The make hid hero management for its result: closing the result brings it back on the made hero.
+        Until(() => Panel<UIPanel_HeroManage>() is { } manage && manage.IsVisible() && Field<RecvHeroInfo>(manage, "m_SelectHero")?.m_nCode == 1004100, what: "hero management on the made hero");
         TapCell<UIListItem_Hero>(c => Field<RecvHeroInfo>(c, "m_HeroInfo")?.m_nCode == 1004100, "OnButton_InsertHero");
         Tap("UIPanel_HeroManage", "OnButton_Enchant");
         Until(() => Panel<UIPanel_HeroEnchant>()?.m_Label_NeedGold.text == "1,000", what: "the enchant panel");

@@ -87,18 +87,31 @@ public class PvpJobTests : GameTest
     {
         FindAiMatch();
         Until(() => SceneManager.GetActiveScene().name == "SceneGamePlay" && GameWorld.Get()?.GetGameManager()?.eGameState == GameManager.GameState.PLAY, what: "the battle");
+        Tools.Run("GameNetworkDebug", new string[0]);
+        Tap("GameNetworkDebug", "SaveReplay");
+        Until(() => Server.Uploads.Count == 1, what: "the debug tool's replay at upload.php");
         Until(() => Over, 60f, "the game over");
         int endTime = GameWorld.Get().GetGamePlayProcessTime();
+        // The enemy's top damage dealer, which the history's detail shows.
+        GameWorld.Get().m_PVPResultData.GetMaxDmg(false, out int top, out bool topHero);
+        InGameDeckData enemyDeck = GameWorld.Get().GetInGamePlayerManager(GameWorld.Get().GetEnemyUserType()).GetDeckData();
+        string enemyTop = topHero ? "Square_" + enemyDeck.m_listHero[top].GetModelName() : enemyDeck.m_listUnit[top].GetModelName();
         long[] hp = GameWorld.Get().GetGamePlayObjectsByPlayerType(ZALRANEXPlayerType.Player2).OfType<Entity>().Select(e => e.nCurHP).ToArray();
         string file = DataManager.Instance.m_RecvUserData.m_strUserName + "_" + GlobalUserData.Get().lPVPGameID + "_";
-        Assert.Single(Directory.GetFiles(Path.Combine(Application.persistentDataPath, "Replay"), file + "*.bytes"));
+        string replay = Assert.Single(Directory.GetFiles(Path.Combine(Application.persistentDataPath, "Replay"), file + "*.bytes"));
+        Assert.Equal(replay, Server.Uploads[0].name);
         CloseResult();
 
         Tap("UIPanel_MainUI", "OnButton_Battle");
         Until(() => Panel<UIPanel_PVPBattleLobby>() != null, what: "the PVP lobby");
+        // As in a new process, where no result record was built yet: the history's records keep the slot count they were written with.
+        typeof(PVPResultSaveData).GetField("unitSlot", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 5);
         Tap("UIPanel_PVPBattleLobby", "OnButton_PVPResult");
         Until(() => Panel<UIListItem_Score>() != null, what: "the battle history's entry");
         Assert.Single(GameHost.Objects().Where(go => go.activeInHierarchy && go.GetComponent<UIListItem_Score>() != null));
+        Tap("UIListItem_Score", "OnButton_Detail");
+        Until(() => Panel<UIPanel_DetailResult>() != null, what: "the history's detailed result");
+        Assert.Equal(enemyTop, Panel<UIPanel_DetailResult>().m_Sprite_EnemyMaxDamage.spriteName);
         Tap("UIListItem_Score", "OnButton_Replay");
         Until(() => SceneManager.GetActiveScene().name == "SceneGameReplay" && GameWorld.Get()?.GetGameManager()?.eGameState == GameManager.GameState.PLAY, what: "the replay");
         Tap("UIInGameReplayControl", "PlaySpeedBtnHandler");
