@@ -193,7 +193,7 @@ public class UIListItem_Aibattle : UIReuseScrollViewCell {
 			{
 				UI.OpenMessageBox_Reset(10000,
 					LocalizationManager.Instance.GetTextValue(2326, LanguageDefine.Type.Common, LanguageDefine.StringType.name) + "\n"
-					+ LocalizationManager.Instance.GetTextValue(2324, LanguageDefine.Type.Common, LanguageDefine.StringType.name),
+					+ string.Format(LocalizationManager.Instance.GetTextValue(2324, LanguageDefine.Type.Common, LanguageDefine.StringType.name), stage.resetCountMax - m_reset),
 					needDia, m_usedHeros, (state) =>
 					{
 						if (state == true)

@@ -924,8 +924,8 @@ public class UIPanel_DeckMode : UI_Panel
                 }
             }
 
-            // The label keys match the sort modes: hero 0 to 4 use 112, 110, 117, 11, 24, and unit
-            // 0 to 5 use 114, 113, 110, 117, 11, 24.
+            // The label keys match the sort modes: hero 0 to 4 use 112, 110, 117, 11, 30, and unit
+            // 0 to 5 use 114, 113, 110, 117, 11, 30.
             if (OptionManager.Sort_DeckMode_Hero.Equals(0))
                 m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(112, LanguageDefine.Type.Common);
             else if (OptionManager.Sort_DeckMode_Hero.Equals(1))
@@ -935,7 +935,7 @@ public class UIPanel_DeckMode : UI_Panel
             else if (OptionManager.Sort_DeckMode_Hero.Equals(3))
                 m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(11, LanguageDefine.Type.Common);
             else if (OptionManager.Sort_DeckMode_Hero.Equals(4))
-                m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(24, LanguageDefine.Type.Common);
+                m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(30, LanguageDefine.Type.Common);
         }
         else if (m_Object_UnitGrid.activeSelf)
         {
@@ -966,7 +966,7 @@ public class UIPanel_DeckMode : UI_Panel
             else if (OptionManager.Sort_DeckMode_Unit.Equals(4))
                 m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(11, LanguageDefine.Type.Common);
             else if (OptionManager.Sort_DeckMode_Unit.Equals(5))
-                m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(24, LanguageDefine.Type.Common);
+                m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(30, LanguageDefine.Type.Common);
         }
     }
     //--------------------------------------------------------------------------
@@ -1009,7 +1009,7 @@ public class UIPanel_DeckMode : UI_Panel
                 else if (OptionManager.Sort_DeckMode_Hero.Equals(3))
                     m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(11, LanguageDefine.Type.Common);
                 else if (OptionManager.Sort_DeckMode_Hero.Equals(4))
-                    m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(24, LanguageDefine.Type.Common);
+                    m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(30, LanguageDefine.Type.Common);
             }
         }
         else if (m_Object_UnitGrid.activeSelf)
@@ -1047,7 +1047,7 @@ public class UIPanel_DeckMode : UI_Panel
                 else if (OptionManager.Sort_DeckMode_Unit.Equals(4))
                     m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(11, LanguageDefine.Type.Common);
                 else if (OptionManager.Sort_DeckMode_Unit.Equals(5))
-                    m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(24, LanguageDefine.Type.Common);
+                    m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(30, LanguageDefine.Type.Common);
             }
         }
     }
@@ -1286,7 +1286,7 @@ public class UIPanel_DeckMode : UI_Panel
                 }
             }
 
-            m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(24, LanguageDefine.Type.Common);
+            m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(30, LanguageDefine.Type.Common);
         }
         else if (m_Object_UnitGrid.activeSelf)
         {
@@ -1340,7 +1340,7 @@ public class UIPanel_DeckMode : UI_Panel
                 }
             }
 
-            m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(24, LanguageDefine.Type.Common);
+            m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(30, LanguageDefine.Type.Common);
         }
         else if (m_Object_UnitGrid.activeSelf)
         {
@@ -1361,7 +1361,7 @@ public class UIPanel_DeckMode : UI_Panel
                 }
             }
 
-            m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(24, LanguageDefine.Type.Common);
+            m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(30, LanguageDefine.Type.Common);
         }
 
         m_Group_Sort_Hero.SetActive(false);

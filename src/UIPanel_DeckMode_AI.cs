@@ -975,7 +975,7 @@ public class UIPanel_DeckMode_AI : UI_Panel
             }
             else if (OptionManager.Sort_DeckMode_Hero.Equals(4))
             {
-                m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(24);
+                m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(30);
             }
         }
         else if (m_Object_UnitGrid.activeSelf)
@@ -1016,7 +1016,7 @@ public class UIPanel_DeckMode_AI : UI_Panel
             }
             else if (OptionManager.Sort_DeckMode_Unit.Equals(5))
             {
-                m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(24);
+                m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(30);
             }
         }
     }
@@ -1068,7 +1068,7 @@ public class UIPanel_DeckMode_AI : UI_Panel
                 }
                 else if (OptionManager.Sort_DeckMode_Hero.Equals(4))
                 {
-                    m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(24);
+                    m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(30);
                 }
             }
         }
@@ -1116,7 +1116,7 @@ public class UIPanel_DeckMode_AI : UI_Panel
                 }
                 else if (OptionManager.Sort_DeckMode_Unit.Equals(5))
                 {
-                    m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(24);
+                    m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(30);
                 }
             }
         }
@@ -1335,7 +1335,7 @@ public class UIPanel_DeckMode_AI : UI_Panel
                     m_Object_Hero_SortCheck[i].SetActive(false);
                 }
             }
-            m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(24);
+            m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(30);
         }
         else if (m_Object_UnitGrid.activeSelf)
         {
@@ -1387,7 +1387,7 @@ public class UIPanel_DeckMode_AI : UI_Panel
                     m_Object_Hero_SortCheck[i].SetActive(false);
                 }
             }
-            m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(24);
+            m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(30);
         }
         else if (m_Object_UnitGrid.activeSelf)
         {
@@ -1407,7 +1407,7 @@ public class UIPanel_DeckMode_AI : UI_Panel
                     m_Object_Unit_SortCheck[i].SetActive(false);
                 }
             }
-            m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(24);
+            m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(30);
         }
         m_Group_Sort_Hero.SetActive(false);
         m_Group_Sort_Unit.SetActive(false);

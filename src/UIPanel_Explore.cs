@@ -395,7 +395,7 @@ public class UIPanel_Explore : UI_Panel
 		}
 		else if (OptionManager.Sort_DeckMode_Hero.Equals(4))
 		{
-			m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(24);
+			m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(30);
 		}
 	}
 
@@ -555,7 +555,7 @@ public class UIPanel_Explore : UI_Panel
 			}
 			else if (OptionManager.Sort_DeckMode_Hero.Equals(4))
 			{
-				m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(24);
+				m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(30);
 			}
 		}
 	}
@@ -673,7 +673,7 @@ public class UIPanel_Explore : UI_Panel
 				m_Object_Hero_SortCheck[i].SetActive(false);
 			}
 		}
-		m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(24);
+		m_Label_Sort.text = LocalizationManager.Instance.GetTextValue(30);
 		m_Group_Sort_Hero.SetActive(false);
 	}
 

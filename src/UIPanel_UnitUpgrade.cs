@@ -368,7 +368,7 @@ public class UIPanel_UnitUpgrade : UI_Panel
 			fee.Add(cash);
 
 			{
-				UI.OpenMessageBox_UseDia(10000, LocalizationManager.Instance.GetTextValue(20022), (int)m_UpgradeCash, (bool state) =>
+				UI.OpenMessageBox_UseDia(10000, LocalizationManager.Instance.GetTextValue(20107), (int)m_UpgradeCash, (bool state) =>
 					{
 						if (state)
 						{

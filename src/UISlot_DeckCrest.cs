@@ -20,7 +20,7 @@ public class UISlot_DeckCrest : MonoBehaviour
         m_Label_Title.text = string.Empty;
         for (int i = 0; i < m_Label_Info.Length; i++)
         {
-            m_Label_Info[i].text = LocalizationManager.Instance.GetTextValue(20065, LanguageDefine.Type.Common, LanguageDefine.StringType.name);
+            m_Label_Info[i].text = LocalizationManager.Instance.GetTextValue(20106, LanguageDefine.Type.Common, LanguageDefine.StringType.name);
         }
 
         if (m_SlotItem_DeckCrest == null)
@@ -62,7 +62,7 @@ public class UISlot_DeckCrest : MonoBehaviour
     {
         for (int i = 0; i < m_Label_Info.Length; i++)
         {
-            m_Label_Info[i].text = LocalizationManager.Instance.GetTextValue(20065, LanguageDefine.Type.Common, LanguageDefine.StringType.name);
+            m_Label_Info[i].text = LocalizationManager.Instance.GetTextValue(20106, LanguageDefine.Type.Common, LanguageDefine.StringType.name);
             m_Label_Info[i].color = new Color32(168, 168, 168, 255);
         }
 
@@ -87,7 +87,7 @@ public class UISlot_DeckCrest : MonoBehaviour
                 }
                 else
                 {
-                    m_Label_Info[i].text = LocalizationManager.Instance.GetTextValue(20034, LanguageDefine.Type.Common, LanguageDefine.StringType.name);
+                    m_Label_Info[i].text = LocalizationManager.Instance.GetTextValue(20106, LanguageDefine.Type.Common, LanguageDefine.StringType.name);
                 }
             }
         }
@@ -97,7 +97,7 @@ public class UISlot_DeckCrest : MonoBehaviour
     {
         for (int i = 0; i < m_Label_Info.Length; i++)
         {
-            m_Label_Info[i].text = LocalizationManager.Instance.GetTextValue(20065, LanguageDefine.Type.Common, LanguageDefine.StringType.name);
+            m_Label_Info[i].text = LocalizationManager.Instance.GetTextValue(20106, LanguageDefine.Type.Common, LanguageDefine.StringType.name);
             m_Label_Info[i].color = new Color32(168, 168, 168, 255);
         }
 
@@ -119,7 +119,7 @@ public class UISlot_DeckCrest : MonoBehaviour
                 }
                 else
                 {
-                    m_Label_Info[i].text = LocalizationManager.Instance.GetTextValue(20034, LanguageDefine.Type.Common, LanguageDefine.StringType.name);
+                    m_Label_Info[i].text = LocalizationManager.Instance.GetTextValue(20106, LanguageDefine.Type.Common, LanguageDefine.StringType.name);
                 }
 
             }
@@ -128,13 +128,13 @@ public class UISlot_DeckCrest : MonoBehaviour
 
     /// <summary>
     /// Uses static table data instead of owned hero info; heroes missing from the table keep the
-    /// placeholder rather than the 20034 text.
+    /// placeholder.
     /// </summary>
     public void Refresh_DeckCrest(List<long> heroList)
     {
         for (int i = 0; i < m_Label_Info.Length; i++)
         {
-            m_Label_Info[i].text = LocalizationManager.Instance.GetTextValue(20065, LanguageDefine.Type.Common, LanguageDefine.StringType.name);
+            m_Label_Info[i].text = LocalizationManager.Instance.GetTextValue(20106, LanguageDefine.Type.Common, LanguageDefine.StringType.name);
             m_Label_Info[i].color = new Color32(168, 168, 168, 255);
         }
 

@@ -814,7 +814,7 @@ public class UITooltip_HeroInfo : MonoBehaviour {
             // Uses equality with the max level, while the button swap above uses at-or-above.
             if(heroInfo.GetData_Enchant().Equals(CommonDefine.Hero.MaxEnchantLevel()))
             {
-                m_Label_NeedToken.text = LocalizationManager.Instance.GetTextValue(62, LanguageDefine.Type.Common, LanguageDefine.StringType.name);
+                m_Label_NeedToken.text = LocalizationManager.Instance.GetTextValue(20060, LanguageDefine.Type.Common, LanguageDefine.StringType.name);
             }
             else
             {
@@ -823,7 +823,7 @@ public class UITooltip_HeroInfo : MonoBehaviour {
                 {
                     // With no token item the owned count is printed as a red 0.
                     m_Label_NeedToken.text = string.Format("{0} : [DE0000FF]{1}[-] / {2}"
-                    , LocalizationManager.Instance.GetTextValue(60, LanguageDefine.Type.Common, LanguageDefine.StringType.name)
+                    , LocalizationManager.Instance.GetTextValue(20108, LanguageDefine.Type.Common, LanguageDefine.StringType.name)
                     , (0)
                     , heroInfo.GetData_TokenAmount());
                 }
@@ -834,14 +834,14 @@ public class UITooltip_HeroInfo : MonoBehaviour {
                     if (heroInfo.GetData_TokenAmount() <= tokenItemInfo.m_nCount)
                     {
                         m_Label_NeedToken.text = string.Format("{0} : {1} / {2}"
-                        , LocalizationManager.Instance.GetTextValue(60, LanguageDefine.Type.Common, LanguageDefine.StringType.name)
+                        , LocalizationManager.Instance.GetTextValue(20108, LanguageDefine.Type.Common, LanguageDefine.StringType.name)
                         , tokenItemInfo.m_nCount
                         , heroInfo.GetData_TokenAmount());
                     }
                     else
                     {
                         m_Label_NeedToken.text = string.Format("{0} : [DE0000FF]{1}[-] / {2}"
-                        , LocalizationManager.Instance.GetTextValue(60, LanguageDefine.Type.Common, LanguageDefine.StringType.name)
+                        , LocalizationManager.Instance.GetTextValue(20108, LanguageDefine.Type.Common, LanguageDefine.StringType.name)
                         , tokenItemInfo.m_nCount
                         , heroInfo.GetData_TokenAmount());
                     }
@@ -850,7 +850,7 @@ public class UITooltip_HeroInfo : MonoBehaviour {
         }
         if (m_Label_OwnEssence != null)
         {
-            m_Label_OwnEssence.text = string.Format("{0} : {1}", LocalizationManager.Instance.GetTextValue(61, LanguageDefine.Type.Common, LanguageDefine.StringType.name), DataManager.Instance.m_RecvUserData.m_Essence);
+            m_Label_OwnEssence.text = string.Format("{0} : {1}", LocalizationManager.Instance.GetTextValue(105, LanguageDefine.Type.Item, LanguageDefine.StringType.name), DataManager.Instance.m_RecvUserData.m_Essence);
         }
 
         if (TutorialManager.Get() != null)

@@ -66,6 +66,7 @@ public class HeroJobTests : HeroJobBase
         OpenHeroManage();
 
         TapCell<UIListItem_Hero>(c => Field<RecvHeroInfo>(c, "m_HeroInfo")?.m_nCode == 1004100, "OnButton_InsertHero");
+        Assert.Equal("Tokens : 25 / 10", Panel<UITooltip_HeroInfo>().m_Label_NeedToken.text);
         Tap("UITooltip_HeroInfo", "OnButton_HeroMake");
         Until(() => Panel<UIPanel_Gacha_Result>() != null, what: "the made hero");
         Assert.NotNull(DM.m_RecvHeroData.GetRecvHeroInfo(1004100));
@@ -219,6 +220,7 @@ public class HeroJobTests : HeroJobBase
 
         Tap("UIPanel_UnitUpgrade", "OnButton_JustComplete");
         Until(() => Panel<UIPanel_Message_UseGold>() != null, what: "the diamond confirmation");
+        Assert.Equal("Finish the upgrade now with diamonds?", Panel<UIPanel_Message_UseGold>().m_Label_Message.text);
         Tap("UIPanel_Message_UseGold", "OnButton_OK");
         Until(() => Unit(2001102) != null, what: "the upgraded unit");
         Assert.Null(Unit(2001101));
