@@ -881,7 +881,7 @@ public class UIPanel_HeroManage : UI_Panel
 		}
 		else if(OptionManager.Sort_DeckMode_Hero.Equals(4))
 		{
-			m_Label_Hero_Sort.text = LocalizationManager.Instance.GetTextValue(24);
+			m_Label_Hero_Sort.text = LocalizationManager.Instance.GetTextValue(30);
 		}
 
 		m_Group_Hero_Sort.SetActive(false);
@@ -1038,7 +1038,7 @@ public class UIPanel_HeroManage : UI_Panel
 			}
 		}
 
-		m_Label_Hero_Sort.text = LocalizationManager.Instance.GetTextValue(24);
+		m_Label_Hero_Sort.text = LocalizationManager.Instance.GetTextValue(30);
 		m_Group_Hero_Sort.SetActive(false);
 	}
 
