@@ -73,6 +73,7 @@ public class GuildExploreSupplyJobTests : GameTest
         Call("guild/master", other, new { guid, action = 3, param_n = (int)Call("user/get", third)["user"]["uid"] });
         Assert.Equal(3, ((JArray)Call("guild/get", other)["gmlist"]).Count);
         Tap("UIPanel_Guild", "OnButton_Tab_1");
+        Until(() => Visible<UIListItem_GuildUser>(u => u.m_Label_Name.text == "Player3") != null, what: "the third member");
         Tap("UIPanel_Guild", "OnButton_Tab_2");
         Until(() => Visible<UILabel>(l => l.text == "Player1 became a guild officer.") != null, what: "the promotion in the chat");
     }
@@ -194,7 +195,6 @@ public class GuildExploreSupplyJobTests : GameTest
         Assert.Equal(item, DataManager.Instance.m_RecvSupplyData.GetSupplyItemInfo(0).m_ItemID);
 
         // Finished early for one fast ticket (makingInfo 6's default), which the count shows spent.
-        Tap("UIPanel_Message", "OnButton_OK");
         Tap("UIListItem_Supply", "OnButton_SupplyIng");
         Until(() => Panel<UIPanel_Message_UseGold>() != null, what: "the ticket question");
         Tap("UIPanel_Message_UseGold", "OnButton_OK");
