@@ -170,6 +170,7 @@ public class GuildExploreSupplyJobTests : GameTest
         Until(() => Panel<UIPanel_Message_UseGold>() != null, what: "the gold question");
         Tap("UIPanel_Message_UseGold", "OnButton_OK");
         Until(() => DataManager.Instance.m_RecvSupplyData.GetSupplyItemInfo(0).m_ItemID != 0, what: "the supply requested");
+        // makingInfo 1's price.
         Assert.Equal(gold - 1000, DataManager.Instance.m_RecvUserData.m_nGold);
 
         Tap("UIListItem_Supply", "OnButton_SupplyEnd");
@@ -185,7 +186,12 @@ public class GuildExploreSupplyJobTests : GameTest
         Until(() => Panel<UIPanel_Message_UseGold>() != null, what: "the gold question");
         Tap("UIPanel_Message_UseGold", "OnButton_OK");
         Until(() => DataManager.Instance.m_RecvSupplyData.GetSupplyItemInfo(0).m_ItemID != 0, what: "the supply requested");
-        int item = DataManager.Instance.m_RecvSupplyData.GetSupplyItemInfo(0).m_ItemID;
+        var slot = DataManager.Instance.m_RecvSupplyData.GetSupplyItemInfo(0);
+        int item = slot.m_ItemID;
+        // The server's time is the reward's normalListInfo duration (9350001: 1800 s, 9350006: 3600 s), the row the panel's progress reads.
+        Assert.Contains(item, new[] { 9350001, 9350006 });
+        Assert.InRange(slot.m_Duration, (item == 9350001 ? 1800 : 3600) - 5, item == 9350001 ? 1800 : 3600);
+        Assert.InRange(slot.GetPercent(), 0.99, 1);
 
         Tap("UIListItem_Supply", "OnButton_SupplyEnd");
         Until(() => Panel<UIPanel_ToastNotice>() != null, what: "the refusal");
@@ -193,8 +199,7 @@ public class GuildExploreSupplyJobTests : GameTest
         Assert.Null(Panel<UIPanel_Gacha_Result>());
         Assert.Equal(item, DataManager.Instance.m_RecvSupplyData.GetSupplyItemInfo(0).m_ItemID);
 
-        // Finished early for one fast ticket (makingInfo 6's default), which the count shows spent.
-        Tap("UIPanel_Message", "OnButton_OK");
+        // Finished early for one fast ticket (makingInfo 6), which the count shows spent.
         Tap("UIListItem_Supply", "OnButton_SupplyIng");
         Until(() => Panel<UIPanel_Message_UseGold>() != null, what: "the ticket question");
         Tap("UIPanel_Message_UseGold", "OnButton_OK");

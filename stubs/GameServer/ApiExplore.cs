@@ -3,7 +3,7 @@ namespace GameServer;
 
 public partial class Server
 {
-    public int SupplyTime = 3600;
+    public int? SupplyTime;
     public int? ExploreTime;
 
     void RegisterExplore()
@@ -58,11 +58,13 @@ public partial class Server
             // The prices UIPanel_Supply (hero slot: ticket 202, makingInfo 3 and 4) and UIListItem_Supply (makingInfo 1) show.
             var fees = slot.t == 1 ? new[] { (202, 1), (101, Param("makingInfo", 3, 10000)), (102, Param("makingInfo", 4, 10000)) } : new[] { (101, Param("makingInfo", 1, 1000)) };
             Pay(p, fees);
-            var codes = Tables.Codes("gachaInfo");
-            slot.r = codes.Count == 0 ? 1 : (int)codes[random.Next(codes.Count)];
-            // RecvSupplyInfo times the slot by the duration of its reward's row in heroListInfo (hero slot) or normalListInfo.
-            var list = Tables.Rows(slot.t == 1 ? "heroListInfo" : "normalListInfo").FirstOrDefault(x => Tables.Long(x, "reward") == slot.r);
-            slot.d = Now() + (list == null ? SupplyTime : Tables.Int(list, "duration"));
+            // The reward: a row of heroListInfo (hero slot) or normalListInfo by its chance, or any gachaInfo draw without rows.
+            var list = Tables.Rows(slot.t == 1 ? "heroListInfo" : "normalListInfo");
+            var codes = list.Count > 0 ? list.Select(x => Tables.Long(x, "reward")).ToList() : Tables.Codes("gachaInfo");
+            slot.r = codes.Count == 0 ? 1 : (int)Pick(codes, list.Select(x => Tables.Long(x, "chance")).ToList());
+            // RecvSupplyInfo times the slot by the duration of its reward's row.
+            var row = list.FirstOrDefault(x => Tables.Long(x, "reward") == slot.r);
+            slot.d = Now() + (SupplyTime ?? (row == null ? 3600 : Tables.Int(row, "duration")));
             return new { slot = Slots(new[] { slot }), items = p.items, user = Prop(p) };
         };
         apis["supply/extend"] = r =>
