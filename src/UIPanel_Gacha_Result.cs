@@ -112,8 +112,11 @@ public class UIPanel_Gacha_Result : UI_Panel
             AddHero(hero);
         for (int i = 0; i < equipList.Count; i++)
             AddEquip(equipList[i]);
+        // The reply's items set the counts too, so they hold the fast tickets (203) a finish-early
+        // spent, with their new total; those are no reward.
         for (int i = 0; i < itemList.Count; i++)
-            AddItem(itemList[i]);
+            if (itemList[i].c != 203)
+                AddItem(itemList[i]);
         Show();
     }
 

@@ -206,5 +206,9 @@ public class GuildExploreSupplyJobTests : GameTest
         Tap("UIPanel_Message_UseGold", "OnButton_OK");
         Until(() => Panel<UIPanel_Gacha_Result>() != null, what: "the supply's rewards");
         Assert.Equal(2, DataManager.Instance.m_RecvItemData.GetItemInfo(203).m_nCount);
+        // The result lists the draw, not the ticket spent.
+        Until(() => Panel<UIPanel_Gacha_Result>().m_Group_Button.activeSelf, what: "every reward shown");
+        Assert.NotNull(Visible<UIListItem_Item>(c => c.m_Label_ItemName.text != ""));
+        Assert.Null(Visible<UIListItem_Item>(c => c.m_Label_ItemName.text.StartsWith("Instant ticket")));
     }
 }
