@@ -85,6 +85,9 @@ public class HeroJobTests : HeroJobBase
         Assert.Equal(5, Items(6004100));
         Assert.Equal(gold - 1000, DM.m_RecvUserData.m_nGold);
         Until(() => Panel<UIPanel_Gacha_Result>() != null, what: "the enchant result");
+        // The enchant panel reads the next grade's row each frame, and the result's effects run on.
+        GameHost.Frames(120);
+        Assert.Empty(EngineHost.Errors);
     }
 
     [Fact]
