@@ -137,7 +137,7 @@ public static partial class PrefabShapes
                 for (int i = 1; i <= 3; i++)
                     FillSlots(c, "m_Sprite_" + side + "Hero_" + i + "_Enchant", 4);
         }),
-        // The detailed result: four enchant pips per hero, a framed slot per deck unit (the table's count) on each side, and its graphs' bars:
+        // The detailed result: four enchant pips per hero, a framed slot with its Fin/MVP marks per deck unit (the table's count) on each side, and its graphs' bars:
         // six for the heroes, one per unit of both sides; four hero pages.
         Values("UIPanel_DetailResult", c =>
         {
@@ -146,7 +146,7 @@ public static partial class PrefabShapes
                     FillSlots(c, "m_" + side + "_Hero" + i + "_Limit", 4);
             int units = Math.Max(5, CommonDefine.CommonInfo.GetDeckUnitSlotCount());
             Lengthen(c, units, "m_Player_Unit_Level", "m_Enemy_Unit_Level", "m_Player_Unit_Icon", "m_Enemy_Unit_Icon", "m_Sprite_PlayerUnit_Icon_u", "m_Sprite_EnemyUnit_Icon_u",
-                "m_Player_Unit_Frame", "m_Enemy_Unit_Frame", "m_Player_Unit_Frame_u", "m_Enemy_Unit_Frame_u");
+                "m_Player_Unit_Frame", "m_Enemy_Unit_Frame", "m_Player_Unit_Frame_u", "m_Enemy_Unit_Frame_u", "m_Player_Unit_Fin", "m_Enemy_Unit_Fin", "m_Player_Unit_MVP", "m_Enemy_Unit_MVP");
             foreach (string frames in new[] { "m_Player_Unit_Frame", "m_Enemy_Unit_Frame", "m_Player_Unit_Frame_u", "m_Enemy_Unit_Frame_u" })
                 foreach (GameObject frame in (GameObject[])c.GetType().GetField(frames).GetValue(c))
                     if (frame.GetComponent<UISprite>() == null) frame.AddComponent<UISprite>();
@@ -173,6 +173,9 @@ public static partial class PrefabShapes
             }
             if (c.transform.parent == null && c.GetComponent<InGameResourceFactoryItem>() == null && BattlePooled.TryGetValue(c.gameObject.name, out Type type))
                 AddPooled(c.gameObject, type);
+            // The result's today-bonus stars (Resources "UI/UI_InGame_TodayBonusStar" and "_1") carry their script.
+            if (c.transform.parent == null && c.gameObject.name.StartsWith("UI_InGame_TodayBonusStar") && c.GetComponent<UIInGameTodayBonusStar>() == null)
+                EngineHost.FillSerializedFields(c.gameObject.AddComponent<UIInGameTodayBonusStar>());
         }),
     };
 }

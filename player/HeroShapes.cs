@@ -40,6 +40,8 @@ public static partial class PrefabShapes
         Values("UIListItem_Hero", c => ((UIListItem_Hero)c).m_Object_Limit = Objects(c, "m_Object_Limit", 4)),
         Values("UISlotItem_DeckHero", c => ((UISlotItem_DeckHero)c).m_Object_Limit = Objects(c, "m_Object_Limit", 4)),
         Child("UITooltip_HeroInfo", "m_Button_Enchant", "UISprite", "UIButtonScale"),
+        // The hero-token count shows only in the not-owned group.
+        Values("UITooltip_HeroInfo", c => ((UITooltip_HeroInfo)c).m_Label_NeedGetHeroToken.transform.SetParent(((UITooltip_HeroInfo)c).m_Group_NoHero.transform, false)),
         Values("UIPanel_Tooltip_Item", c => ((UIPanel_Tooltip_Item)c).m_Label_HeroStatus = Many<UILabel>(c, "m_Label_HeroStatus", 7)),
         Child("UIPanel_Tooltip_Item", "m_Button_Enchant", "UIButtonScale"),
         Child("UIPanel_Tooltip_Item", "m_Button_Equip", "UIButtonScale"),

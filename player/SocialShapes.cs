@@ -36,6 +36,20 @@ public static partial class PrefabShapes
             p.m_Clear = SocialObjects(c, "Clear", 5);
             p.m_Button_Final.gameObject.AddComponent<UIButtonScale>();
         }),
+        // The notice board: each kind's label and picture sit in its view, each row's title label in its menu (a row cloned past the third is
+        // found by it), and each list label is tapped.
+        Values("UIPanel_Notice_1", c =>
+        {
+            var p = (UIPanel_Notice_1)c;
+            foreach (var (part, view) in new (Component, GameObject)[] { (p.m_Label_Attendance, p.m_Attendance), (p.m_Label_ImageEvent, p.m_Image_Event),
+                (p.m_Texture_ImageEvent, p.m_Image_Event), (p.m_Label_ButtonEvent, p.m_Button_Event), (p.m_Texture_ButtonEvent, p.m_Button_Event), (p.m_Label_TextEvent, p.m_Text_Event) })
+                part.transform.SetParent(view.transform, false);
+            for (int i = 0; i < p.m_Group_Menu.Length; i++)
+            {
+                p.m_Group_Text_bt[i].transform.SetParent(p.m_Group_Menu[i].transform, false);
+                p.m_Group_Text_bg[i].gameObject.AddComponent<UIEventTrigger>();
+            }
+        }),
         Values("UIPanel_PVPRanking", c => ((UIPanel_PVPRanking)c).m_Prefabs_Ranking = Resources.Load<GameObject>("UI/OutGame/UIListItem_PVPRanking")),
         Values("UIPanel_PVPRanking_Info", c => SocialChildren<UILabel>(((UIPanel_PVPRanking_Info)c).m_Button_Edit.transform, "Label", 1)),
         // The clan panel's tab labels sit on their buttons and its views in their tab groups; in the info tab, the clan's info and the master's settings in their own groups.
