@@ -71,6 +71,12 @@ public static partial class PrefabShapes
                 info.m_Label_Notice_Master, info.m_Input_Info_Master, info.m_Input_Notice_Master })
                 part.transform.SetParent(p.m_Group_GuildSetting.transform, false);
         }),
+        // A supply draw cell's payment offers: icon, title and cost.
+        Values("UIListItem_Supply", c =>
+        {
+            foreach (GameObject pay in ((UIListItem_Supply)c).paymentType)
+                Kids(pay.transform, "Sprite_Gold/icon:UISprite", "Label_Title:UILabel", "Sprite_Gold/costLabel:UILabel");
+        }),
         Values("UIPanel_Explore", c => EngineHost.FillSerializedFields(((UIPanel_Explore)c).m_Object_HeroGrid.AddComponent<UIReuseGrid>())),
         Values("UISlot_DeckHero", c =>
         {
