@@ -169,6 +169,10 @@ public class LobbyJobTests : GameTest
         ToLobby();
         Until(() => Panel<UIPanel_Notice_1>() != null, what: "the notice board");
         Assert.Equal("Daily check-in", Panel<UIPanel_Notice_1>().m_Label_Attendance.text);
+        // Past the third, a notice's row is a copy of the first, under its own title.
+        DataManager.Instance.m_RecvUserData.m_NoticeList.Add(new NoticeInfo { c = 9, t = "notice", m = -1, o = 20, ltc = 10000, l = 9990210, tag = "" });
+        Tap("UIPanel_Notice_1", "OnButton_Click");
+        Assert.Equal("Notice", Panel<UIPanel_Notice_1>().m_Group_Text.GetComponentInChildren<UILabel>().text);
         // The start file's notice and a package notice follow the attendance, each under its title.
         Assert.Equal(new[] { "Daily check-in", "Notice" }, Panel<UIPanel_Notice_1>().m_Group_Text_bt.Take(2).Select(l => l.text));
         Tap("UIPanel_Notice_1", "OnButton_Group2");
