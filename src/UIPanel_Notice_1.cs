@@ -438,7 +438,7 @@ public class UIPanel_Notice_1 : UI_Panel
                         // Each cloned row is moved down one row-pitch per slot from the template,
                         // so clone i sits at slot i + 3, right below the three fixed rows.
                         m_Group_Menu2[i].transform.position -= new Vector3(0f, 0.25833333f * (i + 3));
-                        m_Group_Text_bt2[i] = m_Group_Menu2[i].GetComponentInChildren<UILabel>();
+                        m_Group_Text_bt2[i] = m_Group_Menu2[i].GetComponentInChildren<UILabel>(true);
                         m_Group_Text_bg2[i] = Instantiate(m_Group_Text_bg[0], m_Group_Text.transform) as UILabel;
                         m_Group_Text_bg2[i].gameObject.SetActive(true);
                         m_Group_Text_bg2[i].transform.position -= new Vector3(0f, 0.25833333f * (i + 3));

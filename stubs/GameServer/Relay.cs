@@ -312,10 +312,9 @@ public partial class Server
         v.ogr = v.grd;
         v.ohr = v.hnr;
         var row = Tables.Row("pvpInfo", v.grd);
-        // The enemy's points as its own game over changes them (against the server's AI the client makes up its own).
-        var enemyRow = Tables.Row("pvpInfo", seat?.EnemyGrade ?? 0);
+        // The enemy's points by the client's own rule (RecvPvpInfo.SetData): a win takes 10 from a grade above 1, down to 100; a loss gives it 10.
         v.oow = seat?.EnemyWp ?? 0;
-        v.onw = result == 1 ? Math.Max(0, v.oow - (enemyRow == null ? 5 : Tables.Int(enemyRow, "loseHp"))) : result == 0 ? v.oow + (enemyRow == null ? 10 : Tables.Int(enemyRow, "winHp")) : v.oow;
+        v.onw = result == 1 ? (seat?.EnemyGrade == 1 ? v.oow : Math.Max(100, v.oow - 10)) : result == 0 ? v.oow + 10 : v.oow;
         v.ogd = Grade(v.onw);
         var honor = 0;
         v.rwg = v.prw = v.dhg = v.dtg = 0;
