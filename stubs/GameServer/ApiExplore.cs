@@ -85,13 +85,13 @@ public partial class Server
             var slot = SupplyOf(p, r.Int("slot"));
             if (slot.r == 0)
                 throw new ApiError(ErrState, "slot empty");
-            var ticket = Param("makingInfo", slot.t == 1 ? 7 : 6, slot.t == 1 ? 10 : 1);
-            if (slot.d > Now())
+            var early = slot.d > Now();
+            if (early)
             {
                 // Finishing early costs makingInfo 6 (7 for the hero slot) fast tickets (203).
                 if (r.Fees().Count == 0)
                     throw new ApiError(ErrState, "supply not done");
-                Pay(p, new[] { (203, ticket) });
+                Pay(p, new[] { (203, Param("makingInfo", slot.t == 1 ? 7 : 6, slot.t == 1 ? 10 : 1)) });
             }
             var g = slot.t == 0 ? Draw(p, slot.r) : new Grant();
             var heroes = Tables.Codes("heroInfo").Where(c => p.heroes.All(h => h.c != c)).ToList();
@@ -101,7 +101,7 @@ public partial class Server
             slot.d = 0;
             Count(p, "supply");
             // The items whose counts changed: those gained and the fast ticket spent, each with its new total.
-            var items = g.items.Union(p.items.Where(i => i.c == 203 && r.Fees().Count > 0)).ToList();
+            var items = g.items.Union(p.items.Where(i => early && i.c == 203)).ToList();
             return new { slot = Slots(new[] { slot }), items, equips = g.equips, hero = g.hero ?? new HeroInfo() };
         };
     }
