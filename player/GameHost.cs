@@ -23,12 +23,13 @@ public static class GameHost
         boot.AddComponent<GameFramework>();
         PrefabShapes.Apply(boot);
 
-        // What the boot scene's inspector holds: this machine's servers ("local", "local2" ...), no patching, no asset bundles.
+        // What the boot scene's inspector holds: this machine's servers ("local", "local2" ..., each its own cdn), the table and
+        // language patch on, no asset bundles (the project has none).
         for (int i = 0; i < serverUrls.Length; i++)
-            DataManager.Instance.m_Server_List.servers.Add(new Server_Info { name = i == 0 ? "local" : "local" + (i + 1), game = serverUrls[i], cdn = serverUrls[i] });
+            DataManager.Instance.m_Server_List.servers.Add(new Server_Info { name = i == 0 ? "local" : "local" + (i + 1), game = serverUrls[i], cdn = serverUrls[i].TrimEnd('/') });
         ResourceManager.Get().m_UseAssetBundle = false;
-        ResourceManager.Get().m_UseTablePatch = false;
-        ResourceManager.Get().m_UseLanguagePatch = false;
+        ResourceManager.Get().m_UseTablePatch = true;
+        ResourceManager.Get().m_UseLanguagePatch = true;
 
         SceneManager.LoadScene("SceneLogin");
         Frames(2);
@@ -67,11 +68,11 @@ public static class GameHost
         popups[which] = text;
     }
 
-    // Runs frames as a user waits: while the busy indicator shows, and then a little more.
+    // Runs frames as a user waits: while the busy indicator or the start's progress shows (until a question, the terms or the login), and then a little more.
     public static void Settle()
     {
         Frames(60);
-        RunUntil(() => Find<UIPanel_Indicator>() == null, 15f);
+        RunUntil(() => Find<UIPanel_Indicator>() == null && (LoadingManager.Get() == null || LoadingManager.Get().m_Login || Find<UIPanel_SelectServer>() != null || Find<UIPanel_Policy>() != null || Find<UIPanel_Message>() != null), 60f);
         Frames(30);
     }
 
@@ -138,8 +139,8 @@ public static class GameHost
         sb.AppendLine("scene: " + SceneManager.GetActiveScene().name);
         if (Find<GameWorldInterface>() != null && GameWorld.Get()?.GetGameManager() != null)
             sb.AppendLine("battle: " + GameWorld.Get().GetGameManager().eGameState);
-        // The panels, the battle's result screen and clock, the PVE battle screen with its result group and pause panel, and the lobby's server notice while its box shows.
-        var sections = Objects().SelectMany(go => go.GetComponents<UI_Panel>().Cast<MonoBehaviour>().Concat(go.GetComponents<UIInGameResult>().Where(r => r.m_Group_Result.activeInHierarchy))
+        // The panels, the start's progress until the login, the battle's result screen and clock, the PVE battle screen with its result group and pause panel, and the lobby's server notice while its box shows.
+        var sections = Objects().SelectMany(go => go.GetComponents<UI_Panel>().Cast<MonoBehaviour>().Concat(go.GetComponents<LoadingManager>().Where(l => !l.m_Login)).Concat(go.GetComponents<UIInGameResult>().Where(r => r.m_Group_Result.activeInHierarchy))
                 .Concat(go.GetComponents<UIInGameTimer>()).Concat(go.GetComponents<PVEInGameUI>()).Concat(go.GetComponents<PVEPause>()).Concat(go.GetComponents<AlertNotice>().Where(a => a.box.activeInHierarchy)))
             .SelectMany(p => p is PVEInGameUI pve ? new[] { (p.GetType().Name, p.transform), ("Group_Victory", pve._result_Victory.transform), ("Group_Defeat", pve._result_Defeat.transform) } : new[] { (p.GetType().Name, p.transform) })
             .Where(s => s.Item2.gameObject.activeInHierarchy).ToList();

@@ -10,8 +10,8 @@ public static class Program
         string[] servers = args.Select((a, i) => a == "--server" && i + 1 < args.Length ? args[i + 1] : null).Where(s => s != null).ToArray();
         GameHost.Passing = Console.WriteLine;
         GameHost.Boot(servers.Length > 0 ? servers : new[] { "http://127.0.0.1:8000/" });
-        // The start is over when the terms, the login screen or a message (no server, maintenance) shows, and has filled in.
-        GameHost.RunUntil(() => GameHost.Find<UIPanel_Policy>() != null || GameHost.Find<UIPanel_Login>() != null || GameHost.Find<UIPanel_Message>() != null, 30f);
+        // The start is over when the terms, the login screen or a message (the patch's download question, no server, maintenance) shows, and has filled in.
+        GameHost.RunUntil(() => GameHost.Find<UIPanel_Policy>() != null || GameHost.Find<UIPanel_Login>() != null || GameHost.Find<UIPanel_Message>() != null || GameHost.Find<UIPanel_SelectServer>() != null, 30f);
         GameHost.Settle();
         Console.WriteLine("commands: tap <panel or object> <method> [args] | show | frames <n> | tool <Name> [args] | quit");
         string line;

@@ -175,14 +175,8 @@ public static class Tools
         return table + " (" + type + "): " + new FileInfo(outFile).Length + " bytes to " + outFile + "\n";
     }
 
-    // FileCheck reads the downloaded tables: the shipped ones are put where the table patch leaves them, then it starts.
-    public static FileCheck PlaceFileCheck()
-    {
-        Directory.CreateDirectory(FileManager._strTableDataPath);
-        foreach (string file in Directory.GetFiles(Path.Combine(EngineHost.ResourcesRoot, "Table"), "*.bytes"))
-            File.Copy(file, FileManager.Get().GetTablePath(Path.GetFileNameWithoutExtension(file)), true);
-        return Existing<FileCheck>() ?? Place<FileCheck>("FileCheck");
-    }
+    // FileCheck reads the tables the start's table patch downloaded.
+    public static FileCheck PlaceFileCheck() => Existing<FileCheck>() ?? Place<FileCheck>("FileCheck");
 
     // The tool's inspector: its fields, and the labels under it.
     public static string Describe(Component tool)

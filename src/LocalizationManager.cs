@@ -397,6 +397,9 @@ public class LocalizationManager : MonoBehaviour
             LanguageInfo langInfo = languageFileList[i];
 
             string path = Application.streamingAssetsPath + @"/" + langInfo.fileName;
+            // With the language patch on, the copy Patcher downloaded (FileManager.SaveLanguage) is read once it is there.
+            if (ResourceManager.Get() != null && ResourceManager.Get().m_UseLanguagePatch && File.Exists(FileManager._strLanguageDataPath + langInfo.fileName))
+                path = FileManager._strLanguageDataPath + langInfo.fileName;
 
             using (WWW www = new WWW(path.Contains("://") == true ? path : "file:///" + path))
             {

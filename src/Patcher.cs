@@ -1171,6 +1171,7 @@ public class Patcher : MonoBehaviour
 		strint data;
 		data=new strint();
 			data.strEvent = "achievementMissionInfo"; data.nValue = 16384; FileList.Add(data);
+			data.strEvent = "achievementType"; data.nValue = 1024; FileList.Add(data);
 			data.strEvent = "actInfo"; data.nValue = 2048; FileList.Add(data);
 			data.strEvent = "aiDeckInfo"; data.nValue = 32768; FileList.Add(data);
 			data.strEvent = "aiInfo"; data.nValue = 8192; FileList.Add(data);
@@ -1200,6 +1201,7 @@ public class Patcher : MonoBehaviour
 			data.strEvent = "gachaInfo"; data.nValue = 1024; FileList.Add(data);
 			data.strEvent = "helpCategoryInfo"; data.nValue = 2048; FileList.Add(data);
 			data.strEvent = "helpInfo"; data.nValue = 16384; FileList.Add(data);
+			data.strEvent = "helpToolCategoryInfo"; data.nValue = 1024; FileList.Add(data);
 			data.strEvent = "helpToolInfo"; data.nValue = 16384; FileList.Add(data);
 			data.strEvent = "heroInfo"; data.nValue = 131072; FileList.Add(data);
 			data.strEvent = "heroListInfo"; data.nValue = 2048; FileList.Add(data);
@@ -1219,6 +1221,7 @@ public class Patcher : MonoBehaviour
 			data.strEvent = "profileInfo"; data.nValue = 2048; FileList.Add(data);
 			data.strEvent = "pvpInfo"; data.nValue = 65536; FileList.Add(data);
 			data.strEvent = "rewardInfo"; data.nValue = 256; FileList.Add(data);
+			data.strEvent = "runeTableInfo"; data.nValue = 1024; FileList.Add(data);
 			data.strEvent = "scriptInfo"; data.nValue = 65536; FileList.Add(data);
 			data.strEvent = "seasonMissionInfo"; data.nValue = 4096; FileList.Add(data);
 			data.strEvent = "shopConditionInfo"; data.nValue = 2048; FileList.Add(data);
@@ -1238,6 +1241,8 @@ public class Patcher : MonoBehaviour
 			data.strEvent = "stageInfo"; data.nValue = 8192; FileList.Add(data);
 			data.strEvent = "stepInfo"; data.nValue = 8192; FileList.Add(data);
 			data.strEvent = "structureInfo"; data.nValue = 65536; FileList.Add(data);
+			data.strEvent = "talentInfo"; data.nValue = 1024; FileList.Add(data);
+			data.strEvent = "talentSetInfo"; data.nValue = 1024; FileList.Add(data);
 			data.strEvent = "tapArray"; data.nValue = 512; FileList.Add(data);
 			data.strEvent = "ticketInfo"; data.nValue = 2048; FileList.Add(data);
 			data.strEvent = "tipInfo"; data.nValue = 4096; FileList.Add(data);
@@ -1312,13 +1317,13 @@ public class Patcher : MonoBehaviour
 			data.strEvent = "Language.Mission.Korean"; data.nValue = 12433; FileList.Add(data);
 			data.strEvent = "Language.Mission.Thailand"; data.nValue = 16824; FileList.Add(data);
 			data.strEvent = "Language.Mission.Vietnam"; data.nValue = 11271; FileList.Add(data);
-			data.strEvent = "Language.nation.ChinaS"; data.nValue = 5430; FileList.Add(data);
-			data.strEvent = "Language.nation.ChinaT"; data.nValue = 5430; FileList.Add(data);
-			data.strEvent = "Language.nation.English"; data.nValue = 5430; FileList.Add(data);
-			data.strEvent = "Language.nation.Japan"; data.nValue = 8287; FileList.Add(data);
-			data.strEvent = "Language.nation.Korean"; data.nValue = 6148; FileList.Add(data);
-			data.strEvent = "Language.nation.Thailand"; data.nValue = 10507; FileList.Add(data);
-			data.strEvent = "Language.nation.Vietnam"; data.nValue = 5585; FileList.Add(data);
+			data.strEvent = "Language.Nation.ChinaS"; data.nValue = 5430; FileList.Add(data);
+			data.strEvent = "Language.Nation.ChinaT"; data.nValue = 5430; FileList.Add(data);
+			data.strEvent = "Language.Nation.English"; data.nValue = 5430; FileList.Add(data);
+			data.strEvent = "Language.Nation.Japan"; data.nValue = 8287; FileList.Add(data);
+			data.strEvent = "Language.Nation.Korean"; data.nValue = 6148; FileList.Add(data);
+			data.strEvent = "Language.Nation.Thailand"; data.nValue = 10507; FileList.Add(data);
+			data.strEvent = "Language.Nation.Vietnam"; data.nValue = 5585; FileList.Add(data);
 			data.strEvent = "Language.nickInfo.ChinaS"; data.nValue = 2351; FileList.Add(data);
 			data.strEvent = "Language.nickInfo.ChinaT"; data.nValue = 2351; FileList.Add(data);
 			data.strEvent = "Language.nickInfo.English"; data.nValue = 2351; FileList.Add(data);

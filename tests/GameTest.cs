@@ -58,10 +58,18 @@ public abstract class GameTest : IDisposable
 
     protected static void Tap(string target, string method, params string[] args) => GameHost.Tap(target, method, args);
 
+    // Boot as a start does: a first start asks before it downloads the tables and again before the language files, and the user agrees.
+    protected void Boot()
+    {
+        GameHost.Boot(Url);
+        while (GameHost.RunUntil(() => Panel<UIPanel_SelectServer>() != null || Panel<UIPanel_Policy>() != null || Panel<UIPanel_Login>() != null, 60f) && Panel<UIPanel_SelectServer>() != null)
+            Tap("UIPanel_SelectServer", "OnButton_Message_Yes");
+    }
+
     // Boot to the login screen, the terms accepted.
     protected void ToLogin()
     {
-        GameHost.Boot(Url);
+        Boot();
         Until(() => Panel<UIPanel_Policy>() != null || Panel<UIPanel_Login>() != null, what: "the terms or the login screen");
         if (Panel<UIPanel_Policy>() != null)
             Tap("UIPanel_Policy", "OnButton_PopupOK");

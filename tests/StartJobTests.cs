@@ -5,12 +5,36 @@ using Xunit;
 public class StartJobTests : GameTest
 {
     [Fact]
-    public void Start_LoadsLanguageAndTables_AndShowsTheTerms()
+    public void FirstStart_DownloadsTheTablesAndLanguageFiles_LoadsThem_AndShowsTheTerms()
     {
         GameHost.Boot(Url);
+        Until(() => Panel<UIPanel_SelectServer>() != null, what: "the table download question");
+        Assert.Equal(string.Format(LocalizationManager.Instance.GetTextValue(20103, LanguageDefine.Type.Login, LanguageDefine.StringType.name), Patcher.DownloadTableList().Count, Patcher.DownloadTableList().Sum(t => t.nValue) / 1024f / 1024f),
+            Panel<UIPanel_SelectServer>().m_Label_Message.text);
+        Boot();
         Until(() => Panel<UIPanel_Policy>() != null, what: "the terms");
+        Assert.All(Patcher.DownloadTableList(), t => Assert.True(File.Exists(FileManager.Get().GetTablePath(t.strEvent)), t.strEvent));
+        Assert.All(Patcher.DownloadLanguageList(), l => Assert.True(File.Exists(FileManager.Get().GetLanguagePath(l.strEvent)), l.strEvent));
         Assert.True(TableManager.Get().m_HeroInfoTable.dataMap.Count > 0);
+        Assert.True(TableManager.Get().m_TalentSetInfoTable.dataMap.Count > 0);
         Assert.Equal("1. Terms of Service", LocalizationManager.Instance.GetTextValue(9950000, LanguageDefine.Type.Term, LanguageDefine.StringType.name));
+        Assert.True(GwFileUtil.Instance().CheckInfoFile());
+    }
+
+    [Fact]
+    public void NextStart_DownloadsNothing_WhenTheServersFilesAreUnchanged()
+    {
+        Boot();
+        Until(() => Panel<UIPanel_Policy>() != null, what: "the terms");
+        string heroTable = FileManager.Get().GetTablePath("heroInfo");
+        DateTime written = File.GetLastWriteTimeUtc(heroTable);
+
+        EngineHost.Reset();
+        GameHost.Boot(Url);
+        Until(() => Panel<UIPanel_Policy>() != null || Panel<UIPanel_SelectServer>() != null, what: "the terms on the next start");
+        Assert.Null(Panel<UIPanel_SelectServer>());
+        Assert.Equal(written, File.GetLastWriteTimeUtc(heroTable));
+        Assert.True(TableManager.Get().m_HeroInfoTable.dataMap.Count > 0);
     }
 
     [Fact]
@@ -24,7 +48,7 @@ public class StartJobTests : GameTest
     [Fact]
     public void Terms_Accepted_AreSkippedOnTheNextStart()
     {
-        GameHost.Boot(Url);
+        Boot();
         Until(() => Panel<UIPanel_Policy>() != null, what: "the terms");
         Until(() => Panel<UIListItem_Policy>() != null, what: "the terms list");
         Assert.Equal("1. Terms of Service", Panel<UIListItem_Policy>().m_Label_Policy.text);
@@ -34,7 +58,7 @@ public class StartJobTests : GameTest
         Assert.True(OptionManager.Policy);
 
         EngineHost.Reset();
-        GameHost.Boot(Url);
+        Boot();
         Until(() => Panel<UIPanel_Login>() != null, what: "the login screen on the next start");
         Assert.Null(Panel<UIPanel_Policy>());
     }
@@ -51,7 +75,7 @@ public class StartJobTests : GameTest
         try
         {
             ToLogin();
-            DataManager.Instance.m_Server_List.servers.Add(new Server_Info { name = "second", game = "http://127.0.0.1:" + port + "/", cdn = "" });
+            DataManager.Instance.m_Server_List.servers.Add(new Server_Info { name = "second", game = "http://127.0.0.1:" + port + "/", cdn = "http://127.0.0.1:" + port });
             Tap("UIPanel_Login", "OnButton_ConnectTest");
             Tap("UILogin", "OnClick_Server");
             Until(() => Panel<UIListItem_Server>() != null, what: "the server list");

@@ -12,7 +12,7 @@ public class ToolJobTests : GameTest
 
     void BootToTables()
     {
-        GameHost.Boot(Url);
+        Boot();
         Until(() => TableManager.Get()?.m_HeroInfoTable?.dataMap.Count > 0, what: "the tables");
     }
 

@@ -51,7 +51,7 @@ public class TutorialJobTests : GameTest
     [Fact]
     public void TermsDetail_ShowsThePrivacyText()
     {
-        GameHost.Boot(Url);
+        Boot();
         Until(() => Panel<UIPanel_Policy>() != null, what: "the terms");
         Tap("UIPanel_Policy", "OnButton_DetailView");
         Until(() => Panel<UIPanel_Withdraw>() != null, what: "the terms' text");

@@ -99,6 +99,8 @@ public class TwoPlayerPvpTests : GameTest
         using var b = new PlayerProcess(Url, Path.Combine(dir, "b"));
         foreach (var p in new[] { a, b })
         {
+            p.Send("tap UIPanel_SelectServer OnButton_Message_Yes");
+            p.Send("tap UIPanel_SelectServer OnButton_Message_Yes");
             p.Send("tap UIPanel_Policy OnButton_PopupOK");
             p.Send("tap UIPanel_Login OnButton_ConnectGuest");
         }

@@ -12,8 +12,8 @@ public partial class Server
     {
         apis["game/metainfo"] = r => new
         {
-            resver = 1, status = Maintenance == null ? 0 : 10, message = Maintenance ?? "", json = new { kr = Maintenance ?? "", jp = Maintenance ?? "", en = Maintenance ?? "" },
-            url = "", cdn = "http://" + r.Host, purity = 0
+            resver = ResourceVersion, status = Maintenance == null ? 0 : 10, message = Maintenance ?? "", json = new { kr = Maintenance ?? "", jp = Maintenance ?? "", en = Maintenance ?? "" },
+            url = "", cdn = "http://" + r.Host, purity = Purity()
         };
         apis["game/newlogin"] = r =>
         {

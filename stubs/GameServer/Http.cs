@@ -58,6 +58,7 @@ public partial class Server
     void Serve(HttpListenerContext ctx)
     {
         if (ctx.Request.Url.AbsolutePath.EndsWith("/upload.php")) { Upload(ctx); return; }
+        if (ctx.Request.HttpMethod == "GET" && Cdn(ctx)) return;
         string body;
         using (var reader = new StreamReader(ctx.Request.InputStream, Encoding.UTF8))
             body = reader.ReadToEnd();

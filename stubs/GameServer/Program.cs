@@ -41,6 +41,7 @@ public partial class Server
 {
     readonly string startJson;
     public readonly Tables Tables;
+    readonly string tablesDir, languageDir;
     readonly Dictionary<string, Player> byPid = new();
     readonly Dictionary<string, Player> bySid = new();
     readonly Dictionary<int, Player> byUid = new();
@@ -52,7 +53,8 @@ public partial class Server
     {
         startFile ??= Path.Combine(AppContext.BaseDirectory, "start.json");
         startJson = File.ReadAllText(startFile);
-        tablesDir ??= FindTables();
+        this.tablesDir = tablesDir ??= FindTables();
+        languageDir = tablesDir == null ? null : Path.GetFullPath(Path.Combine(tablesDir, "..", "..", "StreamingAssets"));
         Tables = new Tables(tablesDir);
         RegisterGame();
         RegisterStage();

@@ -2,6 +2,9 @@ using System;
 using System.IO;
 using System.Text;
 
+// The server stand-in serves the same binary tables to the client's table patch.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("GameServer")]
+
 // Turns tab-separated table sources (line 1 column names, line 2 column types, then rows)
 // into the binary layout the table loaders read:
 // u16 columnCount, columnCount x (u16 len, name, u16 len, type), u16 rowCount + 1,
@@ -35,7 +38,7 @@ static class Program
         return 0;
     }
 
-    static byte[] Convert(string[] lines)
+    internal static byte[] Convert(string[] lines)
     {
         if (lines.Length < 2)
             throw new FormatException("needs a line of column names and a line of column types");
