@@ -144,6 +144,17 @@ public class PvpJobTests : GameTest
     }
 
     [Fact]
+    public void PvpLobby_TodaysBonus_OpensBeforeTheDaysFirstGame_WithTheDaysMostGold()
+    {
+        ToPvpLobby();
+        Tap("UIPanel_PVPBattleLobby", "OnButton_ToDayWin");
+        Until(() => Panel<UIPanel_Today_Bonus_Info>() != null, what: "today's bonus, not the day's limit reached");
+        int most = Server.Tables.Rows("rewardInfo").Sum(x => GameServer.Tables.Int(x, "gold")) + Server.Tables.Rows("playRewardInfo").Sum(x => GameServer.Tables.Int(x, "gold"));
+        Assert.True(most > 0);
+        Assert.Equal(most, DataManager.Instance.m_RecvPvpInfo.m_nDailyPWRewardGoldMax);
+    }
+
+    [Fact]
     public void PvpSearchCancel_SendsCancel_AndTheLobbyGetsItsStartButtonBack()
     {
         Server.AiWait = 60;

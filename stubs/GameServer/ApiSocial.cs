@@ -67,7 +67,7 @@ public partial class Server
             return new { eml = GrowMissions(p), user = Prop(p), items = g.items, equips = g.equips, units = g.units };
         };
 
-        apis["pvp/lobby"] = r => new { pvpinfo = r.P.pvp, pvpsvr = new { addr = "127.0.0.1:" + TcpPort, key = "" }, curss = 1, endst = SeasonEnd };
+        apis["pvp/lobby"] = r => new { pvpinfo = Today(r.P), pvpsvr = new { addr = "127.0.0.1:" + TcpPort, key = "" }, curss = 1, endst = SeasonEnd };
         apis["pvp/toprank"] = r =>
         {
             var ranked = Ranking();
@@ -76,7 +76,7 @@ public partial class Server
             return new { ranklist = ranked.Skip(start - 1).Take(end - start + 1).Select((p, i) => RankInfo(p, start + i)).ToList() };
         };
         apis["pvp/detailrank"] = r => null;
-        apis["pvp/info"] = r => new { pvpinfo = r.P.pvp };
+        apis["pvp/info"] = r => new { pvpinfo = Today(r.P) };
     }
 
     object MailReply(Player p, IList<MailInfo> mails)

@@ -292,6 +292,24 @@ public partial class Server
             s.Conn?.Send(Pk.GameStart, BitConverter.GetBytes(Environment.TickCount), BitConverter.GetBytes(avg));
     }
 
+    // The player's PVP day, begun anew on a new day, with its limits as the lobby shows them before a game: pvpInfo HonorMax and
+    // goldMax of the player's grade, and the golds of rewardInfo and playRewardInfo summed as the day's most.
+    PvpInfo Today(Player p)
+    {
+        var v = p.pvp;
+        var today = DateTime.UtcNow.ToString("yyyyMMdd");
+        if (p.pvpDay != today)
+        {
+            p.pvpDay = today;
+            v.hd = v.dhs = v.dts = v.daw = v.pc = v.wc = 0;
+        }
+        var row = Tables.Row("pvpInfo", v.grd);
+        v.drm = (int)(row == null ? 1000 : Tables.Long(row, "HonorMax"));
+        v.dhm = v.dtm = Tables.Int(row, "goldMax");
+        v.dx = Tables.Rows("rewardInfo").Sum(x => Tables.Int(x, "gold")) + Tables.Rows("playRewardInfo").Sum(x => Tables.Int(x, "gold"));
+        return v;
+    }
+
     void OnGameOver(Conn conn, int result, string sid, int heroKills, int towers)
     {
         var room = conn.Room;
@@ -301,13 +319,7 @@ public partial class Server
             return;
         if (seat != null)
             seat.Over = true;
-        var v = p.pvp;
-        var today = DateTime.UtcNow.ToString("yyyyMMdd");
-        if (p.pvpDay != today)
-        {
-            p.pvpDay = today;
-            v.hd = v.dhs = v.dts = v.daw = v.pc = v.wc = 0;
-        }
+        var v = Today(p);
         v.owp = v.wp;
         v.ogr = v.grd;
         v.ohr = v.hnr;
@@ -338,14 +350,12 @@ public partial class Server
             v.cw = 0;
             v.pc++;
         }
-        // The day's honor is capped at pvpInfo HonorMax; hero kills and destroyed towers pay KillHeroGold and DestroyTowerGold
+        // The day's honor is capped at HonorMax; hero kills and destroyed towers pay KillHeroGold and DestroyTowerGold
         // (one entry per kill, the last repeated) up to the day's goldMax each; the day's win and play counts pay rewardInfo
-        // and playRewardInfo, whose golds summed are the day's most.
-        v.drm = (int)(row == null ? 1000 : Tables.Long(row, "HonorMax"));
+        // and playRewardInfo (see Today).
         honor = Math.Clamp(honor, 0, Math.Max(0, v.drm - v.hd));
         v.hnr += honor;
         v.hd = v.drs = v.hd + honor;
-        v.dhm = v.dtm = Tables.Int(row, "goldMax");
         int Gold(string col, int count)
         {
             var golds = Tables.Longs(row, col);
@@ -357,7 +367,6 @@ public partial class Server
         v.dts += v.dtg;
         if (result is 0 or 1)
             v.prw = Tables.Int(Tables.Rows("playRewardInfo").FirstOrDefault(x => Tables.Long(x, "playCount") == v.pc), "gold");
-        v.dx = Tables.Rows("rewardInfo").Sum(x => Tables.Int(x, "gold")) + Tables.Rows("playRewardInfo").Sum(x => Tables.Int(x, "gold"));
         v.daw += v.rwg + v.prw;
         p.user.gold += v.rwg + v.prw + v.dhg + v.dtg;
         Count(p, "pvpPlay");
