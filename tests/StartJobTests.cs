@@ -18,6 +18,7 @@ public class StartJobTests : GameTest
         Assert.True(TableManager.Get().m_HeroInfoTable.dataMap.Count > 0);
         Assert.True(TableManager.Get().m_TalentSetInfoTable.dataMap.Count > 0);
         Assert.Equal("1. Terms of Service", LocalizationManager.Instance.GetTextValue(9950000, LanguageDefine.Type.Term, LanguageDefine.StringType.name));
+        Assert.True(DataManager.Instance.m_RecvMetaInfo.m_purity > 0);
         Assert.True(GwFileUtil.Instance().CheckInfoFile());
     }
 
