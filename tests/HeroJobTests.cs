@@ -87,6 +87,8 @@ public class HeroJobTests : HeroJobBase
         Until(() => Panel<UIPanel_Gacha_Result>() != null, what: "the enchant result");
         // The enchant panel reads the next grade's row each frame, and the result's effects run on.
         GameHost.Frames(120);
+        // At +2 the panel names the passive skill 4000016 by its text at 4000016 + 90.
+        Assert.Equal("Tracker", Panel<UIPanel_HeroEnchant>().m_Enchant_HeroInfo.m_Label_Before_SkillName.text);
         Assert.Empty(EngineHost.Errors);
     }
 
