@@ -101,7 +101,7 @@ public static partial class PrefabShapes
         {
             foreach (string b in new[] { "Button_Hero_Skill_1", "Button_Hero_Skill_2", "Button_Hero_Skill_3" })
                 Kids(c, b + "/Sprite_Hero_Gauge:UISprite", b + "/Sprite_Rink_Skill:", b + "/Sprite_Click_Effect:TweenScale,TweenAlpha", b + "/Mask/Sprite_Button_Effect:TweenPosition",
-                    b + "/Mask/Sprite_Hero_Character:UISprite", b + "/Mask/Sprite_Hero_CharacterBG:UISprite", b + ":UISkillIcon");
+                    b + "/Mask/Sprite_Hero_Character:UISprite", b + "/Mask/Sprite_Hero_CharacterBG:UISprite", b + ":UISkillIcon", b + "/m_objCoolTime/Label_Time:UILabel");
         }),
         Values("UIHeroIconMainManager", c =>
         {

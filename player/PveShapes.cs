@@ -141,6 +141,7 @@ public static partial class PrefabShapes
         Child("UISkillIcon", "Mask/Sprite_Button_Effect", "TweenPosition"),
         Child("UISkillIcon", "Mask/Sprite_Hero_Character", "UISprite"),
         Child("UISkillIcon", "Mask/Sprite_Hero_CharacterBG", "UISprite"),
+        Child("UISkillIcon", "m_objCoolTime/Label_Time", "UILabel"),
 
         Child("PVEHeroTopItem", "Group_Type/Sprite_Type_Class", "UISprite"),
         Child("PVEHeroTopItem", "Group_Death"),

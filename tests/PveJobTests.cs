@@ -70,6 +70,9 @@ public class PveJobTests : GameTest
         Until(() => hero.GetSkillInformation(0).eState == ActiveSkillSlot.SKILL_SLOT_STATE.COOL_TIME, what: "the skill cast and cooling down");
         // The goblins stand 5000 away, out of the hero's reach: only the skill's strike within 6000 can have hurt them.
         Assert.True(Enemies() < before);
+        // The skill button counts the cooldown down in its label.
+        GameHost.Frames(60);
+        Assert.Empty(EngineHost.Errors);
     }
 
     [Fact]

@@ -139,6 +139,14 @@ public class PvpJobTests : GameTest
         TableManager.Get().m_PVPInfoTable.GetData(1, out pvpInfo grade);
         Assert.Contains(GlobalUserData.Get().aiCode, grade.AIDeck);
         Assert.Equal(ZALRANEXNetworkGamePlayType.Multi, GameWorldInterface.Get().m_eMultiType);
+        // A hero's skill, cast over the relay, cools down on its button.
+        Tap("Button_Hero_Frame_1", "OnClickHeroDepolyBtnHandler");
+        Until(() => GameWorld.Get().GetGameManager().CheckHeroInField(ZALRANEXPlayerType.Player1), what: "the deployed hero");
+        GameHost.Frames(60);
+        Tap("Button_Hero_Skill_1", "OnReleaseSkillIcon");
+        Until(() => GameWorld.Get().GetGameManager().GetUserCurrentHero().GetSkillInformation(0).eState == ActiveSkillSlot.SKILL_SLOT_STATE.COOL_TIME, what: "the skill cooling down");
+        GameHost.Frames(60);
+        Assert.Empty(EngineHost.Errors);
         Until(() => Over, 90f, "the game over");
         Until(() => DataManager.Instance.m_GameResultData.m_PVP_Result, what: "GameOverOK");
     }
