@@ -71,6 +71,13 @@ public static partial class PrefabShapes
                 info.m_Label_Notice_Master, info.m_Input_Info_Master, info.m_Input_Notice_Master })
                 part.transform.SetParent(p.m_Group_GuildSetting.transform, false);
         }),
+        // The supply panel's slot list sits in its slots tab's group, its draw list in its draw tab's.
+        Values("UIPanel_Supply", c =>
+        {
+            var p = (UIPanel_Supply)c;
+            p.m_Supply_Grid.transform.SetParent(p.m_Group_Supply_Normel.transform, false);
+            p.m_Gacha_Grid.transform.SetParent(p.m_Group_Supply_Hero.transform, false);
+        }),
         // A supply draw cell's payment offers: icon, title and cost.
         Values("UIListItem_Supply", c =>
         {

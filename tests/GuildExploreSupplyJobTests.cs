@@ -154,10 +154,14 @@ public class GuildExploreSupplyJobTests : GameTest
         ToLobby();
         Tap("UIPanel_MainUI", "OnButton_Rune");
         Until(() => Panel<UIPanel_Supply>() != null, what: "the supply panel");
+        // It opens on the draw tab, filled once it shows.
+        GameHost.Frames(60);
         Tap("UIPanel_Supply", "OnButton_Normal");
         // As a player waits for the panel: its own supply/get, sent once it has faded in, comes back before the request goes, so it can't overwrite the request's reply.
         GameHost.Settle();
         Until(() => Visible<UIListItem_Supply>(c => true) != null && DataManager.Instance.m_RecvSupplyData.GetItemListCount() == 2, what: "the supply slots");
+        // The slots tab hides the draw tab's list, so a tapped cell is a slot.
+        Assert.Null(Visible<UIListItem_Supply>(c => c.m_Group_Gacha.activeSelf));
     }
 
     [Fact]
