@@ -19,8 +19,9 @@ public static partial class PrefabShapes
             EngineHost.FillSerializedFields(fade.AddComponent<TweenAlpha>());
             return hint;
         }).ToArray()),
-        // The lobby's scrolling server notice fades its box in and out.
+        // The lobby's scrolling server notice fades its box in and out; the box is saved hidden until a notice plays.
         Child("AlertNotice", "box", "TweenAlpha"),
+        Values("AlertNotice", c => ((AlertNotice)c).box.SetActive(false)),
         // The lobby scene holds the PVP lobby panel, hidden, under its UI Root: the direct battle's RegisterOK finds it there by name.
         Values("UIRoot", c =>
         {

@@ -201,6 +201,7 @@ public class LobbyJobTests : GameTest
         Assert.Equal(new[] { "Daily check-in", "Notice" }, Panel<UIPanel_Notice_1>().m_Group_Text_bt.Take(2).Select(l => l.text));
         Tap("UIPanel_Notice_1", "OnButton_Group2");
         Assert.Equal("\nWelcome, commander!", Panel<UIPanel_Notice_1>().m_Label_TextEvent.text);
+        Assert.True(Panel<UIPanel_Notice_1>().m_Label_TextEvent.gameObject.activeInHierarchy);
         Tap("UIPanel_Notice_1", "OnButton_Group3");
         Tap("UIPanel_Notice_1", "OnButton_Buy");
         Until(() => Panel<UIPanel_Shop>() != null && Panel<UIPanel_Notice_1>() == null, what: "the shop from the package notice");

@@ -35,6 +35,8 @@ public class TutorialJobTests : GameTest
         Tap("UIInGameResult", "GameEndBtnHandler");
         Until(() => Panel<UIPanel_CharacterSelect>() != null, what: "the hero choice back in the lobby");
         Assert.Equal(8, TutorialManager.Get().GetNowTutoIndex());
+        // No server notice plays, so its box stays hidden.
+        Assert.False(AlertNotice.Get().box.activeInHierarchy);
 
         Tap("UIPanel_CharacterSelect", "OnButton_Select_2");
         Tap("UIPanel_CharacterSelect", "OnButton_SelectHero");
