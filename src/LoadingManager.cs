@@ -37,7 +37,8 @@ public class LoadingManager : MonoBehaviour
     {
         LocalizationManager.Instance.Restart();
         ShowInputLogin(false);
-        Patcher.m_Instance.CheckServerStart();
+        // The texts first, so that a message of the server check (no server, maintenance) can be read.
+        LocalizationManager.Instance.LoadLanguage(delegate { Patcher.m_Instance.CheckServerStart(); });
     }
 
     public void CheckDataFileStart()

@@ -133,6 +133,7 @@ public class StartJobTests : GameTest
         Server.Stop();
         GameHost.Boot(Url);
         Until(() => Panel<UIPanel_Message>() != null, what: "the message box");
+        Assert.Equal("Network Error", Panel<UIPanel_Message>().m_Label_Title.text);
         Assert.Null(Panel<UIPanel_Login>());
     }
 
