@@ -67,9 +67,9 @@ public partial class Server
                 throw new ApiError(ErrState, "ad not ready");
             switch (type)
             {
-                case 1: p.adv.vc++; p.adv.nt = Now() + Param("commonInfo", 904, 0); Give(p, 101, p.grow.gold * (1000 + Tables.Int(Tables.Row("commonInfo", 901), "param")) / 1000, g); p.grow.gold = 0; break;
-                case 2: p.adv.vc1++; p.adv.nt1 = Now() + Param("commonInfo", 905, 0); Give(p, 101, Tables.Int(Tables.Row("commonInfo", 903), "param"), g); break;
-                case 3: p.adv.vc2++; p.adv.nt2 = Now() + Param("commonInfo", 905, 0); Give(p, 101, Tables.Int(Tables.Row("commonInfo", 903), "param"), g); break;
+                case 1: p.adv.vc++; p.adv.nt = Now() + Param("commonInfo", 904, 0); Give(p, 101, p.grow.gold * (1000 + Param("commonInfo", 901, 0)) / 1000, g); p.grow.gold = 0; break;
+                case 2: p.adv.vc1++; p.adv.nt1 = Now() + Param("commonInfo", 905, 0); Give(p, 101, Param("commonInfo", 903, 0), g); break;
+                case 3: p.adv.vc2++; p.adv.nt2 = Now() + Param("commonInfo", 905, 0); Give(p, 101, Param("commonInfo", 903, 0), g); break;
                 default: throw new ApiError(ErrBadRequest, "adtype");
             }
             Count(p, "ads");
