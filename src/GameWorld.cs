@@ -634,12 +634,13 @@ public class GameWorld
             }
         }
 
-        // Heroes raise HERO_CREATE. Units and monsters raise UNIT_CREATE. Other entity types post
-        // no create event.
+        // Heroes raise HERO_CREATE. Units and monsters raise UNIT_CREATE and count as summoned in
+        // the result data. Other entity types post no create event.
         if (eEntityType == ENTITY_TYPE.HERO) {
             GameWorldEventManager.Get ().PostNotification (WORLD_EVENT_TYPE.HERO_CREATE, ettCreated, ettBase);
         } else if (eEntityType == ENTITY_TYPE.UNIT || eEntityType == ENTITY_TYPE.MONSTER) {
             GameWorldEventManager.Get ().PostNotification (WORLD_EVENT_TYPE.UNIT_CREATE, ettCreated, ettBase);
+            m_PVPResultData.AddSummon (lUnitCode, ePlayerType);
         }
 
         // Links the entity to its summon position, so the position gets the entity's events.

@@ -110,7 +110,7 @@ public class RecvHeroInfo
         {
             // passiveSkill[0] is read without a count check, so every hero row must list at least
             // one passive skill.
-            m_TalentCode = m_TableData.passiveSkill[0];
+            m_TalentCode = info.m_TalentCode != 0 ? info.m_TalentCode : m_TableData.passiveSkill[0];
             for (int i = 0; i < m_TableData.activeSkill.Count; i++)
             {
                 skillInfo info_Data = null;
@@ -221,7 +221,7 @@ public class RecvHeroInfo
 
         if (m_TableData != null)
         {
-            m_TalentCode = m_TableData.passiveSkill[0];
+            m_TalentCode = info.t != 0 ? info.t : m_TableData.passiveSkill[0];
             for (int i = 0; i < m_TableData.activeSkill.Count; i++)
             {
                 skillInfo info_Data = null;
@@ -395,7 +395,7 @@ public class RecvHeroInfo
                 }
             }
 
-            m_TalentCode = m_TableData.passiveSkill[0];
+            m_TalentCode = info.t != 0 ? info.t : m_TableData.passiveSkill[0];
 
             for (int i = 0; i < m_TableData.passiveSkill.Count; i++)
             {

@@ -402,9 +402,9 @@ public class UI_DeckInfo : MonoBehaviour
     {
         if (state == true)
         {
-            // Uses m_DeckIndex - 1 to pick the price, the same argument used for the price shown
-            // in the message box.
-            int needGold = CommonDefine.CommonInfo.GetDeckAddNeedGold(m_DeckIndex - 1);
+            // The price is the new deck's slot (m_DeckIndex + 1), the same argument used for the
+            // price shown in the message box.
+            int needGold = CommonDefine.CommonInfo.GetDeckAddNeedGold(m_DeckIndex + 1);
             
              // 필요골드 체크
             if (DataManager.Instance.m_RecvUserData.m_nGold < needGold)
@@ -622,7 +622,7 @@ public class UI_DeckInfo : MonoBehaviour
             // 마지막 덱일 경우에 덱 확장 요구
             if (m_DeckIndex >= DataManager.Instance.m_RecvDeckData.GetListRecvDeckInfoCount() - 1 )
             {
-                int needGold = CommonDefine.CommonInfo.GetDeckAddNeedGold(m_DeckIndex - 1);
+                int needGold = CommonDefine.CommonInfo.GetDeckAddNeedGold(m_DeckIndex + 1);
                 string message = LocalizationManager.Instance.GetTextValue(20023);
 
                 UI.OpenMessageBox_UseGold(10009,

@@ -122,6 +122,8 @@ public class HeroJobTests : HeroJobBase
         Tap("UIPanel_ChangeTemper", "OnButton_ChangeTemper");
         Until(() => Panel<UIPanel_ChangeTemper>() == null, what: "the talent set and the panel closed");
         Assert.Equal(4000037, (long)ServerState("hero/get")["heroes"].First(h => (long)h["c"] == 1001100)["t"]);
+        // The client's hero takes the talent the server holds (HeroInfo.t).
+        Assert.Equal(4000037, DM.m_RecvHeroData.GetRecvHeroInfo(1001100).m_TalentCode);
         // commonInfo 31 and 32: the talent's gold and elixir.
         var user = ServerState("user/get")["user"];
         Assert.Equal((gold - 1000, elixir - 100), ((int)user["gold"], (int)user["elx"]));
@@ -274,8 +276,8 @@ public class HeroJobTests : HeroJobBase
         int gold = DM.m_RecvUserData.m_nGold;
         Tap("UIPanel_Message_UseGold", "OnButton_OK");
         Until(() => DM.m_RecvDeckData.GetListRecvDeckInfoCount() == 2, what: "the second deck");
-        // The price the client asked: its commonInfo row for the first page's index - 1.
-        Assert.Equal(gold - CommonDefine.CommonInfo.GetDeckAddNeedGold(-1), DM.m_RecvUserData.m_nGold);
+        // The second deck's price: commonInfo 54, deck slot 1.
+        Assert.Equal(gold - 1000, DM.m_RecvUserData.m_nGold);
         Assert.Equal(DM.m_RecvUserData.m_nGold, (int)ServerState("user/get")["user"]["gold"]);
         Assert.Equal(2, DM.m_RecvUserData.m_nUsedDeck);
 

@@ -75,6 +75,8 @@ public class PvpJobTests : GameTest
         Tap("UIInGameResult", "OnButton_Detail");
         Until(() => Panel<UIPanel_DetailResult>() != null, what: "the detailed result");
         Assert.Equal(DataManager.Instance.m_RecvUserData.m_strUserName, Panel<UIPanel_DetailResult>().m_Label_PlayerID.text);
+        // The AI's units, counted as each was summoned.
+        Assert.NotEqual("0", Panel<UIPanel_DetailResult>().m_Label_EnemyMaxSummon.text);
         CloseResult();
         Tap("UIPanel_MainUI", "OnButton_Battle");
         Until(() => Panel<UIPanel_PVPBattleLobby>() != null, what: "the PVP lobby");

@@ -229,9 +229,9 @@ public partial class Server
         apis["deck/add"] = r =>
         {
             var p = r.P;
-            // The price UI_DeckInfo shows for the page after the last deck: commonInfo 53 + (that page's index - 1).
+            // The price UI_DeckInfo shows for the page after the last deck: commonInfo 53 + the new deck's index (its slot).
             var d = new DeckInfo { did = p.decks.Count == 0 ? 1 : p.decks.Max(x => x.did) + 1, name = r.Str("name"), hs = Owned(p, r.Longs("heroes"), true), us = Owned(p, r.Longs("units"), false) };
-            Pay(p, new[] { (101, Param("commonInfo", 53 + p.decks.Count - 2, 1000)) });
+            Pay(p, new[] { (101, Param("commonInfo", 53 + p.decks.Count, 1000)) });
             p.decks.Add(d);
             return new { deck = d, user = Prop(p) };
         };
