@@ -74,11 +74,21 @@ public class MailMissionJobTests : GameTest
         var cell = Cell<UIListItem_Mission>(1);
         Assert.Equal("Summon once", cell.m_Label_Content.text);
         Assert.Equal("1/1", cell.m_Label_Count.text);
+        // Done and not yet taken: the tab's badge counts it, its button shows.
+        Assert.Equal(new[] { 10001 }, DataManager.Instance.m_RecvMissionData.m_Daily_Mission_Complete);
+        Assert.Equal("1", Panel<UIPanel_Mission>().m_Label_Daily_Notice.text);
+        Assert.True(cell.m_Button_Reward.activeSelf);
         int gold = DataManager.Instance.m_RecvUserData.m_nGold;
 
         cell.OnButton_MissionComplete();
         Until(() => DataManager.Instance.m_RecvUserData.m_nGold == gold + 500, what: "the mission's reward");
-        Until(() => DataManager.Instance.m_RecvMissionData.m_Daily_Mission_Complete.Contains(10001), what: "the mission marked as taken");
+        Until(() => DataManager.Instance.m_RecvMissionData.m_Daily_Mission_Old.Contains(10001), what: "the mission marked as taken");
+        Assert.Empty(DataManager.Instance.m_RecvMissionData.m_Daily_Mission_Complete);
+        GameHost.Frames(10);
+        cell = GameHost.Objects().SelectMany(go => go.GetComponents<UIListItem_Mission>()).Single(c => c.gameObject.activeInHierarchy && c.m_Label_Content.text == "Summon once");
+        Assert.True(cell.m_Group_Compelte.activeSelf);
+        Assert.False(cell.m_Button_Reward.activeSelf);
+        Assert.False(Panel<UIPanel_Mission>().m_Label_Daily_Notice.gameObject.activeSelf);
     }
 
     [Fact]

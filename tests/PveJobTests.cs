@@ -58,6 +58,23 @@ public class PveJobTests : GameTest
     }
 
     [Fact]
+    public void StageWon_Camp_ReportsTheWinAgain_WhichIsAnsweredAsBefore_AndGivesNothingTwice()
+    {
+        ToLobby();
+        EnterBattle("OnButton_Act1");
+        Until(() => Hud != null && Hud._result_Victory.activeSelf && DataManager.Instance.m_RecvUserData.m_nGold == 10100, 60f, "the victory and its reward");
+
+        // Camp reports the won stage again (PVEInGameUI.ClickResultCamp): the server answers it as it did the first time.
+        var settled = DataManager.Instance.m_RecvStageData.m_Stage_Reward.rq;
+        Tap("PVEInGameUI", "ClickResultCamp");
+        Until(() => DataManager.Instance.m_RecvStageData.m_Stage_Reward.rq != settled, what: "the answer to the repeated report");
+        Assert.Equal(100, DataManager.Instance.m_RecvStageData.m_Stage_Reward.rg);
+        Until(() => SceneManager.GetActiveScene().name == "SceneMainMenu" && Panel<UIPanel_MainUI>() != null, 60f, "the lobby");
+        Assert.Equal(10100, Me.user.gold);
+        Assert.Equal(10100, DataManager.Instance.m_RecvUserData.m_nGold);
+    }
+
+    [Fact]
     public void HeroSkill_TapCastsIt_AndHitsTheEnemiesAround()
     {
         ToLobby();

@@ -80,6 +80,8 @@ public class PvpJobTests : GameTest
         Until(() => Panel<UIPanel_PVPBattleLobby>() != null, what: "the PVP lobby");
         GameHost.Frames(10);
         Assert.Equal(1, DataManager.Instance.m_RecvPvpInfo.m_nSeasonLose);
+        // The day's win and play gold as the today's bonus reads it (dw): the first play's 50.
+        Assert.Equal(50, DataManager.Instance.m_RecvPvpInfo.m_nDailyGoldRewardCurrent);
         Assert.Equal(pvp.hnr.ToString(), Panel<UIPanel_PVPBattleLobby>().m_Label_HonorPoint.text);
         Assert.Equal("5 / [-]1000[-]", Panel<UIPanel_PVPBattleLobby>().m_Label_DailyPoint.text);
         Assert.Empty(EngineHost.Errors.Where(e => e.StackTrace?.Contains("GameWorld") == true || e.StackTrace?.Contains("Result") == true));

@@ -17,11 +17,12 @@ public class ShopJobTests : GameTest
         File.Delete(ReceiptFile);
     }
 
-    // The new player's start, with 300 gold grown in the lobby waiting to be collected.
+    // The new player's start, with 300 gold grown in the lobby waiting to be collected, and the free summon drawn two days ago.
     static string StartWithGrownGold()
     {
         var start = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "start.json")));
         start["grow"]["gold"] = 300;
+        start["freegacha"] = Newtonsoft.Json.Linq.JObject.FromObject(new { ct = 1, cl = GameServer.Server.Now() - 2 * 86400 });
         string path = Path.Combine(Path.GetTempPath(), "shop-start-" + Environment.ProcessId + ".json");
         File.WriteAllText(path, start.ToString());
         return path;
@@ -113,6 +114,7 @@ public class ShopJobTests : GameTest
     [Fact]
     public void FreeGacha_FromTheShop_ShowsWhatWasDrawn()
     {
+        // The draw of two days ago is over its wait: the free draws start over.
         OpenShop();
         Cells().Single(c => c.m_Label_Value.text == "Free now").OnButton_Buy();
 

@@ -1,3 +1,4 @@
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -41,6 +42,14 @@ public class TutorialJobTests : GameTest
         Tap("UIPanel_CharacterSelect", "OnButton_Select_2");
         Tap("UIPanel_CharacterSelect", "OnButton_SelectHero");
         Until(() => Panel<UIPanel_SetUserName>() != null, what: "the name entry");
+        // A taken name is refused and leaves the step, the name and the hero as they were, so a next start goes back to the choice.
+        var rival = (int)JObject.Parse(Server.Handle("/game/newlogin", "{\"ptype\":0,\"pid\":\"rival\"}", ""))["uid"];
+        Server.PlayerByUid(rival).user.name = "Taken";
+        var me = Server.PlayerByUid(DataManager.Instance.m_RecvLoginData.m_nPlayerUserID);
+        Panel<UIPanel_SetUserName>().m_Input_Name.value = "Taken";
+        Tap("UIPanel_SetUserName", "OnButton_Change");
+        Until(() => Panel<UIPanel_ToastNotice>()?.m_Label_Message.text == "That name cannot be used.", what: "the refusal");
+        Assert.Equal((7, "", 3), (me.tutorial, me.user.name, me.heroes.Count));
         Panel<UIPanel_SetUserName>().m_Input_Name.value = "Newcomer";
         Tap("UIPanel_SetUserName", "OnButton_Change");
 

@@ -49,7 +49,7 @@ public partial class Server
         apis["game/tutorial"] = r =>
         {
             var p = r.P;
-            p.tutorial = r.Int("step");
+            // A refused name leaves the step, the name and the hero as they were.
             if (r.Body["nick"] != null)
             {
                 SetName(p, r.Str("nick"));
@@ -57,6 +57,7 @@ public partial class Server
                 if (hero != 0 && p.heroes.All(h => h.c != hero))
                     p.heroes.Add(new HeroInfo { c = hero });
             }
+            p.tutorial = r.Int("step");
             return new { step = p.tutorial };
         };
         apis["game/setconfig"] = r =>
@@ -180,7 +181,7 @@ public partial class Server
         var guild = guilds.GetValueOrDefault(p.guid);
         return new
         {
-            newssgrade = 0, adv = p.adv, attends, freegacha = p.freegacha, attendcur = p.attendcur,
+            newssgrade = 0, adv = p.adv, attends, freegacha = FreeDraws(p), attendcur = p.attendcur,
             guid = guild == null ? 0 : p.guid, ge = guild?.info.em ?? 0, gn = guild?.info.na ?? ""
         };
     }

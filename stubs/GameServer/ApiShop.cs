@@ -44,8 +44,7 @@ public partial class Server
             var row = Tables.Row("gachaInfo", code) ?? throw new ApiError(ErrNotFound, "gacha " + code);
             if (row.GetValueOrDefault("paymentTpe") == "free")
             {
-                var limit = Math.Max(Tables.Int(row, "limit"), 1);
-                if (p.freegacha.cl > Now() || p.freegacha.ct >= limit)
+                if (p.freegacha.cl > Now() || FreeDraws(p).ct >= Math.Max(Tables.Int(row, "maxCount"), 1))
                     throw new ApiError(ErrState, "no free gacha");
                 p.freegacha.ct++;
                 p.freegacha.cl = Now() + (int)Tables.Longs(row, "cooldown").FirstOrDefault();
@@ -92,6 +91,15 @@ public partial class Server
             }
             return new { grow = p.grow, user = Prop(p) };
         };
+    }
+
+    // The free draws (the free gachaInfo row's maxCount, as the client counts them) start over once the wait after the last is over.
+    FreeGacha FreeDraws(Player p)
+    {
+        var row = Tables.Rows("gachaInfo").FirstOrDefault(x => x.GetValueOrDefault("paymentTpe") == "free");
+        if (p.freegacha.ct >= Math.Max(Tables.Int(row, "maxCount"), 1) && p.freegacha.cl <= Now())
+            p.freegacha.ct = 0;
+        return p.freegacha;
     }
 
     Grant Draw(Player p, long gachaCode)

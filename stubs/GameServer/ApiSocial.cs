@@ -98,7 +98,7 @@ public partial class Server
         var reply = Ok(new
         {
             user = Prop(p), items = g.items, equips = g.equips, units = g.units,
-            dayc = Done(p, "day"), dayo = new int[0], seac = Done(p, "sea"), seao = new int[0], achc = Done(p, "ach"), acho = new int[0],
+            dayc = Reached(p, 1), dayo = Done(p, "day"), seac = Reached(p, 2), seao = Done(p, "sea"), achc = Reached(p, 3), acho = Done(p, "ach"),
             curss = 1, endst = SeasonEnd, googleachieve = google, alertmission = 0
         });
         for (int t = 1; t <= 3; t++)
@@ -110,6 +110,11 @@ public partial class Server
         }
         return reply;
     }
+
+    // *c: the missions reached and not yet rewarded (RecvMissionData.SetData_DAYC); *o: the rewarded ones (SetData_DAYO).
+    List<int> Reached(Player p, int t) =>
+        Tables.Rows(MissionTables[t]).Where(x => p.missions.GetValueOrDefault(x.GetValueOrDefault("type") ?? "") >= Tables.Long(x, "conditionValue")
+            && !p.missionsDone.Contains(MissionKeys[t] + ":" + Tables.Long(x, "code"))).Select(x => Tables.Int(x, "code")).ToList();
 
     static List<int> Done(Player p, string key) =>
         p.missionsDone.Where(m => m.StartsWith(key + ":")).Select(m => int.Parse(m[(key.Length + 1)..])).ToList();

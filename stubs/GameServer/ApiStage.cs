@@ -8,16 +8,22 @@ public partial class Server
         apis["stage/get"] = r => new { cs = r.P.cs, acs = r.P.acs, ss = r.P.ss, cls = r.P.cls };
         apis["stage/enter"] = r => new { stage = EnterStage(r, false), user = new { st = r.P.user.st, sttk = r.P.user.sttk } };
         apis["stage/spenter"] = r => new { stage = EnterStage(r, true), user = new { st = r.P.user.st, sttk = r.P.user.sttk } };
+        // A won stage is reported again when its result's Camp is tapped (PVEInGameUI.ClickResultCamp): the sequence just settled
+        // gets its answer again, nothing granted twice.
         apis["stage/exit"] = r =>
         {
+            if (Settled(r))
+                return r.P.stageExit;
             var g = new Grant();
             var rewards = ExitStage(r, g);
-            return new { rewards, user = new { lv = r.P.user.lv, exp = r.P.user.exp, gold = r.P.user.gold }, equips = g.equips, items = g.items };
+            return r.P.stageExit = new { rewards, user = new { lv = r.P.user.lv, exp = r.P.user.exp, gold = r.P.user.gold }, equips = g.equips, items = g.items };
         };
         apis["stage/spexit"] = r =>
         {
+            if (Settled(r))
+                return r.P.stageExit;
             var rewards = ExitStage(r, new Grant());
-            return new { rewards, user = new { lv = r.P.user.lv, exp = r.P.user.exp, gold = r.P.user.gold } };
+            return r.P.stageExit = new { rewards, user = new { lv = r.P.user.lv, exp = r.P.user.exp, gold = r.P.user.gold } };
         };
         apis["smode/get"] = r =>
         {
@@ -83,6 +89,8 @@ public partial class Server
         return stages;
     }
 
+    static bool Settled(Request r) => r.P.stageCode == 0 && r.P.stageExit != null && r.Long("suqid") == r.P.stageSeq;
+
     object EnterStage(Request r, bool special)
     {
         var p = r.P;
@@ -97,6 +105,7 @@ public partial class Server
         p.user.st -= stamina;
         p.stageCode = code;
         p.stageSeq++;
+        p.stageExit = null;
         var steps = Tables.Longs(row, "step").Select(s =>
         {
             var step = Tables.Row("stepInfo", s);

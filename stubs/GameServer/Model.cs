@@ -81,6 +81,7 @@ public class Player
     public int nextMail = 1;
     public long stageSeq;
     public int stageCode;
+    public object stageExit;
     public string lastAttendDay = "";
     public List<string> coupons = new();
     public List<NoticeInfo> notices = new();

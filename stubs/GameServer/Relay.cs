@@ -301,7 +301,7 @@ public partial class Server
         if (p.pvpDay != today)
         {
             p.pvpDay = today;
-            v.hd = v.dhs = v.dts = v.daw = v.pc = v.wc = 0;
+            v.hd = v.dhs = v.dts = v.daw = v.dw = v.pc = v.wc = 0;
         }
         var row = Tables.Row("pvpInfo", v.grd);
         v.drm = (int)(row == null ? 1000 : Tables.Long(row, "HonorMax"));
@@ -343,7 +343,9 @@ public partial class Server
         }
         else if (result == 0)
         {
-            v.wp = Math.Max(0, v.wp - (row == null ? 5 : Tables.Int(row, "loseHp")));
+            // As the winner's screen counts it (RecvPvpInfo.SetData): a grade-1 loser loses nothing, another loses down to 100.
+            if (v.grd != 1)
+                v.wp = Math.Max(100, v.wp - (row == null ? 10 : Tables.Int(row, "loseHp")));
             honor = row == null ? 0 : Tables.Int(row, "honorLose");
             v.wsl++;
             v.wll++;
@@ -367,7 +369,7 @@ public partial class Server
         v.dts += v.dtg;
         if (result is 0 or 1)
             v.prw = Tables.Int(Tables.Rows("playRewardInfo").FirstOrDefault(x => Tables.Long(x, "playCount") == v.pc), "gold");
-        v.daw += v.rwg + v.prw;
+        v.dw = v.daw += v.rwg + v.prw;
         p.user.gold += v.rwg + v.prw + v.dhg + v.dtg;
         Count(p, "pvpPlay");
         if (result == 1)
