@@ -111,6 +111,11 @@ public class GuildExploreSupplyJobTests : GameTest
         Assert.Equal(new[] { 1004100 }, Panel<UIPanel_Explore>().myDeck.GetHeroList());
         Tap("UIPanel_Explore", "OnButton_Explore");
         Until(() => DataManager.Instance.m_RecvExploreInfo.explores.Any(e => e.ch == 1 && e.hrs.Count == 1), what: "the hero sent");
+        // Opened again, the map turns to its explore side and names the finished expedition.
+        Tap("UIPanel_PVEWorldMap", "OnButtonClose");
+        Until(() => Panel<UIPanel_PVEWorldMap>() == null, what: "the map closed");
+        Tap("UIPanel_MainUI", "OnButton_WorldMap");
+        Until(() => Panel<UIPanel_PVEWorldMap>()?.m_Label_ChpNameExp[0].text == "Exploration complete", what: "the finished expedition on the map");
 
         int gold = DataManager.Instance.m_RecvUserData.m_nGold;
         Tap("UIPanel_PVEWorldMap", "OnButton_Explore_End", "1");
@@ -174,6 +179,7 @@ public class GuildExploreSupplyJobTests : GameTest
         Tap("UIListItem_Supply", "OnButton_SupplyRequest");
         Until(() => Panel<UIPanel_Message_UseGold>() != null, what: "the gold question");
         Tap("UIPanel_Message_UseGold", "OnButton_OK");
+        Until(() => Panel<UIPanel_ToastNotice>()?.m_Label_Message.text == "Production has started.", what: "the request's notice");
         Until(() => DataManager.Instance.m_RecvSupplyData.GetSupplyItemInfo(0).m_ItemID != 0, what: "the supply requested");
         // makingInfo 1's price.
         Assert.Equal(gold - 1000, DataManager.Instance.m_RecvUserData.m_nGold);
