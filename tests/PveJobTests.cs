@@ -43,6 +43,10 @@ public class PveJobTests : GameTest
         Assert.Equal(10100, DataManager.Instance.m_RecvUserData.m_nGold);
         Assert.Contains(111, Me.cls);
         Assert.Contains(121, Me.ss);
+        // The first clear's reward, a sword, shows on the victory and reaches the equipment.
+        Assert.True(Hud._result_reward.activeSelf);
+        Assert.Equal("X1", Hud._result_RewardLabelNumber.text);
+        Assert.Contains(DataManager.Instance.m_RecvEquipData.m_ListRecvEquipInfo_Weapon, e => e.m_nCode == 5001);
         var pve = GameWorld.Get().GetPveInfo();
         Assert.Equal(1, pve.DoStep);
         Assert.Equal(3001004, pve.GetBossCode());
@@ -79,16 +83,17 @@ public class PveJobTests : GameTest
     public void StageLost_WhenTheHeroDies_ReportsNothing_AndGivesNothing()
     {
         ToLobby();
-        Me.acs.Add(12);
-        Me.ss.Add(121);
-        EnterBattle("OnButton_Act2");
+        Me.acs.Add(15);
+        Me.ss.Add(151);
+        // The chief's hill, the chapter's last stage, takes the whole deck: with the first squad alone the hero falls.
+        EnterBattle("OnButton_Act5");
 
         Until(() => Hud != null && Hud._result_Defeat.activeSelf, 60f, "the defeat");
         Assert.Equal(PVESTEPENDSTATE.STATE_DEPEAT, PVEGame.Get().pveResultValue);
         Assert.False(PVEGameUnit.Get().HeroLive);
         GameHost.Frames(60);
-        Assert.Equal(121, Me.stageCode);
-        Assert.DoesNotContain(121, Me.cls);
+        Assert.Equal(151, Me.stageCode);
+        Assert.DoesNotContain(151, Me.cls);
         Assert.Equal(10000, Me.user.gold);
         Assert.Equal(25, Me.user.st);
 
