@@ -96,6 +96,13 @@ public static partial class PrefabShapes
         // The battle's control box: mana gauge, unit cards, hero skill buttons and hero deploy buttons.
         Values("UIInGameManaGaugeBar", c => Kids(c, new[] { "Label_Cost:UILabel", "Sprite_Gauge:UISprite", "Sprite_Gauge/Sprite_Gauge_Live:UISprite", "Group_Bar_Small:UIGrid" }
             .Concat(Enumerable.Range(1, 40).Select(i => "Group_Bar_Small/Sprite_Bar_" + i + ":")).ToArray())),
+        // The skill info's texts sit in its window, which it hides when no message plays.
+        Values("UIInGameSkillInfoLabel", c =>
+        {
+            var info = (UIInGameSkillInfoLabel)c;
+            foreach (Component part in new Component[] { info.m_spriteWindow, info.m_title, info.m_text })
+                part.transform.SetParent(info.m_window.transform, false);
+        }),
         Values("UIInGameUnitDeckControll", c => Kids(c, "Group_Unit_Scroll/Parent_Scroll_UnitList:UIGrid")),
         Values("UISkillIconManager", c =>
         {
@@ -130,6 +137,14 @@ public static partial class PrefabShapes
             bonus.m_gameResult = result;
         }),
         Child("UIPanel_Today_Bonus_Info", "", "UIPanel"),
+        // The scene's today bonus: its gold labels sit in their gold groups, which it shows only when that gold was won.
+        Values("UIInGameResultTodayBonus", c =>
+        {
+            var bonus = (UIInGameResultTodayBonus)c;
+            if (c.transform.parent != null) return;
+            bonus.labelWinGoldGain.transform.SetParent(bonus.objWinGoldGain.transform, false);
+            bonus.labelPlayGoldGain.transform.SetParent(bonus.objPlayGoldGain.transform, false);
+        }),
         // A history entry has four enchant pips per hero.
         Values("UIListItem_Score", c =>
         {
@@ -161,6 +176,8 @@ public static partial class PrefabShapes
         Child("UIInGameEmoticon", "SingleFace/Single_Face3", "TweenAlpha", "TweenRotation", "TweenPosition", "TweenScale"),
         Child("UIInGameEmoticon", "SingleFace/Single_Face4", "TweenAlpha", "TweenRotation", "TweenPosition", "TweenScale"),
         Values("UIInGameEmoticon", c => ((UIInGameEmoticon)c).m_bEnemy = c.gameObject.name == "UIInGameEmoticon_Enemy"),
+        // A face is saved hidden: it shows while it plays.
+        Values("UIInGameEmoticon", c => { foreach (Transform face in ((UIInGameEmoticon)c).SingleFace.transform) face.gameObject.SetActive(false); }),
         Values("UIPanel_PVPBattleSearchGameScene", c => { if (c.GetComponent<TweenAlpha>() == null) c.gameObject.AddComponent<TweenAlpha>(); }),
         // The battle maps (Resources "Map/Map_<name>") have walkable ground over the whole 80 x 45 grid.
         Values("Transform", c =>

@@ -104,14 +104,31 @@ public static class GameHost
     {
         if (method == "set_value") args = new[] { string.Join(" ", args) };
         Component component = FindTarget(target, method) ?? throw new ArgumentException("nothing named " + target + " with " + method + " is on the screen");
+        if (!component.gameObject.activeInHierarchy) throw new NotShown(target + " is not shown");
         MethodInfo info = component.GetType().GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
             .Where(m => m.Name == method && m.GetParameters().Length >= args.Length && m.GetParameters().Skip(args.Length).All(p => p.HasDefaultValue))
             .OrderBy(m => m.GetParameters().Length).First();
         object[] values = info.GetParameters().Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray();
-        return info.Invoke(component, values);
+        try
+        {
+            return info.Invoke(component, values);
+        }
+        catch (TargetInvocationException e) when (e.InnerException != null)
+        {
+            // As the engine does with an exception in a button's handler: logged, so the log callbacks (ErrorReciever) see it.
+            EngineHost.Errors.Add(e.InnerException);
+            Debug.LogException(e.InnerException);
+            throw;
+        }
     }
 
-    // "Name#2" picks the second visible one of several (list cells).
+    // A tap on something that isn't shown: the screen can't be tapped there, so nothing happens.
+    public sealed class NotShown : Exception
+    {
+        public NotShown(string message) : base(message) { }
+    }
+
+    // "Name#2" picks the second visible one of several (list cells); a hidden one is found only to say it isn't shown.
     static Component FindTarget(string target, string method)
     {
         int nth = target.Contains('#') ? int.Parse(target[(target.IndexOf('#') + 1)..]) : 1;
@@ -120,7 +137,7 @@ public static class GameHost
             .Where(c => c != null && (c.GetType().Name == target || c.gameObject.name == target))
             .Where(c => c.GetType().GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).Any(m => m.Name == method))
             .ToList();
-        return candidates.Where(c => c.gameObject.activeInHierarchy).Skip(nth - 1).FirstOrDefault() ?? (nth == 1 ? candidates.FirstOrDefault() : null);
+        return candidates.Where(c => c.gameObject.activeInHierarchy).Skip(nth - 1).FirstOrDefault() ?? candidates.FirstOrDefault(c => !c.gameObject.activeInHierarchy);
     }
 
     static object Convert(string value, Type type)
@@ -139,21 +156,37 @@ public static class GameHost
         sb.AppendLine("scene: " + SceneManager.GetActiveScene().name);
         if (Find<GameWorldInterface>() != null && GameWorld.Get()?.GetGameManager() != null)
             sb.AppendLine("battle: " + GameWorld.Get().GetGameManager().eGameState);
-        // The panels, the start's progress until the login, the battle's result screen and clock, the PVE battle screen with its result group and pause panel, and the lobby's server notice while its box shows.
-        var sections = Objects().SelectMany(go => go.GetComponents<UI_Panel>().Cast<MonoBehaviour>().Concat(go.GetComponents<LoadingManager>().Where(l => !l.m_Login)).Concat(go.GetComponents<UIInGameResult>().Where(r => r.m_Group_Result.activeInHierarchy))
-                .Concat(go.GetComponents<UIInGameTimer>()).Concat(go.GetComponents<PVEInGameUI>()).Concat(go.GetComponents<PVEPause>()).Concat(go.GetComponents<AlertNotice>().Where(a => a.box.activeInHierarchy)))
-            .SelectMany(p => p is PVEInGameUI pve ? new[] { (p.GetType().Name, p.transform), ("Group_Victory", pve._result_Victory.transform), ("Group_Defeat", pve._result_Defeat.transform) } : new[] { (p.GetType().Name, p.transform) })
+        // The panels, the start's progress until the login, the battle's result screen and clock, the PVE battle screen with its result group and pause panel, the lobby's server notice
+        // while its box shows, the dialog box (its speaker and line), the PVP battle's control box and emoticons, and the result's today-bonus pop-up.
+        var sections = Objects().SelectMany(go => go.GetComponents<UI_Panel>().Cast<MonoBehaviour>().Concat(go.GetComponents<LoadingManager>().Where(l => !l.m_Login)).Concat(go.GetComponents<UIInGameResultTodayBonus>())
+                .Concat(go.GetComponents<UIInGameResult>().Where(r => r.m_Group_Result.activeInHierarchy)).Concat(go.GetComponents<UIInGameTimer>()).Concat(go.GetComponents<PVEInGameUI>()).Concat(go.GetComponents<PVEPause>())
+                .Concat(go.GetComponents<AlertNotice>().Where(a => a.box.activeInHierarchy)).Concat(go.GetComponents<PveTextBox>()).Concat(go.GetComponents<UIInGameControlBox>()).Concat(go.GetComponents<UIInGameEmoticon>()))
+            .SelectMany(p => p is PVEInGameUI pve ? new[] { (p.GetType().Name, p.transform), ("Group_Victory", pve._result_Victory.transform), ("Group_Defeat", pve._result_Defeat.transform) }
+                : new[] { (p is UIInGameEmoticon ? p.gameObject.name : p.GetType().Name, p.transform) })
             .Where(s => s.Item2.gameObject.activeInHierarchy).ToList();
         var roots = sections.Select(s => s.Item2).ToHashSet();
         foreach (var (name, root) in sections)
         {
             sb.AppendLine("[" + name + "]");
-            foreach (UILabel label in root.GetComponentsInChildren<UILabel>())
-                if (!string.IsNullOrEmpty(label.text) && Section(label.transform, roots) == root)
+            foreach (Component part in root.GetComponentsInChildren<Component>())
+            {
+                if (part is UILabel label && !string.IsNullOrEmpty(label.text) && Section(label.transform, roots) == root)
                     sb.AppendLine("  " + label.gameObject.name + ": " + label.text.Replace("\n", " / "));
+                // A PVP unit card shows its unit and its cost as pictures; the count is what is left to deploy.
+                else if (part is UIDeckCardDrag card && cardData.GetValue(card) is UnitCardData data)
+                    sb.AppendLine("  " + card.gameObject.name + ": " + card.transform.Find("Sprite_Unit_Character").GetComponent<UISprite>().spriteName + " X" + data.m_nCount
+                        + " cost " + card.transform.Find("Sprite_Unit_Cost").GetComponent<UISprite>().spriteName.Replace("Num_", ""));
+            }
+            // The emoticons have no text: the menu's icon, the open menu (Flag) and each face while it shows.
+            if (root.GetComponent<UIInGameEmoticon>() is UIInGameEmoticon emoticon)
+                foreach (Transform shown in new[] { emoticon.Icon.transform, emoticon.Flag.transform }.Concat(emoticon.SingleFace.transform.Cast<Transform>()).Where(t => t.gameObject.activeInHierarchy))
+                    sb.AppendLine("  " + shown.name + (shown.parent == emoticon.SingleFace.transform ? ": " + faces.GetValue(int.Parse(shown.name.Substring("Single_Face".Length)) - 1) : ""));
         }
         return sb.ToString();
     }
+
+    static readonly FieldInfo cardData = typeof(UIDeckCardDrag).GetField("m_data", BindingFlags.NonPublic | BindingFlags.Instance);
+    static readonly Array faces = Enum.GetValues(typeof(UIInGameEmoticon).GetNestedType("FACE_TYPE", BindingFlags.NonPublic));
 
     // The nearest section a label is in: its labels are listed there only.
     static Transform Section(Transform t, HashSet<Transform> roots)

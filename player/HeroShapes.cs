@@ -66,6 +66,13 @@ public static partial class PrefabShapes
             slot.m_Object_Enchant_PointBG = Objects(c, "m_Object_Enchant_PointBG", 20);
             slot.m_Object_Enchant_Point = Objects(c, "m_Object_Enchant_Point", 20);
         }),
+        // An upgrade slot's unit, levels, time and progress sit in its in-use group, which it hides when the slot is empty.
+        Values("UIUnitManage_UnitUpgrade", c =>
+        {
+            var slot = (UIUnitManage_UnitUpgrade)c;
+            foreach (Component part in new Component[] { slot.m_Sprite_Unit, slot.m_Sprite_Upgrade, slot.m_Label_Upgrade, slot.m_Label_Percent, slot.m_Label_Before_Level, slot.m_Label_After_Level })
+                part.transform.SetParent(slot.m_Group_Use.transform, false);
+        }),
         Template("UIPanel_DeckMode", "m_DeckInfo_Prefabs", "UI/OutGame/UI_DeckInfo"),
         Child("UISlot_DeckHero", "m_SlotItem_DeckHero", "UISlotItem_DeckHero"),
         Child("UISlot_DeckUnit", "m_SlotItem_DeckUnit", "UISlotItem_DeckUnit"),

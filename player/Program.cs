@@ -44,6 +44,10 @@ public static class Program
                         break;
                 }
             }
+            catch (GameHost.NotShown e)
+            {
+                Console.WriteLine(e.Message);
+            }
             catch (Exception e)
             {
                 Console.WriteLine("error: " + (e.InnerException ?? e).Message);

@@ -49,6 +49,21 @@ public static partial class PrefabShapes
                 p.m_Group_Text_bt[i].transform.SetParent(p.m_Group_Menu[i].transform, false);
                 p.m_Group_Text_bg[i].gameObject.AddComponent<UIEventTrigger>();
             }
+            // The attendance board is the attendance view's own panel: it wakes (and joins the UI's panels) when the board first shows that view, and hides with it.
+            p.m_Attendance.SetActive(false);
+            Object.Instantiate(Resources.Load("UI/OutGame/UIPanel_Attendance"), p.m_Attendance.transform).name = "UIPanel_Attendance";
+        }),
+        // A mission cell's reward icons and labels sit in their reward groups, which it shows only for the rewards the mission gives.
+        Values("UIListItem_Mission", c =>
+        {
+            var m = (UIListItem_Mission)c;
+            m.m_Label_Reward_Gold.transform.SetParent(m.m_Group_Reward_Gold.transform, false);
+            m.m_Label_Reward_Dia.transform.SetParent(m.m_Group_Reward_Dia.transform, false);
+            foreach (var (parts, groups) in new (Component[], GameObject[])[] { (m.m_Icon_Reward_Item, m.m_Group_Reward_Item), (m.m_Label_Reward_Item, m.m_Group_Reward_Item),
+                (m.m_Icon_Reward_Equip, m.m_Group_Reward_Equip), (m.m_Icon_Reward_EquipBG, m.m_Group_Reward_Equip), (m.m_Label_Reward_Equip, m.m_Group_Reward_Equip),
+                (m.m_Icon_Reward_Unit, m.m_Group_Reward_Unit), (m.m_Label_Reward_Unit, m.m_Group_Reward_Unit) })
+                for (int i = 0; i < parts.Length; i++)
+                    parts[i].transform.SetParent(groups[i].transform, false);
         }),
         Values("UIPanel_PVPRanking", c => ((UIPanel_PVPRanking)c).m_Prefabs_Ranking = Resources.Load<GameObject>("UI/OutGame/UIListItem_PVPRanking")),
         Values("UIPanel_PVPRanking_Info", c => SocialChildren<UILabel>(((UIPanel_PVPRanking_Info)c).m_Button_Edit.transform, "Label", 1)),

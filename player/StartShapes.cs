@@ -19,6 +19,16 @@ public static partial class PrefabShapes
             EngineHost.FillSerializedFields(fade.AddComponent<TweenAlpha>());
             return hint;
         }).ToArray()),
+        // The lobby's guild name sits on the guild icon, which it hides when the player has no guild.
+        Values("UIPanel_MainUI", c => ((UIPanel_MainUI)c).m_Label_GuildName.transform.SetParent(((UIPanel_MainUI)c).m_Sprite_GuildIcon.transform, false)),
+        // The start's box shows one group at a time: the server list, or the message with its title, text and buttons.
+        Values("UIPanel_SelectServer", c =>
+        {
+            var p = (UIPanel_SelectServer)c;
+            p.m_Grid.transform.SetParent(p.m_Group_SelectServer.transform, false);
+            foreach (Component part in new Component[] { p.m_Label_Title, p.m_Label_Message, p.m_Button_Message_Single.transform, p.m_Button_Message_Couple.transform })
+                part.transform.SetParent(p.m_Group_Message.transform, false);
+        }),
         // The lobby's scrolling server notice fades its box in and out; the box is saved hidden until a notice plays.
         Child("AlertNotice", "box", "TweenAlpha"),
         Values("AlertNotice", c => ((AlertNotice)c).box.SetActive(false)),

@@ -155,8 +155,15 @@ public static class Tools
 
     static DialogMain Dialog()
     {
+        // The dialog's text box is the prefab's child, saved hidden until a dialog plays.
         if (DialogUI.Get() == null)
-            Place<DialogUI>("DialogUI", go => Child(go, "CommunityTextBox", typeof(PveTextBox)));
+            Place<DialogUI>("DialogUI", go =>
+            {
+                var ui = go.GetComponent<DialogUI>();
+                UnityEngine.Object.DestroyImmediate(ui.textBox.gameObject);
+                ui.textBox = Child(go, "CommunityTextBox", typeof(PveTextBox)).GetComponent<PveTextBox>();
+                ui.textBox.gameObject.SetActive(false);
+            });
         return Existing<DialogMain>() ?? Place<DialogMain>("DialogMain");
     }
 

@@ -24,6 +24,8 @@ public class ToolJobTests : GameTest
             ((UIInput)typeof(UIPanel_AddItem).GetField(field).GetValue(panel)).value = value;
         Tap("UIPanel_AddItem", add);
         Until(done, what: add);
+        // The grant closed the panel: the settings open it again.
+        Tap("UIPanel_MainUI", "OnButton_Option");
         Tap("UIPanel_Setting", "OnButton_AddItem");
     }
 
