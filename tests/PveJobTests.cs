@@ -79,6 +79,21 @@ public class PveJobTests : GameTest
     }
 
     [Fact]
+    public void StageWonAgain_GivesNoFirstClearReward_AndItsNextStillNamesTheFollowingStage()
+    {
+        ToLobby();
+        Me.cls.Add(111);
+        Me.ss.Add(121);
+        EnterBattle("OnButton_Act1");
+
+        Until(() => Hud != null && Hud._result_Victory.activeSelf && DataManager.Instance.m_RecvUserData.m_nGold == 10100, 60f, "the victory and its gold");
+        Assert.False(Hud._result_reward.activeSelf);
+        // All three 0 would tell the client the last stage was cleared.
+        Assert.Equal(121, DataManager.Instance.m_RecvStageData.m_Stage_Reward.next.s);
+        Assert.Equal(-1, DataManager.Instance.m_RecvStageData.m_NextChpterOpen);
+    }
+
+    [Fact]
     public void HeroSkill_TapCastsIt_AndHitsTheEnemiesAround()
     {
         ToLobby();

@@ -159,11 +159,12 @@ public partial class Server
         };
     }
 
+    // The reply names the next stage's place whether or not it was open already: the client adds
+    // what it doesn't hold and reads all three 0 as the last stage cleared.
     static int Open(List<int> list, int code)
     {
-        if (list.Contains(code))
-            return 0;
-        list.Add(code);
+        if (!list.Contains(code))
+            list.Add(code);
         return code;
     }
 
