@@ -54,8 +54,9 @@ public class TutorialJobTests : GameTest
         Tap("UIPanel_SetUserName", "OnButton_Change");
 
         Until(() => DataManager.Instance.m_RecvUserData.m_strUserName == "Newcomer" && Panel<UIPanel_MainUI>() != null, what: "the lobby after the tutorial");
-        Assert.Equal(100, DataManager.Instance.m_RecvUserData.m_nTutorialStep);
         Assert.False(TutorialManager.Get().isPlay());
+        // The lobby's expansion tutorial (tuto100) runs to its end, 177, after which the lobby sends its own requests.
+        Until(() => DataManager.Instance.m_RecvUserData.m_nTutorialStep == 177 && !TutorialManager.Get().Expansion() && me.tutorial == 177, what: "the expansion tutorial's end");
         Assert.Contains(DataManager.Instance.m_RecvHeroData.m_ListRecvHeroInfo, h => h.m_nCode == CommonDefine.UI.SelectCharterCode[1]);
     }
 
