@@ -49,12 +49,19 @@ public static class GameHost
     public static Action<string> Passing;
     static readonly string[] popups = new string[2];
     static int urlsSeen;
+    static string[] facesShown = new string[0];
 
     static void Watch()
     {
         Popup(0, UI.GetPanel<UIPanel_ToastNotice>()?.m_Label_Message);
         Toast errorToast = ErrorReciever.Get() != null ? ErrorReciever.Get().GetComponentInChildren<Toast>() : null;
         Popup(1, errorToast != null ? errorToast.label : null);
+        // A face plays for a second, less than a tap's frames: each is printed as it shows.
+        string[] shown = Objects().SelectMany(go => go.GetComponents<UIInGameEmoticon>()).SelectMany(e => e.SingleFace.transform.Cast<Transform>()
+            .Where(t => t.gameObject.activeInHierarchy).Select(t => e.gameObject.name + ": " + Face(t))).ToArray();
+        foreach (string face in shown.Except(facesShown))
+            Passing?.Invoke(face);
+        facesShown = shown;
         urlsSeen = Math.Min(urlsSeen, EngineHost.OpenedUrls.Count);
         while (urlsSeen < EngineHost.OpenedUrls.Count)
             Passing?.Invoke("opened: " + EngineHost.OpenedUrls[urlsSeen++]);
@@ -180,13 +187,14 @@ public static class GameHost
             // The emoticons have no text: the menu's icon, the open menu (Flag) and each face while it shows.
             if (root.GetComponent<UIInGameEmoticon>() is UIInGameEmoticon emoticon)
                 foreach (Transform shown in new[] { emoticon.Icon.transform, emoticon.Flag.transform }.Concat(emoticon.SingleFace.transform.Cast<Transform>()).Where(t => t.gameObject.activeInHierarchy))
-                    sb.AppendLine("  " + shown.name + (shown.parent == emoticon.SingleFace.transform ? ": " + faces.GetValue(int.Parse(shown.name.Substring("Single_Face".Length)) - 1) : ""));
+                    sb.AppendLine("  " + (shown.parent == emoticon.SingleFace.transform ? Face(shown) : shown.name));
         }
         return sb.ToString();
     }
 
     static readonly FieldInfo cardData = typeof(UIDeckCardDrag).GetField("m_data", BindingFlags.NonPublic | BindingFlags.Instance);
     static readonly Array faces = Enum.GetValues(typeof(UIInGameEmoticon).GetNestedType("FACE_TYPE", BindingFlags.NonPublic));
+    static string Face(Transform face) => face.name + ": " + faces.GetValue(int.Parse(face.name.Substring("Single_Face".Length)) - 1);
 
     // The nearest section a label is in: its labels are listed there only.
     static Transform Section(Transform t, HashSet<Transform> roots)
