@@ -54,7 +54,7 @@ public class UIPanel_ChangeTemper : UI_Panel {
 		m_HeroInfo = heroInfo;
 		m_Select_Skill = null;
 
-		m_Label_Enchant.text = string.Format("한계돌파 {0}/{1}",m_HeroInfo.GetData_Enchant(), 3);
+		m_Label_Enchant.text = string.Format(LocalizationManager.Instance.GetTextValue(20110),m_HeroInfo.GetData_Enchant(), 3);
 
 		for (int i = 0; i < m_Object_Limit.Length; i++) {
 			// Turns on as many limit markers as the hero's enchant level, e.g. level 2 shows the

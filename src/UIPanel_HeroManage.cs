@@ -253,8 +253,9 @@ public class UIPanel_HeroManage : UI_Panel
 			if(m_SelectHero != null && heroInfo != null)
 			{
 				// Picking the hero already shown does nothing unless SetReload(true) was called
-				// first; the reload flag is consumed here so only the next call is forced.
-				if(m_SelectHero.m_nCode.Equals(heroInfo.m_nCode) && !m_Reload)
+				// first or its skills changed (RefreshHeroInfo); the reload flag is consumed here so
+				// only the next call is forced.
+				if(m_SelectHero.m_nCode.Equals(heroInfo.m_nCode) && !m_Reload && !skillChange)
 					return;
 
 				m_Reload = false;

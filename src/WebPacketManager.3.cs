@@ -926,6 +926,7 @@ public partial class WebPacketManager : MonoBehaviour
                 if (panel != null)
                 {
                     panel.RefreshTopBarInfo(-1);
+                    panel.CheckFreeGacha();
                     panel.CheckCondHelp_FreeGacha();
                 }
             });

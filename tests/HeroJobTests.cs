@@ -124,6 +124,8 @@ public class HeroJobTests : HeroJobBase
         Assert.Equal(4000037, (long)ServerState("hero/get")["heroes"].First(h => (long)h["c"] == 1001100)["t"]);
         // The client's hero takes the talent the server holds (HeroInfo.t).
         Assert.Equal(4000037, DM.m_RecvHeroData.GetRecvHeroInfo(1001100).m_TalentCode);
+        // The hero screen shows it at once.
+        Assert.Equal("Toughness", detail.m_HeroPassiveSkillIcon[0].m_Label_Name.text);
         // commonInfo 31 and 32: the talent's gold and elixir.
         var user = ServerState("user/get")["user"];
         Assert.Equal((gold - 1000, elixir - 100), ((int)user["gold"], (int)user["elx"]));

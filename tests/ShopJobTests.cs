@@ -120,6 +120,8 @@ public class ShopJobTests : GameTest
 
         Until(() => Panel<UIPanel_Gacha_Result>() != null && Panel<UIPanel_Gacha_Result>().m_Grid.GetComponentsInChildren<UIListItem_Item>().Any(), what: "the gacha result");
         Assert.Equal(1, DataManager.Instance.m_RecvUserData.m_nFreeGachaCount);
+        // The lobby's free draw counts it as used.
+        Assert.Equal("Free 0/1", UI.GetPanel<UIPanel_MainUI>().m_Label_FreeGacha_Count.text);
         var drawn = Assert.Single(Me.items, i => i.t > 0);
         Assert.Contains(DataManager.Instance.m_RecvItemData.m_List_HeroToken, t => t.m_nCode == drawn.c && t.m_nCount == drawn.t);
     }
