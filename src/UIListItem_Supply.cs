@@ -124,7 +124,7 @@ public class UIListItem_Supply : UIReuseScrollViewCell
                     if (m_Info.m_SupplyData.m_SlotID < 0)
                     {//확장슬롯
                         m_Label_Supply_Title.text = LocalizationManager.Instance.GetTextValue(800L);
-                        m_Label_ButtonName.text = LocalizationManager.Instance.GetTextValue(20109L);
+                        m_Label_ButtonName.text = LocalizationManager.Instance.GetTextValue(935000L);
                         m_Group_Box_Plus.SetActive(true);
                         m_Group_Box.SetActive(false);
                         m_Group_Gacha.SetActive(false);
