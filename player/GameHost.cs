@@ -57,8 +57,7 @@ public static class GameHost
         Toast errorToast = ErrorReciever.Get() != null ? ErrorReciever.Get().GetComponentInChildren<Toast>() : null;
         Popup(1, errorToast != null ? errorToast.label : null);
         // A face plays for a second, less than a tap's frames: each is printed as it shows.
-        string[] shown = Objects().SelectMany(go => go.GetComponents<UIInGameEmoticon>()).SelectMany(e => e.SingleFace.transform.Cast<Transform>()
-            .Where(t => t.gameObject.activeInHierarchy).Select(t => e.gameObject.name + ": " + Face(t))).ToArray();
+        string[] shown = Objects().SelectMany(go => go.GetComponents<UIInGameEmoticon>()).SelectMany(e => ShownFaces(e).Select(t => e.gameObject.name + ": " + Face(t))).ToArray();
         foreach (string face in shown.Except(facesShown))
             Passing?.Invoke(face);
         facesShown = shown;
@@ -123,8 +122,7 @@ public static class GameHost
         catch (TargetInvocationException e) when (e.InnerException != null)
         {
             // As the engine does with an exception in a button's handler: logged, so the log callbacks (ErrorReciever) see it.
-            EngineHost.Errors.Add(e.InnerException);
-            Debug.LogException(e.InnerException);
+            EngineHost.Report(e);
             throw;
         }
     }
@@ -186,14 +184,19 @@ public static class GameHost
             }
             // The emoticons have no text: the menu's icon, the open menu (Flag) and each face while it shows.
             if (root.GetComponent<UIInGameEmoticon>() is UIInGameEmoticon emoticon)
-                foreach (Transform shown in new[] { emoticon.Icon.transform, emoticon.Flag.transform }.Concat(emoticon.SingleFace.transform.Cast<Transform>()).Where(t => t.gameObject.activeInHierarchy))
-                    sb.AppendLine("  " + (shown.parent == emoticon.SingleFace.transform ? Face(shown) : shown.name));
+            {
+                foreach (Transform shown in new[] { emoticon.Icon.transform, emoticon.Flag.transform }.Where(t => t.gameObject.activeInHierarchy))
+                    sb.AppendLine("  " + shown.name);
+                foreach (Transform face in ShownFaces(emoticon))
+                    sb.AppendLine("  " + Face(face));
+            }
         }
         return sb.ToString();
     }
 
     static readonly FieldInfo cardData = typeof(UIDeckCardDrag).GetField("m_data", BindingFlags.NonPublic | BindingFlags.Instance);
     static readonly Array faces = Enum.GetValues(typeof(UIInGameEmoticon).GetNestedType("FACE_TYPE", BindingFlags.NonPublic));
+    static IEnumerable<Transform> ShownFaces(UIInGameEmoticon e) => e.SingleFace.transform.Cast<Transform>().Where(t => t.gameObject.activeInHierarchy);
     static string Face(Transform face) => face.name + ": " + faces.GetValue(int.Parse(face.name.Substring("Single_Face".Length)) - 1);
 
     // The nearest section a label is in: its labels are listed there only.

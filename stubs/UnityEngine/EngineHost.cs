@@ -89,7 +89,7 @@ namespace UnityEngine
 
         public static void FillSerializedFields(Component component) => SerializedFields.FillPlaceholder(component, 0);
 
-        internal static void Report(Exception e)
+        public static void Report(Exception e)
         {
             if (e is TargetInvocationException { InnerException: not null } tie) e = tie.InnerException;
             Errors.Add(e);
