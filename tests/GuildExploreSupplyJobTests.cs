@@ -15,6 +15,11 @@ public class GuildExploreSupplyJobTests : GameTest
         start["tutorial"] = 177;
         ((JArray)start["heroes"]).Add(new JObject { ["c"] = 1004100 });
         start["items"] = JArray.Parse("[{\"c\":202,\"t\":0},{\"c\":203,\"t\":3}]");
+        // Chapter 1 cleared, as the explore view needs (stage 151), and so chapter 2 opened.
+        start["cs"] = new JArray(1, 2);
+        start["acs"] = new JArray(11, 12, 13, 14, 15, 21);
+        start["ss"] = new JArray(111, 121, 131, 141, 151, 211);
+        start["cls"] = new JArray(111, 121, 131, 141, 151);
         var file = Path.Combine(Path.GetTempPath(), "start-spare-hero-" + Environment.ProcessId + ".json");
         File.WriteAllText(file, start.ToString());
         return file;
@@ -103,7 +108,11 @@ public class GuildExploreSupplyJobTests : GameTest
         Server.ExploreTime = 0;
         ToLobby();
         Tap("UIPanel_MainUI", "OnButton_WorldMap");
-        Until(() => Panel<UIPanel_PVEWorldMap>() != null, what: "the world map");
+        Until(() => Panel<UIPanel_PVEWorldMap>()?.m_Sprite_Lock.activeSelf == false, what: "the explore view unlocked");
+        Tap("UIPanel_PVEWorldMap", "OnButton_Explore");
+        Until(() => Panel<UIPanel_PVEWorldMap>().m_Label_ChpNameExp[0].text == "Green Valley", what: "the explore view");
+        // A slot for each chapter opened (1 and 2), none for chapter 3 of chapterInfo.
+        Assert.Equal(new[] { true, true, false }, Panel<UIPanel_PVEWorldMap>().m_Object_Explore.Select(o => o.activeSelf));
         Tap("UIPanel_PVEWorldMap", "OnButton_Explore_Nor", "1");
         Until(() => Visible<UIListItem_Hero>(h => true) != null, what: "the explore panel's heroes");
         foreach (var hero in GameHost.Objects().SelectMany(go => go.GetComponents<UIListItem_Hero>()).Where(h => h.gameObject.activeInHierarchy).ToList())
@@ -131,7 +140,9 @@ public class GuildExploreSupplyJobTests : GameTest
     {
         ToLobby();
         Tap("UIPanel_MainUI", "OnButton_WorldMap");
-        Until(() => Panel<UIPanel_PVEWorldMap>() != null, what: "the world map");
+        Until(() => Panel<UIPanel_PVEWorldMap>()?.m_Sprite_Lock.activeSelf == false, what: "the explore view unlocked");
+        Tap("UIPanel_PVEWorldMap", "OnButton_Explore");
+        Until(() => Panel<UIPanel_PVEWorldMap>().m_Label_ChpNameExp[0].text == "Green Valley", what: "the explore view");
         Tap("UIPanel_PVEWorldMap", "OnButton_Explore_Nor", "1");
         Until(() => Visible<UIListItem_Hero>(h => true) != null, what: "the explore panel's heroes");
         foreach (var hero in GameHost.Objects().SelectMany(go => go.GetComponents<UIListItem_Hero>()).Where(h => h.gameObject.activeInHierarchy).ToList())

@@ -108,10 +108,8 @@ public partial class Server
 
     List<ExploreInfo> Explores(Player p)
     {
-        var chapters = Tables.Codes("chapterInfo").Select(c => (int)c).ToList();
-        if (chapters.Count == 0)
-            chapters = p.cs.OrderBy(c => c).ToList();
-        return chapters.Select(c => p.explores.FirstOrDefault(e => e.ch == c) ?? new ExploreInfo { ch = c }).ToList();
+        // The chapters the player has opened, in order: the client's explore view shows explore i in chapter i + 1's slot.
+        return p.cs.OrderBy(c => c).Select(c => p.explores.FirstOrDefault(e => e.ch == c) ?? new ExploreInfo { ch = c }).ToList();
     }
 
     // RecvHeroInfo.GetHeroPower: 1.15 to the hero's enhanced, times 1 plus each worn equip's grade coefficient times (1 + 0.2 level).
