@@ -29,9 +29,15 @@ public static partial class PrefabShapes
             foreach (Component part in new Component[] { p.m_Label_Title, p.m_Label_Message, p.m_Button_Message_Single.transform, p.m_Button_Message_Couple.transform })
                 part.transform.SetParent(p.m_Group_Message.transform, false);
         }),
-        // The lobby's scrolling server notice fades its box in and out; the box is saved hidden until a notice plays.
+        // The lobby's scrolling server notice fades its box in and out, the tween's end calling Onfinish (which hides it after a fade-out);
+        // the box is saved hidden until a notice plays.
         Child("AlertNotice", "box", "TweenAlpha"),
-        Values("AlertNotice", c => ((AlertNotice)c).box.SetActive(false)),
+        Values("AlertNotice", c =>
+        {
+            var notice = (AlertNotice)c;
+            EventDelegate.Add(notice.box.GetComponent<TweenAlpha>().onFinished, new EventDelegate(notice, "Onfinish"));
+            notice.box.SetActive(false);
+        }),
         // The lobby scene holds the PVP lobby panel, hidden, under its UI Root: the direct battle's RegisterOK finds it there by name.
         Values("UIRoot", c =>
         {

@@ -187,6 +187,7 @@ public class LobbyJobTests : GameTest
         ToLobby();
         Until(() => AlertNotice.Get().label.text == "Maintenance at noon", what: "the alert notice");
         Until(() => AlertNotice.Get().box.activeSelf, what: "the alert box");
+        Until(() => !AlertNotice.Get().box.activeSelf, 60f, "the alert box hidden after its last fade-out");
     }
 
     [Fact]
