@@ -143,7 +143,7 @@ public static class Tools
         return json + "\nread back " + back.keys.Count + " talents\n";
     }
 
-    static GameNetworkDebug NetworkDebug() => GameNetworkDebug.Get() ?? Place<GameNetworkDebug>("GameNetworkDebug", go =>
+    static GameNetworkDebug NetworkDebug() => Existing<GameNetworkDebug>() ?? Place<GameNetworkDebug>("GameNetworkDebug", go =>
     {
         var debug = go.GetComponent<GameNetworkDebug>();
         debug.bShowLog = true;
@@ -151,7 +151,7 @@ public static class Tools
     });
 
     // The Toast child is saved inactive in the prefab; the first error wakes it.
-    static ErrorReciever PlaceErrorReciever() => ErrorReciever.Get() ?? Place<ErrorReciever>("ErrorReciever", go => Child(go, "Toast", typeof(Toast)).SetActive(false));
+    static ErrorReciever PlaceErrorReciever() => Existing<ErrorReciever>() ?? Place<ErrorReciever>("ErrorReciever", go => Child(go, "Toast", typeof(Toast)).SetActive(false));
 
     static DialogMain Dialog()
     {

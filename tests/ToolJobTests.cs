@@ -193,8 +193,15 @@ public class ToolJobTests : GameTest
     [Fact]
     public void ErrorReciever_OnTheFirstError_ShowsTheToastAndOpensTheMailWithTheStack()
     {
-        BootToTables();
+        // Placed on the login screen, the tools go with its scene: in the lobby they are placed again.
+        ToLogin();
         Tools.Run("ErrorReciever", new string[0]);
+        Tools.Run("GameNetworkDebug", new string[0]);
+        Tap("UIPanel_Login", "OnButton_ConnectGuest");
+        Until(() => Panel<UIPanel_MainUI>() != null, 60f, "the lobby");
+        Tools.Run("ErrorReciever", new string[0]);
+        Tools.Run("GameNetworkDebug", new string[0]);
+        Tap("GameNetworkDebug", "OnOffHandler");
         Debug.LogWarning("not yet");
         Assert.Empty(EngineHost.OpenedUrls);
         Debug.LogError("boom");
