@@ -1,7 +1,7 @@
 using System.Linq;
 using UnityEngine;
 
-// Shapes of the AI battle's deck panel, and the battle UI's hero death notices.
+// Shapes of the AI battle's stage cells and deck panel, and the battle UI's hero death notices.
 public static partial class PrefabShapes
 {
     static readonly Shape[] AiBattle =
@@ -9,6 +9,8 @@ public static partial class PrefabShapes
         // The hero death notices rise and fade when a hero falls.
         Child("UIInGame", "objMyHeroDead", "TweenPosition", "TweenScale", "TweenAlpha"),
         Child("UIInGame", "objEnemyHeroDead", "TweenPosition", "TweenScale", "TweenAlpha"),
+        // A stage cell's reset count sits in its reset object, which the cell hides when no reset is left to show.
+        Values("UIListItem_Aibattle", c => ((UIListItem_Aibattle)c).m_Label_Reset.transform.SetParent(((UIListItem_Aibattle)c).m_Object_Reset.transform, false)),
         Child("UIPanel_DeckMode_AI", "m_Object_HeroGrid", "UIReuseGrid"),
         Child("UIPanel_DeckMode_AI", "m_Object_UnitGrid", "UIReuseGrid"),
         Child("UIPanel_DeckMode_AI", "m_Object_CrestGrid", "UIReuseGrid"),

@@ -86,6 +86,8 @@ public static partial class PrefabShapes
                 info.m_Label_Notice_Master, info.m_Input_Info_Master, info.m_Input_Notice_Master })
                 part.transform.SetParent(p.m_Group_GuildSetting.transform, false);
         }),
+        // The guild list's empty-list message sits in its info object, which the list hides when it holds guilds.
+        Values("UIGuild_Join", c => ((UIGuild_Join)c).m_Label_Info_Right.transform.SetParent(((UIGuild_Join)c).m_Object_Info_Right.transform, false)),
         // The supply panel's slot list sits in its slots tab's group, its draw list in its draw tab's.
         Values("UIPanel_Supply", c =>
         {
