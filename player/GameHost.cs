@@ -68,7 +68,7 @@ public static class GameHost
 
     static void Popup(int which, UILabel label)
     {
-        string text = label != null && label.gameObject.activeInHierarchy ? label.text : null;
+        string text = label != null && label.gameObject.activeInHierarchy ? Shown(label) : null;
         if (!string.IsNullOrEmpty(text) && text != popups[which])
             Passing?.Invoke("popup: " + text);
         popups[which] = text;
@@ -176,7 +176,7 @@ public static class GameHost
             foreach (Component part in root.GetComponentsInChildren<Component>())
             {
                 if (part is UILabel label && !string.IsNullOrEmpty(label.text) && Section(label.transform, roots) == root)
-                    sb.AppendLine("  " + label.gameObject.name + ": " + label.text.Replace("\n", " / "));
+                    sb.AppendLine("  " + label.gameObject.name + ": " + Shown(label).Replace("\n", " / "));
                 // A PVP unit card shows its unit and its cost as pictures; the count is what is left to deploy.
                 else if (part is UIDeckCardDrag card && cardData.GetValue(card) is UnitCardData data)
                     sb.AppendLine("  " + card.gameObject.name + ": " + card.transform.Find("Sprite_Unit_Character").GetComponent<UISprite>().spriteName + " X" + data.m_nCount
@@ -193,6 +193,9 @@ public static class GameHost
         }
         return sb.ToString();
     }
+
+    // A label's text as the screen shows it: NGUI draws its markup codes (colours, [-], [b], [c], [url=...] ...) instead of printing them (the stand-in's labels have no supportEncoding: NGUI's default, on).
+    static string Shown(UILabel label) => System.Text.RegularExpressions.Regex.Replace(label.text, @"\[(?:[0-9a-f]{6}(?:[0-9a-f]{2})?|-|/?(?:[biusc]|sub|sup|url)|url=[^\]]*)\]", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 
     static readonly FieldInfo cardData = typeof(UIDeckCardDrag).GetField("m_data", BindingFlags.NonPublic | BindingFlags.Instance);
     static readonly Array faces = Enum.GetValues(typeof(UIInGameEmoticon).GetNestedType("FACE_TYPE", BindingFlags.NonPublic));

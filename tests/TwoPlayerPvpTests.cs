@@ -128,9 +128,9 @@ public class TwoPlayerPvpTests : GameTest
         var loser = Server.PlayerByUid(int.Parse(Name(b, "m_Label_PlayerID").Replace("Player", ""))).pvp;
         Assert.Equal((1, 1, 0), (winner.pc, winner.wsw, winner.wsl));
         Assert.Equal((1, 0, 1), (loser.pc, loser.wsw, loser.wsl));
-        Assert.Contains($"m_Label_PlayerRanking: {winner.wp} [FFD200FF](+{winner.wp - winner.owp})", a.Screen);
+        Assert.Contains($"m_Label_PlayerRanking: {winner.wp} (+{winner.wp - winner.owp})", a.Screen);
         // Each screen counts the other's points by the client's own rule (RecvPvpInfo.SetData), to the points the server gave.
-        Assert.Contains($"m_Label_EnemyRanking: {winner.wp} [FFD200FF](+{winner.wp - winner.owp})", b.Screen);
-        Assert.Contains($"m_Label_EnemyRanking: {loser.wp} [DE0000FF]({loser.wp - loser.owp})", a.Screen);
+        Assert.Contains($"m_Label_EnemyRanking: {winner.wp} (+{winner.wp - winner.owp})", b.Screen);
+        Assert.Contains($"m_Label_EnemyRanking: {loser.wp} ({loser.wp - loser.owp})", a.Screen);
     }
 }
