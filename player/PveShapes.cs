@@ -54,8 +54,17 @@ public static partial class PrefabShapes
 
     static readonly Shape[] Pve =
     {
-        // Three expedition hero slots per chapter.
-        Values("UIPanel_PVEWorldMap", c => Lengthen(c, ((UIPanel_PVEWorldMap)c).m_Texture_CloseMap.Length * 3, "m_Object_Hero", "m_Sprite_Hero")),
+        // Three expedition hero slots per chapter; each chapter's name in the object that hides it, the scenario view's and the explore view's.
+        Values("UIPanel_PVEWorldMap", c =>
+        {
+            var p = (UIPanel_PVEWorldMap)c;
+            Lengthen(c, p.m_Texture_CloseMap.Length * 3, "m_Object_Hero", "m_Sprite_Hero");
+            for (int i = 0; i < p.m_Label_ChapterName.Length; i++)
+            {
+                p.m_Label_ChapterName[i].transform.SetParent(p.m_Object_ChpterName[i].transform, false);
+                p.m_Label_ChpNameExp[i].transform.SetParent(p.m_Object_Explore[i].transform, false);
+            }
+        }),
         Values("UIPanel_PVEAct", c => Lengthen(c, 5, "m_Label_ActNames", "m_Object_Act_Open", "m_Object_Act_Close", "m_Object_Clear", "m_Transform_Pos", "m_Group_Act")),
         Values("Transform", c =>
         {
