@@ -195,7 +195,7 @@ public static class GameHost
     }
 
     // A label's text as the screen shows it: NGUI draws its markup codes (colours, [-], [b], [c], [url=...] ...) instead of printing them (the stand-in's labels have no supportEncoding: NGUI's default, on).
-    static string Shown(UILabel label) => System.Text.RegularExpressions.Regex.Replace(label.text, @"\[(?:[0-9a-f]{6}(?:[0-9a-f]{2})?|-|/?(?:[biusc]|sub|sup|url)|url=[^\]]*)\]", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+    internal static string Shown(UILabel label) => System.Text.RegularExpressions.Regex.Replace(label.text, @"\[(?:[0-9a-f]{6}(?:[0-9a-f]{2})?|-|/?(?:[biusc]|sub|sup|url)|url=[^\]]*)\]", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 
     static readonly FieldInfo cardData = typeof(UIDeckCardDrag).GetField("m_data", BindingFlags.NonPublic | BindingFlags.Instance);
     static readonly Array faces = Enum.GetValues(typeof(UIInGameEmoticon).GetNestedType("FACE_TYPE", BindingFlags.NonPublic));

@@ -203,7 +203,7 @@ public static class Tools
             sb.AppendLine("  " + root.gameObject.name + " manualHeight: " + root.manualHeight);
         foreach (UILabel label in tool.GetComponentsInChildren<UILabel>(true))
             if (!string.IsNullOrEmpty(label.text))
-                sb.AppendLine("  " + label.gameObject.name + ": " + label.text.Replace("\n", " / "));
+                sb.AppendLine("  " + label.gameObject.name + ": " + GameHost.Shown(label).Replace("\n", " / "));
         return sb.ToString();
     }
 }
