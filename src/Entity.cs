@@ -429,8 +429,8 @@ public class Entity : GameWorldObject
         switch (eEntityType)
         {
             case ENTITY_TYPE.HERO:
-                // Heroes take the card's parameter object as given. Their first passive skill is
-                // also used as the talent skill.
+                // Heroes take the card's parameter object as given. The card's talent is the talent
+                // skill; a card without one (the server's AI) uses the hero's first passive skill.
                 m_BaseParameter = cardData.m_Parameter;
 
                 InitByType(eEntityType);
@@ -438,13 +438,12 @@ public class Entity : GameWorldObject
                 {
                     int nIdx = 0;
 
-                    // nIdx is always 0 here, so test mode and normal mode pick the same talent
-                    // passive.
-                    InitSkill(m_BaseParameter.AttackSkillCode, m_BaseParameter.ActiveSkillCode, m_BaseParameter.PassiveSkillCode, listDeckBuffSkill, m_BaseParameter.PassiveSkillCode[nIdx]);
+                    // nIdx is always 0 here, so test mode and normal mode pick the same talent.
+                    InitSkill(m_BaseParameter.AttackSkillCode, m_BaseParameter.ActiveSkillCode, m_BaseParameter.PassiveSkillCode, listDeckBuffSkill, cardData.m_nTelentCode != 0 ? cardData.m_nTelentCode : m_BaseParameter.PassiveSkillCode[nIdx]);
                 }
                 else
                 {
-                    InitSkill(m_BaseParameter.AttackSkillCode, m_BaseParameter.ActiveSkillCode, m_BaseParameter.PassiveSkillCode, listDeckBuffSkill, m_BaseParameter.PassiveSkillCode[0]);
+                    InitSkill(m_BaseParameter.AttackSkillCode, m_BaseParameter.ActiveSkillCode, m_BaseParameter.PassiveSkillCode, listDeckBuffSkill, cardData.m_nTelentCode != 0 ? cardData.m_nTelentCode : m_BaseParameter.PassiveSkillCode[0]);
                 }
 
                 break;

@@ -129,6 +129,17 @@ public class HeroJobTests : HeroJobBase
         // commonInfo 31 and 32: the talent's gold and elixir.
         var user = ServerState("user/get")["user"];
         Assert.Equal((gold - 1000, elixir - 100), ((int)user["gold"], (int)user["elx"]));
+        // In a PVP battle her card's talent is her talent skill, not her first passive.
+        Server.AiWait = 0.5;
+        Tap("UIPanel_HeroManage", "OnButtonClose");
+        GameHost.Frames(60);
+        Tap("UIPanel_MainUI", "OnButton_Battle");
+        Until(() => Panel<UIPanel_PVPBattleLobby>() != null && DM.m_RecvPvpServer.m_Port == Server.TcpPort, what: "the PVP lobby");
+        Tap("UIPanel_PVPBattleLobby", "OnButton_Find");
+        Until(() => GameWorld.Get()?.GetGameManager()?.eGameState == GameManager.GameState.PLAY, what: "the battle");
+        Tap("Button_Hero_Frame_1", "OnClickHeroDepolyBtnHandler");
+        Until(() => GameWorld.Get().GetGameManager().CheckHeroInField(ZALRANEXPlayerType.Player1), what: "the deployed hero");
+        Assert.Equal(4000037, GameWorld.Get().GetGameManager().GetUserCurrentHero().m_talentSkillID);
     }
 
     [Fact]
@@ -193,7 +204,6 @@ public class HeroJobTests : HeroJobBase
         Until(() => Panel<UIPanel_HeroEquipDivision>() != null, what: "the division panel");
         Tap("UIPanel_HeroEquipDivision", "OnButton_Division");
         Until(() => Panel<UIPanel_Message>() != null, what: "the confirmation");
-        Tap("UIPanel_Message", "OnButton_OK");
         Until(() => Equip(4) == null, what: "the armour sold");
         Assert.Equal(gold - 200 + 100, DM.m_RecvUserData.m_nGold);
         Assert.Equal(elixir - 100 + 10, DM.m_RecvUserData.m_nElixir);
