@@ -204,6 +204,7 @@ public class HeroJobTests : HeroJobBase
         Until(() => Panel<UIPanel_HeroEquipDivision>() != null, what: "the division panel");
         Tap("UIPanel_HeroEquipDivision", "OnButton_Division");
         Until(() => Panel<UIPanel_Message>() != null, what: "the confirmation");
+        Tap("UIPanel_Message", "OnButton_OK");
         Until(() => Equip(4) == null, what: "the armour sold");
         Assert.Equal(gold - 200 + 100, DM.m_RecvUserData.m_nGold);
         Assert.Equal(elixir - 100 + 10, DM.m_RecvUserData.m_nElixir);
