@@ -51,8 +51,13 @@ public class PveJobTests : GameTest
         Assert.Equal(1, pve.DoStep);
         Assert.Equal(3001004, pve.GetBossCode());
 
+        // Next opens the act screen on the next act; its close goes to the world map, whose close goes to the lobby.
         Tap("PVEInGameUI", "ClickResultNext");
-        Until(() => SceneManager.GetActiveScene().name == "SceneMainMenu" && Panel<UIPanel_MainUI>() != null, 60f, "the lobby");
+        Until(() => Panel<UIPanel_PVEAct>()?.m_Label_ActName.text == "The Old Bridge", 60f, "the next act");
+        Tap("UIPanel_PVEAct", "OnButtonClose");
+        Until(() => Panel<UIPanel_PVEWorldMap>() != null, what: "the world map");
+        Tap("UIPanel_PVEWorldMap", "OnButtonClose");
+        Until(() => Panel<UIPanel_PVEWorldMap>() == null && Panel<UIPanel_MainUI>() != null, what: "the lobby");
         Until(() => DataManager.Instance.m_RecvStageData.m_List_ClearStage.Contains(111), what: "the cleared stage");
         Assert.Equal("10,100", Panel<UIPanel_MainUI>().GetComponentsInChildren<UILabel>().First(l => l.gameObject.name == "m_Label_Gold").text);
 

@@ -33,6 +33,13 @@ public class PvpJobTests : GameTest
         Tap("UIPanel_PVPBattleLobby", "OnButton_Find");
     }
 
+    // After a win, or a game that pays the day's play gold, today's bonus shows over the result: tapped once it takes taps, its close shows the result's rewards.
+    void CloseTodayBonus()
+    {
+        Until(() => Panel<UIInGameResultTodayBonus>() != null, what: "today's bonus");
+        Until(() => { Tap("UIInGameResultTodayBonus", "CloseBtnHandler"); return Panel<UIInGameResultTodayBonus>() == null; }, what: "today's bonus closed");
+    }
+
     // The result screen's close button, once its delay has run.
     void CloseResult()
     {
@@ -72,6 +79,7 @@ public class PvpJobTests : GameTest
         // pvpInfo grade 1: a loss's 5 honor toward the day's HonorMax, goldMax for kills and towers; playRewardInfo's first play pays 50.
         Assert.Equal((5, 1000, 1000, 50), (pvp.hd, pvp.drm, pvp.dhm, pvp.prw));
 
+        CloseTodayBonus();
         Tap("UIInGameResult", "OnButton_Detail");
         Until(() => Panel<UIPanel_DetailResult>() != null, what: "the detailed result");
         Assert.Equal(DataManager.Instance.m_RecvUserData.m_strUserName, Panel<UIPanel_DetailResult>().m_Label_PlayerID.text);
@@ -107,6 +115,7 @@ public class PvpJobTests : GameTest
         string file = DataManager.Instance.m_RecvUserData.m_strUserName + "_" + GlobalUserData.Get().lPVPGameID + "_";
         string replay = Assert.Single(Directory.GetFiles(Path.Combine(Application.persistentDataPath, "Replay"), file + "*.bytes"));
         Assert.Equal(replay, Server.Uploads[0].name);
+        CloseTodayBonus();
         CloseResult();
 
         Tap("UIPanel_MainUI", "OnButton_Battle");
