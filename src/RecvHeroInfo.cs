@@ -298,7 +298,7 @@ public class RecvHeroInfo
                 }
 
             }
-            m_TalentCode = m_TableData.passiveSkill[0];
+            m_TalentCode = info.t != 0 ? info.t : m_TableData.passiveSkill[0];
             for (int i = 0; i < m_TableData.passiveSkill.Count; i++)
             {
                 skillInfo info_Data = null;

@@ -31,7 +31,7 @@ public struct EnemyHeroInfo
 	public EnemyEquipInfo e2;
 	public EnemyEquipInfo e3;
 	public EnemyEquipInfo e4;
-	public int t; //team
+	public int t; //talent
 }
 
 [Serializable]
