@@ -31,6 +31,10 @@ public class TutorialJobTests : GameTest
         Assert.Equal(ZALRANEXNetworkGamePlayType.Single, GameWorldInterface.Get().m_eMultiType);
         Assert.Equal(9990094, GameWorld.Get().m_WorldData.m_listDeckData[1].m_lAICode);
         Until(() => GameWorld.Get().GetGameManager().eGameState == GameManager.GameState.PVP_GAMEOVER_LOSE, 60f, "the end of the battle");
+        // Its result goes to the match server, whose address the tutorial asked for first (pvp/lobby): no error box.
+        var me = Server.PlayerByUid(DataManager.Instance.m_RecvLoginData.m_nPlayerUserID);
+        Until(() => me.pvp.pc == 1, what: "the battle's result at the server");
+        Assert.False(UIInGameMessage.Get().gameObject.activeSelf);
         Assert.Equal(7, DataManager.Instance.m_RecvUserData.m_nTutorialStep);
         GameHost.Frames(300);
         Tap("UIInGameResult", "GameEndBtnHandler");
@@ -45,7 +49,6 @@ public class TutorialJobTests : GameTest
         // A taken name is refused and leaves the step, the name and the hero as they were, so a next start goes back to the choice.
         var rival = (int)JObject.Parse(Server.Handle("/game/newlogin", "{\"ptype\":0,\"pid\":\"rival\"}", ""))["uid"];
         Server.PlayerByUid(rival).user.name = "Taken";
-        var me = Server.PlayerByUid(DataManager.Instance.m_RecvLoginData.m_nPlayerUserID);
         Panel<UIPanel_SetUserName>().m_Input_Name.value = "Taken";
         Tap("UIPanel_SetUserName", "OnButton_Change");
         Until(() => Panel<UIPanel_ToastNotice>()?.m_Label_Message.text == "That name cannot be used.", what: "the refusal");
