@@ -162,10 +162,10 @@ public static class GameHost
         if (Find<GameWorldInterface>() != null && GameWorld.Get()?.GetGameManager() != null)
             sb.AppendLine("battle: " + GameWorld.Get().GetGameManager().eGameState);
         // The panels, the start's progress until the login, the battle's result screen and clock, the PVE battle screen with its result group and pause panel, the lobby's server notice
-        // while its box shows, the dialog box (its speaker and line), the PVP battle's control box and emoticons, and the result's today-bonus pop-up.
+        // while its box shows, the dialog box (its speaker and line), the PVP battle's control box and emoticons, the result's today-bonus pop-up, and the battle's message box (its title and message).
         var sections = Objects().SelectMany(go => go.GetComponents<UI_Panel>().Cast<MonoBehaviour>().Concat(go.GetComponents<LoadingManager>().Where(l => !l.m_Login)).Concat(go.GetComponents<UIInGameResultTodayBonus>())
                 .Concat(go.GetComponents<UIInGameResult>().Where(r => r.m_Group_Result.activeInHierarchy)).Concat(go.GetComponents<UIInGameTimer>()).Concat(go.GetComponents<PVEInGameUI>()).Concat(go.GetComponents<PVEPause>())
-                .Concat(go.GetComponents<AlertNotice>().Where(a => a.box.activeInHierarchy)).Concat(go.GetComponents<PveTextBox>()).Concat(go.GetComponents<UIInGameControlBox>()).Concat(go.GetComponents<UIInGameEmoticon>()))
+                .Concat(go.GetComponents<AlertNotice>().Where(a => a.box.activeInHierarchy)).Concat(go.GetComponents<PveTextBox>()).Concat(go.GetComponents<UIInGameControlBox>()).Concat(go.GetComponents<UIInGameEmoticon>()).Concat(go.GetComponents<UIInGameMessage>()))
             .SelectMany(p => p is PVEInGameUI pve ? new[] { (p.GetType().Name, p.transform), ("Group_Victory", pve._result_Victory.transform), ("Group_Defeat", pve._result_Defeat.transform) }
                 : new[] { (p is UIInGameEmoticon ? p.gameObject.name : p.GetType().Name, p.transform) })
             .Where(s => s.Item2.gameObject.activeInHierarchy).ToList();
