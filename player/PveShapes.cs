@@ -127,6 +127,12 @@ public static partial class PrefabShapes
         Child("PVEInGameUI", "InGame_UI/Anchor_Bottom_Right/GroupSkill", "TweenPosition"),
         Child("PVEInGameUI", "InGame_UI/Anchor_Center/Group_Mini_Notice/Label_Notice", "UILabel"),
         Child("PVEInGameUI", "InGame_UI/Anchor_Center/Group_Step_Notice", "TweenAlpha", "TweenScale"),
+        // The step banner runs on scaled time, so a pause (timeScale 0) holds it and the step's play starts after the resume.
+        Values("PVEInGameUI", c =>
+        {
+            foreach (UITweener tween in c.transform.Find("InGame_UI/Anchor_Center/Group_Step_Notice").GetComponents<UITweener>())
+                tween.ignoreTimeScale = false;
+        }),
         Child("PVEInGameUI", "InGame_UI/Anchor_Center/Group_Step_Notice/Sprite_Step/Sprite_Num", "UISprite"),
         Child("PVEInGameUI", "InGame_UI/Anchor_Bottom_Left/Group_Cost/Label_Cost_Num", "UILabel"),
         Child("PVEInGameUI", "InGame_UI/Anchor_Bottom_Left/Group_Empty/Card_Unit_None_0"),

@@ -88,6 +88,8 @@ public static partial class PrefabShapes
         }),
         // The guild list's empty-list message sits in its info object, which the list hides when it holds guilds.
         Values("UIGuild_Join", c => ((UIGuild_Join)c).m_Label_Info_Right.transform.SetParent(((UIGuild_Join)c).m_Object_Info_Right.transform, false)),
+        // A guild member row's last-active time sits in its member group, which a join request's row hides.
+        Values("UIListItem_GuildUser", c => ((UIListItem_GuildUser)c).m_Label_Time.transform.SetParent(((UIListItem_GuildUser)c).m_Group_GuileMember.transform, false)),
         // The supply panel's slot list sits in its slots tab's group, its draw list in its draw tab's.
         Values("UIPanel_Supply", c =>
         {

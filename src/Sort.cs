@@ -1428,6 +1428,10 @@ public class Sort
             {
                 sortVal = -1;
             }
+            else if (a.m_Tick > b.m_Tick)
+            {
+                sortVal = 1;
+            }
             
             return sortVal;
         }

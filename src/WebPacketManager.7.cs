@@ -116,8 +116,8 @@ public partial class WebPacketManager : MonoBehaviour
     #region 길드장 정보.
 
     /// <summary>
-    /// Action 1 on the master endpoint, with its reply handled by the notice-change handler like
-    /// action 12. Every master action here takes its guild id from the user's own data, not from a
+    /// Action 1 on the master endpoint, with its reply handled by the settings-change handler.
+    /// Every master action here takes its guild id from the user's own data, not from a
     /// parameter.
     /// </summary>
     public void Send_Packet_Guild_Master_ChangeInfo(string ps)
@@ -131,7 +131,7 @@ public partial class WebPacketManager : MonoBehaviour
         string api = string.Format("{0}/{1}", ZALRANEXPacketCatagory.guild.ToString(), ZALRANEXPacketAPI.master.ToString());
         WebServerCommon.Get().SendPacket(api,
                                          sendPacket,
-                                         Recv_Packet_GuildMaster_ChangeNotice,
+                                         Recv_Packet_GuildMaster_ChangeInfo,
                                          Recv_Packet_Fail);
     }
 
@@ -331,7 +331,7 @@ public partial class WebPacketManager : MonoBehaviour
         string api = string.Format("{0}/{1}", ZALRANEXPacketCatagory.guild.ToString(), ZALRANEXPacketAPI.submaster.ToString());
         WebServerCommon.Get().SendPacket(api,
                                          sendPacket,
-                                         Recv_Packet_GuildMaster_ChangeNotice,
+                                         Recv_Packet_GuildMaster_ChangeInfo,
                                          Recv_Packet_Fail);
     }
 

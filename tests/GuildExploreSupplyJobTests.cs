@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -55,6 +56,8 @@ public class GuildExploreSupplyJobTests : GameTest
         Call("guild/request", other, new { guid, request = 1 });
         Tap("UIPanel_Guild", "OnButton_Tab_3");
         Until(() => Visible<UIListItem_GuildUser>(u => u.m_Label_Name.text == "Player1") != null, what: "the join request");
+        // A request's row shows no last-active time: that belongs to a member's row.
+        Assert.False(Visible<UIListItem_GuildUser>(u => u.m_Label_Name.text == "Player1").m_Label_Time.gameObject.activeInHierarchy);
         Visible<UIListItem_GuildUser>(u => u.m_Label_Name.text == "Player1").OnButton_JoinRequest_YES();
         Until(() => DataManager.Instance.m_RecvGuildData.m_ListGuildJoinRequest.Count == 0, what: "the request answered");
         Tap("UIPanel_Guild", "OnButton_Tab_1");
@@ -100,6 +103,17 @@ public class GuildExploreSupplyJobTests : GameTest
         Tap("UIGuild_Info", "OnButton_ChangeNotice_Master");
         Until(() => DataManager.Instance.m_RecvGuildData.m_GuildInfo.m_GuildNotice == "Be kind", what: "the new notice");
         Assert.Equal("Be kind", (string)Call("guild/info", other, new { guid = DataManager.Instance.m_RecvUserData.m_Guild_ID })["ginfo"]["nt"]);
+
+        // The introduction is a setting: its reply tells of a settings change.
+        Tap("m_Input_Info_Master", "set_value", "We fight");
+        Tap("UIGuild_Info", "OnButton_ChangeInfo_Master");
+        Until(() => Panel<UIPanel_ToastNotice>()?.m_Label_Message.text == "Player2 changed the guild settings.", what: "the settings notice");
+
+        // The chat lists its log in time order, whatever order the log comes in.
+        Tap("UIPanel_Guild", "OnButton_Tab_2");
+        DataManager.Instance.m_RecvGuildData.SetData_GuildChat(new List<GuildLog> { new GuildLog { t = 300 }, new GuildLog { t = 100 }, new GuildLog { t = 200 } });
+        Panel<UIGuild_Chat>().RefreshData();
+        Assert.Equal(new long[] { 100, 200, 300 }, DataManager.Instance.m_RecvGuildData.m_ListGuildChat.Select(c => c.m_Tick));
     }
 
     [Fact]

@@ -117,6 +117,18 @@ public class PveJobTests : GameTest
     }
 
     [Fact]
+    public void Pause_AsTheNextStepStarts_ResumesIntoItsFight()
+    {
+        ToLobby();
+        EnterBattle("OnButton_Act1");
+        Until(() => GameWorld.Get().GetPveInfo().DoStep == 1, 60f, "the second step");
+        Tap("PVEInGameUI", "ClickGamePause");
+        GameHost.Frames(300);
+        Tap("PVEPause", "OnClickContinue");
+        Until(() => Hud._result_Victory.activeSelf, 60f, "the victory");
+    }
+
+    [Fact]
     public void StageLost_WhenTheHeroDies_ReportsNothing_AndGivesNothing()
     {
         ToLobby();
