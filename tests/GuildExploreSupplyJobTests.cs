@@ -56,9 +56,10 @@ public class GuildExploreSupplyJobTests : GameTest
         Call("guild/request", other, new { guid, request = 1 });
         Tap("UIPanel_Guild", "OnButton_Tab_3");
         Until(() => Visible<UIListItem_GuildUser>(u => u.m_Label_Name.text == "Player1") != null, what: "the join request");
+        var request = Visible<UIListItem_GuildUser>(u => u.m_Label_Name.text == "Player1");
         // A request's row shows no last-active time: that belongs to a member's row.
-        Assert.False(Visible<UIListItem_GuildUser>(u => u.m_Label_Name.text == "Player1").m_Label_Time.gameObject.activeInHierarchy);
-        Visible<UIListItem_GuildUser>(u => u.m_Label_Name.text == "Player1").OnButton_JoinRequest_YES();
+        Assert.False(request.m_Label_Time.gameObject.activeInHierarchy);
+        request.OnButton_JoinRequest_YES();
         Until(() => DataManager.Instance.m_RecvGuildData.m_ListGuildJoinRequest.Count == 0, what: "the request answered");
         Tap("UIPanel_Guild", "OnButton_Tab_1");
         Until(() => DataManager.Instance.m_RecvGuildData.m_ListGuildMember.Count == 2, what: "the new member");
