@@ -57,8 +57,8 @@ public class ActiveSkillSlot
         // Slot index 0 is always the slot's own skill; linked skills follow in the order they were
         // added.
         m_listSkillInfo.Insert(0, new SkillInfo(lSkillID, m_ettCaster, this));
-        // The link list is freshly created and empty here, so this loop adds nothing during
-        // construction; linked skills enter only through AddLinkSkill.
+        // The base skill's changeSkill and triggerSkill events call AddLinkSkill while it is built
+        // above, so this loop creates the SkillInfo of each linked skill after index 0.
         for (int i = 0; i < m_listLinkSkillInfo.Count; ++i)
         {
             if (m_eLinkType == ActiveSkillSlot.SKILL_LINK_TYPE.SWITCH || m_eLinkType == ActiveSkillSlot.SKILL_LINK_TYPE.LINEAR_ACTIVE || m_eLinkType == ActiveSkillSlot.SKILL_LINK_TYPE.TRIGGER)
@@ -202,10 +202,10 @@ public class ActiveSkillSlot
                                 {
                                     for (int j = 0; j < m_listSkillInfo[m_nCurSkillIndex].dataSkillInfo.skillOnEvent[i].List_lValue.Count; ++j)
                                     {
-                                        // The inner loop removes element [0] of each event list
-                                        // once per entry, so every pass targets the same skill
-                                        // code.
-                                        cmpCont.RemoveContinuousSkill(m_listSkillInfo[m_nCurSkillIndex].dataSkillInfo.skillOnEvent[i].List_lValue[0]);
+                                        // The inner loop removes each skill code listed in every
+                                        // event once, so every continuous skill of the toggle is
+                                        // removed.
+                                        cmpCont.RemoveContinuousSkill(m_listSkillInfo[m_nCurSkillIndex].dataSkillInfo.skillOnEvent[i].List_lValue[j]);
                                     }
                                 }
                             }
@@ -422,7 +422,7 @@ public class ActiveSkillSlot
                             {
                                 for (int j = 0; j < m_listSkillInfo[m_nCurSkillIndex].dataSkillInfo.skillOnEvent[i].List_lValue.Count; ++j)
                                 {
-                                    cmpCont.RemoveContinuousSkill(m_listSkillInfo[m_nCurSkillIndex].dataSkillInfo.skillOnEvent[i].List_lValue[0]);
+                                    cmpCont.RemoveContinuousSkill(m_listSkillInfo[m_nCurSkillIndex].dataSkillInfo.skillOnEvent[i].List_lValue[j]);
                                 }
                             }
                         }
