@@ -258,6 +258,8 @@ public sealed class AssetBundleManager : MonoBehaviour
 			yield return webReq.SendWebRequest();
 
 			AssetBundle bundle = handler.assetBundle;
+			if (bundle != null)
+				bundle.Unload(false);
 			// The manifest hash acts as the cache version: a rebuilt bundle with a new hash is
 			// fetched again, and an unchanged one comes from the cache.
 			using (WWW www = WWW.LoadFromCacheOrDownload(builder.ToString(), assetBundleManifest.GetAssetBundleHash(assetBundleName)))
@@ -276,6 +278,7 @@ public sealed class AssetBundleManager : MonoBehaviour
 					else
 					{
 						Debug.LogWarning("AssetBundle null ==> " + sceneName);
+						assetBundleInfo.downloading = false;
 						callback(null);
 					}
 				}
@@ -337,6 +340,10 @@ public sealed class AssetBundleManager : MonoBehaviour
 				info.downloading = false;
 				gameObject = bundle.LoadAsset<GameObject>(asset);
 			}
+			else
+			{
+				Instance.assetBundlesDict.Remove(assetBundleName);
+			}
 		}
 
 		return gameObject;
@@ -380,6 +387,10 @@ public sealed class AssetBundleManager : MonoBehaviour
 				info.assetBundle = old = bundle;
 				info.downloading = false;
 				gameObject = bundle.LoadAsset<T>(asset);
+			}
+			else
+			{
+				Instance.assetBundlesDict.Remove(assetBundleName);
 			}
 		}
 
@@ -425,6 +436,10 @@ public sealed class AssetBundleManager : MonoBehaviour
 				info.downloading = false;
 				gameObject = bundle.LoadAsset<GameObject>(asset);
 			}
+			else
+			{
+				Instance.assetBundlesDict.Remove(assetBundleName);
+			}
 		}
 
 		return gameObject;
@@ -467,6 +482,10 @@ public sealed class AssetBundleManager : MonoBehaviour
 				info.downloading = false;
 				gameObject = bundle.LoadAsset<Texture2D>(asset);
 			}
+			else
+			{
+				Instance.assetBundlesDict.Remove(assetBundleName);
+			}
 		}
 
 		return gameObject;
@@ -505,6 +524,10 @@ public sealed class AssetBundleManager : MonoBehaviour
 				AssetBundle old;
 				info.assetBundle = old = bundle;
 				info.downloading = false;
+			}
+			else
+			{
+				Instance.assetBundlesDict.Remove(assetBundleName);
 			}
 		}
 
@@ -557,6 +580,8 @@ public sealed class AssetBundleManager : MonoBehaviour
 		if (assetBundlesDict.TryGetValue(assetBundleName, out assetBundleInfo))
 		{
 			++assetBundleInfo.referencedCount;
+			while (assetBundleInfo.downloading)
+				yield return null;
 		}
 		else
 		{
@@ -733,7 +758,7 @@ public sealed class AssetBundleManager : MonoBehaviour
 					var request = bundle.LoadAssetAsync(assetName, type);
 					yield return request;
 
-					var asset = bundle.LoadAsset(assetName);
+					var asset = request.asset;
 
 					if (type == typeof(Texture2D) || type == typeof(Texture))
 						assetBundleInfo.assetType = AssetType.Texture;
