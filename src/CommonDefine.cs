@@ -95,7 +95,7 @@ public class CommonDefine
 		{
 			return "Dungeon_Success";
 		}
-		else if (BGMType.Equals(SSGBGMType.Stage_Success))
+		else if (BGMType.Equals(SSGBGMType.Statge_Fail))
 		{
 			return "Dungeon_Fail";
 		}
@@ -168,7 +168,7 @@ public class CommonDefine
 		}
 		else if (fileName.Equals("Dungeon_Fail"))
 		{
-			return SSGBGMType.Stage_Success;
+			return SSGBGMType.Statge_Fail;
 		}
 		else if (fileName.Equals("Dungeon_Fail"))
 		{
