@@ -2279,9 +2279,10 @@ public class Entity : GameWorldObject
     public GameHealDamageManager.GameHealDamageData GetSaveDamage(long code)
     {
         GameHealDamageManager.GameHealDamageData data = new GameHealDamageManager.GameHealDamageData();
-        if (m_saveDamageBank.TryGetValue(code, out data))
+        GameHealDamageManager.GameHealDamageData saved;
+        if (m_saveDamageBank.TryGetValue(code, out saved))
         {
-            return data;
+            return saved;
         }
         return data;
     }
@@ -2741,9 +2742,9 @@ public class Entity : GameWorldObject
                         bResult = false;
 
                     // Scouts only accept the single entity the scout sort picks in recognition
-                    // range. That pick is dereferenced, so it must exist.
+                    // range. When the sort picks nothing, no target is accepted.
                     Entity ettScout = GetEnemyTargetInRec(GameWorldObjectManager.TargetSortType.SCOUT, false, ENTITY_TYPE.COMMON_ALL);
-                    if (ettTarget.nObjID != ettScout.nObjID)
+                    if (ettScout == null || ettTarget.nObjID != ettScout.nObjID)
                         bResult = false;
                     break;
                 case TargetAI.pirate:
@@ -2751,7 +2752,7 @@ public class Entity : GameWorldObject
                         bResult = false;
 
                     Entity ettPirate = GetEnemyTargetInRec(GameWorldObjectManager.TargetSortType.MAGIC_RANGE_COST_HP_NEAREST, false, ENTITY_TYPE.COMMON_ALL);
-                    if (ettTarget.nObjID != ettPirate.nObjID)
+                    if (ettPirate == null || ettTarget.nObjID != ettPirate.nObjID)
                         bResult = false;
                     break;
                 case TargetAI.hero:
