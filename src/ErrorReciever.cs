@@ -48,7 +48,7 @@ public class ErrorReciever : MonoBehaviour
                 string lpszSubject = "Error!!!!!!!!!!!!";
                 string lpszBody = logString + "\n" + stackTrace; 
 
-                Application.OpenURL("mailto:" + lpszMailTo + "?subject=" + lpszSubject + "&body=" + lpszBody);
+                Application.OpenURL("mailto:" + lpszMailTo + "?subject=" + lpszSubject + "&body=" + System.Uri.EscapeDataString(lpszBody));
 
                 GameNetworkDebug debug = GameNetworkDebug.Get();
                 if (debug)
