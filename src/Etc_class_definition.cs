@@ -202,8 +202,8 @@ public class GameWorldMap
 		percentY = Mathf.Clamp01 (percentY);
 		
 		// Positions outside the map are clamped to the edge cell, so a node is always returned.
-		int intX = Mathf.RoundToInt((mapSizeX - 1)*percentX);
-		int intY = Mathf.RoundToInt((mapSizeY - 1)*percentY);
+		int intX = Mathf.Min(Mathf.FloorToInt(mapSizeX*percentX), mapSizeX - 1);
+		int intY = Mathf.Min(Mathf.FloorToInt(mapSizeY*percentY), mapSizeY - 1);
 		
 		if(intX < mapSizeX && intX >= 0 && intY < mapSizeY && intY >= 0)
 		{
