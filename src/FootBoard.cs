@@ -64,11 +64,10 @@ public class FootBoard : MonoBehaviour {
                 float heal = curve.Evaluate(timeCurve);
                 float temp = Mathf.Lerp(-180, 180, heal);
              
-                // In curve mode tick never advances here. The static value is shared with other
-                // instances, so the pulse follows whichever ones run without a curve.
-                float fff = Mathf.Sin((tick % 360) * Mathf.Deg2Rad);
+                // In curve mode the pulse follows the curve value mapped to an angle.
+                float fff = Mathf.Sin(temp * Mathf.Deg2Rad);
 
-                if (Mathf.Sin((tick % 360) * Mathf.Deg2Rad) < AlphaMinValue)
+                if (Mathf.Sin(temp * Mathf.Deg2Rad) < AlphaMinValue)
                 {
                     fff = AlphaMinValue;
                 }
@@ -91,6 +90,7 @@ public class FootBoard : MonoBehaviour {
             }
             else
             {
+                float prevPhase = tick % 360;
                 tick += tickInterval;
                 float alpha = Mathf.Sin((tick % 360) * Mathf.Deg2Rad);
 
@@ -102,9 +102,9 @@ public class FootBoard : MonoBehaviour {
                 }
 
                 uiTexture.drawCall.dynamicMaterial.SetFloat("_TimeValue", alpha);
-                // The colour changes only when tick lands exactly on a multiple of 360. Example: a
-                // tickInterval of 1 or 2 does; 0.7 may never hit it after float rounding.
-                if ((tick % 360) == 0)
+                // The colour changes once each time tick passes a multiple of 360, for any
+                // tickInterval.
+                if ((tick % 360) < prevPhase)
                 {
                     ColorIndex++;
                     if (ColorIndex >= MaxColorIndex)
@@ -117,8 +117,7 @@ public class FootBoard : MonoBehaviour {
         }
     }
     /// <summary>
-    /// Static, so every instance advances it on each Update. Many boards make it run faster and
-    /// keep them in phase.
+    /// Per instance, so each board advances its own pulse on each Update.
     /// </summary>
-    static float tick = 0;
+    float tick = 0;
 }
