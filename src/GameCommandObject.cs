@@ -706,6 +706,7 @@ public class GameCommandManager
             {
                 objGameCommand.ReadBinary(br);
                 m_listCommand.Add(objGameCommand);
+                m_bNeedSort = true;
             }
         }
     }
