@@ -489,7 +489,7 @@ public class GameHealDamageManager
 
             // The m_bInCommingEffect flag gates only the healer's bonus; the target's
             // incoming-heal passive below always applies.
-            if (m_bInCommingEffect)
+            if (m_bInCommingEffect && AttackEr != null)
             {
                 // 공격자 보정.
                 long nEffect;
@@ -515,7 +515,7 @@ public class GameHealDamageManager
 
             // Heals use the same critical routine as damage, so damage-named passives such as
             // criticalMod also boost crit heals.
-            if (m_bCriticalCheck)
+            if (m_bCriticalCheck && AttackEr != null)
             {
                 m_bCriticalDamage = OnDamageCriticalCorrection(ref nAmount, AttackEr, AttackTarget);
             }
