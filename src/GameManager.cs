@@ -566,6 +566,8 @@ public abstract class GameManager  {
     public void SkillUseBtnHandler(int nIdx)
     {
         Entity ettActiveHero = GetUserCurrentHero();
+        if (ettActiveHero == null)
+            return;
         bool isUsableSkill = false;
         ActiveSkillSlot skillSlot = null;
         if (ettActiveHero != null)
@@ -576,8 +578,8 @@ public abstract class GameManager  {
             isUsableSkill = skillSlot.m_useableInMez;
         }
 
-        // With no current hero, skillSlot stays null and GetUserCurrentHero() is dereferenced, so
-        // this path expects a hero to be present.
+        // The handler has already returned when there is no current hero, so a hero is present
+        // on this path.
         if (eGameState != GameManager.GameState.PLAY || ( !isUsableSkill && !GetUserCurrentHero().CheckMezUseSkill()))
         {   //  if game does start or can't use any skill , then can't use any skill
             GameWorldEventManager.Get().PostNotification(WORLD_EVENT_TYPE.UI_SKILLINFO_LABEL, 
