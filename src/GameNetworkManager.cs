@@ -1026,6 +1026,7 @@ public class GameNetworkManager : MonoBehaviour
                     tempMyGrade = i;
                     break;
                 }
+                info = null;
             }
 
             if (info == null)
