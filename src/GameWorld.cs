@@ -1271,7 +1271,10 @@ public class GameWorld
                         break;
                     case GameManager.GameState.PVP_GAMEOVER_DRAW:
                         // A draw is recorded as not a win for the user.
-                        if (m_eMultiType == SSGNetworkGamePlayType.Multi) {
+                        if (m_bReplay) {
+                            m_LockStepManager.bActive = false;
+                        }
+                        else if (m_eMultiType == SSGNetworkGamePlayType.Multi) {
                             GameNetworkManager.Get ().SendGameOverPack (2, m_GameManager.CheckCntHeroDie (GetEnemyUserType (eUserPlayerType)), m_GameManager.CheckCntHeroDie (eUserPlayerType),
                                 m_GameManager.CheckCntDestroyedTower (GetEnemyUserType (eUserPlayerType)), m_GameManager.CheckCntDestroyedTower (eUserPlayerType));
                             DataManager.Instance.m_GameResultData.m_PVP_Result_User_Win = false;
