@@ -414,9 +414,9 @@ public struct DeckSaveData
 
         m_nCardCount = m_listData.Count;
 
-        // Because this list is shared with deckData, the appended buffs also end up in
-        // deckData.m_List_Passive.
-        m_listDeckBuff = deckData.m_List_Passive;
+        // This list is a copy of deckData.m_List_Passive, so the appended buffs stay out of the
+        // deck's own list.
+        m_listDeckBuff = new List<long>(deckData.m_List_Passive);
         for (int i = 0; i < DataManager.Instance.m_RecvAibattleInfo.m_Smbuff.bf.Count; i++)
         {
             m_listDeckBuff.Add(DataManager.Instance.m_RecvAibattleInfo.m_Smbuff.bf[i]);
