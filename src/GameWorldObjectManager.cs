@@ -689,7 +689,7 @@ public class GameWorldObjectManager
         }
         else
         {
-            return nHpRatio1 > nHpRatio2 ? 1 : -1;
+            return nHpRatio1 < nHpRatio2 ? 1 : -1;
         }
     }
 
