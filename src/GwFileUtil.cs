@@ -96,11 +96,11 @@ public class GwFileUtil
 		if (File.Exists(GetFilePath() ) == false )
 			return ;
 		
-		TextAsset textAsset = (TextAsset)Resources.Load(GetFilePath());
-		if (textAsset == null)
+		string xmlText = File.ReadAllText(GetFilePath(), System.Text.Encoding.UTF8);
+		if (xmlText == null)
 			return;
         
-        StringReader stringReader = new StringReader(textAsset.ToString());
+        StringReader stringReader = new StringReader(xmlText);
         if (stringReader == null)
             return;
 		
