@@ -102,7 +102,7 @@ public class UseDeckData
         //히어로 정보를 셋팅시는 해당 히어로의 덱버프 스킬의 정보도 같이 삽입.
         for (int i = 0; i < deckInfo.m_ListHeroTableID.Count; i++)
         {
-            RecvHeroInfo hf = new RecvHeroInfo(DataManager.Instance.m_RecvHeroData.GetRecvHeroInfo(deckInfo.m_ListHeroTableID[i]), staP, staR);
+            RecvHeroInfo hf = new RecvHeroInfo(DataManager.Instance.m_RecvHeroData.GetRecvHeroInfo(deckInfo.m_ListHeroTableID[i]), staP, staU);
 
             m_List_Heroes.Add(hf);
 
