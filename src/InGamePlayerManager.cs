@@ -191,7 +191,7 @@ public class InGamePlayerManager
 
         else if (ettHero.lEntityCode < 1002200L) {
             if (ettHero.CheckMezUseSkill()) {
-                if (tar >= 0 && GameWorldPosition.Distance(ettHero.Position, objsE[tar].Position) <= s2.maxRange && !isUsedSkill) {
+                if (tar >= 0 && ettHero.GetSkillInformation(1).eState == SSGSkillState.READY && GameWorldPosition.Distance(ettHero.Position, objsE[tar].Position) <= s2.maxRange && !isUsedSkill) {
                     if(!(isMode2(aiLevel) && heroAI[curHeroIndex] == 3 && !IsHero(objsE[tar]))) {
                         GameWorld.Get().UseHeroSkill(objID, 1, objsE[tar].Position, ePlayerType);
                         isUsedSkill = true;
@@ -301,7 +301,7 @@ public class InGamePlayerManager
 
         else if (ettHero.lEntityCode < 1005000L) {
             if (ettHero.CheckMezUseSkill()) {
-                if (ettHero.GetCurrentState() == Entity.STATE.ATTACK && !isUsedSkill) {
+                if (ettHero.GetSkillInformation(0).eState == SSGSkillState.READY && ettHero.GetCurrentState() == Entity.STATE.ATTACK && !isUsedSkill) {
                     GameWorld.Get().UseActiveSkill(objID, 0, objID, ePlayerType);
                     isUsedSkill = true;
                 }
@@ -410,7 +410,7 @@ public class InGamePlayerManager
 
         else if(ettHero.lEntityCode < 1006300L) {
             if(ettHero.CheckMezUseSkill()) {
-                if(!isUsedSkill && ettHero.GetCurrentState() == Entity.STATE.ATTACK) {
+                if(!isUsedSkill && ettHero.GetSkillInformation(0).eState == SSGSkillState.READY && ettHero.GetCurrentState() == Entity.STATE.ATTACK) {
                     GameWorld.Get().UseActiveSkill(objID, 0, objID, ePlayerType);
                     isUsedSkill = true;
                 }
@@ -594,7 +594,7 @@ public class InGamePlayerManager
                     isUsedSkill = true;
                 }
 
-                if (!isUsedSkill && ettHero.GetSkillInformation(0).eState == SSGSkillState.READY && targeted) {
+                if (!isUsedSkill && ettHero.GetSkillInformation(1).eState == SSGSkillState.READY && targeted) {
                     GameWorld.Get().UseActiveSkill(objID, 1, objID, ePlayerType);
                     isUsedSkill = true;
                 }
@@ -1006,10 +1006,10 @@ public class InGamePlayerManager
         // AI type 3 focuses the strongest attacking enemy hero. Type 4, when an enemy hero is
         // fighting, goes for the weaker enemy tower; at equal HP it takes the tower farther from
         // that hero.
-        if(isMode2(aiLevel) && heroIndex >= 0 && heroAI[curHeroIndex] == 3) {
+        if(isMode2(aiLevel) && heroIndex >= 0 && curHeroIndex >= 0 && heroAI[curHeroIndex] == 3) {
             targetE = heroIndex;
             tTarget = targetE;
-        } else if(isMode2(aiLevel) && fHero && heroAI[curHeroIndex] == 4) {
+        } else if(isMode2(aiLevel) && fHero && curHeroIndex >= 0 && heroAI[curHeroIndex] == 4) {
             // With fewer than two towers left the first one is taken. Type 4 assumes at least one
             // live enemy tower exists.
             if(towerHp.Count<2 || towerHp[0] < towerHp[1]) {
@@ -1348,14 +1348,14 @@ public class InGamePlayerManager
                                     if(frontUnit != null && GameWorldPosition.Distance(frontUnit.Position, target.Position) < 25000) {
                                         if(ccUnits.Count>0) {
                                             uu = unitList[ccUnits[GetIndex(wC)]];
-                                            // Queues a unit only when its cost is at least current
-                                            // mana, and only while the production queue is empty.
-                                            if(m_bCrateUnit && uu.nCost >= m_ManaSystem.nManaCur && m_QueueSystem.listProductionQueue.Count == 0) {
+                                            // Queues a unit only when current mana covers its
+                                            // cost, and only while the production queue is empty.
+                                            if(m_bCrateUnit && uu.nCost <= m_ManaSystem.nManaCur && m_QueueSystem.listProductionQueue.Count == 0) {
                                                 m_QueueSystem.Add(uu, sp_manager.GetSummonPosition(false));
                                             }
                                         }else if(melee.Count >0) {
                                             uu=unitList[melee[GetIndex(wM)]];
-                                            if(m_bCrateUnit && uu.nCost >= m_ManaSystem.nManaCur && m_QueueSystem.listProductionQueue.Count == 0) {
+                                            if(m_bCrateUnit && uu.nCost <= m_ManaSystem.nManaCur && m_QueueSystem.listProductionQueue.Count == 0) {
                                                 m_QueueSystem.Add(uu, sp_manager.GetSummonPosition(false));
                                             }
                                         }
@@ -1363,7 +1363,7 @@ public class InGamePlayerManager
                                 } else {
                                     if (isMode2(aiLevel) && hIndex >= 0) {
                                         uu = unitList[hIndex];
-                                        if (m_bCrateUnit && uu.nCost >= m_ManaSystem.nManaCur && m_QueueSystem.listProductionQueue.Count == 0) {
+                                        if (m_bCrateUnit && uu.nCost <= m_ManaSystem.nManaCur && m_QueueSystem.listProductionQueue.Count == 0) {
                                             m_QueueSystem.Add(uu, sp_manager.GetSummonPosition(false));
                                         }
                                     }
@@ -1390,7 +1390,7 @@ public class InGamePlayerManager
                                     AiUseSkill(hero, enemyObjects, parm, tTarget, targeted);
 
                                     if (hero.CheckMezMoveable()) {
-                                        GameWorld.Get().MoveCharacter(objID, false, new GameWorldPosition(frontX / cnt, frontY / cnt));
+                                        GameWorld.Get().MoveCharacter(objID, false, new GameWorldPosition(frontX / cnt / 1000, frontY / cnt / 1000));
                                     }
                                 }
                                 else if (aIfront != null) {
@@ -1450,18 +1450,18 @@ public class InGamePlayerManager
                                         ii--;
                                     if(ii >= 0) {
                                         uu = dH[ii];
-                                        if(m_bCrateUnit && uu.nCost >= m_ManaSystem.nManaCur && m_QueueSystem.listProductionQueue.Count == 0) {
+                                        if(m_bCrateUnit && uu.nCost <= m_ManaSystem.nManaCur && m_QueueSystem.listProductionQueue.Count == 0) {
                                             m_QueueSystem.Add(uu, sp_manager.GetSummonPosition(false));
                                         }
                                     }
                                 } else if(ccUnits.Count>0) {
                                     uu=unitList[ccUnits[GetIndex(wC)]];
-                                    if(m_bCrateUnit && uu.nCost >= m_ManaSystem.nManaCur && m_QueueSystem.listProductionQueue.Count == 0) {
+                                    if(m_bCrateUnit && uu.nCost <= m_ManaSystem.nManaCur && m_QueueSystem.listProductionQueue.Count == 0) {
                                         m_QueueSystem.Add(uu, sp_manager.GetSummonPosition(false));
                                     }
                                 }else if(melee.Count>0) {
                                     uu=unitList[melee[GetIndex(wM)]];
-                                    if(m_bCrateUnit && uu.nCost >= m_ManaSystem.nManaCur && m_QueueSystem.listProductionQueue.Count == 0) {
+                                    if(m_bCrateUnit && uu.nCost <= m_ManaSystem.nManaCur && m_QueueSystem.listProductionQueue.Count == 0) {
                                         m_QueueSystem.Add(uu, sp_manager.GetSummonPosition(false));
                                     }
                                 }
@@ -1469,7 +1469,7 @@ public class InGamePlayerManager
                         } else {
                             if(isMode2(aiLevel) && hIndex >= 0) {
                                 uu=unitList[hIndex];
-                                if(m_bCrateUnit && uu.nCost >= m_ManaSystem.nManaCur && m_QueueSystem.listProductionQueue.Count == 0) {
+                                if(m_bCrateUnit && uu.nCost <= m_ManaSystem.nManaCur && m_QueueSystem.listProductionQueue.Count == 0) {
                                     m_QueueSystem.Add(uu, sp_manager.GetSummonPosition(false));
                                 }
                             }
@@ -1500,7 +1500,7 @@ public class InGamePlayerManager
                                 AiUseSkill(hero, enemyObjects, parm, tTarget, targeted);
 
                                 if(hero.CheckMezMoveable()) {
-                                    GameWorld.Get().MoveCharacter(objID, false, new GameWorldPosition(frontX / cnt, frontY / cnt));
+                                    GameWorld.Get().MoveCharacter(objID, false, new GameWorldPosition(frontX / cnt / 1000, frontY / cnt / 1000));
                                 }
                             }
                         } else if(aIfront != null) {
@@ -1551,8 +1551,8 @@ public class InGamePlayerManager
                     float offset=0f;
                     // Weighted pick of a hero among those in state NONE. Note that ind is set to
                     // the position inside spawnAvl and not to the hero index, and curHeroIndex
-                    // takes that same position.
-                    int ind=spawnAvl[0];
+                    // takes the hero index stored at that position.
+                    int ind=0;
                     for(int i=0;i<numAvl;i++) {
                         if( rnd < offset+ (float)wHero[spawnAvl[i]]/(float)wSum ) {
                             ind = i;
@@ -1564,7 +1564,7 @@ public class InGamePlayerManager
                     Vector3 spawnPosElim = new Vector3(-20f, 0, 0);
                     Vector3 spawnPosBalrog = new Vector3(20f, 0, 0);
 
-                    curHeroIndex = ind;
+                    curHeroIndex = spawnAvl[ind];
                     if (ePlayerType == SSGPlayerType.Player1) {
                         GameWorld.Get().CreateUnitCommand(spawnPosElim, m_HeroManageSystem.listPlayerHeroInfo[spawnAvl[ind]].lHeroCode, ePlayerType);
                     } else {
