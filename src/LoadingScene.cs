@@ -79,6 +79,7 @@ public class LoadingScene : MonoBehaviour
 				m_Label_Percent.text = string.Format ("Loading({0} / {1}) {2}%", m_LoadingCount, m_MaxLoadingCount , 100);
 				SoundManager.Get().StopBGM();
 				StartCoroutine(DealyTime());
+				yield break;
 			}
 
 			yield return true;
