@@ -106,7 +106,7 @@ public class MoveComponent : GameWorldObjectComponent
 				GameWorldPosition currentPosition = m_ListWaypoints[m_nWayPointIndex];
 				Debug.Log("directionX "+vecRelative.nX);
 				Debug.Log("directionY "+vecRelative.nY);
-				if(vecRelative.nX > vecRelative.nY){
+				if(Mathf.Abs(vecRelative.nX) > Mathf.Abs(vecRelative.nY)){
 					if(vecRelative.nY > 0){
 						Debug.Log("A");
 						m_ListWaypoints[m_nWayPointIndex] = new GameWorldPosition(m_objOwner.Position.nX , m_objOwner.Position.nY - 5000);
@@ -116,7 +116,7 @@ public class MoveComponent : GameWorldObjectComponent
 						m_ListWaypoints[m_nWayPointIndex] = new GameWorldPosition(m_objOwner.Position.nX , m_objOwner.Position.nY + 5000);
 						m_vecCurWayPoint = m_ListWaypoints[m_nWayPointIndex];
 					}
-				}else if(vecRelative.nY > vecRelative.nX){
+				}else if(Mathf.Abs(vecRelative.nY) > Mathf.Abs(vecRelative.nX)){
 					if(vecRelative.nX > 0){
 						Debug.Log("C");
 						m_ListWaypoints[m_nWayPointIndex] = new GameWorldPosition(m_objOwner.Position.nX - 5000, m_objOwner.Position.nY);
@@ -351,10 +351,10 @@ public class MoveComponent : GameWorldObjectComponent
 		for (int i = 1; i < path.Count; i ++) {
 			Vector2 directionNew = new Vector2(path[i-1].nPos_X - path[i].nPos_X, path[i-1].nPos_Y - path[i].nPos_Y);
 			if (directionNew != directionOld) {
-				if (!path[i].CheckWalkable(ePathType)) {
+				if (!path[i-1].CheckWalkable(ePathType)) {
 					Debug.Log("이거 이상해...");
 				}
-				m_ListOptimizationWaypoints.Add(path[i].vecWorldPos);
+				m_ListOptimizationWaypoints.Add(path[i-1].vecWorldPos);
 			}
 			directionOld = directionNew;
 		}
