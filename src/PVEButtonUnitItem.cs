@@ -315,12 +315,12 @@ public class PVEButtonUnitItem : UIDragDropItem
                 var deployPos = GameWorld.Get().GetPveInfo().GetCurStepMapInfo().fPosition[0];
 
                 // Melee and tank spawn at map position 1; range, magic and any other type use
-                // position 0. A null unit type throws here.
-                if (m_strUnitType.Equals("melee") || m_strUnitType.Equals("tank"))
+                // position 0. A null unit type also uses position 0.
+                if (m_strUnitType == "melee" || m_strUnitType == "tank")
                 {
                     deployPos = GameWorld.Get().GetPveInfo().GetCurStepMapInfo().fPosition[1];
                 }
-                else if (m_strUnitType.Equals("range") || m_strUnitType.Equals("magic"))
+                else if (m_strUnitType == "range" || m_strUnitType == "magic")
                 {
                     deployPos = GameWorld.Get().GetPveInfo().GetCurStepMapInfo().fPosition[0];
                 }
