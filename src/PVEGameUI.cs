@@ -146,13 +146,14 @@ public class PVEGameUI : MonoBehaviour {
                 string AbName = AbInfo[0] + "/";
                 string prefabName = AbInfo[1];
 
-                // The loaded prefab arrives through a callback, and the lambda captures the loop
-                // variable i, so it reads rq at whatever value i holds when the callback runs.
+                // The loaded prefab arrives through a callback, so the lambda reads rq through a
+                // copy of the loop variable i taken for this iteration.
+                int rewardIndex = i;
                 AssetBundleManager.LoadGameObject(AbName, prefabName, (GameObject asset) =>
                 {
                     GameObject goTemp = GameObject.Instantiate(asset, _victoryGrid.transform, false);
                     ResultItemEquip   item = goTemp.GetComponent<ResultItemEquip>();
-                    item.SetInfo(DataManager.Instance.m_RecvStageData.m_Stage_Reward.rq[i]);
+                    item.SetInfo(DataManager.Instance.m_RecvStageData.m_Stage_Reward.rq[rewardIndex]);
                 });
             }
             else
@@ -261,7 +262,7 @@ public class PVEGameUI : MonoBehaviour {
     /// <summary>
     /// Builds the per-level segments the experience bar animates through, starting from the
     /// pre-reward experience. Example: with _originExp 50 inside a level whose cap is 100 and
-    /// _curAfterExp 130, the first segment is start 50, max 100, increase 50, and a second segment
+    /// _curAfterExp 130, the first segment is start 50, max 100, increase 100, and a second segment
     /// starts at 101.
     /// </summary>
     public void     CalculateExpList() {
@@ -280,13 +281,13 @@ public class PVEGameUI : MonoBehaviour {
         // The reward reaches or passes the current level's cap, so the first segment runs to the
         // cap and the loop continues from cap + 1.
         if ((_curAfterExp - max) >= 0) {
-            increaseExp = max - _originExp;
+            increaseExp = max;
             getExp = max;
             startCertainExp = max + 1;
         } else {
             // The reward stays within the current level, so a single segment is produced and the
             // loop below exits at once because getExp is 0.
-            increaseExp = _getExp;
+            increaseExp = _curAfterExp;
             getExp = 0;
         }
 
@@ -324,7 +325,7 @@ public class PVEGameUI : MonoBehaviour {
                     startCertainExp = maxExp + 1;
 
                 } else {
-                    increaseExpTT = _curAfterExp - getExp;
+                    increaseExpTT = _curAfterExp;
                     getExp = 0;
                     startCertainExp = 0;
                 }
@@ -937,11 +938,10 @@ public class PVEGameUI : MonoBehaviour {
     }
 
     /// <summary>
-    /// The label shows max minus current, paired with the max. Example: max 10 and current 3 shows
-    /// 7 and 10.
+    /// The label shows current, paired with the max. Example: max 10 and current 7 shows 7 and 10.
     /// </summary>
     public void RefreshCost() {
-        int jump = m_UserManaSystem.nManaMax - m_UserManaSystem.nManaCur;
+        int jump = m_UserManaSystem.nManaCur;
         _costNumberLabel.text = string.Format(PVEUIString._unitCostLabel, jump, m_UserManaSystem.nManaMax);
     }
 
