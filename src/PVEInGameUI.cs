@@ -385,9 +385,9 @@ public class PVEInGameUI : MonoBehaviour
 
 	public void RefreshCost()
 	{
-		// The label shows max minus cur, so nManaCur is treated as mana already spent: max 10 and
-		// cur 3 display 7/10.
-		int num = this.m_UserManaSystem.nManaMax - this.m_UserManaSystem.nManaCur;
+		// The label shows cur over max, so nManaCur is treated as mana still available: max 10 and
+		// cur 7 display 7/10.
+		int num = this.m_UserManaSystem.nManaCur;
 		this._costLabel.text = string.Format(PVEUIString._unitCostLabel, num, this.m_UserManaSystem.nManaMax);
 	}
 
