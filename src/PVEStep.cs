@@ -119,10 +119,14 @@ public class PVEStep
 				CinemaPlay(nextCinemaKey);
 				
 				// The fade finish is removed so the fade in for the cinema does not advance the
-				// process; DialogFinish restores it once the cinema ends.
-				PVEUIManager.Get().GetFadeIn().RemoveFinish(PVEGame.Get()._fadeDelegate);
+				// process; DialogFinish restores it once the cinema ends. A cinema that is not
+				// found has already gone on, and a fade it started keeps its finish.
+				if (PVEGame.Get().m_selectCinemaItem != null)
+				{
+					PVEUIManager.Get().GetFadeIn().RemoveFinish(PVEGame.Get()._fadeDelegate);
 				
-				PVEUIManager.Get().GetFadeIn().FadeInStart(true);
+					PVEUIManager.Get().GetFadeIn().FadeInStart(true);
+				}
 
 			} else {
 				// Matching the stage's end dialog key makes DialogFinish play the ending cutscene
@@ -180,6 +184,11 @@ public class PVEStep
 			}
 			PVEMapManager.Get().ViewCinemaProduce(false);
 			PVEGameUnit.Get().ViewCinemaDo( false );
+			if(PVEGame.Get().m_selectCinemaItem == null)
+			{
+				Debug.LogError(" Cinema Item Not Found !!!!!!!! " + cinemaKey);
+				DialogFinish(cinemaKey);
+			}
 		}
 		else
 		{
