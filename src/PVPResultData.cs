@@ -209,10 +209,11 @@ public class PVPResultData
         int killIndex = -1;
         int index = -1;
 
-        // This only logs; the code below still dereferences source and target.
+        // An event whose source or target is gone cannot be attributed, so it is skipped.
         if (source == null || target == null)
         {
             Debug.Log("Maybe Never Occured");
+            return;
         }
 
         SSGPlayerType myPType = GameWorld.Get().eUserPlayerType;
@@ -590,6 +591,7 @@ public class PVPResultData
         if (source == null || target == null)
         {
             Debug.Log("Maybe Never Occured");
+            return;
         }
 
         SSGPlayerType myPType = GameWorld.Get().eUserPlayerType;
