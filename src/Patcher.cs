@@ -356,7 +356,7 @@ public class Patcher : MonoBehaviour
 
 		yield return request.SendWebRequest();
 
-		if (request.downloadHandler.data.Equals(string.Empty))
+		if (request.isNetworkError || request.downloadHandler.data == null || (request.isHttpError && !request.responseCode.Equals(404L) && !request.responseCode.Equals(403L)))
 		{
 			string title = LocalizationManager.Instance.GetTextValue(20082, LanguageDefine.Type.Login, LanguageDefine.StringType.name);
 			string message = LocalizationManager.Instance.GetTextValue(20087, LanguageDefine.Type.Login, LanguageDefine.StringType.name);
