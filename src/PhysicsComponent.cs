@@ -69,11 +69,12 @@ public class PhysicsComponent : GameWorldObjectComponent
 	}
 
 	/// <summary>
-	/// The x and y arguments are never stored, and neither are owner, radius, weight or type, so a
-	/// body built here has no owner.
+	/// Owner, radius, weight and type are never stored, so a body built here has no owner.
 	/// </summary>
 	public PhysicsComponent(int x, int y, int w, int h)
 	{
+		m_position = new GameWorldPosition(x, y);
+		m_bActiveCollision = true;
 		m_nWidth = w;
 		m_nHeight = h;
 		m_eShape	= PhysicsComponent.SHAPE.RECT;
@@ -244,9 +245,10 @@ public class PhysicsComponent : GameWorldObjectComponent
 		}
 		else if ((this.eShape == SHAPE.CIRCLE && phyNear.eShape == SHAPE.RECT) || (this.eShape == SHAPE.RECT && phyNear.eShape == SHAPE.CIRCLE))	
 		{
-			// "center" is always the rect's centre. The half extents come from phyNear's size,
-			// which is only right when phyNear is the rect.
+			// "center" is always the rect's centre. The half extents come from the rect's size.
 			GameWorldPosition center, circlePosition;
+			PhysicsComponent phyCircle = (this.eShape == SHAPE.CIRCLE) ? this : phyNear;
+			PhysicsComponent phyRect = (this.eShape == SHAPE.CIRCLE) ? phyNear : this;
 			
 			if (this.eShape == SHAPE.CIRCLE)
 			{
@@ -261,14 +263,14 @@ public class PhysicsComponent : GameWorldObjectComponent
 
 			// line속의 해당 점
 			GameWorldPosition nearPosition = GameWorldPosition.zero;
-			nearPosition.nX = Mathf.Clamp(circlePosition.nX, (center.nX - phyNear.m_nWidth / 2), (center.nX + phyNear.m_nWidth / 2));
-			nearPosition.nY = Mathf.Clamp(circlePosition.nY, (center.nY - phyNear.m_nHeight / 2), (center.nY + phyNear.m_nHeight / 2));
+			nearPosition.nX = Mathf.Clamp(circlePosition.nX, (center.nX - phyRect.m_nWidth / 2), (center.nX + phyRect.m_nWidth / 2));
+			nearPosition.nY = Mathf.Clamp(circlePosition.nY, (center.nY - phyRect.m_nHeight / 2), (center.nY + phyRect.m_nHeight / 2));
 			
 			// line속 해당 점과 cirecle 과의 거리
 			int nDist		= GameWorldPosition.Distance(circlePosition, nearPosition);
 
 			// 검출
-			if (nDist < this.m_nRadius)
+			if (nDist < phyCircle.m_nRadius)
 			{
 				this.m_objOwner.CollisionEventListener(phyNear.m_objOwner);
 				phyNear.m_objOwner.CollisionEventListener(this.m_objOwner);
@@ -284,20 +286,20 @@ public class PhysicsComponent : GameWorldObjectComponent
 					GameWorldPosition temp = nearPosition - center;
 					if (temp.nX > 0)
 					{
-						nearPosition.nX = center.nX + (phyNear.m_nWidth / 2);
+						nearPosition.nX = center.nX + (phyRect.m_nWidth / 2);
 					}
 					else
 					{
-						nearPosition.nX = center.nX - (phyNear.m_nWidth / 2);
+						nearPosition.nX = center.nX - (phyRect.m_nWidth / 2);
 					}
 
 					if (temp.nY > 0)
 					{
-						nearPosition.nY = center.nY + (phyNear.m_nHeight / 2);
+						nearPosition.nY = center.nY + (phyRect.m_nHeight / 2);
 					}
 					else
 					{
-						nearPosition.nY = center.nY - (phyNear.m_nHeight / 2);
+						nearPosition.nY = center.nY - (phyRect.m_nHeight / 2);
 					}
 
 					// 이동되는 비율이 작은쪽으로 정한다.
@@ -315,10 +317,11 @@ public class PhysicsComponent : GameWorldObjectComponent
 
 				// 이동
 				GameWorldPosition strPos = circlePosition - nearPosition;
-				// The push distance is nDist, the gap to the nearest point, not radius minus
-				// nDist. Only this body is moved, even when it is the rect.
-				circlePosition += (strPos.normalized * nDist);
-				this.Position = circlePosition;
+				// The push distance is the radius minus nDist, the gap to the nearest point. Only
+				// the circle body is moved, and not when it is FIXED.
+				circlePosition += (strPos.normalized * (phyCircle.m_nRadius - nDist));
+				if (phyCircle.eType != TYPE.FIXED)
+					phyCircle.Position = circlePosition;
 			}
 		}
 		else if (this.eShape == SHAPE.RECT && phyNear.eShape == SHAPE.RECT)
@@ -353,9 +356,9 @@ public class PhysicsComponent : GameWorldObjectComponent
 	{
 		// Position runs from this component to the owner every frame, so moves made here win over
 		// the owner's own changes.
-		if (m_bAutoSync)
+		if (m_bAutoSync && m_objOwner != null)
 		{
-			// m_objOwner is used before the null check below.
+			// Skipped while there is no owner.
 			m_objOwner.Position = Position;
 		}
 
