@@ -233,8 +233,8 @@ public class PveTextBox : MonoBehaviour
         // 데이터 초기화
         InitInfo();
         _backBlack.SetActive(_viewBackBlack);
-        // During a tutorial the skip button is hidden right away, but maybeDelay turns it on again
-        // after 0.3 s whenever _viewBackBlack is false.
+        // During a tutorial the skip button is hidden right away, and maybeDelay keeps it hidden
+        // after 0.3 s while the tutorial is playing.
         _skipButton.gameObject.SetActive(!_viewBackBlack);
 
         // 매니저가 존재하고 튜토리얼을 플레이하고 있을때
@@ -272,7 +272,7 @@ public class PveTextBox : MonoBehaviour
     {
         yield return new WaitForSeconds(0.3f);
         _backBlack.SetActive(_viewBackBlack);
-        _skipButton.gameObject.SetActive(!_viewBackBlack);
+        _skipButton.gameObject.SetActive(!_viewBackBlack && !(TutorialManager.Get() != null && TutorialManager.Get().isPlay()));
     }
     
     // 대화 순서를 진행시킨다
