@@ -308,11 +308,10 @@ public class RecvDeckData {
     }
 
     public bool SetChangeDeckName(int deckID, string name) {
-        // Assumes deck IDs start at 1 and match list order; after sorting by another key this may
-        // rename a different deck.
-        int deckIndex = deckID - 1;
-        // A deckID of 0 or less gives a negative index that passes this check and throws.
-        if (GetListRecvDeckInfoCount() > deckIndex) {
+        // The deck is found by matching its ID, so list order and ID numbering do not matter.
+        int deckIndex = m_ListRecvDeckInfo.FindIndex(x => x.m_nDeckID.Equals(deckID));
+        // An unknown deckID gives -1 and renames nothing.
+        if (deckIndex >= 0 && GetListRecvDeckInfoCount() > deckIndex) {
             m_ListRecvDeckInfo[deckIndex].SetDeckName(name);
             return true;
         }
