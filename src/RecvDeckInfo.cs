@@ -31,8 +31,8 @@ public class DeckUnitInfo {
     }
 
     public void IncreaseUnitCount() {
-        // Uses <=, so the count can reach one above GetDeckUnitMaxCount.
-        if (unitCount <= CommonDefine.CommonInfo.GetDeckUnitMaxCount()) {
+        // Uses <, so the count stops at GetDeckUnitMaxCount.
+        if (unitCount < CommonDefine.CommonInfo.GetDeckUnitMaxCount()) {
             unitCount++;
         }
     }
