@@ -977,6 +977,11 @@ public class RecvEquipInfo
 	static float[] coeffs = new float[] { 0.18f * 1.0f, 0.25f * 1.0f, 0.3f * 1.0f, 0.35f * 1.0f };
 	public float GetEquipPower()
 	{
-		return (coeffs[GetData_Grade() - 1] * (1.0f + 0.2f * m_nLevel));
+		int grade = GetData_Grade();
+		if (grade < 1 || grade > coeffs.Length)
+		{
+			return 0f;
+		}
+		return (coeffs[grade - 1] * (1.0f + 0.2f * m_nLevel));
 	}
 }
