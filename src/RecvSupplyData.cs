@@ -50,13 +50,14 @@ public class RecvSupplyData
         if (m_ListSupplyHeroInfo == null)
             m_ListSupplyHeroInfo = new List<RecvSupplyInfo>();
 
-        // One flag covers all slots, not each slot. If any slot matched an existing entry,
-        // unmatched slots in the same call are not added. If none matched, every slot is appended.
-        bool pushCheck = false;
+        // Each slot is checked on its own. Slots that match an existing entry refresh it,
+        // and slots with no match are collected and appended afterwards.
+        List<SupplySlot> newSlots = new List<SupplySlot>();
 
         for (int i = 0; i < slots.Count; i++)
         {
             SupplySlot slotInfo = slots[i];
+            bool pushCheck = false;
 
             if (slotInfo.t.Equals(0))
             {
@@ -86,17 +87,20 @@ public class RecvSupplyData
                     }
                 }
             }
+
+            if (!pushCheck)
+                newSlots.Add(slotInfo);
         }
 
-        if (!pushCheck)
+        if (newSlots.Count > 0)
         {
-            for (int j = 0; j < slots.Count; j++)
+            for (int j = 0; j < newSlots.Count; j++)
             {
-                SupplySlot slotInfo = slots[j];
+                SupplySlot slotInfo = newSlots[j];
                 if (slotInfo.t.Equals(0))
-                    m_ListSupplyItemInfo.Add(new RecvSupplyInfo(slots[j]));
+                    m_ListSupplyItemInfo.Add(new RecvSupplyInfo(slotInfo));
                 else
-                    m_ListSupplyHeroInfo.Add(new RecvSupplyInfo(slots[j]));
+                    m_ListSupplyHeroInfo.Add(new RecvSupplyInfo(slotInfo));
             }
         }
 
