@@ -193,8 +193,8 @@ public class RecvUnitInfo
 
     public void IncreaseUnitCount()
     {
-        // Uses <=, so the count can reach one more than the deck maximum.
-        if (m_nCount <= CommonDefine.CommonInfo.GetDeckUnitMaxCount())
+        // Uses <, so the count stops at the deck maximum.
+        if (m_nCount < CommonDefine.CommonInfo.GetDeckUnitMaxCount())
             m_nCount += 1;
     }
 
