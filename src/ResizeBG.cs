@@ -50,8 +50,8 @@ public class ResizeBG : MonoBehaviour
             float a = (float)X / (float)Z; // 16
             float b = (float)Y / (float)Z; // 9
             float re16_9 = 0.5625f;
-            float re4_3 = 1.3333334f;
-            float re18_9 = 2f;
+            float re4_3 = 0.75f;
+            float re18_9 = 0.5f;
             float reIpx = 0.46182266f;
             float ratio = b / a;//1080/1600
             int re16_9i = (int)(re16_9 * 1000);
