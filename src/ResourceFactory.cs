@@ -57,7 +57,7 @@ public class InGameResourceFactory
             if (objAB != null)
                 objAB.SetActive(true);
 
-            AddResourcePrefab(UID, objAB, nInfinity);
+            AddResourcePrefab(UID, objAB, nPoolObjectMax);
 
             // The callback runs even when the load returned null.
             if (callback != null)
@@ -66,7 +66,7 @@ public class InGameResourceFactory
         else
         {
             GameObject postRes = UnityEngine.Resources.Load(strPath) as GameObject;
-            AddResourcePrefab(UID, postRes, nInfinity);
+            AddResourcePrefab(UID, postRes, nPoolObjectMax);
 
             if (callback != null)
                 callback(UID);
@@ -147,6 +147,9 @@ public class InGameResourceFactory
                 return null;
             }
         }
+
+        if (GetPrefab(UID) == null)
+            return null;
 
         //! Pool에 있으면
         if (m_dicResourcePool.TryGetValue(UID, out listPool) && bPool == false)
