@@ -18,6 +18,7 @@ public class ResourceManager : MonoBehaviour
     Dictionary<string, UnityEngine.Object> m_DicResourceMap = new Dictionary<string, UnityEngine.Object>();
     Dictionary<string, GameObject> m_dicResource = new Dictionary<string, GameObject>();
     Dictionary<string, GameObject> m_dicPrefabs = new Dictionary<string, GameObject>();
+    Dictionary<string, UnityAction<GameObject>> m_dicPendingHero = new Dictionary<string, UnityAction<GameObject>>();
 
     /// <summary>
     /// The last assignment always makes this component the instance, whatever the lookup before it
@@ -111,9 +112,8 @@ public class ResourceManager : MonoBehaviour
                 resource = asset;
                 if (resource != null)
                 {
-                    // Add throws if a load for the same key already finished while this one was
-                    // pending.
-                    m_DicResourceMap.Add(key, resource);
+                    // A load for the same key that finished while this one was pending is replaced.
+                    m_DicResourceMap[key] = resource;
                 }
                 callback.Invoke(resource as T);
             });
@@ -185,8 +185,16 @@ public class ResourceManager : MonoBehaviour
                     if (obj == null)
                     {
                         // A null placeholder is stored before the coroutine so the key shows up in
-                        // m_dicPrefabs right away. A second request made before it finishes still
-                        // sees null and makes another copy.
+                        // m_dicPrefabs right away. A second request made before it finishes waits
+                        // for the same copy.
+                        UnityAction<GameObject> pending;
+                        if (m_dicPendingHero.TryGetValue(path, out pending))
+                        {
+                            m_dicPendingHero[path] = pending + callback;
+                            return;
+                        }
+                        m_dicPendingHero[path] = callback;
+
                         if (!m_dicPrefabs.ContainsKey(path))
                             m_dicPrefabs.Add(path, null);
 
@@ -199,7 +207,9 @@ public class ResourceManager : MonoBehaviour
 
                             m_dicPrefabs[path] = asset;
 
-                            callback.Invoke(asset);
+                            UnityAction<GameObject> callbacks = m_dicPendingHero[path];
+                            m_dicPendingHero.Remove(path);
+                            callbacks.Invoke(asset);
                         }));
                     }
                     else
