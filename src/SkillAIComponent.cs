@@ -19,8 +19,7 @@ public class SkillAIComponent : GameWorldObjectComponent
 		m_nProcessTime = 0;
 		m_nStartTime = nStartTime;
 
-		// With a null or empty start list, the arrays stay null and UpdateComponent will fail when
-		// it reads them.
+		// With a null or empty start list, the arrays stay null and UpdateComponent does nothing.
 		if (m_nStartTime != null && m_nStartTime.Length > 0)
 		{
 			m_bOnSkill = new bool[m_nStartTime.Length];
@@ -84,7 +83,7 @@ public class SkillAIComponent : GameWorldObjectComponent
 
 	public override void UpdateComponent( int nDeltaMilliSec )
 	{
-		if (m_ettOwner.CheckInBattleState())
+		if (m_bOnSkill != null && m_ettOwner.CheckInBattleState())
 		{
 			m_nProcessTime += nDeltaMilliSec;
 
