@@ -371,10 +371,8 @@ public class SkillActive : SkillExecutable
 				// code of the single slot to cut.
 				if(m_lAttackMod == 0)
 				{
-					// The loop count comes from the caster, but the slots are read from
-					// objECoolTimeApplied. The target must therefore have at least as many slots
-					// as the caster.
-					int nSkillCnt = objECaster.GetActiveSkillCnt();
+					// The loop count and the slots both come from objECoolTimeApplied.
+					int nSkillCnt = objECoolTimeApplied.GetActiveSkillCnt();
 					
 					for(int i = 0; i < nSkillCnt; i++)
 					{
