@@ -195,11 +195,11 @@ public class SkillCondition
                 break;
             case CRITERIA_TYPE.attackTarget:             // Entity* + ATK info
                 {
-                    // Only a log is written here, so a null listParam still reaches the indexing
-                    // below.
+                    // A null listParam is logged and makes the condition fail.
                     if(listParam == null)
                     {
                         Debug.Log("Error!!");
+                        return false;
                     }
                     Entity attacker = listParam[0] as Entity;
                     Entity target = listParam[1] as Entity;
@@ -725,11 +725,11 @@ public class SkillCondition
                     }
                     else if (eName == NAME.activeOwner)
                     {
-                        // The check looks up the incoming skill's own code in its SkillInfo, so
-                        // param1 is not read.
+                        // The check looks up the skill code in param1 in the incoming skill's
+                        // SkillInfo.
                         if (ePARAM0 == PARAM0.skill)            // Param1 -> 스킬 코드
                         {
-                            if (activeSkill.skillInfo.FindSkillCode(activeSkill.lCode) == true)
+                            if (activeSkill.skillInfo.FindSkillCode(lParam1) == true)
                             {
                                 ret = true;
                             }
