@@ -39,7 +39,7 @@ public class SkillFeature
 			ret = true;
             for (int iCnt = 0; iCnt < m_loadedData.activeConditionCode.Count;iCnt++)
 			{
-                if (SkillCondition.CheckCondition(m_loadedData.activeConditionCode[iCnt], objCaster, objTarget, null, listParam) == false)
+                if (SkillCondition.CheckCondition(m_loadedData.activeConditionCode[iCnt], objCaster, objTarget, objCriterion, listParam) == false)
 				{
 					ret = false;
 					break;
