@@ -360,6 +360,7 @@ public class SkillInfo
                         {
                             Stop();
                             ettCaster.ChangeState(Entity.STATE.IDLE);
+                            break;
                         }
                     }
 
