@@ -1598,10 +1598,10 @@ public class SkillOnEvent
             {
                 m_listTargetList.Add(objTarget);
 
-                // A positive nSkillIdx runs only that one entry of m_listExecuteSkill; the default
+                // A non-negative nSkillIdx runs only that one entry of m_listExecuteSkill; the default
                 // -1 runs every entry in list order. selfRandom is the only caller that passes an
                 // index, taken from GetRandomRange with m_lAreaCriterionParam as the upper bound.
-                if (nSkillIdx > 0)
+                if (nSkillIdx >= 0)
                     m_listExecuteSkill[nSkillIdx].Execute(objCaster, objTarget, objCriterion, nStackCnt, listParam, m_skillContinuous);
                 else
                 {
@@ -1612,7 +1612,7 @@ public class SkillOnEvent
         }
         else
         {
-            if (nSkillIdx > 0)
+            if (nSkillIdx >= 0)
                 m_listExecuteSkill[nSkillIdx].Execute(objCaster, objTarget, objCriterion, nStackCnt, listParam, m_skillContinuous);
             else
             {
