@@ -1288,7 +1288,7 @@ public class Sort
                 if (sortVal == 0)
                 {
                     // A mission whose group is lower than B's is placed first.
-                    sortVal = b.m_Group > a.m_Group ? -1 : 0;
+                    sortVal = b.m_Group > a.m_Group ? -1 : (a.m_Group > b.m_Group ? 1 : 0);
 
                     // Within the same mission type, a step of 0 falls back to code order.
                     // Otherwise the lower present step comes first.
@@ -1300,7 +1300,7 @@ public class Sort
                         }
                         else
                         {
-                            sortVal = b.m_PresentStep > a.m_PresentStep ? -1 : 0;
+                            sortVal = b.m_PresentStep > a.m_PresentStep ? -1 : (a.m_PresentStep > b.m_PresentStep ? 1 : 0);
                         }
                     }
                 }
@@ -1364,12 +1364,12 @@ public class Sort
 
             if (sortVal == 0)
             {
-                // Next, the higher scr comes first. This comparer never returns 0 for two members.
+                // Next, the higher scr comes first. Equal scr values compare as 0.
                 if ( a.scr > b.scr)
                 {
                     sortVal = -1;
                 }
-                else
+                else if (a.scr < b.scr)
                 {
                     sortVal = 1;
                 }
@@ -1398,10 +1398,18 @@ public class Sort
                 {
                     sortVal = -1;
                 }
+                else if (a.m_User_Score < b.m_User_Score)
+                {
+                    sortVal = 1;
+                }
             }
             else if (a.m_Guild_Grade > b.m_Guild_Grade)
             {
                 sortVal = -1;
+            }
+            else if (a.m_Guild_Grade < b.m_Guild_Grade)
+            {
+                sortVal = 1;
             }
             else
             {
@@ -1451,6 +1459,10 @@ public class Sort
             if (a.array < b.array)
             {
                 sortVal = -1;
+            }
+            else if (a.array > b.array)
+            {
+                sortVal = 1;
             }
             
             return sortVal;
