@@ -26,6 +26,10 @@ public sealed class SoundManager : MonoBehaviour
     /// </summary>
     private SSGBGMType m_eBGMType = SSGBGMType.None;
     /// <summary>
+    /// Most recently requested BGM file name
+    /// </summary>
+    private string m_strRequestedBGM = null;
+    /// <summary>
     /// 사운드 파일 캐쉬
     /// </summary>
     Dictionary<string, AudioClip> CachedAudioClips = new Dictionary<string, AudioClip>();
@@ -123,6 +127,8 @@ public sealed class SoundManager : MonoBehaviour
         if (m_BGMSource == null)
             return;
 
+        m_strRequestedBGM = fileName;
+
         AudioClip cachedClip = null;
         if (!CachedAudioClips.TryGetValue(fileName, out cachedClip))
         {
@@ -157,16 +163,19 @@ public sealed class SoundManager : MonoBehaviour
                     }
                     return;
                 }
-                // The callback may run after a later call, so m_eBGMType and the playing clip end
-                // up following whichever load finishes last. If two loads of the same uncached
-                // name both finish here, the second Add throws on the duplicate key, unlike the
-                // effect path, which checks ContainsKey first.
+                // The callback may run after a later call, so it only applies the clip when its
+                // name is still the most recent request. Like the effect path, it checks
+                // ContainsKey before Add, since two loads of the same uncached name can both
+                // finish here.
                 AssetBundleManager.LoadSoundBGM(fileName, (AudioClip clip) =>
                 {
                     cachedClip = clip;
                     //캐시에 추가
-                    if (cachedClip != null)
+                    if (cachedClip != null && !CachedAudioClips.ContainsKey(fileName))
                         CachedAudioClips.Add(fileName, cachedClip);
+
+                    if (fileName != m_strRequestedBGM)
+                        return;
 
                     m_BGMSource.clip = cachedClip;
                     m_BGMSource.loop = loop;
@@ -484,17 +493,18 @@ public sealed class SoundManager : MonoBehaviour
     // 사용시 주의해서 사용할것 
     public void PlayEffectLoop(string fileName, int nIndex , bool login , UnityEngine.Events.UnityAction<AudioSourcePoolData, int> callback)
     {
-        // These early checks call back with (null, 0) but do not return. The load still proceeds,
-        // so callback can fire twice, the second time with a pooled source.
+        // These early checks call back with (null, 0) and return without loading.
         if (OptionManager.Effect_Volume <= 0.0f)
         {
             if(callback != null)
                 callback(null, 0);
+            return;
         }
         if (fileName.Equals(string.Empty))
         {
             if (callback != null)
                 callback(null, 0);
+            return;
         }
 
         FindCachedClip(fileName, login, (AudioClip cachedClip) =>
