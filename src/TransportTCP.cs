@@ -245,7 +245,7 @@ public class TransportTCP : MonoBehaviour
                     DispatchSend();
                 }
 
-                if (m_socket.Connected)
+                if (m_socket != null && m_socket.Connected)
                 {
                     DispatchReceive();
                 }
@@ -352,9 +352,9 @@ public class TransportTCP : MonoBehaviour
                             ushort packetID = (ushort)BitConverter.ToInt16(buffer, 0 + readSize);
                             ushort packetSize = (ushort)BitConverter.ToInt16(buffer, 0 + 2 + readSize);
 
-                            // A size below the header or past the end of the 4096-byte buffer
-                            // drops the rest of this read.
-                            if (packetSize < m_packet_header_size || packetSize > buffer.Length - readSize)
+                            // A size below the header or past the end of the bytes received in
+                            // this read drops the rest of this read.
+                            if (packetSize < m_packet_header_size || packetSize > recvLen - readSize)
                             {
                                 GameNetworkDebug sizeDebug = GameNetworkDebug.Get();
                                 if (sizeDebug)
