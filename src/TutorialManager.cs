@@ -345,7 +345,7 @@ public class TutorialManager : MonoBehaviour
         if( skipTuto )
         {
             //인게임 스킵일때 //0 인게임아님 1 무덤이 국왕2 복구국왕
-            if (isIngame != -1 && isIngame < 4)
+            if (isIngame > 0 && isIngame < 4)
             {
                 switch (isIngame)
                 {
