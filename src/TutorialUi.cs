@@ -591,7 +591,12 @@ public class TutorialUi : MonoBehaviour
 					{
 						int index = TutorialManager.Get().GetNowTutoIndex();
 						// Menu-scene thresholds: under 8, under 18, under 34, up to 37. Past 37 no
-						// prompt opens but time still pauses below.
+						// prompt opens and time is not paused.
+						if (index > 37)
+						{
+							m_skipPop = false;
+							return;
+						}
 						if (index < 8)
 						{
 							UIEffPlayerManager.Get().play("UIPanel_Tutorial_Down");
