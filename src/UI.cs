@@ -77,8 +77,8 @@ public static class UI
     }
 
     /// <summary>
-    /// Drives the shared show delay used by the delayed SetVisiblePanel overload. It does nothing
-    /// while there is no UI root.
+    /// Drives the shared show delay used by the delayed SetVisiblePanel overload and the queued
+    /// effects. It does nothing while there is no UI root.
     /// </summary>
     public static void Process(float delta_time)
     {
@@ -88,6 +88,8 @@ public static class UI
             {
                 m_StartDelay.Process(delta_time);
             }
+
+            ProcessEffects();
         }
     }
 
@@ -236,8 +238,8 @@ public static class UI
     }
 
     /// <summary>
-    /// Asynchronous version of CreatePanel. The indicator opened here is only closed on success; if
-    /// the asset is null or the root is gone, the indicator stays up and callback is never called.
+    /// Asynchronous version of CreatePanel. The indicator opened here is closed when the load
+    /// finishes; if the asset is null or the root is gone, callback is never called.
     /// </summary>
     public static void CreatePanel_AssetBuldle(string name, UnityAction<GameObject> callback)
     {
@@ -259,6 +261,10 @@ public static class UI
                 panel_object.transform.localScale = Vector3.one;
 
                 callback(panel_object);
+                CloseIndicator();
+            }
+            else
+            {
                 CloseIndicator();
             }
         });
@@ -1253,8 +1259,8 @@ public static class UI
     /// <summary>
     /// Two-stage hand-off: effects queued by PlayEffect(string ...) sit in m_Effect_Ready for one
     /// call, move to m_Effect_Queue, and are only played on the next call. An effect therefore
-    /// appears two ProcessEffects calls after it was requested. Nothing shown here calls this
-    /// method, so ready effects stay queued until something does.
+    /// appears two ProcessEffects calls after it was requested. Process calls this method while
+    /// there is a UI root.
     /// </summary>
     static void ProcessEffects()
     {
