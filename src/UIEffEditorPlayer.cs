@@ -816,7 +816,7 @@ public class UIEffEditorPlayer
                                     // funtion_name is fetched as the target, but the skill call
                                     // uses only the enemy hero's own object id and 0.
                                     Entity entity = GameWorld.Get().GetCurrentEnemyHeroByPlayerType(GameWorld.Get().eUserPlayerType);
-                                    Entity target = obj.GetComponent<UnitController>().ettEntity;
+                                    Entity target = obj != null ? obj.GetComponent<UnitController>().ettEntity : null;
                                     GameWorld.Get().ExecuteActiveSkill(entity, entity.nObjID, 0);
                                 }
                                 _Player[bstack0].action_num += 1;
@@ -830,8 +830,9 @@ public class UIEffEditorPlayer
                                     // The enemy hero of the user's player type attacks the entity
                                     // of the unit at path funtion_name.
                                     Entity entity = GameWorld.Get().GetCurrentEnemyHeroByPlayerType(GameWorld.Get().eUserPlayerType);
-                                    Entity target = obj.GetComponent<UnitController>().ettEntity;
-                                    entity.AttackTarget(target.nObjID, true);
+                                    Entity target = obj != null ? obj.GetComponent<UnitController>().ettEntity : null;
+                                    if (target != null)
+                                        entity.AttackTarget(target.nObjID, true);
                                 }
                                 _Player[bstack0].action_num += 1;
                             }
@@ -902,9 +903,9 @@ public class UIEffEditorPlayer
                                 else
                                 {
                                     // When the target path does not resolve, action_num moves on
-                                    // here, and the init flag and the checks below then work on
-                                    // the next action in the list.
+                                    // here and this step ends for this call.
                                     _Player[bstack0].action_num += 1;
+                                    continue;
                                 }
 
                                 _Player[bstack0].action_list[_Player[bstack0].action_num].init = true;
