@@ -205,7 +205,7 @@ public class UIHpBarControl : InGameResourceFactoryItem
             {
                 ActiveObject.SetActive(false);
             }
-            else
+            else if (GameWorld.Get().m_eGameMode != SSGGameMode.GameBossStage || ActiveObject != objChild[(int)CHILD_OBJECT.Group_Hero_Me])
             {
                 ActiveObject.SetActive(true);
             }
@@ -405,8 +405,9 @@ public class UIHpBarControl : InGameResourceFactoryItem
             case Entity.ENTITY_EVENT.DAMAGE:
                 {
                     // A hit re-shows the group, even when it was hidden for deploy or by
-                    // alwaysUseHpBar.
-                    ActiveObject.SetActive(true);
+                    // alwaysUseHpBar, but not the own hero's bar closed in a boss stage.
+                    if (GameWorld.Get().m_eGameMode != SSGGameMode.GameBossStage || ActiveObject != objChild[(int)CHILD_OBJECT.Group_Hero_Me])
+                        ActiveObject.SetActive(true);
                     PlayHitEffect();
                 }
                 break;
