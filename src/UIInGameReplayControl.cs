@@ -184,7 +184,10 @@ public class UIInGameReplayControl : MonoBehaviour {
 								break;
 							}
 						case GameManager.GameState.PVP_GAMEOVER_DRAW:
-							break;
+							{
+								Time.timeScale	= 1;
+								break;
+							}
 						case GameManager.GameState.UNIT_INIT_DEPLOY:
 							break;
 						case GameManager.GameState.GAMEOVER:
