@@ -215,6 +215,12 @@ public class UIInGameResult : MonoBehaviour
 						SoundManager.Get().StopBGM();
 						SoundManager.Get().PlayEffect (ZALRANEXEffectType.UI_PVP_Defeat);
 					}
+					else if ( nEndType == 3 ) 
+					{
+						bStart = false;
+						SetResultData( false );
+						SoundManager.Get().StopBGM();
+					}
 				}
 			}
 		}
