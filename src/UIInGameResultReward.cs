@@ -44,6 +44,7 @@ public class UIInGameResultReward : MonoBehaviour
             objHeroKillHonorHotTime.SetActive( false );
         }
         labelHeroKillHonor.text = string.Format( "+{0}", nKillHeroHonor );
+        labelHeroKillHonor.gameObject.SetActive( true );
         labelHeroKillHonorLimit.gameObject.SetActive( false );
         if( bWin )
         {
@@ -60,6 +61,7 @@ public class UIInGameResultReward : MonoBehaviour
             objKillHeroIcon[i].SetActive( true );
         }
         labelHeroKillGold.text = string.Format( "+{0}", nKillHeroGold );
+        labelHeroKillGold.gameObject.SetActive( true );
         labelHeroKillGoldLimit.gameObject.SetActive( false );
 
         for( int i = 0; i < nDestroyTowerCnt && i < objTowerDestroyIcon.Length; ++i )
@@ -67,6 +69,7 @@ public class UIInGameResultReward : MonoBehaviour
             objTowerDestroyIcon[i].SetActive( true );
         }
         labelTowerDestroyGold.text = string.Format( "+{0}", nDestroyTowerGold );
+        labelTowerDestroyGold.gameObject.SetActive( true );
         labelTowerDestroyGoldLimit.gameObject.SetActive( false );
     }
 
