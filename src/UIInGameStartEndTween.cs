@@ -24,6 +24,8 @@ public class UIInGameStartEndTween : MonoBehaviour
 
     public void WorldEventListener( WORLD_EVENT_TYPE eEventType, object param1, object param2 )
     {
+        if( this == null )
+            return;
         switch( eEventType )
         {
             case WORLD_EVENT_TYPE.GAME_STATE_CHANGE:
