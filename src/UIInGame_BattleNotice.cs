@@ -118,7 +118,7 @@ public class UIInGame_BattleNotice : UI_Panel
                 sprites[4].spriteName = enyDeck.m_listUnit[left-3].GetModelName();
             }
 			
-			if (right < 3) {
+			if (right >= 0 && right < 3) {
 				sprites[9].gameObject.SetActive(true);
 				sprites[10].spriteName = myDeck.m_listHero[right].GetModelName();
 			}else {
@@ -153,7 +153,7 @@ public class UIInGame_BattleNotice : UI_Panel
                 sprites[4].spriteName = myDeck.m_listUnit[left-3].GetModelName();
             }
 
-			if (right < 3) {
+			if (right >= 0 && right < 3) {
                 sprites[9].gameObject.SetActive(true);
                 sprites[10].spriteName = enyDeck.m_listHero[right].GetModelName();
             }else {
