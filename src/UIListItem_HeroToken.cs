@@ -50,12 +50,6 @@ public class UIListItem_HeroToken : UIReuseScrollViewCell
             return;
         }
 
-        // A null token returns here, so the "X0" branch below never runs for it.
-        if (m_Item.m_HeroToken == null)
-        {
-            return;
-        }
-
         if (m_Item.m_HeroToken == null)
         {
             m_Object_None.SetActive(true);
