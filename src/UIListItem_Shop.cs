@@ -134,11 +134,17 @@ public class UIListItem_Shop : UIReuseScrollViewCell
                             if (m_Sprite_Weapon.Length > _weaponCount)
                             {
                                 m_Sprite_Weapon[_weaponCount].spriteName = _effect.icon;
+                                m_Sprite_Weapon[_weaponCount].gameObject.SetActive(true);
                                 ++_weaponCount;
                             }
                         }
                     }
                 }
+            }
+
+            for (int i = _weaponCount; i < m_Sprite_Weapon.Length; i++)
+            {
+                m_Sprite_Weapon[i].gameObject.SetActive(false);
             }
 
             // 제한 / 구매한 횟수
