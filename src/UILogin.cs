@@ -46,9 +46,9 @@ public class UILogin : MonoBehaviour
 		OptionManager.SetString("Account_Password", m_strPassword );
 
 		Int32 PACKET_CODE = CommonDefine.Login.PACKET_ID_NEW;
-		// Whole-hour offset from the difference of local and UTC hours; it ignores minutes and day
-		// wrap, e.g. local 1:00 and UTC 23:00 give -22.
-		int deviceOffsetTime = System.DateTime.Now.Hour - System.DateTime.UtcNow.Hour;
+		// Whole-hour offset of the local time zone from UTC; minutes are dropped because the
+		// field holds whole hours.
+		int deviceOffsetTime = TimeZoneInfo.Local.GetUtcOffset(System.DateTime.Now).Hours;
 		// Sent as "language,countryCode" in a single field.
 		string strOption = string.Format("{0},{1}", Application.systemLanguage.ToString(), GCMReceiver.CountryCode );
 		string countryName = GCMReceiver.CountryName;
