@@ -52,8 +52,8 @@ public class UIMainUI_Topbar : MonoBehaviour
 	/// </summary>
 	public void SetData(bool reset = false)
 	{
-		// iLevel stays 0 when no user data has arrived, but the lines below read m_RecvUserData
-		// without that check.
+		// iLevel stays 0 when no user data has arrived; the level label is then set and the rest
+		// is skipped until the data is there.
 		int iLevel = 0;
 		if (DataManager.Instance.m_RecvUserData != null)
 			iLevel = DataManager.Instance.m_RecvUserData.m_nLevel;
@@ -62,6 +62,9 @@ public class UIMainUI_Topbar : MonoBehaviour
 		{
 			m_Label_Level.text = string.Format("Lv.{0}", iLevel);
 		}
+
+		if (DataManager.Instance.m_RecvUserData == null)
+			return;
 
 		if (m_Label_Name != null)
 		{
