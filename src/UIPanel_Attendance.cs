@@ -147,6 +147,7 @@ public class UIPanel_Attendance : UI_Panel {
 				if( itemIndex == 6) // hero
 				{
 					m_Group_Hero.SetActive(true);
+					m_Group_Equip.SetActive(false);
 					m_Group_Item.SetActive(false);
 					
 					Int64 tempCharCode = CommonDefine.UI.Item.ConvertTokenToHero(attendRewardData.reward[0].lValue.ToString());
@@ -179,6 +180,7 @@ public class UIPanel_Attendance : UI_Panel {
 				{
 					m_Group_Hero.SetActive(false);
 					m_Group_Item.SetActive(true);
+					m_Group_Equip.SetActive(false);
 
 					string item_Icon = CommonDefine.UI.GetAttendceItemIconName((int)attendRewardData.reward[0].lValue, attendRewardData.reward[0].nValue);
 
