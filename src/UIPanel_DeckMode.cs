@@ -749,9 +749,9 @@ public class UIPanel_DeckMode : UI_Panel
             // with no unit entries is reported.
             for (int i = 0; i < DataManager.Instance.m_RecvDeckData.GetListRecvDeckInfoCount(); i++)
             {
-                // Entries zeroed by SetDeckEdit_SlotPut_Unit still count here, because
+                // Entries zeroed by SetDeckEdit_SlotPut_Unit do not count here, even though
                 // RemoveEmptyUnit is called only after validation passes.
-                if (DataManager.Instance.m_RecvDeckData.GetListRecvDeckInfo(i).m_ListUnitInfo.Count <= 0)
+                if (DataManager.Instance.m_RecvDeckData.GetListRecvDeckInfo(i).GetCurrentUnitCount() <= 0)
                 {
                     noEmptyNo = DataManager.Instance.m_RecvDeckData.GetListRecvDeckInfo(i).m_nDeckID;
                     break;
@@ -821,7 +821,7 @@ public class UIPanel_DeckMode : UI_Panel
         {
             for (int i = 0; i < DataManager.Instance.m_RecvDeckData.GetListRecvDeckInfoCount(); i++)
             {
-                if (DataManager.Instance.m_RecvDeckData.GetListRecvDeckInfo(i).m_ListUnitInfo.Count <= 0)
+                if (DataManager.Instance.m_RecvDeckData.GetListRecvDeckInfo(i).GetCurrentUnitCount() <= 0)
                 {
                     noEmptyNo = DataManager.Instance.m_RecvDeckData.GetListRecvDeckInfo(i).m_nDeckID;
                     break;
