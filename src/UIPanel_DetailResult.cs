@@ -1459,6 +1459,9 @@ public class UIPanel_DetailResult : UI_Panel
                 }
                 else
                 {
+                    Hero_Frame[i].SetActive(true);
+                    m_Player_Hero_Frame_h[i].SetActive(true);
+                    m_Sprite_Graph[i].gameObject.SetActive(true);
                     UnitCardData hero = myDeck.m_listHero[i];
                     string model = "Square_" + hero.GetModelName();
                     m_Player_Hero_Icon[i].spriteName = model;
@@ -1486,6 +1489,9 @@ public class UIPanel_DetailResult : UI_Panel
                 }
                 else
                 {
+                    Enemy_Frame[i].SetActive(true);
+                    m_Enemy_Hero_Frame_h[i].SetActive(true);
+                    m_Sprite_Graph[i + 3].gameObject.SetActive(true);
                     UnitCardData hero = enemDeck.m_listHero[i];
                     string model = "Square_" + hero.GetModelName();
                     m_Enemy_Hero_Icon[i].spriteName = model;
@@ -1511,7 +1517,7 @@ public class UIPanel_DetailResult : UI_Panel
             for (int i = 0; i < unitSlot; i++)
             {
                 // Here an empty unit slot hides its frames outright instead of swapping in the
-                // empty-background sprite, and filled slots do not re-enable them.
+                // empty-background sprite, and filled slots re-enable them.
                 if (i >= myDeck.m_listUnit.Count)
                 {
                     m_Player_Unit_Frame[i].SetActive(false);
@@ -1520,6 +1526,9 @@ public class UIPanel_DetailResult : UI_Panel
                 }
                 else
                 {
+                    m_Player_Unit_Frame[i].SetActive(true);
+                    m_Player_Unit_Frame_u[i].SetActive(true);
+                    m_Sprite_Graph_u[i].gameObject.SetActive(true);
                     UnitCardData unit = myDeck.m_listUnit[i];
                     string model = unit.GetModelName();
                     m_Player_Unit_Icon[i].spriteName = model;
@@ -1534,6 +1543,9 @@ public class UIPanel_DetailResult : UI_Panel
                 }
                 else
                 {
+                    m_Enemy_Unit_Frame[i].SetActive(true);
+                    m_Enemy_Unit_Frame_u[i].SetActive(true);
+                    m_Sprite_Graph_u[i + unitSlot].gameObject.SetActive(true);
                     UnitCardData unit = enemDeck.m_listUnit[i];
                     string model = unit.GetModelName();
                     m_Enemy_Unit_Icon[i].spriteName = model;
