@@ -276,8 +276,11 @@ public class UIPanel_HeroManage : UI_Panel
 			}
 		}
 
-		// From here on the selected hero must not be null; the model and hero list both read it
-		// before the null check below.
+		// Nothing more is set up when no hero could be selected; the model and hero list both
+		// read it.
+		if(m_SelectHero == null)
+			return;
+
 		UI_CharacterManager.Instance.OpenInventoryHero(m_SelectHero.GetData_ModelCodeName(),m_SelectHero.GetData_ModelInvenScale(), true,true);
 		
 		SetTargetHero(m_SelectHero);
