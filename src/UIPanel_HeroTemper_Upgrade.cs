@@ -115,9 +115,9 @@ public class UIPanel_HeroTemper_Upgrade : UI_Panel
 		}
 		else
 		{
-			// The TP shown here is the current level's entry (index level-1), while
-			// OnButton_Upgrade checks against cost[level].
-			int need_TP = info.cost[m_TalentLevel - 1];
+			// The TP shown here is the next level's entry (index level), the same
+			// cost[level] that OnButton_Upgrade checks against.
+			int need_TP = info.cost[m_TalentLevel];
 			m_Label_TP.text = string.Format("TP {0}", need_TP);
 			m_Label_TP.color = new Color32(255, 255, 255, 255);
 
