@@ -226,8 +226,8 @@ public class UIPanel_Login : UI_Panel
     
 	#region Func.Button
     /// <summary>
-    /// The provider is only called if its manager exists; otherwise the indicator stays open and
-    /// the buttons stay locked until the 5 second timeout.
+    /// The provider is only called if its manager exists; otherwise the indicator is closed and
+    /// the buttons are unlocked again.
     /// </summary>
     public void OnButton_ConnectFacebook()
     {
@@ -243,6 +243,11 @@ public class UIPanel_Login : UI_Panel
             resultPid = string.Empty;
             resultptype = CommonDefine.LoginType.Facebook;
             FaceBookManager.Get().LoginCall(new FaceBookManager.AuthCallBackLogin(AuthCallBack));
+        }
+        else
+        {
+            button_state = false;
+            UI.CloseIndicator();
         }
     }
 
@@ -260,6 +265,11 @@ public class UIPanel_Login : UI_Panel
             resultPid = string.Empty;
             resultptype = CommonDefine.LoginType.GameCenter;
             GameCenterManager.Get().LoginCall(new GameCenterManager.AuthCallBackLogin(AuthCallBack));
+        }
+        else
+        {
+            button_state = false;
+            UI.CloseIndicator();
         }
     }
 
@@ -298,6 +308,11 @@ public class UIPanel_Login : UI_Panel
             resultPid = string.Empty;
             resultptype = CommonDefine.LoginType.Google;
             GooglePlayManager.Get().LoginCall(new GooglePlayManager.AuthCallBackLogin(AuthCallBack));
+        }
+        else
+        {
+            button_state = false;
+            UI.CloseIndicator();
         }
     }
 
