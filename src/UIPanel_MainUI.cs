@@ -1296,6 +1296,7 @@ public class UIPanel_MainUI : UI_Panel
     {
         List<bool> cond = DataManager.Instance.m_ViewNotiInfo.GetCondHelp();
         int Count = 0;
+        isIng = false;
         for (int i = 0; i < DataManager.Instance.m_RecvSupplyData.GetItemListCount(); i++)
         {
             RecvSupplyInfo _itemSupplyInfo = DataManager.Instance.m_RecvSupplyData.GetSupplyItemInfo(i);
