@@ -652,6 +652,7 @@ public class UIPanel_Notice_1 : UI_Panel
             {
                 Destroy(m_Group_Menu2[i]);
             }
+            m_Group_Menu2 = null;
         }
         if (m_Group_Text_bg2 != null)
         {
@@ -659,6 +660,8 @@ public class UIPanel_Notice_1 : UI_Panel
             {
                 Destroy(m_Group_Text_bg2[i].gameObject);
             }
+            m_Group_Text_bg2 = null;
+            m_Group_Text_bt2 = null;
         }
     }
 
@@ -728,6 +731,14 @@ public class UIPanel_Notice_1 : UI_Panel
         {
             UI.SetVisiblePanel<UIPanel_Attendance>(false);
         }
+
+        UI.CloseIndicator();
+
+        UI.GetPanel<UIPanel_MainUI>((panel) =>
+        {
+            if (panel != null)
+                panel.Check_SupplyIng(true);
+        });
     }
 
     public void OnButton_Group1()
