@@ -390,6 +390,7 @@ public class UIPanel_PVEAct : UI_Panel
                         {
                             if (rewardListItem != null)
                             {
+                                DestroyRewardItems();
                                 m_ListItem_RewardItem = new UIListItem_RewardItem[questStagetInfoData.rewardFirstClear.Count];
                                 for (int j = 0; j < m_ListItem_RewardItem.Length; ++j)
                                 {
@@ -399,6 +400,7 @@ public class UIPanel_PVEAct : UI_Panel
                                     m_ListItem_RewardItem[j] = item.GetComponent<UIListItem_RewardItem>();
                                     m_ListItem_RewardItem[j].SetData(questStagetInfoData.rewardFirstClear[j], isFirstClear);
                                 }
+                                m_Grid.repositionNow = true;
                             }
                         });
                         break;
@@ -415,7 +417,8 @@ public class UIPanel_PVEAct : UI_Panel
                                 if (rewardListItem != null)
                                 {
                                     // Builds a new full array of items under the grid; items made
-                                    // by an earlier load stay in the grid.
+                                    // by an earlier load are destroyed first.
+                                    DestroyRewardItems();
                                     m_ListItem_RewardItem = new UIListItem_RewardItem[questStagetInfoData.rewardFirstClear.Count];
                                     for (int j = 0; j < m_ListItem_RewardItem.Length; ++j)
                                     {
@@ -425,6 +428,7 @@ public class UIPanel_PVEAct : UI_Panel
                                         m_ListItem_RewardItem[j] = item.GetComponent<UIListItem_RewardItem>();
                                         m_ListItem_RewardItem[j].SetData(questStagetInfoData.rewardFirstClear[j], isFirstClear);
                                     }
+                                    m_Grid.repositionNow = true;
                                 }
                             });
                             break;
@@ -454,6 +458,17 @@ public class UIPanel_PVEAct : UI_Panel
         // Turning the grid on lets it lay out the items; items added later by the asynchronous
         // load are not covered by this call.
         m_Grid.enabled = true;
+    }
+
+    private void DestroyRewardItems()
+    {
+        if (m_ListItem_RewardItem == null)
+            return;
+        for (int k = 0; k < m_ListItem_RewardItem.Length; ++k)
+        {
+            if (m_ListItem_RewardItem[k] != null)
+                Destroy(m_ListItem_RewardItem[k].gameObject);
+        }
     }
 
     /// <summary>
