@@ -82,6 +82,7 @@ public class UIPanel_Score : UI_Panel
         List<PVPResultSaveData> gameData = LoadGameResult(DataManager.Instance.m_RecvUserData.m_strUserName);
 
         int winCount = 0;
+        int totalCount = 0;
 
         if (gameData.Count <= 0)
         {
@@ -97,6 +98,7 @@ public class UIPanel_Score : UI_Panel
 
                 if ((DataManager.Instance.m_RecvSystemData.GetEpochtime() - data.m_SaveTime).TotalHours >= 72d) continue;
 
+                totalCount++;
                 UIListItem_ScoreCellData cellData = new UIListItem_ScoreCellData(i, data);
                 if (data.win)
                     winCount++;
@@ -108,12 +110,12 @@ public class UIPanel_Score : UI_Panel
         m_Grid.UpdateAllCellData();
 
         int winPercent = 0;
-        if (gameData.Count > 0)
+        if (totalCount > 0)
         {
-            winPercent = Mathf.RoundToInt(winCount * 100f / gameData.Count);
+            winPercent = Mathf.RoundToInt(winCount * 100f / totalCount);
         }
 
-        m_Label_Record.text = string.Format(LocalizationManager.Instance.GetTextValue(364, LanguageDefine.Type.Common, LanguageDefine.StringType.name), gameData.Count, winCount, gameData.Count - winCount, winPercent);
+        m_Label_Record.text = string.Format(LocalizationManager.Instance.GetTextValue(364, LanguageDefine.Type.Common, LanguageDefine.StringType.name), totalCount, winCount, totalCount - winCount, winPercent);
     }
 
     private List<PVPResultSaveData> LoadGameResult(string userName)
