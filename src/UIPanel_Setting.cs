@@ -151,6 +151,9 @@ public class UIPanel_Setting : UI_Panel
 			m_Game_Vibration_On.SetActive(false);
 			m_Game_Vibration_Off.SetActive(true);
 		}
+
+		m_Game_BattleCamera_On.SetActive(OptionManager.BattleCamera);
+		m_Game_BattleCamera_Off.SetActive(!OptionManager.BattleCamera);
         
         // Language names are stored at text key 30000 plus the language value, so a language value
         // of 10 reads key 30010.
