@@ -126,6 +126,9 @@ public class UIPanel_Today_Bonus_Info : UI_Panel
 
         int cnt = 0, loopCount = 0, index = 0;
 
+        if (nDailyWinCnt > winCount[winCount.Count - 1].winCount)
+            nDailyWinCnt = (int)winCount[winCount.Count - 1].winCount;
+
         for (int i = 0; i < winCount.Count; i++)
         {
             // This is the first section not yet finished. cnt is how many stars in it are already
@@ -143,9 +146,8 @@ public class UIPanel_Today_Bonus_Info : UI_Panel
             else if(winCount[i].winCount == nDailyWinCnt)
             {
                 // At an exact boundary, gold already paid or the last section shows that section
-                // full. Otherwise it shows the next section, still empty. If the count is past the
-                // last entry, neither branch runs and loopCount stays 0, so no win stars are
-                // drawn.
+                // full. Otherwise it shows the next section, still empty. The count is clamped to
+                // the last entry above, so one of the branches always runs.
                 if (nDailyWinGold > 0 || i + 1 >= winCount.Count)
                     loopCount = cnt = winCountSection[i];
                 else
@@ -190,7 +192,7 @@ public class UIPanel_Today_Bonus_Info : UI_Panel
 
 
         // The play count is clamped to the last table entry so the search below always finds a
-        // section, unlike the win count above.
+        // section, like the win count above.
         if (nDailyPlayCnt > playCount[playCount.Count - 1].playCount)
             nDailyPlayCnt = (int)playCount[playCount.Count - 1].playCount;
 
