@@ -66,12 +66,12 @@ public class UIPanel_Tooltip_Hero : UI_Panel
 		m_Label_MaxHP.text = string.Format("{0}", m_HeroInfo.GetData_HP());
 		m_Label_MoveSpeed.text = string.Format("{0}", curMoveSpeedRatio);
 		m_Label_AttackSpeed.text = string.Format("{0}", curAtkSpeedRatio);
-		// Values arrive scaled by 1000, so 12345 shows as 12.4%; adding 0.05 before rounding to
-		// one decimal pushes halves upward (12345 -> 12.395 -> 12.4).
-		m_Label_ContinuityAttack.text = string.Format("{0:F1}%", Math.Round(m_HeroInfo.GetData_MultiAttackChance() * 0.001f + 0.05f, 1));
-		m_Label_CriticalHit_1.text = string.Format("{0:F1}%", Math.Round(m_HeroInfo.GetData_CritialChance() * 0.001f + 0.05f, 1));
-		m_Label_CriticalHit_2.text = string.Format("{0:F1}%", Math.Round(m_HeroInfo.GetData_CritialMod() * 0.001f + 0.05f, 1));
-		m_Label_Evasion.text = string.Format("{0:F1}", Math.Round(m_HeroInfo.GetData_DodgeChance() * 0.001f + 0.05f, 1));
+		// Values arrive scaled by 1000, so 12345 shows as 12.3%; rounding to one decimal
+		// sends halves away from zero.
+		m_Label_ContinuityAttack.text = string.Format("{0:F1}%", Math.Round(m_HeroInfo.GetData_MultiAttackChance() * 0.001f, 1, MidpointRounding.AwayFromZero));
+		m_Label_CriticalHit_1.text = string.Format("{0:F1}%", Math.Round(m_HeroInfo.GetData_CritialChance() * 0.001f, 1, MidpointRounding.AwayFromZero));
+		m_Label_CriticalHit_2.text = string.Format("{0:F1}%", Math.Round(m_HeroInfo.GetData_CritialMod() * 0.001f, 1, MidpointRounding.AwayFromZero));
+		m_Label_Evasion.text = string.Format("{0:F1}", Math.Round(m_HeroInfo.GetData_DodgeChance() * 0.001f, 1, MidpointRounding.AwayFromZero));
 		m_Label_Time.text = string.Format("{0}s", m_HeroInfo.GetData_DeployTime());
 
 		// Flat HP and percent HP bonuses are summed as plain numbers into one "+N" label, so the
@@ -81,10 +81,10 @@ public class UIPanel_Tooltip_Hero : UI_Panel
 		// always show zero.
 		m_Label_MoveSpeed_Plus.text = string.Format("+{0}", 0);
 		m_Label_AttackSpeed_Plus.text = string.Format("+{0}", 0);
-		m_Label_ContinuityAttack_Plus.text = string.Format("+{0:F1}%", Math.Round(m_HeroInfo.GetEquipTotal_MultiAtkChance() * 0.001f + 0.05f, 1));
-		m_Label_CriticalHit_1_Plus.text = string.Format("+{0:F1}%", Math.Round(m_HeroInfo.GetEquipTotal_CriChance() * 0.001f + 0.05f, 1));
-		m_Label_CriticalHit_2_Plus.text = string.Format("+{0:F1}%", Math.Round(m_HeroInfo.GetEquipTotal_CriMod() * 0.001f + 0.05f, 1));
-		m_Label_Evasion_Plus.text = string.Format("+{0:F1}", Math.Round(m_HeroInfo.GetEquipTotal_DodgeChance() * 0.001f + 0.05f, 1));
+		m_Label_ContinuityAttack_Plus.text = string.Format("+{0:F1}%", Math.Round(m_HeroInfo.GetEquipTotal_MultiAtkChance() * 0.001f, 1, MidpointRounding.AwayFromZero));
+		m_Label_CriticalHit_1_Plus.text = string.Format("+{0:F1}%", Math.Round(m_HeroInfo.GetEquipTotal_CriChance() * 0.001f, 1, MidpointRounding.AwayFromZero));
+		m_Label_CriticalHit_2_Plus.text = string.Format("+{0:F1}%", Math.Round(m_HeroInfo.GetEquipTotal_CriMod() * 0.001f, 1, MidpointRounding.AwayFromZero));
+		m_Label_Evasion_Plus.text = string.Format("+{0:F1}", Math.Round(m_HeroInfo.GetEquipTotal_DodgeChance() * 0.001f, 1, MidpointRounding.AwayFromZero));
 		m_Label_Time_Plus.text = string.Format("+{0}s", 0);
 
 		m_Label_Range.text = string.Format("{0} ~ {1}", m_HeroInfo.GetData_MinAttackRange(), m_HeroInfo.GetData_MaxAttackRange());
