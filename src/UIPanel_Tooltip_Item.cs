@@ -566,8 +566,8 @@ public class UIPanel_Tooltip_Item : UI_Panel
         else
         {
             m_Button_Enchant_Max.SetActive(false);
-            // Outside level-up, this block shows Equip whenever unequip is false. That includes
-            // the infoOnly case and cases where the binding checks above turned Equip off.
+            // Outside level-up, this block shows Equip when unequip is false and the binding
+            // checks above left the disabled button off.
             m_Button_Enchant.SetActive(true);
             if (unequip)
             {
@@ -576,7 +576,7 @@ public class UIPanel_Tooltip_Item : UI_Panel
             }
             else
             {
-                m_Button_Equip.SetActive(true);
+                m_Button_Equip.SetActive(!m_Button_Equip_Disable.activeSelf);
                 m_Button_Unequip.SetActive(false);
             }
         }
@@ -751,7 +751,7 @@ public class UIPanel_Tooltip_Item : UI_Panel
 						if (equipInfo.GetData_AttackPercent() != 0)
 						{
 							int nCalcInfoValue = GameWorldUtil.GetMultipleRatio(FocusHeroInfo.GetData_Attack(), equipInfo.GetData_AttackPercent());
-							nCalcAttack += nCalcInfoValue;
+							nCalcAttack -= nCalcInfoValue;
 							SetEquipStat(1, nCalcAttack, nCalcAttack.ToString());
 						}
 					}
@@ -798,7 +798,7 @@ public class UIPanel_Tooltip_Item : UI_Panel
 					    if (equipInfo.GetData_HPPercent() != 0)
 					    {
 						    int nCalcInfoValue = GameWorldUtil.GetMultipleRatio(FocusHeroInfo.GetData_HP(), equipInfo.GetData_HPPercent());
-						    nCalcHP += nCalcInfoValue;
+						    nCalcHP -= nCalcInfoValue;
 							SetEquipStat(0, nCalcHP, nCalcHP.ToString());
                         }
 					}
@@ -941,7 +941,7 @@ public class UIPanel_Tooltip_Item : UI_Panel
 						if (equipInfo.GetData_AttackPercent() != 0)
 						{
 							int nCalcInfoValue = GameWorldUtil.GetMultipleRatio(FocusHeroInfo.GetData_Attack(), equipInfo.GetData_AttackPercent());
-							nCalcAttack += nCalcInfoValue;
+							nCalcAttack -= nCalcInfoValue;
 							SetEquipStat(1, nCalcAttack, nCalcAttack.ToString());
 						}
 					}
@@ -988,7 +988,7 @@ public class UIPanel_Tooltip_Item : UI_Panel
 						if (equipInfo.GetData_HPPercent() != 0)
 						{
 							int nCalcInfoValue = GameWorldUtil.GetMultipleRatio(FocusHeroInfo.GetData_HP(), equipInfo.GetData_HPPercent());
-							nCalcHP += nCalcInfoValue;
+							nCalcHP -= nCalcInfoValue;
 							SetEquipStat(0, nCalcHP, nCalcHP.ToString());
 						}
 					}
@@ -1126,7 +1126,7 @@ public class UIPanel_Tooltip_Item : UI_Panel
 					if (equipInfo.GetData_AttackPercent() != 0)
 					{
 						int nCalcInfoValue = GameWorldUtil.GetMultipleRatio(FocusHeroInfo.GetData_Attack(), equipInfo.GetData_AttackPercent());
-						nCalcAttack += nCalcInfoValue;
+						nCalcAttack -= nCalcInfoValue;
 						SetEquipStat(1, nCalcAttack, nCalcAttack.ToString());
 					}
 				}
@@ -1175,7 +1175,7 @@ public class UIPanel_Tooltip_Item : UI_Panel
 					if (equipInfo.GetData_HPPercent() != 0)
 					{
 						int nCalcInfoValue = GameWorldUtil.GetMultipleRatio(FocusHeroInfo.GetData_HP(), equipInfo.GetData_HPPercent());
-						nCalcHP += nCalcInfoValue;
+						nCalcHP -= nCalcInfoValue;
 						SetEquipStat(0, nCalcHP, string.Format("{0}", nCalcHP.ToString()));
 					}
 				}
