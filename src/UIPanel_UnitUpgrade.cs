@@ -449,13 +449,16 @@ public class UIPanel_UnitUpgrade : UI_Panel
 								if (time <= 0)
 									time = 1;
 
-								// Recomputed from the table's base price, so the event discount
-								// set in SetData is not applied here.
-								double totalCash = System.Math.Ceiling(info.upgInstDia * time);
+								// Recomputed from the table's base price with the event discount
+								// applied, as in SetData.
+								long baseCash = info.upgInstDia;
+								if (DataManager.Instance.m_HotTimeInfoData.CheckHotTime_UnitResearchPrice() == 1)
+									baseCash = DataManager.Instance.m_HotTimeInfoData.GetHotTime_UnitResearchPrice(2, baseCash);
+								double totalCash = System.Math.Ceiling(baseCash * time);
 
 								// The label is updated only when the scaled price differs from the
 								// base price.
-								if (info.upgInstDia != (long)totalCash)
+								if (baseCash != (long)totalCash)
 								{
 									m_UpgradeCash = (long)totalCash;
 
