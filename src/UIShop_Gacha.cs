@@ -26,10 +26,11 @@ public class UIShop_Gacha : MonoBehaviour
 	}
 	public void OnButton_GachaOne()
     {
-		// The callback runs whatever value state has, so the result panel opens no matter which
-		// message box button was chosen.
+		// The callback checks state, so the result panel opens only when the message box is
+		// confirmed.
 		UI.OpenMessageBox("뽑기", "1회 뽑기를 하시겠습니까?", false, true, false, delegate(bool state)
 		{
+			if (!state) return;
 			UI.OpenIndicator();
            
 			GachaOne_Start();
@@ -40,6 +41,7 @@ public class UIShop_Gacha : MonoBehaviour
     {
         UI.OpenMessageBox("뽑기", "10회 뽑기를 하시겠습니까?", false, true, false, delegate (bool state)
         {
+            if (!state) return;
             UI.OpenIndicator();
 
             GachaTen_Start();
