@@ -663,9 +663,9 @@ public class UISkillIcon : MonoBehaviour {
             // range.
             if (fDistanceMeter > 1.0f || eType == TYPE.PAD_DIRECTION)
                 fDistanceMeter = 1.0f;
-            // maxDistance/1000 uses integer division, so ranges below 1000 give zero and anything
-            // between rounds down.
-            posDragHit = Vector3.MoveTowards(hero.Position.vecPosition, hero.Position.vecPosition + vecDif, (maxDistance / 1000) * fDistanceMeter * 1.0f);
+            // maxDistance/1000 uses float division, so ranges below 1000 and fractional parts are
+            // kept.
+            posDragHit = Vector3.MoveTowards(hero.Position.vecPosition, hero.Position.vecPosition + vecDif, (maxDistance / 1000.0f) * fDistanceMeter * 1.0f);
             // ╬╗, Skill Effect Ct  ж╦Ф (Height Д√│Ў)
             posDragHit.z = posDragHit.y;
             posDragHit.y = 0.0f;
