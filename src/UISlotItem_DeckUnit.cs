@@ -85,13 +85,14 @@ public class UISlotItem_DeckUnit : MonoBehaviour
 	}
 	/// <summary>
 	/// Returns the unit's table cost so the caller can total a ranking deck, or 0 when the code is
-	/// not in the table. m_UnitData is not set here, so the tap handlers for this slot work from
+	/// not in the table. m_UnitData is cleared here, so the tap handlers for this slot work from
 	/// m_UnitCode.
 	/// </summary>
 	public int SetData_Ranking( int index, long unitCode, int unitCount )
 	{
 		m_UnitCode = unitCode;
 		m_Slot_Index = index;
+		m_UnitData = null;
 
 		m_Object_Button.SetActive( false );
 		m_Object_Empty.SetActive( false );
