@@ -177,9 +177,12 @@ public class UISlotItem_HeroEquip : MonoBehaviour
 					
 					m_nEquipID = equipID;
 					m_ItemInfo = DataManager.Instance.m_RecvEquipData.GetRecvEquipInfo_EquipID( itemSlot, equipID );
-					// The lookup result is added even when null, and GetMaterialEquipID then reads
-					// its id, so a failed lookup here ends up in the list.
-					m_Material_Equip.Add( m_ItemInfo );
+					// Only a found item is added, since GetMaterialEquipID reads the id of each
+					// entry in the list.
+					if ( m_ItemInfo != null )
+					{
+						m_Material_Equip.Add( m_ItemInfo );
+					}
 
 					if ( m_ItemInfo == null )
 					{
