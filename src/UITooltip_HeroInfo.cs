@@ -103,12 +103,13 @@ public class UITooltip_HeroInfo : MonoBehaviour {
 
     /// <summary>
     /// Fills the view from a hero code and an equipment list without an owned hero record;
-    /// m_HeroInfo is left as it was, so the arrow, management and make buttons keep acting on the
-    /// previous record.
+    /// m_HeroInfo is cleared, so the tab buttons fall back to the code and no previous record is
+    /// used by the other buttons.
     /// </summary>
     public void SetData(long heroCode, List<long> eqList)
     {
         m_HeroCode = heroCode;
+        m_HeroInfo = null;
 
         ResetPos();
         if(m_Group_NormalInfo != null)
