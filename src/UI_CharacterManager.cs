@@ -790,7 +790,7 @@ public class UI_CharacterManager : MonoBehaviour {
 
     /// <summary>
     /// Shows the heroes of the given deck in the lobby slots. m_Group_Lobby_Loading and
-    /// m_Lobby_HeroSlot need at least as many entries as the deck has heroes.
+    /// m_Lobby_HeroSlot need at least LOBBY_HERO_SLOT_MAX entries.
     /// </summary>
     public void OpenLobby(int deckID)
     {
@@ -810,7 +810,7 @@ public class UI_CharacterManager : MonoBehaviour {
 
         // Each slot shows its loading indicator until the hero lookup or model load for that slot
         // finishes.
-        for (int i = 0; i < deckInfo.m_ListHeroTableID.Count; ++i)
+        for (int i = 0; i < Define.LOBBY_HERO_SLOT_MAX; ++i)
         {
             m_Group_Lobby_Loading[i].SetActive(true);
 
