@@ -15,6 +15,10 @@ public class UI_DirectBattle : MonoBehaviour
     public GameObject m_buttonStart;
     public GameObject m_buttonSearch;
 
+    private bool m_isVisible = true;
+    private bool m_isSearching = false;
+    private bool m_isTutorialVisible = true;
+
     public static UI_DirectBattle Get()
     {
         return instance;
@@ -32,24 +36,21 @@ public class UI_DirectBattle : MonoBehaviour
     }
 
     /// <summary>
-    /// Visibility is re-evaluated every frame. With no tutorial manager the button stays hidden.
+    /// The tutorial state is checked every frame, and only its change shows or hides the button, so
+    /// the matching panel's hide stays. With no tutorial manager the button stays hidden.
     /// </summary>
     void Update()
     {
+        bool how = false;
         if (TutorialManager.Get() != null)
         {
-            if(TutorialManager.Get().isPlay() == true && TutorialManager.Get().Expansion() == false)
-            {
-                SetVisible(false);
-            }
-            else
-            {
-                SetVisible(true);
-            }
+            how = !(TutorialManager.Get().isPlay() == true && TutorialManager.Get().Expansion() == false);
         }
-        else
+
+        if (how != m_isTutorialVisible)
         {
-            SetVisible(false);
+            m_isTutorialVisible = how;
+            SetVisible(how);
         }
     }
 
@@ -57,7 +58,12 @@ public class UI_DirectBattle : MonoBehaviour
     {
         if (gameObject != null)
         {
-            gameObject.SetActive(how);
+            m_isVisible = how;
+            foreach (Transform child in transform)
+            {
+                child.gameObject.SetActive(how);
+            }
+            SetStart(m_isSearching);
         }
     }
 
@@ -114,14 +120,16 @@ public class UI_DirectBattle : MonoBehaviour
     /// </summary>
     public void SetStart(bool how)
     {
+        m_isSearching = how;
+
         if (m_buttonStart != null)
         {
-            m_buttonStart.SetActive(!how);
+            m_buttonStart.SetActive(m_isVisible && !how);
         }
 
         if (m_buttonSearch != null)
         {
-            m_buttonSearch.SetActive(how);
+            m_buttonSearch.SetActive(m_isVisible && how);
         }
     }
 }
