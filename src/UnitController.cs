@@ -2124,6 +2124,7 @@ public class UnitController : InGameResourceFactoryItem
                 if (m_objEntity.nCurSpeed == 0)
                 {
                     aniname = "idle";
+                    aniname_copy = aniname;
                 }
             }
 
