@@ -11,14 +11,14 @@ public class VirtualLocationObject : GameWorldObject
         this.m_gwPosition.nY = nZ;
         this.m_ePlayerType  = ePlayerType;
         InitObject();
-        m_nLiveTime         = m_nDefaultLiveTime;
+        m_nLiveTime         = nLiveTime;
     }
     public VirtualLocationObject(GameWorldPosition pos, SSGPlayerType ePlayerType, int nLiveTime = m_nDefaultLiveTime)
     {
         this.m_gwPosition   = pos;
         this.m_ePlayerType  = ePlayerType;
         InitObject();
-        m_nLiveTime         = m_nDefaultLiveTime;
+        m_nLiveTime         = nLiveTime;
     }
     public override GameWorldObject.Type GetGameWorldObjectType()
     {
