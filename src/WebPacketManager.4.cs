@@ -134,13 +134,13 @@ public partial class WebPacketManager : MonoBehaviour {
         {
 			DataManager.Instance.m_RecvMailData.SetRecvMailState(false);
 
-            // Unlike the claim-all handler, there is no positive check here. A total of zero from
-            // the server yields a negative amount, for example 0 minus 1200 gives -1200.
-            int gold = recvdata.user.gold - DataManager.Instance.m_RecvUserData.m_nGold;
-            int elixir = recvdata.user.elx - DataManager.Instance.m_RecvUserData.m_nElixir;
-            int diamond = recvdata.user.dia - DataManager.Instance.m_RecvUserData.m_nCash;
-            int essence = recvdata.user.ess - DataManager.Instance.m_RecvUserData.m_Essence;
-            int honor = recvdata.user.hnr - DataManager.Instance.m_RecvUserData.m_nHonor;
+            // As in the claim-all handler, an amount stays at zero unless the server sends a
+            // positive total for that currency.
+            int gold = recvdata.user.gold > 0 ? recvdata.user.gold - DataManager.Instance.m_RecvUserData.m_nGold : 0;
+            int elixir = recvdata.user.elx > 0 ? recvdata.user.elx - DataManager.Instance.m_RecvUserData.m_nElixir : 0;
+            int diamond = recvdata.user.dia > 0 ? recvdata.user.dia - DataManager.Instance.m_RecvUserData.m_nCash : 0;
+            int essence = recvdata.user.ess > 0 ? recvdata.user.ess - DataManager.Instance.m_RecvUserData.m_Essence : 0;
+            int honor = recvdata.user.hnr > 0 ? recvdata.user.hnr - DataManager.Instance.m_RecvUserData.m_nHonor : 0;
 
             // This has to run before the item store is updated so it can compare against the
             // previous contents.
@@ -862,9 +862,10 @@ public partial class WebPacketManager : MonoBehaviour {
         if (recvdata.rs.Equals(ResultCode.Success))
         {
             DataManager.Instance.m_RecvSystemData.SetData(recvdata.sys);
-            // The guild ID is stored even when it is -1. Only a value of 0 tears the guild down
+            // The guild ID is stored unless it is -1. Only a value of 0 tears the guild down
             // locally.
-            DataManager.Instance.m_RecvUserData.SetGuildID(recvdata.guid);
+            if (recvdata.guid != -1)
+                DataManager.Instance.m_RecvUserData.SetGuildID(recvdata.guid);
 
             // -1이면 아직 규약시간 안지나고 그냥 요청만 보낸거임
             // 0으로 오면 규약시간이 지났고 바로 해산이 된거임
