@@ -465,8 +465,6 @@ public class WebServerCommon : MonoBehaviour
                     }
                     recvData.m_CurWWW = www;
                 }
-
-                SendPacket(recvData.m_strRetryProtocol, recvData.m_strRetryBody, recvData.m_RetryFunc, recvData.m_RetryFailFunc, bNeedRetry, bNeedWWWDisposeToRetry);
             }
         }
     }
