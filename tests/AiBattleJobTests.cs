@@ -39,7 +39,7 @@ public class AiBattleJobTests : GameTest
         for (int i = 1; i <= 4; i++)
             Tap("UIListItem_Unit#" + i, "OnButton_InsertUnit");
         // The seed fixes the AI's picks, so the battle ends the same way every time.
-        UnityEngine.Random.InitState(5);
+        UnityEngine.Random.InitState(2);
         Tap("UIPanel_DeckMode_AI", "OnButton_Enter");
         Until(() => SceneManager.GetActiveScene().name == "SceneGamePlay" && GameWorld.Get()?.GetGameManager()?.eGameState == GameManager.GameState.PLAY,
             what: "the battle against the AI");
