@@ -191,3 +191,38 @@ public class PvpJobTests : GameTest
         Assert.Equal("SceneMainMenu", SceneManager.GetActiveScene().name);
     }
 }
+
+// A Master player: win points past the last bounded grade (Gold 1, up to 899).
+public class PvpMasterJobTests : GameTest
+{
+    public PvpMasterJobTests() : base(MasterStart()) { }
+
+    static string MasterStart()
+    {
+        var start = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "start.json")));
+        start["user"]["grd"] = 10;
+        start["user"]["wp"] = 1000;
+        start["pvp"]["grd"] = 10;
+        start["pvp"]["wp"] = 1000;
+        var file = Path.Combine(Path.GetTempPath(), "start-master-" + Environment.ProcessId + ".json");
+        File.WriteAllText(file, start.ToString());
+        return file;
+    }
+
+    // The server's AI gets the Master grade's row: its win points lie in the Master range, not capped at Gold 1's 899.
+    [Fact]
+    public void PvpAiMatch_OfAMasterPlayer_GivesTheAiMasterWinPoints()
+    {
+        ToLobby();
+        Server.PlayerByUid(DataManager.Instance.m_RecvUserData.m_nUserID).pvp.wlw = 3;
+        Server.AiWait = 0.5;
+        Tap("UIPanel_MainUI", "OnButton_Battle");
+        Until(() => Panel<UIPanel_PVPBattleLobby>() != null && DataManager.Instance.m_RecvPvpInfo.m_nAccrueWin == 3, what: "the PVP lobby");
+        Tap("UIPanel_PVPBattleLobby", "OnButton_Find");
+        Until(() => SceneManager.GetActiveScene().name == "SceneGamePlay", what: "the battle scene after Complete");
+
+        Assert.True(GlobalUserData.Get().dAI);
+        Assert.Equal(10, DataManager.Instance.m_PVPEnemyInfo.m_Grade);
+        Assert.InRange(DataManager.Instance.m_PVPEnemyInfo.m_nWinPoint, 995, 1005);
+    }
+}
