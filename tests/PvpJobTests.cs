@@ -176,6 +176,22 @@ public class PvpJobTests : GameTest
     }
 
     [Fact]
+    public void PvpLobby_TodaysBonus_PastTheLastWinSection_ShowsThatSectionFull()
+    {
+        ToLobby();
+        var me = Server.PlayerByUid(DataManager.Instance.m_RecvUserData.m_nUserID);
+        me.pvpDay = System.DateTime.UtcNow.ToString("yyyyMMdd");
+        me.pvp.wc = 6;
+        Tap("UIPanel_MainUI", "OnButton_Battle");
+        Until(() => Panel<UIPanel_PVPBattleLobby>() != null && DataManager.Instance.m_RecvPvpInfo.m_nDailyWinCnt == 6, what: "the PVP lobby with six wins today");
+        Tap("UIPanel_PVPBattleLobby", "OnButton_ToDayWin");
+        Until(() => Panel<UIPanel_Today_Bonus_Info>() != null, what: "today's bonus");
+        // rewardInfo's last section runs from 3 to 5 wins and pays 300.
+        Assert.Equal(2, Panel<UIPanel_Today_Bonus_Info>().gridWinStarParent.transform.childCount);
+        Assert.Equal("300", Panel<UIPanel_Today_Bonus_Info>().labelWinGold.text);
+    }
+
+    [Fact]
     public void PvpSearchCancel_SendsCancel_AndTheLobbyGetsItsStartButtonBack()
     {
         Server.AiWait = 60;
