@@ -38,6 +38,22 @@ public class SettingsJobTests : GameTest
     }
 
     [Fact]
+    public void BattleCamera_On_IsShownOnAfterARestart()
+    {
+        ToLobby();
+        OpenSettings();
+        Tap("UIPanel_Setting", "OnButton_BattleCamera_ON");
+        Assert.True(OptionManager.BattleCamera);
+
+        EngineHost.Reset();
+        ToLobby();
+        OpenSettings();
+        var setting = Panel<UIPanel_Setting>();
+        Until(() => setting.m_Game_Label_Language.text != "", what: "the settings drawn");
+        Assert.True(setting.m_Game_BattleCamera_On.activeSelf && !setting.m_Game_BattleCamera_Off.activeSelf);
+    }
+
+    [Fact]
     public void NameChange_FromTheUserInfo_RenamesOnTheServerAndOnScreen()
     {
         ToLobby();
