@@ -17,7 +17,7 @@ public abstract class HeroJobBase : GameTest
         start["items"] = JArray.Parse("[{\"c\":6004100,\"t\":25}]");
         start["heroes"] = JArray.Parse("[{\"c\":1001100},{\"c\":1002200},{\"c\":1003100},{\"c\":1002100}]");
         start["units"] = JArray.Parse("[2001001, 2002001, 2003001, 2004001, 2001101]");
-        start["equips"] = JArray.Parse("[{\"c\":5001,\"b\":100},{\"c\":5001,\"b\":100},{\"c\":5001,\"b\":100},{\"c\":5002,\"b\":100}]");
+        start["equips"] = JArray.Parse("[{\"c\":5001,\"b\":100},{\"c\":5001,\"b\":100},{\"c\":5001,\"b\":100},{\"c\":5002,\"b\":100},{\"c\":5001,\"b\":100,\"bd\":1002200}]");
         start["decks"][0]["rt"] = 7;
         var file = Path.Combine(Path.GetTempPath(), "hero-jobs-start-" + Environment.ProcessId + ".json");
         File.WriteAllText(file, start.ToString());
@@ -211,6 +211,18 @@ public class HeroJobTests : HeroJobBase
     }
 
     [Fact]
+    public void Equipment_BoundToAnotherHero_ShowsOnlyTheDisabledEquipButton()
+    {
+        ToLobby();
+        OpenHeroManage();
+        Tap("UIPanel_HeroManage", "OnButton_Accessory");
+        TapEquip(5);
+        Until(() => Panel<UIPanel_Tooltip_Item>() != null, what: "the item tooltip");
+        Assert.True(Panel<UIPanel_Tooltip_Item>().m_Button_Equip_Disable.activeSelf);
+        Assert.False(Panel<UIPanel_Tooltip_Item>().m_Button_Equip.activeSelf);
+    }
+
+    [Fact]
     public void Equipment_EnhanceWithASameItem()
     {
         ToLobby();
@@ -275,6 +287,21 @@ public class HeroJobTests : HeroJobBase
         var sid = DM.m_RecvLoginData.m_strSessionID;
         Assert.Throws<GameServer.ApiError>(() => Server.Handle("/deck/setdeck", "{\"sid\":\"" + sid + "\",\"deckid\":1,\"heroes\":[1001100,1002200,1003100],\"units\":[2099,1]}", "127.0.0.1"));
         Assert.Equal("[1001100,1002200,1002100]", ServerState("deck/get")["decks"][0]["hs"].ToString(Newtonsoft.Json.Formatting.None));
+    }
+
+    [Fact]
+    public void Decks_EveryUnitTakenOut_TheSaveIsRefused()
+    {
+        ToLobby();
+        Tap("UIPanel_MainUI", "OnButton_Deck");
+        for (int i = 0; i < 4; i++)
+            TapCell<UISlotItem_DeckUnit>(c => Field<RecvUnitInfo>(c, "m_UnitData") != null, "OnButton_SlotPutUnit");
+        Assert.Equal(0, DM.m_RecvDeckData.GetListRecvDeckInfo(0).GetCurrentUnitCount());
+        Tap("UIPanel_DeckMode", "OnButton_Save");
+        Until(() => Panel<UIPanel_Message>() != null, what: "the refusal");
+        Assert.Equal("Deck 1 has no units.", Panel<UIPanel_Message>().m_Label_Message.text);
+        GameHost.Frames(30);
+        Assert.Equal("[2001001,1,2002001,1,2003001,1,2004001,1]", ServerState("deck/get")["decks"][0]["us"].ToString(Newtonsoft.Json.Formatting.None));
     }
 
     [Fact]
