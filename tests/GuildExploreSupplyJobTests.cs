@@ -216,6 +216,34 @@ public class GuildExploreSupplyJobTests : GameTest
     }
 
     [Fact]
+    public void Supply_FinishedForATicket_TheLobbyDropsItsInProgressMark()
+    {
+        ToSupplySlots();
+        Tap("UIListItem_Supply", "OnButton_SupplyRequest");
+        Until(() => Panel<UIPanel_Message_UseGold>() != null, what: "the gold question");
+        Tap("UIPanel_Message_UseGold", "OnButton_OK");
+        Until(() => DataManager.Instance.m_RecvSupplyData.GetSupplyItemInfo(0).m_ItemID != 0, what: "the supply requested");
+        Tap("UIPanel_Supply", "OnButtonClose");
+        Tap("UIPanel_Notice_1", "OnButton_Close");
+        Until(() => Panel<UIPanel_MainUI>()?.m_Supply_Ing.activeSelf == true, what: "the lobby's in-progress mark");
+
+        Tap("UIPanel_MainUI", "OnButton_Rune");
+        GameHost.Frames(60);
+        Tap("UIPanel_Supply", "OnButton_Normal");
+        GameHost.Settle();
+        Until(() => Visible<UIListItem_Supply>(c => c.m_Group_Gacha.activeSelf == false) != null, what: "the supply slots");
+        Tap("UIListItem_Supply", "OnButton_SupplyIng");
+        Until(() => Panel<UIPanel_Message_UseGold>() != null, what: "the ticket question");
+        Tap("UIPanel_Message_UseGold", "OnButton_OK");
+        Until(() => Panel<UIPanel_Gacha_Result>()?.m_Group_Button.activeSelf == true, what: "every reward shown");
+        Tap("UIPanel_Gacha_Result", "ViewItemSkip");
+        Tap("UIPanel_Supply", "OnButtonClose");
+        GameHost.Frames(120);
+        Assert.Equal(0, DataManager.Instance.m_RecvSupplyData.GetSupplyItemInfo(0).m_ItemID);
+        Assert.False(Panel<UIPanel_MainUI>().m_Supply_Ing.activeSelf);
+    }
+
+    [Fact]
     public void Supply_NotDoneYet_CannotBeCollected()
     {
         ToSupplySlots();
