@@ -208,6 +208,6 @@ public class ToolJobTests : GameTest
         Debug.LogError("again");
         Toast toast = ErrorReciever.Get().GetComponentInChildren<Toast>(true);
         Assert.True(toast.gameObject.activeSelf);
-        Assert.StartsWith("mailto:support@studio.example?subject=Error!!!!!!!!!!!!&body=boom\n", Assert.Single(EngineHost.OpenedUrls));
+        Assert.StartsWith("mailto:support@studio.example?subject=Error!!!!!!!!!!!!&body=boom%0A", Assert.Single(EngineHost.OpenedUrls));
     }
 }
