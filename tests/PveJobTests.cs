@@ -99,6 +99,24 @@ public class PveJobTests : GameTest
     }
 
     [Fact]
+    public void BattleStart_CostLabel_ShowsTheFullBudgetToSpend()
+    {
+        ToLobby();
+        Tap("UIPanel_MainUI", "OnButton_WorldMap");
+        Until(() => Panel<UIPanel_PVEWorldMap>() != null, what: "the world map");
+        GameHost.Frames(30);
+        Tap("UIPanel_PVEWorldMap", "OnButton_OpenAct", "1");
+        Until(() => Panel<UIPanel_PVEAct>() != null, what: "the act panel");
+        Tap("UIPanel_PVEAct", "OnButton_Act1");
+        Tap("UIPanel_PVEAct", "OnButton_BattleStart");
+        Until(() => PVEGame.Get() != null && PVEGame.Get().STEPACTION == StepAction.PVEPLAY && Panel<PVEButtonUnitItem>() != null, 60f, "the battle");
+        // Nothing deployed yet: all of the step's cost is there to spend.
+        int max = GameWorld.Get().GetPveInfo().GetCurStepInfo().enableCost;
+        Assert.Equal(max, Hud.PossibleCost());
+        Assert.Equal(string.Format(PVEUIString._unitCostLabel, max, max), Hud._costLabel.text);
+    }
+
+    [Fact]
     public void HeroSkill_TapCastsIt_AndHitsTheEnemiesAround()
     {
         ToLobby();
