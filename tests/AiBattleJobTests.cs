@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Job 10: the AI battle.
+// The AI battle.
 public class AiBattleJobTests : GameTest
 {
     // A player of grade 2, for whom the AI battle is open.

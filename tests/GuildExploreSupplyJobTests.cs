@@ -4,7 +4,7 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 22-24: guild, explore, supply.
+// Guild, explore, supply.
 public class GuildExploreSupplyJobTests : GameTest
 {
     // A player past every tutorial step (177), with a fourth hero that is not in the battle deck and so may go exploring.

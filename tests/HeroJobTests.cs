@@ -3,7 +3,7 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 12-15: heroes, equipment, units and decks, from the lobby's buttons.
+// Heroes, equipment, units and decks, from the lobby's buttons.
 public abstract class HeroJobBase : GameTest
 {
     // A player past the tutorial, with tokens, equipment and resources for these screens.

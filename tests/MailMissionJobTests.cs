@@ -3,7 +3,7 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 18-21: mail, missions and grow missions, attendance, ranking.
+// Mail, missions and grow missions, attendance, ranking.
 public class MailMissionJobTests : GameTest
 {
     // A player past every tutorial step (177): the lobby then asks for its data (game/lobby).

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 8 and 26: PVE world map, act, stage battle with the in-battle UI, result and rewards.
+// PVE world map, act, stage battle with the in-battle UI, result and rewards.
 public class PveJobTests : GameTest
 {
     GameServer.Player Me => Server.PlayerByUid(DataManager.Instance.m_RecvUserData.m_nUserID);

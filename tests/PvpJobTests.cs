@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 9-11: PVP matching and battle over the relay, the AI battle, replays.
+// PVP matching and battle over the relay, the AI battle, replays.
 public class PvpJobTests : GameTest
 {
     static int Towers(ZALRANEXPlayerType side) =>

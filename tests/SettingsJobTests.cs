@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Job 25: settings, language, account link, log out, name, portrait and flag, coupon, help.
+// Settings, language, account link, log out, name, portrait and flag, coupon, help.
 public class SettingsJobTests : GameTest
 {
     GameServer.Player Me => Server.PlayerByUid(DataManager.Instance.m_RecvUserData.m_nUserID);

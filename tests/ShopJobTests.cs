@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-// Jobs 16 and 17: shop, gacha, in-app purchase; rewarded ads.
+// Shop, gacha, in-app purchase; rewarded ads.
 public class ShopJobTests : GameTest
 {
     public ShopJobTests() : base(StartWithGrownGold())

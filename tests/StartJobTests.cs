@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 1-4, 6 and 7: start, terms, server choice, log in, lobby, notices; and the wrong steps that end in src's message boxes.
+// Start, terms, server choice, log in, lobby, notices; and the wrong steps that end in src's message boxes.
 public class StartJobTests : GameTest
 {
     [Fact]
@@ -160,7 +160,7 @@ public class StartJobTests : GameTest
     }
 }
 
-// Jobs 6 and 7: the lobby, its fan-out and the server's notices.
+// The lobby, its fan-out and the server's notices.
 public class LobbyJobTests : GameTest
 {
     [Fact]

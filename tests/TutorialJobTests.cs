@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Job 5: a new player's tutorial, hero choice and name, to the lobby.
+// A new player's tutorial, hero choice and name, to the lobby.
 public class TutorialJobTests : GameTest
 {
     public TutorialJobTests() : base(NewPlayerStart()) { }

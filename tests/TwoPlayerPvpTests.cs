@@ -3,7 +3,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Job 9 between two people: two players, each its own process of the player (src keeps static state), matched by the relay.
+// PVP between two people: two players, each its own process of the player (src keeps static state), matched by the relay.
 public class TwoPlayerPvpTests : GameTest
 {
     // One player process fed typed lines; each round runs frames and reads the screen back through `show`.
