@@ -188,14 +188,14 @@ public class InGameInputManager : MonoBehaviour
         tData.posHit = new GameWorldPosition(posWorld);
         tData.fEventTime = Time.time + DoubleTapTime;
 
-        Vector3 ttt;
+        Vector3 posOutside;
 
         // The outside layer is only checked when neither the map nor a unit was hit. The hit
         // position is then replaced with the outside point.
-        if (bTouchMap == false && bTouchUnit == false && IsRayCheckMapOutside(out ttt, pos))
+        if (bTouchMap == false && bTouchUnit == false && IsRayCheckMapOutside(out posOutside, pos))
         {
             tData.bTouchOutSide = true;
-            tData.posHit = new GameWorldPosition(ttt);
+            tData.posHit = new GameWorldPosition(posOutside);
         }
 
         
