@@ -353,14 +353,14 @@ public class RecvHeroInfo
 
         if (eqList != null)
         {
-            RecvEquipInfo equipInfo = new RecvEquipInfo(eqList[0], eqList[1], eqList[2]);
-            m_ListHeroEquip.Add(equipInfo);
-            RecvEquipInfo equipInfoo = new RecvEquipInfo(eqList[3], eqList[4], eqList[5]);
-            m_ListHeroEquip.Add(equipInfoo);
-            RecvEquipInfo equipInfooo = new RecvEquipInfo(eqList[6], eqList[7], eqList[8]);
-            m_ListHeroEquip.Add(equipInfooo);
-            RecvEquipInfo equipInfoooo = new RecvEquipInfo(eqList[9], eqList[10], eqList[11]);
-            m_ListHeroEquip.Add(equipInfoooo);
+            RecvEquipInfo equip1 = new RecvEquipInfo(eqList[0], eqList[1], eqList[2]);
+            m_ListHeroEquip.Add(equip1);
+            RecvEquipInfo equip2 = new RecvEquipInfo(eqList[3], eqList[4], eqList[5]);
+            m_ListHeroEquip.Add(equip2);
+            RecvEquipInfo equip3 = new RecvEquipInfo(eqList[6], eqList[7], eqList[8]);
+            m_ListHeroEquip.Add(equip3);
+            RecvEquipInfo equip4 = new RecvEquipInfo(eqList[9], eqList[10], eqList[11]);
+            m_ListHeroEquip.Add(equip4);
         }
     }
 
