@@ -813,18 +813,18 @@ public class InGamePlayerManager
                         aIfront = myObjects[i];
                 }
 
-                unitInfo tttt;
-                TableManager.Get().m_UnitInfoTable.GetData(((Entity)myObjects[i]).lEntityCode, out tttt);
+                unitInfo unitData;
+                TableManager.Get().m_UnitInfoTable.GetData(((Entity)myObjects[i]).lEntityCode, out unitData);
                 if(!isMode2(aiLevel)) {
-                    if (tttt.type == "tank") {
+                    if (unitData.type == "tank") {
                         aIUnitsT++;
                     } else if (((Entity)myObjects[i]).GetParameterDataWithBuff(EntityParameter.NAME.DefenceType) == 1) {
                         aIUnitsC++;
                     } else
                         aIUnitsM++;
                 } else {
-                    Entity tt = (Entity)myObjects[i];
-                    long t = tt.lEntityCode;
+                    Entity unitEntity = (Entity)myObjects[i];
+                    long t = unitEntity.lEntityCode;
                     t /= 1000;
                     if (t >= 2001 && t <= 2020) {
                         switch (t - 2001) {
@@ -1085,9 +1085,9 @@ public class InGamePlayerManager
                             uu = unitList[psbIndex];
                             isHighCost = false;
                         } else {
-                            int sss = GetMaxDps(m_ManaSystem.nManaCur);
-                            if (sss >= 0) {
-                                uu = unitList[sss];
+                            int dpsIndex = GetMaxDps(m_ManaSystem.nManaCur);
+                            if (dpsIndex >= 0) {
+                                uu = unitList[dpsIndex];
                             } else {
                                 // maxDPSIndex stays -1 if no unit had positive attack speed or if
                                 // every unit was excluded, and then this line would index out of
@@ -1194,9 +1194,9 @@ public class InGamePlayerManager
                         uu = unitList[psbIndex];
                         isHighCost = false;
                     } else {
-                        int sss = GetMaxDps(m_ManaSystem.nManaCur);
-                        if (sss >= 0) {
-                            uu = unitList[sss];
+                        int dpsIndex = GetMaxDps(m_ManaSystem.nManaCur);
+                        if (dpsIndex >= 0) {
+                            uu = unitList[dpsIndex];
                         } else {
                             uu = unitList[maxDPSIndex];
                         }
@@ -1215,9 +1215,9 @@ public class InGamePlayerManager
                             uu = unitList[scoutIndex];
                             isHighCost = false;
                         } else {
-                            int sss = GetMaxDps(m_ManaSystem.nManaCur);
-                            if (sss >= 0) {
-                                uu = unitList[sss];
+                            int dpsIndex = GetMaxDps(m_ManaSystem.nManaCur);
+                            if (dpsIndex >= 0) {
+                                uu = unitList[dpsIndex];
                             } else {
                                 uu = unitList[maxDPSIndex];
                             }
