@@ -46,7 +46,7 @@ public class sModeRewardInfoTable // sModeRewardInfo
         // Reads two bytes in machine byte order as a signed short and recasts to ushort, so 0xFFFF
         // comes back as 65535.
         var value = System.BitConverter.ToInt16(fileBytes, curReadSize);
-        curReadSize += (int)2;
+        curReadSize += 2;
         return (ushort)value;
     }
 
@@ -54,7 +54,7 @@ public class sModeRewardInfoTable // sModeRewardInfo
     {
         // The length is a UTF-8 byte count.
         var value = System.Text.Encoding.UTF8.GetString(fileBytes, curReadSize, length); //UTF8 : 한글, UNICODE: 영어
-        curReadSize += (int)length;
+        curReadSize += length;
         return value;
     }
     public bool IsContainKey(long id)
@@ -96,7 +96,7 @@ public class sModeRewardInfoTable // sModeRewardInfo
         this.fStream = stream;
 
         fileBytes = new byte[this.fStream.Length];
-        this.readSize = (int)this.fStream.Read(fileBytes, 0, fileBytes.Length);
+        this.readSize = this.fStream.Read(fileBytes, 0, fileBytes.Length);
 
         varTitle = new List<dataTitle>();
         dataValue = new List<string>();

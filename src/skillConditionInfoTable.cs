@@ -41,7 +41,7 @@ public class skillConditionInfoTable // 스킬 발동조건 정보
         // Reads two bytes in machine byte order as a signed short and recasts to ushort, so a
         // stored 0xFFFF comes back as 65535, not -1.
         var value = System.BitConverter.ToInt16(fileBytes, curReadSize);
-        curReadSize += (int)2;
+        curReadSize += 2;
         return (ushort)value;
     }
 
@@ -50,7 +50,7 @@ public class skillConditionInfoTable // 스킬 발동조건 정보
         // The length is a byte count, not a character count: a two-character Korean name in UTF-8
         // takes 6 bytes.
         var value = System.Text.Encoding.UTF8.GetString(fileBytes, curReadSize, length); //UTF8 : 한글, UNICODE: 영어
-        curReadSize += (int)length;
+        curReadSize += length;
         return value;
     }
     public bool IsContainKey(long id)
@@ -92,7 +92,7 @@ public class skillConditionInfoTable // 스킬 발동조건 정보
         this.fStream = stream;
 
         fileBytes = new byte[this.fStream.Length];
-        this.readSize = (int)this.fStream.Read(fileBytes, 0, fileBytes.Length);
+        this.readSize = this.fStream.Read(fileBytes, 0, fileBytes.Length);
 
         varTitle = new List<dataTitle>();
         dataValue = new List<string>();

@@ -64,7 +64,7 @@ public class skillContInfoTable // 스킬 발동에 의한 효과(지속 효과)
         // Reads two bytes in machine byte order as a signed short and recasts to ushort, so 0xFFFF
         // comes back as 65535.
         var value = System.BitConverter.ToInt16(fileBytes, curReadSize);
-        curReadSize += (int)2;
+        curReadSize += 2;
         return (ushort)value;
     }
 
@@ -72,7 +72,7 @@ public class skillContInfoTable // 스킬 발동에 의한 효과(지속 효과)
     {
         // The length is a byte count, not a character count.
         var value = System.Text.Encoding.UTF8.GetString(fileBytes, curReadSize, length); //UTF8 : 한글, UNICODE: 영어
-        curReadSize += (int)length;
+        curReadSize += length;
         return value;
     }
     public bool IsContainKey(long id)
@@ -114,7 +114,7 @@ public class skillContInfoTable // 스킬 발동에 의한 효과(지속 효과)
         this.fStream = stream;
 
         fileBytes = new byte[this.fStream.Length];
-        this.readSize = (int)this.fStream.Read(fileBytes, 0, fileBytes.Length);
+        this.readSize = this.fStream.Read(fileBytes, 0, fileBytes.Length);
 
         varTitle = new List<dataTitle>();
         dataValue = new List<string>();

@@ -51,7 +51,7 @@ public class skillFeatureInfoTable // 스킬 부가기능 정보
         // Reads two bytes in machine byte order as a signed short and recasts to ushort, so
         // lengths and counts up to 65535 read correctly.
         var value = System.BitConverter.ToInt16(fileBytes, curReadSize);
-        curReadSize += (int)2;
+        curReadSize += 2;
         return (ushort)value;
     }
 
@@ -59,7 +59,7 @@ public class skillFeatureInfoTable // 스킬 부가기능 정보
     {
         // The length is a UTF-8 byte count taken from the preceding short.
         var value = System.Text.Encoding.UTF8.GetString(fileBytes, curReadSize, length); //UTF8 : 한글, UNICODE: 영어
-        curReadSize += (int)length;
+        curReadSize += length;
         return value;
     }
     public bool IsContainKey(long id)
@@ -101,7 +101,7 @@ public class skillFeatureInfoTable // 스킬 부가기능 정보
         this.fStream = stream;
 
         fileBytes = new byte[this.fStream.Length];
-        this.readSize = (int)this.fStream.Read(fileBytes, 0, fileBytes.Length);
+        this.readSize = this.fStream.Read(fileBytes, 0, fileBytes.Length);
 
         varTitle = new List<dataTitle>();
         dataValue = new List<string>();
