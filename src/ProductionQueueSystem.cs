@@ -6,10 +6,6 @@ using System.Collections.Generic;
 /// </summary>
 public class ProductionQueueSystem
 {
-    /// <summary>
-    /// Add checks against a literal 3, not this constant, so changing this value alone does not
-    /// change the cap.
-    /// </summary>
     public const int nQueueMaxNum = 3;
 
     private InGamePlayerManager     m_InGamePlayerManager;
@@ -106,7 +102,7 @@ public class ProductionQueueSystem
     public void Add(UnitCardData cardData, SummonPositionManager.SummonPosition SummonPosition)
     {
         // Full queue: the request is dropped silently, with no event posted.
-        if (3 <= listProductionQueue.Count)
+        if (nQueueMaxNum <= listProductionQueue.Count)
             return;
 
         // Usability is checked at enqueue and again at spawn, since it may change while the item
