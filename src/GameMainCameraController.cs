@@ -532,12 +532,10 @@ public class GameMainCameraController : MonoBehaviour
             case WORLD_EVENT_TYPE.DIRECTION_REQUEST_PVP_GAMEOVER_TOWER_DESTROYED:
                 {
                     // 파괴된 타워가 필요하다.
-                    SSGPlayerType LoosePlayerType = (SSGPlayerType)param1;
-                    SSGPlayerType WinPlayerType = GameWorld.Get().GetEnemyUserType(LoosePlayerType);
+                    SSGPlayerType WinPlayerType = (SSGPlayerType)param1;
+                    SSGPlayerType LoosePlayerType = GameWorld.Get().GetEnemyUserType(WinPlayerType);
                     Entity spawnPointEnemy = (Entity)param2;
-                    // LoosePlayerType is passed where SetPVPEndCameraWalk expects the winner, so
-                    // its branches see the loser as the winner.
-                    SetPVPEndCameraWalk(LoosePlayerType, spawnPointEnemy.Position.vec3Position);
+                    SetPVPEndCameraWalk(WinPlayerType, spawnPointEnemy.Position.vec3Position);
                     bFollowCamera = false;
                 }
                 break;
