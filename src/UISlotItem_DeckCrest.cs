@@ -75,8 +75,8 @@ public class UISlotItem_DeckCrest : MonoBehaviour
 						panel.SetDeckEdit_SlotPut_Crest(m_CrestData);
 					}
 				});
-				// The data is cleared right away, before the panel callback may run, so a second
-				// tap does nothing until SetData is called again.
+				// GetPanel has already run the callback, so the data is cleared after the panel
+				// took it; a second tap does nothing until SetData is called again.
 				m_CrestData = null;
 			}
 		}
