@@ -61,18 +61,18 @@ public class FootBoard : MonoBehaviour {
 
             if (UseCurve == true)
             {
-                float heal = curve.Evaluate(timeCurve);
-                float temp = Mathf.Lerp(-180, 180, heal);
+                float curveValue = curve.Evaluate(timeCurve);
+                float angle = Mathf.Lerp(-180, 180, curveValue);
              
                 // In curve mode the pulse follows the curve value mapped to an angle.
-                float fff = Mathf.Sin(temp * Mathf.Deg2Rad);
+                float alpha = Mathf.Sin(angle * Mathf.Deg2Rad);
 
-                if (Mathf.Sin(temp * Mathf.Deg2Rad) < AlphaMinValue)
+                if (Mathf.Sin(angle * Mathf.Deg2Rad) < AlphaMinValue)
                 {
-                    fff = AlphaMinValue;
+                    alpha = AlphaMinValue;
                 }
 
-                uiTexture.drawCall.dynamicMaterial.SetFloat("_TimeValue", fff);
+                uiTexture.drawCall.dynamicMaterial.SetFloat("_TimeValue", alpha);
                 timeCurve += Time.smoothDeltaTime;
                 if (curve.length >= 2)
                 {
