@@ -195,6 +195,16 @@ public class GuildExploreSupplyJobTests : GameTest
         Assert.Null(Visible<UIListItem_Supply>(c => c.m_Group_Gacha.activeSelf));
     }
 
+    // The supply slots, and the first one's supply bought for gold.
+    void RequestSupplyForGold()
+    {
+        ToSupplySlots();
+        Tap("UIListItem_Supply", "OnButton_SupplyRequest");
+        Until(() => Panel<UIPanel_Message_UseGold>() != null, what: "the gold question");
+        Tap("UIPanel_Message_UseGold", "OnButton_OK");
+        Until(() => DataManager.Instance.m_RecvSupplyData.GetSupplyItemInfo(0).m_ItemID != 0, what: "the supply requested");
+    }
+
     [Fact]
     public void Supply_Request_CompleteWhenTimeIsUp_GivesTheDraw()
     {
@@ -218,11 +228,7 @@ public class GuildExploreSupplyJobTests : GameTest
     [Fact]
     public void Supply_FinishedForATicket_TheLobbyDropsItsInProgressMark()
     {
-        ToSupplySlots();
-        Tap("UIListItem_Supply", "OnButton_SupplyRequest");
-        Until(() => Panel<UIPanel_Message_UseGold>() != null, what: "the gold question");
-        Tap("UIPanel_Message_UseGold", "OnButton_OK");
-        Until(() => DataManager.Instance.m_RecvSupplyData.GetSupplyItemInfo(0).m_ItemID != 0, what: "the supply requested");
+        RequestSupplyForGold();
         Tap("UIPanel_Supply", "OnButtonClose");
         Tap("UIPanel_Notice_1", "OnButton_Close");
         Until(() => Panel<UIPanel_MainUI>()?.m_Supply_Ing.activeSelf == true, what: "the lobby's in-progress mark");
@@ -246,11 +252,7 @@ public class GuildExploreSupplyJobTests : GameTest
     [Fact]
     public void Supply_NotDoneYet_CannotBeCollected()
     {
-        ToSupplySlots();
-        Tap("UIListItem_Supply", "OnButton_SupplyRequest");
-        Until(() => Panel<UIPanel_Message_UseGold>() != null, what: "the gold question");
-        Tap("UIPanel_Message_UseGold", "OnButton_OK");
-        Until(() => DataManager.Instance.m_RecvSupplyData.GetSupplyItemInfo(0).m_ItemID != 0, what: "the supply requested");
+        RequestSupplyForGold();
         var slot = DataManager.Instance.m_RecvSupplyData.GetSupplyItemInfo(0);
         int item = slot.m_ItemID;
         // The server's time is the reward's normalListInfo duration (9350001: 1800 s, 9350006: 3600 s), the row the panel's progress reads.

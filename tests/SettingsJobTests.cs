@@ -16,12 +16,14 @@ public class SettingsJobTests : GameTest
     }
 
     [Fact]
-    public void SoundAndVibration_AreKeptAcrossARestart_AndPushGoesToTheServer()
+    public void SoundVibrationAndBattleCamera_AreKeptAcrossARestart_AndPushGoesToTheServer()
     {
         ToLobby();
         OpenSettings();
         Tap("UIPanel_Setting", "OnButton_BGM_OFF");
         Tap("UIPanel_Setting", "OnButton_Vibration_OFF");
+        Tap("UIPanel_Setting", "OnButton_BattleCamera_ON");
+        Assert.True(OptionManager.BattleCamera);
         Tap("UIPanel_Setting", "OnButton_Tab_Notice");
         Tap("UIPanel_Setting", "OnButton_Push_OFF");
         Until(() => Me.pushon == 0 && OptionManager.Push == 0, what: "push off on the server");
@@ -34,23 +36,8 @@ public class SettingsJobTests : GameTest
         Until(() => setting.m_Game_Label_Language.text != "", what: "the settings drawn");
         Assert.True(setting.m_Game_BGM_Off.activeSelf && !setting.m_Game_BGM_On.activeSelf);
         Assert.True(setting.m_Game_Vibration_Off.activeSelf && !setting.m_Game_Vibration_On.activeSelf);
-        Assert.Equal(0f, OptionManager.BGM_Volume);
-    }
-
-    [Fact]
-    public void BattleCamera_On_IsShownOnAfterARestart()
-    {
-        ToLobby();
-        OpenSettings();
-        Tap("UIPanel_Setting", "OnButton_BattleCamera_ON");
-        Assert.True(OptionManager.BattleCamera);
-
-        EngineHost.Reset();
-        ToLobby();
-        OpenSettings();
-        var setting = Panel<UIPanel_Setting>();
-        Until(() => setting.m_Game_Label_Language.text != "", what: "the settings drawn");
         Assert.True(setting.m_Game_BattleCamera_On.activeSelf && !setting.m_Game_BattleCamera_Off.activeSelf);
+        Assert.Equal(0f, OptionManager.BGM_Volume);
     }
 
     [Fact]
