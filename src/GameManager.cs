@@ -568,19 +568,12 @@ public abstract class GameManager  {
         Entity ettActiveHero = GetUserCurrentHero();
         if (ettActiveHero == null)
             return;
-        bool isUsableSkill = false;
-        ActiveSkillSlot skillSlot = null;
-        if (ettActiveHero != null)
-        {
-            skillSlot = ettActiveHero.GetSkillInformation(nIdx);
-            // m_useableInMez lets this skill pass the crowd-control check that would otherwise
-            // block it.
-            isUsableSkill = skillSlot.m_useableInMez;
-        }
+        ActiveSkillSlot skillSlot = ettActiveHero.GetSkillInformation(nIdx);
+        // m_useableInMez lets this skill pass the crowd-control check that would otherwise
+        // block it.
+        bool isUsableSkill = skillSlot.m_useableInMez;
 
-        // The handler has already returned when there is no current hero, so a hero is present
-        // on this path.
-        if (eGameState != GameManager.GameState.PLAY || ( !isUsableSkill && !GetUserCurrentHero().CheckMezUseSkill()))
+        if (eGameState != GameManager.GameState.PLAY || ( !isUsableSkill && !ettActiveHero.CheckMezUseSkill()))
         {   //  if game does start or can't use any skill , then can't use any skill
             GameWorldEventManager.Get().PostNotification(WORLD_EVENT_TYPE.UI_SKILLINFO_LABEL, 
                 new UIInGameSkillInfoLabel.SkillInfoMsgData(skillSlot.GetCurrentSkillData().lCode, GameWorld.Get().eUserPlayerType, true, 3.5f), 

@@ -97,8 +97,6 @@ public class GwFileUtil
 			return ;
 		
 		string xmlText = File.ReadAllText(GetFilePath(), System.Text.Encoding.UTF8);
-		if (xmlText == null)
-			return;
         
         StringReader stringReader = new StringReader(xmlText);
         if (stringReader == null)

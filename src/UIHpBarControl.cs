@@ -205,7 +205,7 @@ public class UIHpBarControl : InGameResourceFactoryItem
             {
                 ActiveObject.SetActive(false);
             }
-            else if (GameWorld.Get().m_eGameMode != SSGGameMode.GameBossStage || ActiveObject != objChild[(int)CHILD_OBJECT.Group_Hero_Me])
+            else if (CanReshowActiveObject())
             {
                 ActiveObject.SetActive(true);
             }
@@ -398,6 +398,14 @@ public class UIHpBarControl : InGameResourceFactoryItem
 
         SetHitEffect(ActiveObject);
     }
+    /// <summary>
+    /// The own hero's bar, closed in a boss stage, stays closed; any other bar may be shown again.
+    /// </summary>
+    private bool CanReshowActiveObject()
+    {
+        return GameWorld.Get().m_eGameMode != SSGGameMode.GameBossStage || ActiveObject != objChild[(int)CHILD_OBJECT.Group_Hero_Me];
+    }
+
     private void NotifyEvent(Entity.ENTITY_EVENT eEventName, object param1, object param2)
     {
         switch (eEventName)
@@ -406,7 +414,7 @@ public class UIHpBarControl : InGameResourceFactoryItem
                 {
                     // A hit re-shows the group, even when it was hidden for deploy or by
                     // alwaysUseHpBar, but not the own hero's bar closed in a boss stage.
-                    if (GameWorld.Get().m_eGameMode != SSGGameMode.GameBossStage || ActiveObject != objChild[(int)CHILD_OBJECT.Group_Hero_Me])
+                    if (CanReshowActiveObject())
                         ActiveObject.SetActive(true);
                     PlayHitEffect();
                 }

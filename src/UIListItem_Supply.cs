@@ -204,7 +204,8 @@ public class UIListItem_Supply : UIReuseScrollViewCell
 
                                 // The ticket count is shown red when item 203, the speed-up ticket
                                 // spent in OnButton_SupplyIng, has a count of zero.
-                                if(DataManager.Instance.m_RecvItemData.GetItemInfo(203L) == null || DataManager.Instance.m_RecvItemData.GetItemInfo(203L).m_nCount == 0)
+                                RecvItemInfo ticket = DataManager.Instance.m_RecvItemData.GetItemInfo(203L);
+                                if(ticket == null || ticket.m_nCount == 0)
                                 {
                                     m_Label_Supply_Fast_Value.text = "[e50000FF]x1";
                                 }
@@ -737,7 +738,8 @@ public class UIListItem_Supply : UIReuseScrollViewCell
 
         // This early check only rejects a count of zero. The check after confirmation compares the
         // count against the actual cost, because the count can also change while the box is open.
-        if (DataManager.Instance.m_RecvItemData.GetItemInfo(203L) == null || DataManager.Instance.m_RecvItemData.GetItemInfo(203L).m_nCount == 0)
+        RecvItemInfo ticket = DataManager.Instance.m_RecvItemData.GetItemInfo(203L);
+        if (ticket == null || ticket.m_nCount == 0)
         {
             UI.OpenToastNotice(20071);
             return;

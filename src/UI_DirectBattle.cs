@@ -41,16 +41,16 @@ public class UI_DirectBattle : MonoBehaviour
     /// </summary>
     void Update()
     {
-        bool how = false;
+        bool visible = false;
         if (TutorialManager.Get() != null)
         {
-            how = !(TutorialManager.Get().isPlay() == true && TutorialManager.Get().Expansion() == false);
+            visible = !(TutorialManager.Get().isPlay() == true && TutorialManager.Get().Expansion() == false);
         }
 
-        if (how != m_isTutorialVisible)
+        if (visible != m_isTutorialVisible)
         {
-            m_isTutorialVisible = how;
-            SetVisible(how);
+            m_isTutorialVisible = visible;
+            SetVisible(visible);
         }
     }
 
