@@ -6,6 +6,7 @@ using System.IO;
 using UnityEngine.Events;
 using UnityEngine.Networking;
 using System.Runtime.Serialization.Formatters.Binary;
+using System.Formats.Nrbf;
 using System.Text;
 
 public class Patcher : MonoBehaviour
@@ -426,8 +427,16 @@ public class Patcher : MonoBehaviour
 				else
 				{
 					MemoryStream stream = new MemoryStream(request.downloadHandler.data);
-					BinaryFormatter formatter = new BinaryFormatter();
-					latestPatchData = formatter.Deserialize(stream) as PatchData;
+					// The list comes from the network, so its records are read as data and no type it names is created.
+					ClassRecord record = NrbfDecoder.DecodeClassRecord(stream);
+					latestPatchData = new PatchData { version = record.GetInt32("version"), totalCount = record.GetInt32("totalCount"), totalSize = record.GetInt32("totalSize") };
+					ClassRecord list = record.GetClassRecord("list");
+					SerializationRecord[] items = ((SZArrayRecord<SerializationRecord>)list.GetArrayRecord("_items")).GetArray();
+					for (int i = 0; i < list.GetInt32("_size"); i++)
+					{
+						ClassRecord item = (ClassRecord)items[i];
+						latestPatchData.list.Add(new PatchInfo { version = item.GetInt32("version"), fileName = item.GetString("fileName"), lastWriteTime = item.GetString("lastWriteTime"), length = item.GetInt64("length"), modify = item.GetBoolean("modify"), md5 = item.GetString("md5") });
+					}
 					stream.Close();
 					remotePatchDataValid = true;
 				}
