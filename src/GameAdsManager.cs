@@ -153,11 +153,11 @@ public class GameAdsManager : MonoBehaviour
             }
         }
 
-        UI.OpenToastNotice(UI.toastType.AD_TYPE_NO);
-        // The callback gets (false,"No ads") only when neither network started an ad. Otherwise
-        // the network's own result reports later.
+        // The toast and the callback's (false,"No ads") come only when neither network started an
+        // ad. Otherwise the network's own result reports later.
         if (!check)
         {
+            UI.OpenToastNotice(UI.toastType.AD_TYPE_NO);
             if (call != null)
                 call(false, "No ads");
         }

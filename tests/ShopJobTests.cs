@@ -193,6 +193,8 @@ public class ShopJobTests : GameTest
         Tap("UIPanel_MainUI", "OnButton_GetGrow_Gold");
         Until(() => Panel<UIPanel_Message_IAA>() != null, what: "the grown gold panel");
         Tap("UIPanel_Message_IAA", "OnButton_ViewAds");
+        // An ad played, so no "no ads" toast.
+        Assert.Null(Panel<UIPanel_ToastNotice>());
 
         // The ad boosts the grown 300 gold by commonInfo 901's 500 per mille.
         Until(() => MessageShows("You received 450 gold."), what: "the ad reward");
