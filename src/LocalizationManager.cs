@@ -289,11 +289,11 @@ public class LocalizationManager : MonoBehaviour
         }
         else if (currentLanguage == SystemLanguage.ChineseSimplified)
         {
-            strBuilder.Append("ChinaT");
+            strBuilder.Append("ChinaS");
         }
         else if (currentLanguage == SystemLanguage.ChineseTraditional)
         {
-            strBuilder.Append("ChinaS");
+            strBuilder.Append("ChinaT");
         }
         else if (currentLanguage == SystemLanguage.Thai)
         {
@@ -459,7 +459,7 @@ public class LocalizationManager : MonoBehaviour
                         long code;
 
                         //결과물 중 0번 값이 숫자가 아니거나, 1번 값이 비어있을 경우, 추가하지 않는다.
-                        if (long.TryParse(split[0], out code) == true && string.IsNullOrEmpty(split[1]) == false)
+                        if (long.TryParse(split[0], out code) == true && split.Length > 1 && string.IsNullOrEmpty(split[1]) == false)
                         {
                             // 해당 키값이 이미 존재하면 경고로그를 보여줍니다.
                             if (innerDict.ContainsKey(code) == true)

@@ -29,6 +29,8 @@ public class StartJobTests : GameTest
         Until(() => Panel<UIPanel_Policy>() != null, what: "the terms");
         string heroTable = FileManager.Get().GetTablePath("heroInfo");
         DateTime written = File.GetLastWriteTimeUtc(heroTable);
+        // A row with a key and nothing else, in the first language file read, is skipped.
+        File.AppendAllText(FileManager.Get().GetLanguagePath("Language.Login.English"), "12345\n");
 
         EngineHost.Reset();
         GameHost.Boot(Url);
@@ -36,6 +38,8 @@ public class StartJobTests : GameTest
         Assert.Null(Panel<UIPanel_SelectServer>());
         Assert.Equal(written, File.GetLastWriteTimeUtc(heroTable));
         Assert.True(TableManager.Get().m_HeroInfoTable.dataMap.Count > 0);
+        Assert.True(LocalizationManager.Initialized);
+        Assert.Equal("1. Terms of Service", LocalizationManager.Instance.GetTextValue(9950000, LanguageDefine.Type.Term, LanguageDefine.StringType.name));
     }
 
     [Fact]
