@@ -38,8 +38,8 @@ public class ResultItemMaterial : MonoBehaviour
 		// Replaces any references set in the inspector; if the child path is missing, Find returns
 		// null and GetComponent throws.
 		_itemName = this.transform.Find(PVEPath._itemnamelabel).GetComponent<UILabel>();
-		_itemCount = this.transform.Find(PVEPath._itemnamelabel).GetComponent<UILabel>();
-		_itemSprite = this.transform.Find(PVEPath._itemnamelabel).GetComponent<UISprite>();
+		_itemCount = this.transform.Find(PVEPath._itemcountlabel).GetComponent<UILabel>();
+		_itemSprite = this.transform.Find(PVEPath._itemmaterialsprite).GetComponent<UISprite>();
 
 		// A fresh slot shows no name and a count of "0".
 		_itemName.text = string.Empty;
