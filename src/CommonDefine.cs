@@ -308,8 +308,9 @@ public class CommonDefine
 		}
 
 		/// <summary>
-		/// The gold cost for each deck slot sits at key 53 + slot, for example slot 1 reads key 54
-		/// and slot 3 reads key 56. Key 56 is also the key GetDeckMaxDeckCount reads.
+		/// The gold cost for each deck slot sits at key 53 + slot, for example slot 1 reads key 54.
+		/// Slots run up to GetDeckMaxDeckCount() - 1, so a maximum of 3 keeps them below key 56,
+		/// which holds that maximum.
 		/// </summary>
 		public static int GetDeckAddNeedGold(int slot)
 		{

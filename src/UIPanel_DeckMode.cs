@@ -603,6 +603,7 @@ public class UIPanel_DeckMode : UI_Panel
         if (d != null)
         {
             SetData_Crest();
+            isValidityError = false;
         }
 
         if (isValidityError == true || isRareError == true)

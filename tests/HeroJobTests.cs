@@ -328,6 +328,20 @@ public class HeroJobTests : HeroJobBase
         Until(() => (string)ServerState("deck/get")["decks"][1]["name"] == "Alpha", what: "the renamed deck");
         Until(() => Panel<UIPanel_Message>() != null, what: "the rename message");
         Assert.Equal("Alpha", DM.m_RecvDeckData.GetListRecvDeckInfo(1).m_DeckName);
+        Tap("UIPanel_Message", "OnButton_OK");
+
+        // The third deck, at commonInfo 55's price; it is the last one, so its page offers no other.
+        gold = DM.m_RecvUserData.m_nGold;
+        TapCell<UI_DeckInfo>(c => c == page, "OnButton_Deck_Next");
+        Until(() => Panel<UIPanel_Message_UseGold>() != null, what: "the third deck's fee");
+        Tap("UIPanel_Message_UseGold", "OnButton_OK");
+        Until(() => DM.m_RecvDeckData.GetListRecvDeckInfoCount() == 3, what: "the third deck");
+        Assert.Equal(gold - 2000, DM.m_RecvUserData.m_nGold);
+        TapCell<UI_DeckInfo>(c => c == page, "OnButton_Deck_Next");
+        Until(() => page.GetDeckIndex() == 2, what: "the third deck's page");
+        TapCell<UI_DeckInfo>(c => c == page, "OnButton_Deck_Next");
+        GameHost.Frames(30);
+        Assert.Null(Panel<UIPanel_Message_UseGold>());
     }
 
     [Fact]
@@ -348,19 +362,17 @@ public class HeroJobTests : HeroJobBase
     }
 
     [Fact]
-    public void Decks_InsertingACrest_IsRefusedAndSendsNothing()
+    public void Decks_InsertingACrest_SavesTheDecksCrest()
     {
         ToLobby();
         Tap("UIPanel_MainUI", "OnButton_Deck");
         Until(() => Panel<UIPanel_DeckMode>() != null && Field<UI_DeckInfo>(Panel<UIPanel_DeckMode>(), "m_DeckInfo") != null, what: "the deck page");
         Tap("UIPanel_DeckMode", "OnButton_Crest");
 
-        // What a crest cell's insert button calls: src has no crest that can go in a deck and says so.
+        // What a crest cell's insert button calls: the deck's crest goes to the server (src always sends rtid 0), with no refusal.
         Assert.False(Panel<UIPanel_DeckMode>().SetDeckEdit_SlotInsert_Crest(new RecvCrestInfo()));
-        Until(() => Panel<UIPanel_Message>() != null, what: "the refusal");
-        Assert.Equal("There is no crest that can strengthen this deck.", Panel<UIPanel_Message>().m_Label_Message.text);
-        GameHost.Frames(30);
-        Assert.Equal(7, (long)ServerState("deck/get")["decks"][0]["rt"]);
+        Until(() => (long)ServerState("deck/get")["decks"][0]["rt"] == 0, what: "the crest saved");
+        Assert.Null(Panel<UIPanel_Message>());
     }
 }
 
