@@ -1561,25 +1561,25 @@ public class UIPanel_DetailResult : UI_Panel
             {
                 if (tInfo[i, 0] <= 0)
                 {
-                    m_Player_Tower[i].SetActive(false);
-                    m_Player_Tower_HP[i].SetActive(false);
-                    m_Player_Tower_dTime[i].gameObject.SetActive(true);
+                    m_Player_Tower[1 - i].SetActive(false);
+                    m_Player_Tower_HP[1 - i].SetActive(false);
+                    m_Player_Tower_dTime[1 - i].gameObject.SetActive(true);
                     int minute = data.tKilledTime[i] / 1000 / 60;
                     int second = data.tKilledTime[i] / 1000 % 60;
-                    m_Player_Tower_dTime[i].text = string.Format("{0:00}:{1:00}", minute, second);
+                    m_Player_Tower_dTime[1 - i].text = string.Format("{0:00}:{1:00}", minute, second);
                 }
                 else
                 {
-                    m_Player_Tower[i].SetActive(true);
-                    m_Player_Tower_HP[i].SetActive(true);
-                    m_Player_Tower_dTime[i].gameObject.SetActive(false);
-                    m_Tween_Player_Tower[i].enabled = true;
-                    m_Tween_Player_Tower[i].from = 2;
-                    m_Tween_Player_Tower[i].to = 98 * tInfo[i, 0] / tInfo[i, 1];
-                    m_Tween_Player_Tower[i].delay = m_DelayTime;
-                    m_Tween_Player_Tower[i].duration = 0.3f;
-                    m_Tween_Player_Tower[i].ResetToBeginning();
-                    m_Tween_Player_Tower[i].Play(true);
+                    m_Player_Tower[1 - i].SetActive(true);
+                    m_Player_Tower_HP[1 - i].SetActive(true);
+                    m_Player_Tower_dTime[1 - i].gameObject.SetActive(false);
+                    m_Tween_Player_Tower[1 - i].enabled = true;
+                    m_Tween_Player_Tower[1 - i].from = 2;
+                    m_Tween_Player_Tower[1 - i].to = 98 * tInfo[i, 0] / tInfo[i, 1];
+                    m_Tween_Player_Tower[1 - i].delay = m_DelayTime;
+                    m_Tween_Player_Tower[1 - i].duration = 0.3f;
+                    m_Tween_Player_Tower[1 - i].ResetToBeginning();
+                    m_Tween_Player_Tower[1 - i].Play(true);
                 }
                 if (tInfo[i + 2, 0] <= 0)
                 {

@@ -112,6 +112,8 @@ public class PvpJobTests : GameTest
         InGameDeckData enemyDeck = GameWorld.Get().GetInGamePlayerManager(GameWorld.Get().GetEnemyUserType()).GetDeckData();
         string enemyTop = topHero ? "Square_" + enemyDeck.m_listHero[top].GetModelName() : enemyDeck.m_listUnit[top].GetModelName();
         long[] hp = GameWorld.Get().GetGamePlayObjectsByPlayerType(ZALRANEXPlayerType.Player2).OfType<Entity>().Select(e => e.nCurHP).ToArray();
+        // The tower we lost; for the first player the result fills the tower widgets mirrored.
+        int lostWidget = 1 - Enumerable.Range(0, 2).Single(i => GameWorld.Get().GetCoreObject(ZALRANEXPlayerType.Player1, i).nCurHP <= 0);
         string file = DataManager.Instance.m_RecvUserData.m_strUserName + "_" + GlobalUserData.Get().lPVPGameID + "_";
         string replay = Assert.Single(Directory.GetFiles(Path.Combine(Application.persistentDataPath, "Replay"), file + "*.bytes"));
         Assert.Equal(replay, Server.Uploads[0].name);
@@ -128,6 +130,7 @@ public class PvpJobTests : GameTest
         Tap("UIListItem_Score", "OnButton_Detail");
         Until(() => Panel<UIPanel_DetailResult>() != null, what: "the history's detailed result");
         Assert.Equal(enemyTop, Panel<UIPanel_DetailResult>().m_Sprite_EnemyMaxDamage.spriteName);
+        Assert.Equal(new[] { lostWidget == 0, lostWidget == 1 }, Panel<UIPanel_DetailResult>().m_Player_Tower_dTime.Take(2).Select(l => l.gameObject.activeSelf));
         Tap("UIListItem_Score", "OnButton_Replay");
         Until(() => SceneManager.GetActiveScene().name == "SceneGameReplay" && GameWorld.Get()?.GetGameManager()?.eGameState == GameManager.GameState.PLAY, what: "the replay");
         Tap("UIInGameReplayControl", "PlaySpeedBtnHandler");
