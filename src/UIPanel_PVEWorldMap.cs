@@ -780,11 +780,10 @@ public class UIPanel_PVEWorldMap : UI_Panel
         }
 
 
-        // Set before the cloud panel opens, so repeated taps cannot start a second transition.
-        opening = true;
-
         if (!UI.IsVisiblePanel<UIPanel_Cloud>())
         {
+            // Set before the cloud panel opens, so repeated taps cannot start a second transition.
+            opening = true;
             UI.SetVisiblePanel<UIPanel_Cloud>(true, true,(panel) => 
 		    {
                 for (int i = 0; i < m_Texture_CloseMap.Length; i++)     

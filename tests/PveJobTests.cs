@@ -117,6 +117,27 @@ public class PveJobTests : GameTest
     }
 
     [Fact]
+    public void WorldMap_AChapterTappedWhileTheCloudsLeave_OpensOnTheNextTap()
+    {
+        ToLobby();
+        Tap("UIPanel_MainUI", "OnButton_WorldMap");
+        Until(() => Panel<UIPanel_PVEWorldMap>() != null, what: "the world map");
+        GameHost.Frames(30);
+        Tap("UIPanel_PVEWorldMap", "OnButton_OpenAct", "1");
+        Until(() => Panel<UIPanel_PVEAct>() != null, what: "the act panel");
+        // Back at once: the act's clouds are still moving out, and a chapter tapped now starts nothing.
+        Tap("UIPanel_PVEAct", "OnButtonClose");
+        Until(() => Panel<UIPanel_PVEWorldMap>() != null, what: "the world map");
+        Assert.True(UI.IsVisiblePanel<UIPanel_Cloud>());
+        Tap("UIPanel_PVEWorldMap", "OnButton_OpenAct", "1");
+        Until(() => !UI.IsVisiblePanel<UIPanel_Cloud>(), what: "the clouds gone");
+        Assert.Null(Panel<UIPanel_PVEAct>());
+
+        Tap("UIPanel_PVEWorldMap", "OnButton_OpenAct", "1");
+        Until(() => Panel<UIPanel_PVEAct>() != null, what: "the act panel again");
+    }
+
+    [Fact]
     public void HeroSkill_TapCastsIt_AndHitsTheEnemiesAround()
     {
         ToLobby();
