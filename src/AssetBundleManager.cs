@@ -619,9 +619,9 @@ public sealed class AssetBundleManager : MonoBehaviour
 			{
 				++assetBundleInfo.referencedCount;
 
-				// Only one asset is kept per bundle entry. Once it is set, later calls get that
-				// object back whatever assetName they pass.
-				if (assetBundleInfo.asset != null)
+				// Only one asset is kept per bundle entry. A later call for the same assetName gets
+				// that object back; another name, as in a folder packed into one bundle, loads anew.
+				if (assetBundleInfo.asset != null && string.Equals(assetBundleInfo.asset.name, assetName, StringComparison.OrdinalIgnoreCase))
 				{
 					if (callback != null)
 						callback(assetBundleInfo.asset);
