@@ -10,14 +10,20 @@ public class PveJobTests : GameTest
 
     static PVEInGameUI Hud => GameHost.Find<PVEInGameUI>();
 
-    // From the lobby through the world map and the act panel into the chosen act's battle, the first unit deployed.
-    void EnterBattle(string act)
+    // From the lobby through the world map to the first chapter's act panel.
+    static void OpenFirstChapter()
     {
         Tap("UIPanel_MainUI", "OnButton_WorldMap");
         Until(() => Panel<UIPanel_PVEWorldMap>() != null, what: "the world map");
         GameHost.Frames(30);
         Tap("UIPanel_PVEWorldMap", "OnButton_OpenAct", "1");
         Until(() => Panel<UIPanel_PVEAct>() != null, what: "the act panel");
+    }
+
+    // From the lobby through the world map and the act panel into the chosen act's battle, the first unit deployed.
+    void EnterBattle(string act)
+    {
+        OpenFirstChapter();
         Tap("UIPanel_PVEAct", act);
         Tap("UIPanel_PVEAct", "OnButton_BattleStart");
         DeployInBattle();
@@ -102,11 +108,7 @@ public class PveJobTests : GameTest
     public void BattleStart_CostLabel_ShowsTheFullBudgetToSpend()
     {
         ToLobby();
-        Tap("UIPanel_MainUI", "OnButton_WorldMap");
-        Until(() => Panel<UIPanel_PVEWorldMap>() != null, what: "the world map");
-        GameHost.Frames(30);
-        Tap("UIPanel_PVEWorldMap", "OnButton_OpenAct", "1");
-        Until(() => Panel<UIPanel_PVEAct>() != null, what: "the act panel");
+        OpenFirstChapter();
         Tap("UIPanel_PVEAct", "OnButton_Act1");
         Tap("UIPanel_PVEAct", "OnButton_BattleStart");
         Until(() => PVEGame.Get() != null && PVEGame.Get().STEPACTION == StepAction.PVEPLAY && Panel<PVEButtonUnitItem>() != null, 60f, "the battle");
@@ -120,11 +122,7 @@ public class PveJobTests : GameTest
     public void WorldMap_AChapterTappedWhileTheCloudsLeave_OpensOnTheNextTap()
     {
         ToLobby();
-        Tap("UIPanel_MainUI", "OnButton_WorldMap");
-        Until(() => Panel<UIPanel_PVEWorldMap>() != null, what: "the world map");
-        GameHost.Frames(30);
-        Tap("UIPanel_PVEWorldMap", "OnButton_OpenAct", "1");
-        Until(() => Panel<UIPanel_PVEAct>() != null, what: "the act panel");
+        OpenFirstChapter();
         // Back at once: the act's clouds are still moving out, and a chapter tapped now starts nothing.
         Tap("UIPanel_PVEAct", "OnButtonClose");
         Until(() => Panel<UIPanel_PVEWorldMap>() != null, what: "the world map");
