@@ -159,8 +159,8 @@ public class RecvUnitData
     }
 
     /// <summary>
-    /// The reminder key uses the list position at insert time, so after SetRemoveUpgradeUnit the
-    /// later indexes no longer match their stored keys.
+    /// Reminder keys follow the list positions, as in the list overload: each entry's key is
+    /// written again, since SetRemoveUpgradeUnit leaves the later entries' keys where they were.
     /// </summary>
     public void SetUpgradeUnitList(UnitUpgrade unit)
     {
@@ -172,22 +172,23 @@ public class RecvUnitData
         RecvUpgradeUnitInfo upgradeUnit = new RecvUpgradeUnitInfo(unit);
         if (upgradeUnit != null)
         {
-            index = m_ListRecvUpgradeUnitInfo.Count;
             m_ListRecvUpgradeUnitInfo.Add(upgradeUnit);
 
+            for (index = 0; index < m_ListRecvUpgradeUnitInfo.Count; index++)
+            {
+                //----------
+                DateTime dt = new DateTime(System.DateTime.Now.Ticks);
+                DateTime dt2 = dt.Add(m_ListRecvUpgradeUnitInfo[index].GetTimeSpan());
+                string pushKey = string.Format("Push_Unit_{0}", index);
+                OptionManager.SetString(pushKey, dt2.Ticks.ToString());
 
-            //----------
-            DateTime dt = new DateTime(System.DateTime.Now.Ticks);
-            DateTime dt2 = dt.Add(upgradeUnit.GetTimeSpan());
-            string pushKey = string.Format("Push_Unit_{0}", index);
-            OptionManager.SetString(pushKey, dt2.Ticks.ToString());
+                //Message Set
+                string pushMessageKey = string.Format("Push_Message_Unit_{0}", index);
+                string pushMessage = LocalizationManager.Instance.GetTextValue(9390021, LanguageDefine.Type.Common, LanguageDefine.StringType.name) + ":" + 
+                    LocalizationManager.Instance.GetTextValue(9390021, LanguageDefine.Type.Common, LanguageDefine.StringType.desc);
 
-            //Message Set
-            string pushMessageKey = string.Format("Push_Message_Unit_{0}", index);
-            string pushMessage = LocalizationManager.Instance.GetTextValue(9390021, LanguageDefine.Type.Common, LanguageDefine.StringType.name) + ":" + 
-                LocalizationManager.Instance.GetTextValue(9390021, LanguageDefine.Type.Common, LanguageDefine.StringType.desc);
-
-            OptionManager.SetString(pushMessageKey, pushMessage);
+                OptionManager.SetString(pushMessageKey, pushMessage);
+            }
 
             //----------
            

@@ -247,14 +247,8 @@ public class HeroJobTests : HeroJobBase
     {
         ToLobby();
         Tap("UIPanel_MainUI", "OnButton_Unit");
-        TapCell<UIListItem_Unit>(c => Field<RecvUnitInfo>(c, "m_UnitInfo")?.m_nCode == 2001001, "OnButton_InsertUnit");
-        Tap("UIPanel_UnitManage", "OnButton_Upgrade");
-        Until(() => Panel<UIPanel_UnitUpgrade>() != null, what: "the upgrade panel");
-        Tap("UIPanel_UnitUpgrade", "OnButton_Upgrade");
-        Until(() => Panel<UIPanel_Message_UseGold>() != null, what: "the gold confirmation");
         int gold = DM.m_RecvUserData.m_nGold, dias = DM.m_RecvUserData.m_nCash;
-        Tap("UIPanel_Message_UseGold", "OnButton_OK");
-        Until(() => DM.m_RecvUnitData.GetListRecvUpgradeUnitInfoCount() == 1, what: "the upgrade timer");
+        StartUnitUpgrade(2001001);
         Assert.Equal(gold - 500, DM.m_RecvUserData.m_nGold);
 
         Tap("UIPanel_UnitUpgrade", "OnButton_JustComplete");
@@ -267,6 +261,40 @@ public class HeroJobTests : HeroJobBase
         Assert.True(DM.m_RecvUserData.m_nCash < dias);
         Assert.Equal(0, DM.m_RecvUnitData.GetListRecvUpgradeUnitInfoCount());
         Until(() => Panel<UIPanel_Gacha_Result>() != null, what: "the upgrade result");
+    }
+
+    void StartUnitUpgrade(int code)
+    {
+        int count = DM.m_RecvUnitData.GetListRecvUpgradeUnitInfoCount();
+        TapCell<UIListItem_Unit>(c => Field<RecvUnitInfo>(c, "m_UnitInfo")?.m_nCode == code, "OnButton_InsertUnit");
+        Tap("UIPanel_UnitManage", "OnButton_Upgrade");
+        Until(() => Panel<UIPanel_UnitUpgrade>() != null, what: "the upgrade panel");
+        Tap("UIPanel_UnitUpgrade", "OnButton_Upgrade");
+        Until(() => Panel<UIPanel_Message_UseGold>() != null, what: "the gold confirmation");
+        Tap("UIPanel_Message_UseGold", "OnButton_OK");
+        Until(() => DM.m_RecvUnitData.GetListRecvUpgradeUnitInfoCount() == count + 1, what: "the upgrade timer");
+    }
+
+    [Fact]
+    public void Units_AnUpgradeStartedAfterAnotherFinished_KeepsEachRunningUpgradesReminder()
+    {
+        ToLobby();
+        Tap("UIPanel_MainUI", "OnButton_Unit");
+        StartUnitUpgrade(2001001);
+        System.Threading.Thread.Sleep(1500);
+        StartUnitUpgrade(2002001);
+        TapCell<UIListItem_Unit>(c => Field<RecvUnitInfo>(c, "m_UnitInfo")?.m_nCode == 2001001, "OnButton_InsertUnit");
+        Tap("UIPanel_UnitManage", "OnButton_Upgrade");
+        Until(() => Panel<UIPanel_UnitUpgrade>() != null, what: "the first upgrade's panel");
+        Tap("UIPanel_UnitUpgrade", "OnButton_JustComplete");
+        Until(() => Panel<UIPanel_Message_UseGold>() != null, what: "the diamond confirmation");
+        Tap("UIPanel_Message_UseGold", "OnButton_OK");
+        Until(() => DM.m_RecvUnitData.GetListRecvUpgradeUnitInfoCount() == 1, what: "the first upgrade finished");
+        StartUnitUpgrade(2003001);
+
+        // Each running upgrade's reminder, under the key of its place in the list, holds its end.
+        for (int i = 0; i < 2; i++)
+            Assert.InRange(long.Parse(OptionManager.GetString("Push_Unit_" + i)) - (DateTime.Now + DM.m_RecvUnitData.GetListRecvUpgradeUnitInfo(i).GetTimeSpan()).Ticks, -5000000, 5000000);
     }
 
     [Fact]
